@@ -1,0 +1,8 @@
+namespace PelleTro.ERP.Web
+{
+    public partial class Code
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    }
+}

@@ -1,0 +1,57 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using PelleTro.ERP.Data;
+using PelleTro.ERP.WebsiteData;
+namespace PelleTro.ERP.Web
+{
+    public class Index : BasePage
+    {
+        protected string url1;
+        protected string url2;
+        protected string url3;
+
+        protected override void InitializeCulture()
+        {
+            //设置页面文化
+            UICulture = Website.GetUICulture();
+        }
+        private void Page_PreInit(object sender, EventArgs e)
+        {
+            //获得相应语言的母板存储的路径
+            string masterPageFile = string.Format("~/Master/{0}/Index.master", Website.GetUICulture());
+
+            //验证路径是否存在
+            if (FSO.FileValid(Server.MapPath(masterPageFile)))
+            {
+                //存在设置为母板为
+                MasterPageFile = masterPageFile;
+            }
+            else
+            {
+                //不存在设置为默认的母板
+                MasterPageFile = "~/Master/Default/Index.master";
+            }
+        }
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            Validate validate = new Validate();
+            if (validate.validateC() && validate.validateD())
+            {
+                MaintainScrollPositionOnPostBack = true;//是否让页面的滚动条停留在刷新前的位置
+                Page.Title = Website.GetHtmlValue("WebsiteTitle");
+                url1 = "AllNotice." + Function.GetPostfixName();
+                url2 = "AllNews." + Function.GetPostfixName();
+                url3 = "AllProduct"+Function.GetPostfixName();
+            }
+            else
+            {
+                Response.Redirect("message.htm");
+            }
+        }
+    }
+}

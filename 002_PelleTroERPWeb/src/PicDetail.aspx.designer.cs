@@ -1,0 +1,19 @@
+namespace PelleTro.ERP.Web
+{
+    public partial class PicDetail
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl ClassList;
+        protected global::System.Web.UI.WebControls.Label SideMenuTitle;
+        protected global::System.Web.UI.WebControls.Menu SideMenu;
+        protected global::System.Web.UI.WebControls.TreeView TreeView2;
+        protected global::System.Web.UI.WebControls.Literal SiteMapPath;
+        protected global::System.Web.UI.WebControls.Panel NoLoginPanel;
+        protected global::System.Web.UI.WebControls.Label PlealseLogin;
+        protected global::PelleTro.ERP.Web.Controls.MemberLogin MemberLogin1;
+        protected global::System.Web.UI.WebControls.HiddenField hidden;
+        protected global::System.Web.UI.WebControls.Panel LoginPanel;
+        protected global::System.Web.UI.WebControls.Image BigImage;
+        protected global::System.Web.UI.WebControls.Label PicTitle;
+        protected global::System.Web.UI.WebControls.Literal PicContent;
+    }
+}

@@ -1,0 +1,327 @@
+using System;
+using System.Data;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using PelleTro.ERP.WebsiteData;
+using PelleTro.ERP.Data;
+namespace PelleTro.ERP.Web.admin
+{
+    /// <summary>
+    /// Back-office form that adds articles to one menu's content section; "Insert" stages a page in
+    /// session and reloads, "Add" stages the current page and then writes every staged page in one
+    /// pass.
+    /// </summary>
+    public class Article : System.Web.UI.Page
+    {
+        protected ContentChannel ContentChannel;
+        protected Label Msg;
+        protected Label MenuName;
+        protected DropDownList ArticleClassIdList;
+        protected TextBox ArticleTitle;
+        protected RequiredFieldValidator RequiredFieldValidator1;
+        protected TextBox Author;
+        protected RequiredFieldValidator RequiredFieldValidator2;
+        protected TextBox AddTime;
+        protected RequiredFieldValidator RequiredFieldValidator3;
+        protected CustomValidator CustomValidator1;
+        protected TextBox Intro;
+        protected TextBox tb_KeyWords;
+        protected FredCK.FCKeditorV2.FCKeditor ArticleContent;
+        protected RadioButtonList rbl_IsTop;
+        protected RadioButtonList rbl_IsNew;
+        protected Button Add;
+        protected Button Insert;
+
+        /// <summary>
+        /// AddTime is reset to the current time on every request, postbacks included, so it only
+        /// shows the time of the last round trip.
+        /// </summary>
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            this.Page.Title = "星辰CWMS后台管理";
+            Msg.Visible = false;
+            if (!IsPostBack)
+            {
+                Bind();
+
+            }
+            AddTime.Text = System.DateTime.Now.ToString();
+        }
+        protected void Bind()
+        {
+            // The menu comes from the query string first and falls back to the session copy; with
+            // neither, the manager is logged out and nothing is bound.
+            string strMenuId = Request.QueryString["menuId"];
+            if (strMenuId == null)
+            {
+                string tmpId = (string)Session["MenuId"];
+                if (tmpId == null)
+                {
+                    ManagerLogin.Out();
+                    return;
+                }
+                else
+                    strMenuId = tmpId;
+            }
+            // Round-tripping through Convert.ToInt32 means only an integer reaches the SQL filters
+            // below; a non-numeric id throws here.
+            strMenuId = Convert.ToInt32(strMenuId).ToString();
+            DbFactory factory = new DbFactory();
+            IDb database = factory.DriverDb();
+            database.Open();
+            // Assumes the menu row exists; a missing row makes the casts of row["MenuName"] below
+            // fail.
+            DataRow row = database.TopRow("MenuName,FileName,MenuId", "menu", string.Format("MenuId={0}", strMenuId), "");
+            int rowCount = database.Scalar("count(ArticleClassId)", "ArticleClass", string.Format("MenuId={0}", strMenuId));
+            // A menu with no article class gets one created from its own name and file name, so
+            // the dropdown is never empty.
+            if (rowCount < 1)
+            {
+                string[,] tmpSendData = new string[,] {
+						{"ClassName", (string)row["MenuName"], "NVarChar", "32"},
+						{"FileName",(string)row["FileName"], "NVarChar", "32"},
+						{"MenuId",strMenuId, "int", "0"},
+						{"SiteLanguage", SiteInfo.SiteLanguage(),"int","0"}
+				};
+                database.Insert("ArticleClass", tmpSendData);
+            }
+            DataTable tableClass = database.DataTable("ClassName,ParentId,ArticleClassId", "ArticleClass", string.Format("MenuId={0}", strMenuId), "OrderId ASC");
+            database.Close();
+            tableClass.Columns.Add("ClassNameText");
+            DataTable tableResult = tableClass.Clone();
+            // Flattens the parent/child classes into ClassNameText starting from ParentId 0, so
+            // the dropdown shows the hierarchy in OrderId order.
+            Function.PopulateTable(tableClass, tableResult, "ClassName", "ArticleClassId", "ParentId", 0, 0);
+            ArticleClassIdList.DataSource = tableResult;
+            ArticleClassIdList.DataTextField = "ClassNameText";
+            ArticleClassIdList.DataValueField = "ArticleClassId";
+            ArticleClassIdList.DataBind();
+            string articleclassId = Request.QueryString["articleClassId"];
+            if (articleclassId != null)
+            {
+                // Setting a value that is not among the bound items throws, so articleClassId must
+                // belong to this menu.
+                ArticleClassIdList.SelectedValue = articleclassId;
+            }
+            string penName = (string)Session["penName"];
+            if (penName != null)
+            {
+                Author.Text = penName;
+            }
+
+            // These session values let later requests without menuId in the query string fall back
+            // to this menu.
+            Session["MenuName"] = (string)row["MenuName"];
+            Session["FileName"] = (string)row["FileName"];
+            Session["MenuId"] = (string)row["MenuId"];
+            MenuName.Text = (string)row["MenuName"];
+        }
+
+        /// <summary>
+        /// Saves the current page together with any pages staged earlier by Insert_Click.
+        /// </summary>
+        protected void Add_Click(object sender, System.EventArgs e)
+        {
+            // A missing MenuId converts to 0, which is stored as the article's menu.
+            int menuid = Convert.ToInt32(Request.QueryString["MenuId"]);
+            if (!Page.IsValid)
+                return;
+            // Duplicate titles are only checked against saved articles in the chosen class, not
+            // against pages still staged in session.
+            if (!HaveTitle(ArticleTitle.Text, Convert.ToInt32(ArticleClassIdList.SelectedValue)))
+            {
+                if (ArticleContent.Value == "")
+                {
+                    Msg.Text = "请填写文章内容";
+                    Msg.Visible = true;
+                    return;
+                }
+                // The current page is appended to the staged table first, so InsertToDB always has
+                // at least one row.
+                InsertToSession(menuid);
+                InsertToDB();
+            }
+        }
+        /// <summary>
+        /// Writes staged pages in order: the first gets PreviousPage 0, each later one points to
+        /// the highest ArticleId in its menu and class, i.e. the page just inserted, chaining the
+        /// pages together.
+        /// </summary>
+        protected void InsertToDB()
+        {
+            DataTable tableResult = new DataTable();
+            tableResult = (DataTable)Session["ArticleTable"];
+            DbFactory factory = new DbFactory();
+            IDb database = factory.DriverDb();
+            database.Open();
+            // Intro, IsTop, IsNew and KeyWords come from the current form for every row, not from
+            // the staged values.
+            for (int count = 0; count < tableResult.Rows.Count; count++)
+            {
+                String[,] tmpSendData;
+                if (count == 0)
+                {
+                    tmpSendData = new string[,] { 
+				{"ArticleClassId", tableResult.Rows[count]["ArticleClassId"].ToString(), "int", "0"},
+				{"Title", tableResult.Rows[count]["Title"].ToString(), "NVarChar", "32"},
+				{"Author",tableResult.Rows[count]["Author"].ToString(), "NVarChar", "32"},
+				{"ArticleContent",tableResult.Rows[count]["ArticleContent"].ToString(), "NText", "0"},
+				{"MenuId", tableResult.Rows[count]["MenuId"].ToString(), "int", "0"},
+				{"AddTime",tableResult.Rows[count]["AddTime"].ToString(), "DateTime", "0"},
+				{"SiteLanguage",tableResult.Rows[count]["SiteLanguage"].ToString(), "int", "0"},
+				{"PreviousPage",0.ToString(), "int", "0"},
+				{"Intro",Intro.Text.ToString(), "NText", "0"},
+                {"IsTop",rbl_IsTop.SelectedValue.ToString(), "int", "0"},
+                {"IsNew",rbl_IsNew.SelectedValue.ToString(), "int", "0"},
+                {"KeyWords",tb_KeyWords.Text, "NText", "0"}};
+                    database.Insert("Article", tmpSendData);
+                }
+                else
+                {
+                    // Must run after the previous row's insert, or the link would point to an
+                    // older article.
+                    int Max_id = GetMaxId(Convert.ToInt32(tableResult.Rows[count]["MenuId"]), Convert.ToInt32(tableResult.Rows[count]["ArticleClassId"]));
+                    tmpSendData = new string[,] { 
+				{"ArticleClassId", tableResult.Rows[count]["ArticleClassId"].ToString(), "int", "0"},
+				{"Title", tableResult.Rows[count]["Title"].ToString(), "NVarChar", "32"},
+				{"Author",tableResult.Rows[count]["Author"].ToString(), "NVarChar", "32"},
+				{"ArticleContent",tableResult.Rows[count]["ArticleContent"].ToString(), "NText", "0"},
+				{"MenuId", tableResult.Rows[count]["MenuId"].ToString(), "int", "0"},
+				{"AddTime",tableResult.Rows[count]["AddTime"].ToString(), "DateTime", "0"},
+				{"SiteLanguage",tableResult.Rows[count]["SiteLanguage"].ToString(), "int", "0"},
+				{"PreviousPage",Max_id.ToString(), "int", "0"},
+				{"Intro",Intro.Text.ToString(), "NText", "0"},
+                {"IsTop",rbl_IsTop.SelectedValue.ToString(), "int", "0"},
+                {"IsNew",rbl_IsNew.SelectedValue.ToString(), "int", "0"},
+                {"KeyWords",tb_KeyWords.Text, "NText", "0"}};
+                    database.Insert("Article", tmpSendData);
+                }
+            }
+            database.Close();
+            Msg.Text = "文章添加成功！";
+            ArticleTitle.Text = "";
+            ArticleContent.Value = "";
+            Msg.Visible = true;
+            // Clearing the staged table starts the next article with an empty chain.
+            Session["ArticleTable"] = null;
+        }
+        protected int GetMaxId(int menuid, int articleid)
+        {
+            DbFactory factory = new DbFactory();
+            IDb database = factory.DriverDb();
+            database.Open();
+            // With no matching article Max_row is empty and the conversion below fails; in
+            // InsertToDB the previous insert guarantees a match.
+            DataRow Max_row = database.TopRow("*", "article", string.Format("MenuId={0} AND ArticleClassId={1}", menuid, articleid), "ArticleId DESC");
+            database.Close();
+            return Convert.ToInt32(Max_row["ArticleId"]);
+        }
+        /// <summary>
+        /// Stages the current page without saving and reloads the form for the next page of the
+        /// same article.
+        /// </summary>
+        protected void Insert_Click(object sender, System.EventArgs e)
+        {
+            if (!Page.IsValid)
+                return;
+            if (!HaveTitle(ArticleTitle.Text, Convert.ToInt32(ArticleClassIdList.SelectedValue)))
+            {
+                if (ArticleContent.Value == "")
+                {
+                    Msg.Text = "请填写文章内容";
+                    Msg.Visible = true;
+                    return;
+                }
+                int menuid = Convert.ToInt32(Request.QueryString["MenuId"]);
+                InsertToSession(menuid);
+                // Keeps the "op" marker across the redirect so the reloaded page is shown the same
+                // way.
+                string hidden = Request.Params["op"] == null ? "" : "&op=Hidden";
+                Response.Redirect("ArticleInsert.aspx?MenuId=" + menuid + hidden);
+            }
+        }
+        protected void InsertToSession(int menuid)
+        {
+            DataTable tableArticle = new DataTable();
+            tableArticle = (DataTable)Session["ArticleTable"];
+            // The table is created lazily and lives in session until InsertToDB clears it.
+            if (tableArticle == null)
+            {
+                tableArticle = CreatTable();
+                Session["ArticleTable"] = tableArticle;
+            }
+            DataRow row = tableArticle.NewRow();
+            row["Title"] = ArticleTitle.Text;
+            row["ArticleContent"] = ArticleContent.Value;
+            row["Author"] = Author.Text;
+            row["MenuId"] = menuid;
+            row["ArticleClassId"] = ArticleClassIdList.SelectedValue.ToString();
+            // AddTime text is parsed into a DateTime column here; CustomValidator1 checks it is
+            // parseable beforehand.
+            row["AddTime"] = AddTime.Text;
+            row["SiteLanguage"] = SiteInfo.SiteLanguage();
+            row["PreviousPage"] = 0;
+            row["Intro"] = Intro.Text.Trim();
+            row["IsTop"] = rbl_IsTop.SelectedValue.Trim();
+            row["IsNew"] = rbl_IsNew.SelectedValue.Trim();
+            row["KeyWords"] = tb_KeyWords.Text.Trim();
+            tableArticle.Rows.Add(row);
+            Session["ArticleTable"] = tableArticle;
+        }
+        protected DataTable CreatTable()
+        {
+            DataTable tableArticle = new DataTable();
+            tableArticle.Columns.Add(new DataColumn("Title", typeof(System.String)));
+            tableArticle.Columns.Add(new DataColumn("ArticleContent", typeof(System.String)));
+            tableArticle.Columns.Add(new DataColumn("Author", typeof(System.String)));
+            tableArticle.Columns.Add(new DataColumn("MenuId", typeof(System.Int32)));
+            tableArticle.Columns.Add(new DataColumn("ArticleClassId", typeof(System.Int32)));
+            tableArticle.Columns.Add(new DataColumn("AddTime", typeof(System.DateTime)));
+            tableArticle.Columns.Add(new DataColumn("SiteLanguage", typeof(System.Int32)));
+            tableArticle.Columns.Add(new DataColumn("PreviousPage", typeof(System.Int32)));
+            tableArticle.Columns.Add(new DataColumn("Intro", typeof(System.String)));
+            tableArticle.Columns.Add(new DataColumn("IsTop", typeof(System.Int32)));
+            tableArticle.Columns.Add(new DataColumn("IsNew", typeof(System.Int32)));
+            tableArticle.Columns.Add(new DataColumn("KeyWords", typeof(System.String)));
+            return tableArticle;
+        }
+
+        /// <summary>
+        /// Accepts any text Convert.ToDateTime can parse under the current culture.
+        /// </summary>
+        protected void CustomValidator1_ServerValidate(object source, ServerValidateEventArgs args)
+        {
+            try
+            {
+                DateTime dt = Convert.ToDateTime(AddTime.Text);
+                args.IsValid = true;
+            }
+            catch
+            {
+                args.IsValid = false;
+            }
+        }
+
+
+        protected bool HaveTitle(string Title, int ArticleClassId)
+        {
+            DbFactory factory = new DbFactory();
+            IDb database = factory.DriverDb();
+            database.Open();
+            // Doubling single quotes keeps the title inside its SQL string literal, e.g. O'Neil
+            // becomes O''Neil.
+            string safeTitle = Title == null ? "" : Title.Replace("'", "''");
+            int rowCount = database.Scalar("count(Title)", "article", string.Format("Title='{0}' AND ArticleClassId={1}", safeTitle, ArticleClassId));
+            database.Close();
+            if (rowCount == 0)
+                return false;
+            Msg.Text = "该类中已存在此标题的文章";
+            Msg.Visible = true;
+            return true;
+        }
+    }
+}
