@@ -6,6 +6,7 @@ using Xunit;
 
 namespace PelleTro.Tests
 {
+    [Collection("Database")]
     /// <summary>The data layer as the site calls it: DbFactory.DriverDb() with databaseName = access.</summary>
     public class DataLayerTests : IDisposable
     {
