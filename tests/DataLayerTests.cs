@@ -63,6 +63,9 @@ namespace PelleTro.Tests
             Assert.Equal("1", (string)row["SiteLanguage"]);
             Assert.Equal(new DateTime(2026, 12, 1, 8, 0, 0), Convert.ToDateTime((string)row["AddTime"]));
             Assert.Null(db.TopRow("*", "notice", "Title='missing'", ""));
+            // the parameterised form binds the given parameters
+            DataRow bound = db.TopRow("NoticeContent", "notice", "Title=@Title", new[] { new System.Data.SqlClient.SqlParameter("@Title", "only") }, "");
+            Assert.Equal("text of only", bound["NoticeContent"]);
         }
 
         [Fact]

@@ -27,6 +27,8 @@ namespace PelleTro.ERP.Data
         int Delete(string tableName, ArrayList whereStr);
         //查询返回第一条记录
         DataRow TopRow(string fieldList, string tableName, string whereStr, string orderByStr);
+        //带参数查询返回第一条记录
+        DataRow TopRow(string fieldList, string tableName, string whereStr, IDataParameter[] parameters, string orderByStr);
         //查询返回一个DataReader(只读的方式获取查询集的数据)
         IDataReader Reader(string fieldList, string tableName, string whereStr, string orderByStr);
         //查询返回一个DataTable

@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using PelleTro.ERP.Web.Console.Configuration;
 using PelleTro.ERP.Data;
 using PelleTro.ERP.WebsiteData;
 

@@ -6,7 +6,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using PelleTro.ERP.WebsiteData;
-using Pelletro.Admin.Url.BLL;
+using PelleTro.AdminUrl.BLL;
 using System.Web.Security;
 using PelleTro.ERP.Data;
 

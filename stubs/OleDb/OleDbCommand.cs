@@ -148,6 +148,12 @@ namespace System.Data.OleDb
 			Size = size;
 		}
 
+		public OleDbParameter(string name, object value) : this()
+		{
+			ParameterName = name;
+			_value = value;
+		}
+
 		public OleDbType OleDbType { get; set; }
 		public override DbType DbType { get; set; }
 		public override ParameterDirection Direction { get; set; }

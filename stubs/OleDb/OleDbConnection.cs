@@ -43,11 +43,7 @@ namespace System.Data.OleDb
 				string path = source.ToString();
 				if (path.StartsWith("|DataDirectory|", StringComparison.OrdinalIgnoreCase))
 				{
-					string dir = AppDomain.CurrentDomain.GetData("DataDirectory") as string;
-					if (string.IsNullOrEmpty(dir))
-					{
-						dir = System.Web.HttpRuntime.AppDomainAppPath == null ? "" : Path.Combine(System.Web.HttpRuntime.AppDomainAppPath, "App_Data");
-					}
+					string dir = AppDomain.CurrentDomain.GetData("DataDirectory") as string ?? "";
 					path = Path.Combine(dir, path.Substring("|DataDirectory|".Length).TrimStart('\\', '/'));
 				}
 				return path.Replace('\\', '/');

@@ -51,7 +51,10 @@ namespace PelleTro.ERP.Data.Access
 			{
 				myConn.Close();
 			}
-			myCmd.Dispose();
+			if (myCmd != null)
+			{
+				myCmd.Dispose();
+			}
 			myConn.Dispose();
 		}
 
@@ -164,7 +167,25 @@ namespace PelleTro.ERP.Data.Access
 		{
 			string commandText = AccessStatement.CreateTopRowSql(fieldList, tableName, whereStr, orderByStr);
 			myCmd = new OleDbCommand(commandText, myConn);
-			OleDbDataReader dr = myCmd.ExecuteReader();
+			return FirstRow(myCmd.ExecuteReader());
+		}
+
+		/// <summary>
+		/// 带参数查询返回第一条记录(参数按位置绑定)
+		/// </summary>
+		public DataRow TopRow(string fieldList, string tableName, string whereStr, IDataParameter[] parameters, string orderByStr)
+		{
+			string commandText = AccessStatement.CreateTopRowSql(fieldList, tableName, whereStr, orderByStr);
+			myCmd = new OleDbCommand(commandText, myConn);
+			foreach (IDataParameter parameter in parameters)
+			{
+				myCmd.Parameters.Add(new OleDbParameter(parameter.ParameterName, parameter.Value));
+			}
+			return FirstRow(myCmd.ExecuteReader());
+		}
+
+		private static DataRow FirstRow(OleDbDataReader dr)
+		{
 			if (dr.Read())
 			{
 				DataTable dt = new DataTable();

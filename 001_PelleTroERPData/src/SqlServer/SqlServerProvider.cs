@@ -138,8 +138,23 @@ namespace PelleTro.ERP.Data.SqlServer
         {
             string sqlStr = SqlServerStatement.CreateTopRowSql(fieldList, tableName, whereStr, orderByStr);
             myCmd = new System.Data.SqlClient.SqlCommand(sqlStr, myConn);
-            System.Data.SqlClient.SqlDataReader rd;
-            rd = myCmd.ExecuteReader();
+            return FirstRow(myCmd.ExecuteReader());
+        }
+        /// <summary>
+        /// 带参数查询返回第一条记录
+        /// </summary>
+        public DataRow TopRow(string fieldList, string tableName, string whereStr, IDataParameter[] parameters, string orderByStr)
+        {
+            string sqlStr = SqlServerStatement.CreateTopRowSql(fieldList, tableName, whereStr, orderByStr);
+            myCmd = new System.Data.SqlClient.SqlCommand(sqlStr, myConn);
+            foreach (IDataParameter parameter in parameters)
+            {
+                myCmd.Parameters.AddWithValue(parameter.ParameterName, parameter.Value);
+            }
+            return FirstRow(myCmd.ExecuteReader());
+        }
+        private static DataRow FirstRow(System.Data.SqlClient.SqlDataReader rd)
+        {
             if (rd.Read())
             {
                 DataTable myDataTable = new DataTable();

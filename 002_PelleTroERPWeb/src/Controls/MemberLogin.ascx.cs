@@ -12,7 +12,7 @@ using PelleTro.ERP.WebsiteData;
 
 namespace PelleTro.ERP.Web.Controls
 {
-    public partial class MemberLogin : System.Web.UI.UserControl
+    public partial class GroupMemberLogin : System.Web.UI.UserControl
     {
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -59,7 +59,7 @@ namespace PelleTro.ERP.Web.Controls
             //如果有大写,为大写的md5
             if (_newCode == _sessionValue)
             {
-                if (IsValid)
+                if (Page.IsValid)
                 {
                     string _groupName = UsernameTextBox.Text.ToString().Trim();
                     DbFactory db = new DbFactory();

@@ -9,7 +9,7 @@ using System.Web.UI.HtmlControls;
 using PelleTro.ERP.WebsiteData;
 using PelleTro.ERP.Data;
 using System.Data.SqlClient;
-using Pelletro.Admin.Url.BLL;
+using PelleTro.AdminUrl.BLL;
 
 
 namespace PelleTro.ERP.Web.admin

@@ -10,7 +10,7 @@ using PelleTro.ERP.Data;
 
 using System.Web.Services;
 using System.Security.Permissions;
-using Pelletro.Admin.Url.BLL;
+using PelleTro.AdminUrl.BLL;
 using System.Data.SqlClient;
 
 namespace PelleTro.ERP.Web.admin
