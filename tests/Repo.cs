@@ -25,8 +25,17 @@ namespace PelleTro.Tests
 
         public static string Site(params string[] args)
         {
+            return Site(new System.Collections.Generic.Dictionary<string, string>(), args);
+        }
+
+        public static string Site(System.Collections.Generic.IDictionary<string, string> environment, params string[] args)
+        {
             ProcessStartInfo info = new ProcessStartInfo("bash", "\"" + Path.Combine(Root, "site.sh") + "\" " + string.Join(" ", args));
             info.UseShellExecute = false;
+            foreach (var pair in environment)
+            {
+                info.EnvironmentVariables[pair.Key] = pair.Value;
+            }
             info.RedirectStandardOutput = true;
             info.RedirectStandardError = true;
             using (Process p = Process.Start(info))

@@ -44,9 +44,18 @@ namespace PelleTro.ERP.Web
             {
                 MaintainScrollPositionOnPostBack = true;//是否让页面的滚动条停留在刷新前的位置
                 Page.Title = Website.GetHtmlValue("WebsiteTitle");
-                url1 = "AllNotice." + Function.GetPostfixName();
-                url2 = "AllNews." + Function.GetPostfixName();
-                url3 = "AllProduct"+Function.GetPostfixName();
+                if (Website.IsURLRewriter())
+                {
+                    url1 = "AllNotice" + Function.GetPostfixName();
+                    url2 = "AllNews" + Function.GetPostfixName();
+                    url3 = "AllProduct"+Function.GetPostfixName();
+                }
+                else
+                {
+                    url1 = "allNotice.aspx?Language=" + Website.GetLanguage();
+                    url2 = "AllNews.aspx?Language=" + Website.GetLanguage();
+                    url3 = "AllProduct.aspx?Language=" + Website.GetLanguage();
+                }
             }
             else
             {
