@@ -219,7 +219,7 @@ namespace PelleTro.ERP.Web.admin
         {
             for (int i = 0; i < table.Rows.Count; i++)
             {               
-                    string[,] article ={{ "ArticleContent",table.Rows[i]["ArticleContent"].ToString(),"NVChar","32" },
+                    string[,] article ={{ "ArticleContent",table.Rows[i]["ArticleContent"].ToString(),"NText","0" },
                                    {"KeyWords",table.Rows[i]["KeyWords"].ToString(),"NText","0" }
 
                                        };
@@ -255,7 +255,7 @@ namespace PelleTro.ERP.Web.admin
                     articleid = GetNextPage(table.Rows[i]["Title"].ToString(), Convert.ToInt32(table.Rows[i]["ArticleClassId"]), myIDb);
                 }
                 string[,] cmdstr ={{ "Title", table.Rows[i]["Title"].ToString(),"NVChar","32" },
-                                   {"ArticleContent",table.Rows[i]["ArticleContent"].ToString(),"NVChar","32"},
+                                   {"ArticleContent",table.Rows[i]["ArticleContent"].ToString(),"NText","0"},
                                    {"Author",table.Rows[i]["Author"].ToString(),"NVChar","32"},
                                     {"ArticleClassId",table.Rows[i]["ArticleClassId"].ToString(),"int","0"},
                                    { "AddTime", table.Rows[i]["AddTime"].ToString(),"NVChar","32" },
@@ -294,7 +294,7 @@ namespace PelleTro.ERP.Web.admin
 
         protected int GetNextPage(string title, int articleclassid, IDb myIDb)
         {
-            DataSet next = myIDb.DataSet("*", "article", string.Format("Title='{0}' AND ArticleClassId={1}", title.Replace("'", "''"), articleclassid), " ArticleClassId DESC");
+            DataSet next = myIDb.DataSet("*", "article", string.Format("Title='{0}' AND ArticleClassId={1}", title.Replace("'", "''"), articleclassid), " ArticleId DESC");
             return Convert.ToInt32(next.Tables[0].Rows[0]["ArticleId"]);
         }
     }
