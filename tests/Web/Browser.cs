@@ -44,7 +44,7 @@ namespace PelleTro.Tests.Web
                 string name = Attribute(area.Groups[1].Value, "name");
                 if (name != null)
                 {
-                    fields[name] = HttpUtility.HtmlDecode(area.Groups[2].Value.StartsWith("\n") ? area.Groups[2].Value.Substring(1) : area.Groups[2].Value);
+                    fields[name] = HttpUtility.HtmlDecode(Regex.Replace(area.Groups[2].Value, "^\r?\n", ""));
                 }
             }
             foreach (Match select in Regex.Matches(Html, @"<select\b([^>]*)>(.*?)</select>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
