@@ -267,7 +267,7 @@ namespace PelleTro.ERP.Web
 				myIDb.Close();
 				this.Message.Visible=true;
 				this.Message.Text=this.GetLocalResourceObject("Message.Text0").ToString();
-				Response.Redirect(string.Format("~/{0}/AssociatorOrder"+Function.GetPostfixName(),Website.GetLanguage()));
+				Response.Redirect(Website.IsURLRewriter()?string.Format("~/{0}/AssociatorOrder"+Function.GetPostfixName(),Website.GetLanguage()):"~/AssociatorOrder.aspx?Language="+Website.GetLanguage());
 			}
 
 		}

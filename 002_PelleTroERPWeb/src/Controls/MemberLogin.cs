@@ -68,6 +68,7 @@ namespace PelleTro.ERP.Web.Controls
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            MemberNameRequired.ValidationGroup = PasswordRequired.ValidationGroup = CodeRequired.ValidationGroup = CodeCustom.ValidationGroup = LoginCustom.ValidationGroup = LoginErrorSummary.ValidationGroup = LoginBt.ValidationGroup = ClientID;
             if (_IsCode)
             {
                 CodeValide.Visible = true;
