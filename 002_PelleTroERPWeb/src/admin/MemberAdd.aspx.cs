@@ -80,7 +80,7 @@ namespace PelleTro.ERP.Web.admin
                 }
 
                 myIDb.Close();
-                Response.Redirect("MemberAdd.aspx");
+                if (dr == null) Response.Redirect("MemberAdd.aspx");
             }
         }
     }

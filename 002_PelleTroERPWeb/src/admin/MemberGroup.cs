@@ -181,7 +181,7 @@ namespace PelleTro.ERP.Web.admin
             for (int i = 0; i < gvGroup.Rows.Count; i++)
             {
                 CheckBox checkbox = (CheckBox)gvGroup.Rows[i].FindControl("chkDelete");
-                if (checkbox.Checked)
+                if (checkbox.Checked && checkbox.Visible)
                 {
                     myId.Add("MemberGroup=" + Convert.ToInt32(gvGroup.DataKeys[i].Value));
                     valueArray.Add("Id=" + Convert.ToInt32(gvGroup.DataKeys[i].Value));
