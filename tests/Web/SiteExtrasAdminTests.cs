@@ -93,7 +93,7 @@ namespace PelleTro.Tests.Web
             Page list = admin.Get("admin/FriendLinkList.aspx");
             Page waiting = admin.Post(list, null, "ddlCondition", "2", "__EVENTTARGET", list.Name("ddlCondition"));
             Assert.DoesNotContain("伙伴14", waiting.Html);
-            Page approved = admin.Post(waiting, "btnAuditing", Rows.Check(waiting, "申请14", "chkAuditing"), "on");
+            admin.Post(waiting, "btnAuditing", Rows.Check(waiting, "申请14", "chkAuditing"), "on");
             Assert.Equal(1, Convert.ToInt32(site.Scalar("SELECT Auditing FROM friendLink WHERE FriendLinkId=?", applied)));
             Assert.Contains(">申请14</a>", new Browser(site).Get("Index.aspx").Html);
 
