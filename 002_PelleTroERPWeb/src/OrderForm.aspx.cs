@@ -111,6 +111,7 @@ namespace PelleTro.ERP.Web
 
             DeliveryMoney.Text = _moneyUnit + "0.00";
 
+            Session["LimitGroup"] = "";
             if (MemberLogin.Validate())
             {
                 DataRow dr = db.TopRow("*", "member", String.Format("memberId={0}", (string)Session["memberId"]), "");
@@ -121,7 +122,6 @@ namespace PelleTro.ERP.Web
             }
             else
             {
-                Session["LimitGroup"] = "";
                 PlealseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
                 NoLoginPanel.Visible = true;
                 LoginPanel.Visible = false;
@@ -299,7 +299,7 @@ namespace PelleTro.ERP.Web
                 LoginPanel.Visible = false;
 
                 //   转向成功界面   
-                string jsValue = string.Format("{0}/LinkInterface" + Function.GetPostfixName(), dr["OrderId"]);
+                string jsValue = string.Format(Website.IsURLRewriter() ? "{0}/LinkInterface" + Function.GetPostfixName() : "PayOnline/LinkInterface.aspx?Id={0}", dr["OrderId"]);
                 Response.Write("<script>window.open('" + jsValue + "')</script>");
                 Response.Write("<script>window.close()</script>");
             }

@@ -1,5 +1,5 @@
 // Stand-in for the Tenpay (财付通) MD5 interface class, which can't be had. It builds the signed
-// pay-gate and order-query URLs and checks the signed query result Tenpay sends back. A signature
+// pay-gate and order-query URLs and checks the signed pay and query results Tenpay sends back. A signature
 // is MD5Hash.GetMD5 of "name=value&...&key=" + Key over the signed parameters in Tenpay's order.
 // No request is made to Tenpay from the server; the browser is sent to the URLs built here.
 namespace PelleTro.ERP.WebsiteData
@@ -107,6 +107,12 @@ namespace PelleTro.ERP.WebsiteData
 				{ "transaction_id", Transaction_id }, { "sp_billno", Sp_billno.ToString(CultureInfo.InvariantCulture) },
 				{ "attach", Attach }, { "return_url", Domain() + "PayOnline/QueryReturn.aspx" } });
 			return true;
+		}
+
+		/// <summary>Reads and checks the signed pay result Tenpay sends back to return_url (signed as a query result is).</summary>
+		public bool GetPayValueFromUrl(NameValueCollection query, out string errorMessage)
+		{
+			return GetQueryValueFromUrl(query, out errorMessage);
 		}
 
 		/// <summary>Reads and checks the signed order-query result that Tenpay sends back.</summary>

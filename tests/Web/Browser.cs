@@ -15,6 +15,8 @@ namespace PelleTro.Tests.Web
         public Uri Url;
         public string Html;
         public int Status;
+        /// <summary>Where a redirect points when the browser does not follow redirects.</summary>
+        public string Location;
 
         public bool Contains(string text)
         {
@@ -94,6 +96,9 @@ namespace PelleTro.Tests.Web
     {
         private readonly CookieContainer cookies = new CookieContainer();
         private readonly Uri root;
+
+        /// <summary>False stops at redirects (e.g. to an outside payment gateway); Page.Location then holds the target.</summary>
+        public bool FollowRedirects = true;
 
         public Browser(Site site)
         {
@@ -192,7 +197,7 @@ namespace PelleTro.Tests.Web
         {
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
             request.CookieContainer = cookies;
-            request.AllowAutoRedirect = true;
+            request.AllowAutoRedirect = FollowRedirects;
             request.Timeout = 120000;
             return request;
         }
@@ -222,7 +227,7 @@ namespace PelleTro.Tests.Web
             using (response)
             using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
             {
-                return new Page { Url = response.ResponseUri, Html = reader.ReadToEnd(), Status = (int)response.StatusCode };
+                return new Page { Url = response.ResponseUri, Html = reader.ReadToEnd(), Status = (int)response.StatusCode, Location = response.Headers["Location"] };
             }
         }
     }

@@ -76,6 +76,7 @@ namespace PelleTro.ERP.Web.PayOnline
                     strBuilder.Append(sr.ReadLine());
                 }
                 strResult = strBuilder.ToString();
+                HttpWResp.Close();
             }
             catch (Exception exp)
             {
@@ -89,7 +90,7 @@ namespace PelleTro.ERP.Web.PayOnline
         protected void Page_Load(object sender, EventArgs e)
         {
 
-            string url = "https://www.alipay.com/cooperate/gateway.do?";
+            string url = System.Web.Configuration.WebConfigurationManager.AppSettings["AlipayGateway"] + "?";
 
             DataRow dr = GetOrderRow();
             string key = dr["IKey"].ToString();
@@ -178,7 +179,7 @@ namespace PelleTro.ERP.Web.PayOnline
             SqlParameter[] parameterstr = {
                 new SqlParameter("@OrderNum",OrderNum)
             };
-            dr = Db.TopRow("*", "", "OrderNum =@OrderNum",parameterstr, "");
+            dr = Db.TopRow("*", "orderList", "OrderNum =@OrderNum",parameterstr, "");
             Db.Close();
             return dr;
         }

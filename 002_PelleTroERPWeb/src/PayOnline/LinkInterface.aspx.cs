@@ -105,11 +105,10 @@ namespace PelleTro.ERP.Web.PayOnline
             string amount = orderrow["TotalPrices"].ToString();
             int pointIndex = amount.IndexOf(".");
             string goodPrice = amount.Substring(0, pointIndex);
-            string deliveryMoney = orderrow["DeliveryMoney"].ToString();
-            int sum = int.Parse(goodPrice) + int.Parse(deliveryMoney);
+            int sum = int.Parse(goodPrice);
             string domain = WebConfigurationManager.AppSettings["domain"].Trim();
             string merchant_url = domain+"PayOnline/QuickReturn.aspx";
-            string text="merchant_id=" + merchant_id + "&orderid=" + orderId + "&amount=" + sum.ToString() + "&merchant_url=" + merchant_url + "&merchant_key=" + merchant_key;
+            string text="merchant_id=" + merchant_id + "&orderid=" + payOrderId + "&amount=" + sum.ToString() + "&merchant_url=" + merchant_url + "&merchant_key=" + merchant_key;
             string mac = System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(text, "MD5");
             Response.Redirect("https://www.99bill.com/webapp/receiveMerchantInfoAction.do?" + "merchant_id=" + merchant_id + "&orderid=" + payOrderId
                   + "&amount=" + sum + "&currency=1&merchant_url=" + merchant_url + "&issupportdes=2" + "&mac=" + mac);
@@ -132,8 +131,7 @@ namespace PelleTro.ERP.Web.PayOnline
             string amount = orderrow["TotalPrices"].ToString();
             int endIndex = amount.IndexOf(".");
             string goodPrice = amount.Substring(0, endIndex);
-            string deliveryMoney = orderrow["DeliveryMoney"].ToString();
-            md.Total_fee =(long.Parse(goodPrice) + long.Parse(deliveryMoney)) * 100;   //Total_fee需要相应的币种来传送
+            md.Total_fee =long.Parse(goodPrice) * 100;   //Total_fee需要相应的币种来传送
             md.Key = orderrow["IKey"].ToString();  //商家密钥
             string domain = WebConfigurationManager.AppSettings["domain"].Trim();
             string url="";

@@ -50,6 +50,7 @@ namespace PelleTro.ERP.Web.PayOnline
             tenpay.InitQueryParam(tbDate.Text.Trim(), tbTranID.Text.Trim(), long.Parse(tbBillNo.Text.Trim()), tbMemo.Text.Trim()); 
 
             string key=GetKey(tbBillNo.Text);
+            tenpay.Key = key;
 
             string queryUrl="";
             // When GetQueryUrl fails, its out value is the message to show, so it is HTML-encoded
@@ -68,7 +69,7 @@ namespace PelleTro.ERP.Web.PayOnline
         /// Maps the gateway order number to the real order number through RewirteOrederNum, then
         /// returns that order's IKey from orderList. Quotes are doubled in both lookups.
         /// </summary>
-        protected string GetKey(string billno)
+        public static string GetKey(string billno)
         {
             DbFactory dBFactory = new DbFactory();
             IDb iDb = dBFactory.DriverDb();

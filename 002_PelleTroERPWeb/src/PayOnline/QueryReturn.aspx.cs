@@ -37,6 +37,7 @@ namespace PelleTro.ERP.Web.PayOnline
 
                 string strMsg = "";
                 Md5tenPay objPay = new Md5tenPay();
+                objPay.Key = Query.GetKey(Request.QueryString["sp_billno"]);
 
                 //得到从财付通 返回的参数信息 
                 if (!objPay.GetQueryValueFromUrl(Request.QueryString, out strMsg))

@@ -30,6 +30,11 @@ namespace PelleTro.ERP.Web.PayOnline
             if (!IsPostBack)
             {
                 Md5tenPay md5Tenpay = new Md5tenPay();//具体阅读相关变量
+                md5Tenpay.Key = Query.GetKey(Request.QueryString["sp_billno"]);
+                if (!md5Tenpay.GetPayValueFromUrl(Request.QueryString, out string errmsg) || md5Tenpay.PayResult != 0)
+                {
+                    return;
+                }
 
 
                 //临时订单==>>正式订单
