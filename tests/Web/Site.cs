@@ -42,6 +42,7 @@ namespace PelleTro.Tests.Web
         public void Dispose()
         {
             Repo.Site(environment, "stop");
+            Directory.Delete(Path.GetDirectoryName(Root), true);
         }
 
         /// <summary>The site's own database, for setting up data and reading the result of a job.</summary>
