@@ -39,9 +39,10 @@ namespace PelleTro.ERP.Web.admin
                 DbFactory factory = new DbFactory();
                 IDb dbo = factory.DriverDb();
                 dbo.Open();
-                DataRow dr = dbo.TopRow("ManagerName,PenName,AddTime,UpTime,LoginTime,LastLoginTime,LoginIP,LastLoginIP,LoginCount", "manager", string.Format("ManagerName='{0}'", managerName.Replace("'", "''")), "");
+                DataRow dr = dbo.TopRow("ManagerId,ManagerName,PenName,AddTime,UpTime,LoginTime,LastLoginTime,LoginIP,LastLoginIP,LoginCount", "manager", string.Format("ManagerName='{0}'", managerName.Replace("'", "''")), "");
                 dbo.Close();
                 ManagerName.Text = (string)dr["ManagerName"];
+                AdministratorsInfo.NavigateUrl = "AdministratorsInfo.aspx?ManagerId=" + (string)dr["ManagerId"];
                 LoginCount.Text = (string)dr["LoginCount"];
                 AddTime.Text = (string)dr["AddTime"];
                 UpTime.Text = (string)dr["UpTime"];

@@ -40,7 +40,7 @@ namespace PelleTro.ERP.Web.admin
             //数据源
             XmlProvider doc = new XmlProvider(strRegisterSrc);
             // The language value is put straight into the XPath inside single quotes.
-            DataRow dr = doc.ReadNode(string.Format("descendant::MemberAgreement[Language='{0}']", strLanguage));
+            DataRow dr = doc.ReadNode(string.Format("descendant::Regist[Language='{0}']", strLanguage));
             if (dr != null)///防止初始状态无数据读取出现异常
             {
                 AgreementContent.Value =(string)dr["AgreementContent"];
