@@ -173,6 +173,10 @@ CREATE TABLE pic (
     SiteLanguage    INT           NOT NULL,
     KeyWords        NTEXT         NOT NULL DEFAULT ''
 );
+-- the .mdb's enforced pic→picClass relationship: a class that still holds pictures can't be deleted
+CREATE TRIGGER picClass_holds_pics BEFORE DELETE ON picClass
+WHEN EXISTS (SELECT 1 FROM pic WHERE PicClassId = OLD.PicClassId)
+BEGIN SELECT RAISE(ABORT, 'the class still holds pictures'); END;
 
 CREATE TABLE ProductConfig (
     ProductConfigId INTEGER PRIMARY KEY AUTOINCREMENT,

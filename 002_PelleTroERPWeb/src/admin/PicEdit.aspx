@@ -1,0 +1,29 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="PelleTro.ERP.Web.admin.PicEdit" MasterPageFile="~/admin/main.Master" %>
+<%@ Register TagPrefix="uc1" TagName="ContentChannel" Src="~/admin/ContentChannel.ascx" %>
+<asp:Content ID="Content1" ContentPlaceHolderID="LeftMenu" runat="server">
+  <uc1:ContentChannel ID="ContentChannel" runat="server" />
+</asp:Content>
+<asp:Content ID="Content2" ContentPlaceHolderID="MidContent" runat="server">
+  <h2>编辑图文：<asp:Label ID="MenuName" runat="server" /></h2>
+  <p><asp:HyperLink ID="PicLink" runat="server" Text="添加图文" /> | <a href="PicList.aspx">图文列表</a> | <a href="PicClass.aspx">分类管理</a></p>
+  <asp:Label ID="Msg" runat="server" />
+  <table>
+    <tr><td>编号：</td><td><asp:Label ID="ShowPicId" runat="server" /></td></tr>
+    <tr><td>分类：</td><td><asp:DropDownList ID="PicClassIdList" runat="server" /></td></tr>
+    <tr><td>标题：</td><td><asp:TextBox ID="PicTitle" runat="server" MaxLength="50" />
+      <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="PicTitle" ErrorMessage="请输入标题" Display="Dynamic" /></td></tr>
+    <tr><td>小图：</td><td><asp:HyperLink ID="PicSmallHyperLink" runat="server" Text="当前小图" Target="_blank" />
+      更换：<asp:FileUpload ID="PicSmall" runat="server" />
+      <asp:CustomValidator ID="PicSmallCustomValidator" runat="server" ControlToValidate="PicSmall" OnServerValidate="PicSmallCustomValidator_ServerValidate" Display="Dynamic" /></td></tr>
+    <tr><td>大图：</td><td><asp:HyperLink ID="PicBigHyperLink" runat="server" Text="当前大图" Target="_blank" />
+      更换：<asp:FileUpload ID="PicBig" runat="server" />
+      <asp:CustomValidator ID="PicBigCustomValidator" runat="server" ControlToValidate="PicBig" OnServerValidate="PicBigCustomValidator_ServerValidate" Display="Dynamic" /></td></tr>
+    <tr><td>添加时间：</td><td><asp:TextBox ID="AddTime" runat="server" />
+      <asp:RequiredFieldValidator ID="RequiredFieldValidator3" runat="server" ControlToValidate="AddTime" ErrorMessage="请输入时间" Display="Dynamic" />
+      <asp:CustomValidator ID="CustomValidator1" runat="server" ControlToValidate="AddTime" OnServerValidate="CustomValidator1_ServerValidate" ErrorMessage="时间格式错误" Display="Dynamic" /></td></tr>
+    <tr><td>简介：</td><td><asp:TextBox ID="PicShortContent" runat="server" TextMode="MultiLine" Rows="4" Columns="60" /></td></tr>
+    <tr><td>关键字：</td><td><asp:TextBox ID="tb_KeyWords" runat="server" Columns="60" /></td></tr>
+    <tr><td>内容：</td><td><FCKeditorV2:FCKeditor ID="PicContent" runat="server" /></td></tr>
+    <tr><td></td><td><asp:Button ID="Edit" runat="server" Text="保存" OnClick="Edit_Click" /></td></tr>
+  </table>
+</asp:Content>
