@@ -71,6 +71,7 @@ namespace PelleTro.Tests.Web
         {
             int menu = EnterChannel("pic13add");
             Page form = admin.Get("admin/Pic.aspx?menuId=" + menu);
+            Assert.Contains("enctype=\"multipart/form-data\"", form.Html);
             byte[] small = UploadChannels.Image(ImageFormat.Png, Color.Red);
             byte[] big = UploadChannels.Image(ImageFormat.Gif, Color.Blue);
 

@@ -135,12 +135,14 @@ namespace PelleTro.Tests.Web
 
             Page form = admin.Get("admin/ProductEdit.aspx?ProductId=" + product);
             Assert.Contains("value=\"红色\"", form.Html);
-            Page saved = admin.PostFiles(form, "Edit", UploadChannels.Files(), "ProductName", "布艺沙发", "Price", "88", "Attribute0", "灰色");
+            string shortContent = "三人座布艺沙发，可拆洗，适合客厅与办公室休息区使用，颜色可选灰色或米色";
+            Page saved = admin.PostFiles(form, "Edit", UploadChannels.Files(), "ProductName", "布艺沙发", "Price", "88", "Attribute0", "灰色", "ProductShortContent", shortContent);
             Assert.Contains("产品更新成功", saved.Html);
             DataRow row = site.Query("SELECT * FROM product WHERE ProductId=?", product).Rows[0];
             Assert.Equal("布艺沙发", row["ProductName"]);
             Assert.Equal(88m, Convert.ToDecimal(row["Price"]));
             Assert.Equal("灰色", row["Attribute0"]);
+            Assert.Equal(shortContent, row["ProductShortContent"]);
             Assert.Equal("~/upload/old/b.png", row["PicPathBig"]);
 
             admin.PostFiles(saved, "Edit", UploadChannels.Files("PicSmall", "s13.gif", UploadChannels.Image(ImageFormat.Gif, Color.Green)));

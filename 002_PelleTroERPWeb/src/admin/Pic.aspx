@@ -9,7 +9,7 @@
   <asp:Label ID="Msg" runat="server" CssClass="msg" />
   <table>
     <tr><td>分类：</td><td><asp:DropDownList ID="PicClassIdList" runat="server" /></td></tr>
-    <tr><td>标题：</td><td><asp:TextBox ID="PicTitle" runat="server" MaxLength="50" />
+    <tr><td>标题：</td><td><asp:TextBox ID="PicTitle" runat="server" MaxLength="32" />
       <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="PicTitle" ErrorMessage="请输入标题" Display="Dynamic" /></td></tr>
     <tr><td>小图：</td><td><asp:FileUpload ID="PicSmall" runat="server" />
       <asp:CustomValidator ID="PicSmallCustomValidator" runat="server" OnServerValidate="PicSmallCustomValidator_ServerValidate" Display="Dynamic" /></td></tr>

@@ -208,8 +208,8 @@ namespace PelleTro.ERP.Web.admin
         }
 
         /// <summary>
-        /// The small image must be present and carry one of the listed extensions; with no file the
-        /// validator fails, so every save needs a small image.
+        /// The markup validates PicSmall with this, so it runs only when a new file comes (the old image
+        /// is kept otherwise); the file must carry one of the listed extensions.
         /// </summary>
         protected void PicSmallCustomValidator_ServerValidate(object source, ServerValidateEventArgs args)
         {
@@ -228,8 +228,7 @@ namespace PelleTro.ERP.Web.admin
         }
 
         /// <summary>
-        /// Same rule as the small image: a big image must be uploaded with an allowed extension on
-        /// every save.
+        /// Same rule as the small image, for a new big image.
         /// </summary>
         protected void PicBigCustomValidator_ServerValidate(object source, ServerValidateEventArgs args)
         {

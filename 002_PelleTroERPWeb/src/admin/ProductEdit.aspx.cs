@@ -168,7 +168,7 @@ namespace PelleTro.ERP.Web.admin
         {"ProductName",ProductName.Text,"NVarChar","32"},  
         {"ProductNumber",ProductNumber.Text,"NVarChar","32"},  
         {"price",Price.Text,"money","0"}, 
-	{"ProductShortContent",ProductShortContent.Text.ToString(),"NVarChar","32"}, 
+	{"ProductShortContent",ProductShortContent.Text.ToString(),"NVarChar","200"}, 
         {"AddTime",AddTime.Text.ToString(),"DateTime","0"}, 
         {"ProductClassId",ProductClassIdList.SelectedValue.ToString(),"int","0"}, 
         {"ProductContent",ProductContent.Value.ToString(),"NText","0"},
