@@ -40,6 +40,10 @@ start_site() {
     dotnet build "$ROOT/PelleTro.sln" -nologo -v q
   fi
   ensure_db "$SITE_ROOT/App_Data/PelleTro.db"
+  if [ "$(curl -s -o /dev/null -w '%{http_code}' "http://127.0.0.1:$PORT/" || true)" != 000 ]; then
+    echo "port $PORT is already in use" >&2
+    return 1
+  fi
   mkdir -p "$RUN/tmp"
   rm -f "$RUN/fastcgi.sock"
   cat > "$RUN/nginx.conf" <<CONF
