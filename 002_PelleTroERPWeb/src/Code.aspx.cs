@@ -22,6 +22,7 @@ namespace PelleTro.ERP.Web
             {
                 string VNum = RndNum(4);
                 Session["fontcode"] = VNum;
+                Session[Website.CodeString] = System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(VNum, "md5");
                 ValidateCode(VNum);
             }
             else

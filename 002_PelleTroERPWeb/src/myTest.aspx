@@ -4,6 +4,7 @@
 <%@ Register TagPrefix="uc" TagName="NewsAllTopModule" Src="~/Controls/NewsAllTopModule.ascx" %>
 <%@ Register TagPrefix="uc" TagName="HotNewsModule" Src="~/Controls/HotNewsModule.ascx" %>
 <%@ Register TagPrefix="uc" TagName="ArticleHeadModule" Src="~/Controls/ArticleHeadModule.ascx" %>
+<%@ Register TagPrefix="uc" TagName="GroupMemberLogin" Src="~/Controls/GroupMemberLogin.ascx" %>
 <!DOCTYPE html>
 <html>
 <head runat="server">
@@ -22,6 +23,8 @@
   <uc:HotNewsModule ID="HotNewsModule1" runat="server" ClassId="8001" ShowType="month" RowNum="5" TitleLength="20" />
   <h3>ArticleHeadModule</h3>
   <uc:ArticleHeadModule ID="ArticleHeadModule1" runat="server" ClassId="8001" RowNum="3" TitleLength="20" ContentLength="30" />
+  <h3>GroupMemberLogin</h3>
+  <uc:GroupMemberLogin ID="GroupMemberLogin1" runat="server" />
 </form>
 </body>
 </html>

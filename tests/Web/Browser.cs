@@ -105,6 +105,11 @@ namespace PelleTro.Tests.Web
             root = new Uri(site.Url);
         }
 
+        public CookieCollection Cookies
+        {
+            get { return cookies.GetCookies(root); }
+        }
+
         public Page Get(string path)
         {
             return Send(new Uri(root, path), null, null);

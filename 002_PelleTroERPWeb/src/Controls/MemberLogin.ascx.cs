@@ -16,6 +16,10 @@ namespace PelleTro.ERP.Web.Controls
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (IsPostBack)
+            {
+                return;
+            }
             //验证码
             byte[] _randomBytes = new byte[4];
             using (System.Security.Cryptography.RNGCryptoServiceProvider _rng = new System.Security.Cryptography.RNGCryptoServiceProvider())
@@ -121,7 +125,7 @@ namespace PelleTro.ERP.Web.Controls
 
                     }
                     catch { }
-                    Response.Redirect(VirtualPathUtility.ToAbsolute("~/") + "Index" + Website.GetPostfixName());
+                    Response.Redirect(VirtualPathUtility.ToAbsolute("~/") + (Website.IsURLRewriter() ? "Index" + Website.GetPostfixName() : "Index.aspx"));
 
                 }
             }
