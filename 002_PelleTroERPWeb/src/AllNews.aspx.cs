@@ -152,7 +152,7 @@ namespace PelleTro.ERP.Web
                     }
                     for (int i = 0; i < count; i++)
                     {
-                        TreeView2.Nodes.Add(tn.ChildNodes[0].ChildNodes[0]);
+                        TreeView2.Nodes.Add(tn.ChildNodes[0].ChildNodes[i]);
                     }
                     //主页连接
                     string fullUrl;

@@ -89,7 +89,7 @@ namespace PelleTro.ERP.Web
                 //**********************做权限判断*****************************//对应ProductClassId
                 int pClassId = Convert.ToInt32(Session["ProductID"]);
                 DataRow DrProductClass = db.TopRow("FileName", "productClass", string.Format("ProductClassId={0}", pClassId), "");
-                FileName = DrProductClass["FileName"].ToString();
+                FileName = DrProductClass == null ? "" : DrProductClass["FileName"].ToString();
 
                 DataRow DrLimitGroup = db.TopRow("LimitGruop", "menu", string.Format("FileName='{0}'", FileName.ToString()), "");
                 db.Close();
@@ -177,7 +177,7 @@ namespace PelleTro.ERP.Web
                     }
                     for (int i = 0; i < childNodesCount; i++)
                     {
-                        TreeView2.Nodes.Add(treeNodeMenu.ChildNodes[0].ChildNodes[0]);
+                        TreeView2.Nodes.Add(treeNodeMenu.ChildNodes[0].ChildNodes[i]);
                     }
 
 

@@ -104,6 +104,7 @@ namespace PelleTro.ERP.Web
                     this.Page.Title = string.Format("{0} - {1}",(string)drArticleClass["ClassName"],Website.GetHtmlValue("WebsiteTitle"));
 
                     articleListTitle=(string)drArticleClass["ClassName"];
+                    Session["NewsID"] = drArticleClass["ArticleClassId"];
 
                     DataTable dtArticleClass = db.DataTable("ClassName,FileName,ParentId,ArticleClassId", "articleClass", string.Format("MenuId={0}", (string)drArticleClass["MenuId"]), "OrderId ASC");
                     //产生树状结构的文章栏目
@@ -120,7 +121,7 @@ namespace PelleTro.ERP.Web
                     }
                     for (int i = 0; i < count; i++)
                         {
-                        TreeView2.Nodes.Add(tn.ChildNodes[0].ChildNodes[0]);
+                        TreeView2.Nodes.Add(tn.ChildNodes[0].ChildNodes[i]);
                     }
                     //生成首页连接
                     string IndexPagelink;

@@ -119,7 +119,7 @@ namespace PelleTro.ERP.Web
 					}
 					for(int j=0;j<i;j++)
 					{
-						TreeView2.Nodes.Add(startingNode.ChildNodes[0].ChildNodes[0]);
+						TreeView2.Nodes.Add(startingNode.ChildNodes[0].ChildNodes[j]);
 					}
 
 					//SiteMapPath处理

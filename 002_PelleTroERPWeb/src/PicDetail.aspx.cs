@@ -125,7 +125,7 @@ namespace PelleTro.ERP.Web
                     if (j < 1) { this.ClassList.Visible = false; }
                     for (int i = 0; i < j; i++)//一级栏目
                     {
-                        TreeView2.Nodes.Add(tnode.ChildNodes[0].ChildNodes[0]);
+                        TreeView2.Nodes.Add(tnode.ChildNodes[0].ChildNodes[i]);
                     }
        
                     //注入当前位置导航

@@ -158,7 +158,7 @@ namespace PelleTro.ERP.Web
                     }
                     for (int i = 0; i < child_Cnt; i++)
                     {
-                        TreeView2.Nodes.Add(tn.ChildNodes[0].ChildNodes[0]);
+                        TreeView2.Nodes.Add(tn.ChildNodes[0].ChildNodes[i]);
                     }
                     //面包屑
                     string indexUrl;

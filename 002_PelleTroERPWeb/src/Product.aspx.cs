@@ -161,6 +161,7 @@ namespace PelleTro.ERP.Web
                 {
                     this.Page.Title = string.Format("{0} - {1}", (string)thisMenuRow["ClassName"], Website.GetHtmlValue("WebsiteTitle"));
                     productListTitle = (string)thisMenuRow["ClassName"];
+                    Session["ProductID"] = thisMenuRow["ProductClassId"];
                     this.PageMainContentTitle.Text = productListTitle;
 
                     DataTable productClassDataTabel = mydb.DataTable("ClassName,FileName,ParentId,ProductClassId,DeleteClass", "productClass", string.Format("MenuId={0} AND DeleteClass={1} ", (string)thisMenuRow["MenuId"], 0), "OrderId ASC");
@@ -178,7 +179,7 @@ namespace PelleTro.ERP.Web
                     }
                     for (int i = 0; i < prarentNodeCount; i++)
                     {
-                        this.TreeView2.Nodes.Add(SideMenuTreeNode.ChildNodes[0].ChildNodes[0]);
+                        this.TreeView2.Nodes.Add(SideMenuTreeNode.ChildNodes[0].ChildNodes[i]);
                     }
 
                     //绑定路径导航

@@ -195,7 +195,7 @@ namespace PelleTro.ERP.Web
 
                     for (int i = 0; i < _count; i++)
                     {
-                        TreeView2.Nodes.Add(_node.ChildNodes[0].ChildNodes[0]);
+                        TreeView2.Nodes.Add(_node.ChildNodes[0].ChildNodes[i]);
                     }
 
 

@@ -16,7 +16,7 @@ namespace System.Data.OleDb
 		private static readonly Regex DateDiff = new Regex(
 			@"datediff\(\s*'d'\s*,\s*([^,()]+?)\s*,\s*([^,()]+?)\s*\)", RegexOptions.IgnoreCase);
 		private static readonly Regex DeleteColumn = new Regex(
-			@"(?<![\w\[])Delete(?![\w\]])(?!\s+from\b)", RegexOptions.IgnoreCase);
+			@"(?<![\w\[])Delete(?![\w\]])(?!\s+from\b)|(?<=,\s*)Delete(?=\s+from\b)", RegexOptions.IgnoreCase);
 		private static readonly Regex NumberThenWord = new Regex(@"\b(\d+)(AND|OR)\b", RegexOptions.IgnoreCase);
 		private static readonly Regex Parameter = new Regex(@"@\w+|\?");
 

@@ -1,0 +1,35 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="PelleTro.ERP.Web.Product" MasterPageFile="~/Master/Default/Page.master" %>
+<%@ Register TagPrefix="uc" TagName="MemberLogin" Src="~/Controls/MemberLogin.ascx" %>
+<asp:Content ID="SideContent" ContentPlaceHolderID="Side" runat="server">
+  <h3><asp:Label ID="SideMenuTitle" runat="server" /></h3>
+  <div id="ClassList" runat="server"><asp:TreeView ID="TreeView2" runat="server" /></div>
+  <div class="cart">
+    <asp:Label ID="GoodsCountLabel" runat="server" Text="<%$ Resources:GoodsCountLabel.Text %>" /><asp:Label ID="GoodsCount" runat="server" /><asp:Label ID="GoodsCountUnit" runat="server" Text="<%$ Resources:GoodsCountUnit.Text %>" /><br />
+    <asp:Label ID="GrossLabel" runat="server" Text="<%$ Resources:GrossLabel.Text %>" /><asp:Label ID="Gross" runat="server" /><br />
+    <asp:Button ID="ShowCartBt" runat="server" UseSubmitBehavior="false" Text="<%$ Resources:ShowCartBt.Text %>" />
+  </div>
+</asp:Content>
+<asp:Content ID="MainContent" ContentPlaceHolderID="Main" runat="server">
+  <div class="siteMapPath"><asp:Literal ID="SiteMapPath" runat="server" /></div>
+  <asp:Panel ID="NoLoginPanel" runat="server" Visible="false"><asp:Label ID="PlealseLogin" runat="server" /><uc:MemberLogin ID="MemberLogin1" runat="server" /></asp:Panel>
+  <asp:HiddenField ID="hidden" runat="server" />
+  <asp:Panel ID="LoginPanel" runat="server">
+    <h2><asp:Literal ID="PageMainContentTitle" runat="server" /></h2>
+    <table class="productList">
+    <% if (productListDataTable != null) { for (int i = 0; i < productListDataTable.Rows.Count; i++) { System.Data.DataRow row = productListDataTable.Rows[i]; %>
+      <%= i % _columnsNum == 0 ? "<tr>" : "" %>
+      <td style="width:<%= ColSpanCount %>%">
+        <a href="<%= ResolveUrl("~/ProductDetail.aspx?Id=" + row["ProductId"] + "&FileName=" + row["FileName"] + "&Language=" + PelleTro.ERP.WebsiteData.Website.GetLanguage()) %>">
+          <img src="<%= ResolveUrl((string)row["PicPathSmall"]) %>" width="<%= _width %>" height="<%= _height %>" alt="<%= row["ProductName"] %>" /><br />
+          <%= PelleTro.ERP.WebsiteData.Strings.CutLenStr((string)row["ProductName"], _titleLength) %></a>
+        <div class="productNumber"><asp:Label ID="ProductNumberLabel" runat="server" Text="<%$ Resources:ProductNumberLabel.Text %>" /><%= row["ProductNumber"] %></div>
+        <% if (_isshowprice) { %><div class="price"><%= _moneyUnit + Convert.ToDecimal(row["Price"]).ToString("0.00") %></div><% } %>
+        <div class="shortContent"><%= PelleTro.ERP.WebsiteData.Strings.CutLenStr((string)row["ProductShortContent"], _shortContentLength) %></div>
+        <% if (_isshowbuybutton) { %><input type="button" value="<%= GetLocalResourceObject("Buy.Text") %>" onclick="CartOpen(<%= row["ProductId"] %>,<%= PelleTro.ERP.WebsiteData.Website.GetLanguage() %>)" /><% } %>
+      </td>
+      <%= i % _columnsNum == _columnsNum - 1 || i == productListDataTable.Rows.Count - 1 ? "</tr>" : "" %>
+    <% } } %>
+    </table>
+    <webdiyer:AspNetPager ID="ProductListPager" runat="server" UrlPaging="true" OnPageChanged="ProductListPager_PageChanged" OnPageChanging="ProductListPager_PageChanging" />
+  </asp:Panel>
+</asp:Content>
