@@ -55,6 +55,7 @@ namespace PelleTro.Tests.Web
             Page first = visitor.Get("News.aspx?FileName=i7news&Language=1");
 
             Assert.Contains("<a href=\"Index.aspx?Language=1\" >首页</a>&gt;<a href=\"/News.aspx?FileName=i7news&Language=1\">新闻中心</a>", first.Html);
+            Assert.Contains("<span id=\"ctl00_Side_SideMenuTitle\">新闻中心</span>", first.Html);
             Assert.Contains("href=\"/News.aspx?FileName=i7newscorp&amp;Language=1\">公司动态</a>", first.Html);
             Assert.Contains("href=\"/News.aspx?FileName=i7newstrade&amp;Language=1\">行业资讯</a>", first.Html);
             string[] titles = Channels.Titles(first, "NewsDetail.aspx");
