@@ -11,6 +11,8 @@
 <%@ Register TagPrefix="uc" TagName="Timer" Src="~/Controls/Timer.ascx" %>
 <%@ Register TagPrefix="uc" TagName="GetDiscuzRotatePic" Src="~/Controls/GetDiscuzRotatePic.ascx" %>
 <%@ Register TagPrefix="uc" TagName="OperatFriendLink" Src="~/OperatFriendLink.ascx" %>
+<%@ Register TagPrefix="uc" TagName="MenuMap" Src="~/Controls/MenuMap.ascx" %>
+<%@ Register TagPrefix="uc" TagName="WebSiteSearch" Src="~/Controls/WebSiteSearch.ascx" %>
 <!DOCTYPE html>
 <html>
 <head runat="server">
@@ -38,6 +40,9 @@
   <uc:Timer ID="Timer1" runat="server" />
   <uc:GetDiscuzRotatePic ID="GetDiscuzRotatePic1" runat="server" />
   <uc:MemberLogin ID="MemberLogin1" runat="server" />
+  <uc:MenuMap ID="MenuMap1" runat="server" />
+  <uc:WebSiteSearch ID="WebSiteSearch1" runat="server" />
+  <uc:WebSiteSearch ID="WebSiteSearch2" runat="server" />
 </form>
 </body>
 </html>
