@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -119,6 +120,7 @@ namespace PelleTro.Tests.Web
                 object article = site.Scalar("SELECT ArticleId FROM article WHERE Title=? AND PreviousPage=0", title);
                 Assert.Contains("NewsDetail.aspx?Id=" + article + "&FileName=charticle12", home.Html);
             }
+            Assert.Equal(new[] { "多页文章12", "单页文章12" }.OrderBy(t => t), Channels.Titles(new Browser(site).Get("News.aspx?FileName=charticle12&Language=1"), "NewsDetail.aspx").OrderBy(t => t));
         }
 
         [Fact]
@@ -185,6 +187,7 @@ namespace PelleTro.Tests.Web
             Page page = admin.Get("admin/Page.aspx?menuId=" + id);
             Assert.Contains("内容添加成功！", admin.Post(page, "UpDate", "EditorControl1", "<p>公司简介12</p>").Html);
             Assert.Equal("<p>公司简介12</p>", site.Scalar("SELECT PageContent FROM singlePage WHERE MenuId=? AND ParentId=0", id));
+            Assert.Contains("<p>公司简介12</p>", new Browser(site).Get("SinglePage.aspx?FileName=chabout12&Language=1").Html);
         }
 
         [Fact]

@@ -153,9 +153,8 @@ namespace PelleTro.Tests.Web
             Assert.Contains("MemberLogin1$LoginBt", locked.Html);
             Assert.Empty(Channels.Titles(locked, "NewsDetail.aspx"));
 
-            Page home = member.Get("Index.aspx?Language=1");
-            Assert.Contains("i7gold", member.Post(home, "LoginBt", "MemberName", "i7gold", "Password", "i7secret").Html);
-            Assert.Equal(new[] { "会员文章" }, Channels.Titles(member.Get("News.aspx?FileName=i7vip&Language=1"), "NewsDetail.aspx"));
+            Page opened = member.Post(locked, "MemberLogin1$LoginBt", "MemberLogin1$MemberName", "i7gold", "MemberLogin1$Password", "i7secret");
+            Assert.Equal(new[] { "会员文章" }, Channels.Titles(opened, "NewsDetail.aspx"));
 
             Page limit = member.Get("News.aspx?FileName=i7vipsilver&Language=1");
             Assert.Equal("/Limit.aspx", limit.Url.AbsolutePath);

@@ -95,6 +95,9 @@ namespace PelleTro.Tests.Web
             Assert.Contains("<img src='" + smallPath.Substring(1) + "'", home.Html);
             Assert.Contains("alt='厂房'", home.Html);
             Assert.Equal(small, new Browser(site).GetBytes(smallPath.Substring(2)));
+            Page detail = new Browser(site).Get("PicDetail.aspx?Id=" + row["PicId"] + "&FileName=pic13add&Language=1");
+            Assert.Contains("<p>厂房内景</p>", detail.Html);
+            Assert.Contains(((string)row["PicPathBig"]).Substring(2), detail.Html);
         }
 
         [Fact]

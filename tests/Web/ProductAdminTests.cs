@@ -106,6 +106,10 @@ namespace PelleTro.Tests.Web
             Page home = new Browser(site).Get("Index.aspx");
             Assert.Contains("<img src='" + smallPath.Substring(1) + "'", home.Html);
             Assert.Contains("￥199.50", home.Html);
+            Page detail = new Browser(site).Get("ProductDetail.aspx?Id=" + row["ProductId"] + "&FileName=prod13add&Language=1");
+            Assert.Contains("颜色", detail.Html);
+            Assert.Contains("白色", detail.Html);
+            Assert.Contains("<p>橡木</p>", detail.Html);
         }
 
         [Fact]

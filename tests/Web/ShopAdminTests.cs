@@ -24,6 +24,8 @@ namespace PelleTro.Tests.Web
                 "ddlInterface", "EXPRESS", "ddlManner", "BUYER_PAY", "DeliveryContent", "三天送到");
             Assert.Contains("运送方式添加成功！", added.Html);
             int id = Convert.ToInt32(site.Scalar("SELECT DeliveryId FROM Delivery WHERE DeliveryName='快递14' AND DeliveryMoney=12.5 AND DInterface='EXPRESS' AND Manner='BUYER_PAY' AND DeliveryIsShow=1 AND SiteLanguage=1"));
+            Browser buyer = Buyer("buyer14a");
+            Assert.Contains("快递14", buyer.Get("OrderForm.aspx?Language=1").Html);
 
             Page edit = admin.Get("admin/DeliveryEdit.aspx?DeliveryId=" + id);
             Assert.Contains("value=\"快递14\"", edit.Html);
@@ -31,6 +33,7 @@ namespace PelleTro.Tests.Web
             Page edited = admin.Post(edit, "UpDate", "DeliveryName", "平邮14", "ddlInterface", "POST", "IsShow", "0");
             Assert.Contains("运送方式更新成功！", edited.Html);
             Assert.Equal("平邮14|POST|0", site.Scalar("SELECT DeliveryName || '|' || DInterface || '|' || DeliveryIsShow FROM Delivery WHERE DeliveryId=?", id));
+            Assert.DoesNotContain("平邮14", buyer.Get("OrderForm.aspx?Language=1").Html);
 
             Page list = admin.Post(edited, "DeliveryListBt");
             Assert.Contains("DeliveryEdit.aspx?DeliveryId=" + id + "\">平邮14</a>", list.Html);
@@ -89,6 +92,9 @@ namespace PelleTro.Tests.Web
             Assert.Contains("已收款[已付款]", order.Html);
             order = admin.Post(order, "Button2");
             Assert.Contains("已发货[已付款]", order.Html);
+            Browser buyer = Buyer("buyer14b");
+            site.Execute("UPDATE orderTable SET MemberId=(SELECT MemberId FROM member WHERE MemberName='buyer14b') WHERE OrderId=?", id);
+            Assert.Contains("已发货", buyer.Get("AssociatorOrder.aspx?Language=1").Html);
             order = admin.Post(order, "Button3");
             Assert.Contains("已归档[已付款]", order.Html);
             Assert.Matches("name=\"[^\"]*Button2\"[^>]*disabled", order.Html);
@@ -112,15 +118,19 @@ namespace PelleTro.Tests.Web
             return number;
         }
 
-        /// <summary>
-        /// The order pages work inside a product channel, whose page (admin/Product.aspx, another issue's) keeps the
-        /// channel in the session; this stand-in keeps one the same way.
-        /// </summary>
+        /// <summary>A new member, logged in through the home page's login box.</summary>
+        private Browser Buyer(string name)
+        {
+            site.Execute("INSERT INTO member (MemberName, Password, SiteLanguage) VALUES (?, ?, 1)", name, PelleTro.ERP.WebsiteData.Function.MD5("pw14"));
+            Browser buyer = new Browser(site);
+            buyer.Post(buyer.Get("Index.aspx?Language=1"), "LoginBt", "MemberName", name, "Password", "pw14");
+            return buyer;
+        }
+
+        /// <summary>The order pages work inside a product channel, which admin/Product.aspx keeps in the session.</summary>
         private void EnterChannel(Browser admin)
         {
-            File.WriteAllText(Path.Combine(site.Root, "admin", "Channel14.aspx"),
-                "<%@ Page Language=\"C#\" %><% Session[\"MenuId\"] = \"14\"; Session[\"MenuName\"] = \"产品14\"; Session[\"FileName\"] = \"product14\"; %>");
-            admin.Get("admin/Channel14.aspx");
+            admin.Get("admin/Product.aspx?menuId=" + UploadChannels.Menu(site, 4, "shop14"));
         }
     }
 }
