@@ -9,7 +9,7 @@
   <asp:GridView ID="OrderList" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" OnPageIndexChanging="OrderList_PageIndexChanging">
     <Columns>
       <asp:TemplateField HeaderText="订单号">
-        <ItemTemplate><a href="OrderFormDetail.aspx?id=<%# Eval("OrderId") %>"><%# Eval("OrderNum") %></a></ItemTemplate>
+        <ItemTemplate><a href="<%# ResolveUrl("~/OrderFormDetail.aspx?id=" + Eval("OrderId")) %>"><%# Eval("OrderNum") %></a></ItemTemplate>
       </asp:TemplateField>
       <asp:TemplateField HeaderText="总金额">
         <ItemTemplate><%# _moneyUnit %><%# Eval("TotalPrices") %></ItemTemplate>

@@ -46,9 +46,9 @@ namespace PelleTro.ERP.Web
                 Page.Title = Website.GetHtmlValue("WebsiteTitle");
                 if (Website.IsURLRewriter())
                 {
-                    url1 = "AllNotice" + Function.GetPostfixName();
-                    url2 = "AllNews" + Function.GetPostfixName();
-                    url3 = "AllProduct"+Function.GetPostfixName();
+                    url1 = VirtualPathUtility.ToAbsolute("~/AllNotice" + Function.GetPostfixName());
+                    url2 = VirtualPathUtility.ToAbsolute("~/AllNews" + Function.GetPostfixName());
+                    url3 = VirtualPathUtility.ToAbsolute("~/AllProduct" + Function.GetPostfixName());
                 }
                 else
                 {

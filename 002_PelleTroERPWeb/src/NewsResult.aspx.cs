@@ -77,7 +77,7 @@ namespace PelleTro.ERP.Web
 
 
                 this.ArticleListPager.EnableUrlRewriting = Website.IsURLRewriter();
-                this.ArticleListPager.UrlRewritePattern = "./2-%Language%-{0}/%FileName%" + Function.GetPostfixName();
+                this.ArticleListPager.UrlRewritePattern = "./2-%Language%-{0}/%FileName%" + Function.GetPostfixName() + "?Content=%Content%";
                 //设置页码显示的总记录数，此值由后台SQL统计出来
                 this.ArticleListPager.RecordCount = 583640;
                 //在这里实现本地化（显示翻译后的文字）

@@ -70,7 +70,7 @@ namespace PelleTro.ERP.Web
                     System.Web.HttpContext.Current.Session["LimitGroup"] = "";
                 }
                 PicListPager.EnableUrlRewriting = Website.IsURLRewriter();
-                PicListPager.UrlRewritePattern = "./3-%Language%-{0}/%FileName%" + Function.GetPostfixName();
+                PicListPager.UrlRewritePattern = "./3-%Language%-{0}/%FileName%" + Function.GetPostfixName() + "?Content=%Content%";
                 PicListPager.RecordCount = 583640;
                 PicListPager.PageIndexOutOfRangeErrorMessage = this.GetGlobalResourceObject("WebResourcesGlobal", "PageIndexOutOfRangeErrorMessage").ToString();
                 PicListPager.InvalidPageIndexErrorMessage = this.GetGlobalResourceObject("WebResourcesGlobal", "InvalidPageIndexErrorMessage").ToString();

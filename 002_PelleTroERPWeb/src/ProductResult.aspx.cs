@@ -95,7 +95,7 @@ namespace PelleTro.ERP.Web
                 }
 
                 ProductListPager.EnableUrlRewriting = Website.IsURLRewriter();
-                ProductListPager.UrlRewritePattern = "./4-%Language%-{0}/%FileName%" + Function.GetPostfixName();
+                ProductListPager.UrlRewritePattern = "./4-%Language%-{0}/%FileName%" + Function.GetPostfixName() + "?Content=%Content%";
                 ProductListPager.RecordCount = 583640;
                 ProductListPager.PageIndexOutOfRangeErrorMessage = this.GetGlobalResourceObject("WebResourcesGlobal", "PageIndexOutOfRangeErrorMessage").ToString();
                 ProductListPager.InvalidPageIndexErrorMessage = this.GetGlobalResourceObject("WebResourcesGlobal", "InvalidPageIndexErrorMessage").ToString();

@@ -2,8 +2,8 @@
 // page links (first, previous, numbers, next, last) for RecordCount, PageSize and the 1-based
 // CurrentPageIndex. With UrlPaging or EnableUrlRewriting the index comes from the query string and
 // the first request raises PageChanging then PageChanged; its links keep the query string and change
-// only the index, or follow UrlRewritePattern ({0} = index, %Name% = query value Name). Otherwise
-// the links post back and raise the same two events.
+// only the index, or follow UrlRewritePattern ({0} = index, %Name% = query value Name) resolved from
+// the page's folder. Otherwise the links post back and raise the same two events.
 namespace Wuqi.Webdiyer
 {
 	using System;
@@ -162,8 +162,8 @@ namespace Wuqi.Webdiyer
 			NameValueCollection query = Page.Request.QueryString;
 			if (EnableUrlRewriting)
 			{
-				return QueryValueName.Replace((UrlRewritePattern ?? "").Replace("{0}", index),
-					match => Uri.EscapeDataString(query[match.Groups[1].Value] ?? ""));
+				return ResolveUrl(QueryValueName.Replace((UrlRewritePattern ?? "").Replace("{0}", index),
+					match => Uri.EscapeDataString(query[match.Groups[1].Value] ?? "")));
 			}
 			if (!UrlPaging)
 			{

@@ -1,7 +1,9 @@
 // Stand-in for the rewriting module of the URL-rewriting library the site was built on. On each
 // request it matches the application-relative path against the <LookFor> patterns of the rules
 // file named by the URLXmlDoc setting and rewrites the request to the rule's <SendTo> (the
-// request's own query string is kept). With no rules file, or one without a postfix, it does nothing.
+// request's own query string is kept). The client path is not rebased, so the page's resolved links
+// and its form's postback address still work from the visitor's (rewritten) address. With no rules
+// file, or one without a postfix, it does nothing.
 namespace URLRewriter
 {
 	using System;
@@ -43,7 +45,7 @@ namespace URLRewriter
 					{
 						sendTo += (sendTo.Contains("?") ? "&" : "?") + query;
 					}
-					context.RewritePath(sendTo);
+					context.RewritePath(sendTo, false);
 					return;
 				}
 			}

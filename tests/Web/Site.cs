@@ -24,7 +24,12 @@ namespace PelleTro.Tests.Web
         public readonly string Url;
         private readonly Dictionary<string, string> environment = new Dictionary<string, string>();
 
-        public Site()
+        public Site() : this(null)
+        {
+        }
+
+        /// <summary>A site whose URLXmlDoc setting names the given rules file (URL rewriting on).</summary>
+        internal Site(string urlXmlDoc)
         {
             string dir = Path.Combine(Path.GetTempPath(), "pelletro-site-" + Guid.NewGuid().ToString("N"));
             Root = Path.Combine(dir, "www");
@@ -32,7 +37,8 @@ namespace PelleTro.Tests.Web
             int port = FreePort();
             Url = "http://127.0.0.1:" + port + "/";
             string config = Path.Combine(Root, "web.config");
-            File.WriteAllText(config, File.ReadAllText(config).Replace("http://127.0.0.1:8080/", Url));
+            File.WriteAllText(config, File.ReadAllText(config).Replace("http://127.0.0.1:8080/", Url)
+                .Replace("key=\"URLXmlDoc\" value=\"\"", "key=\"URLXmlDoc\" value=\"" + urlXmlDoc + "\""));
             environment["SITE_ROOT"] = Root;
             environment["SITE_RUN"] = Path.Combine(dir, "run");
             environment["SITE_PORT"] = port.ToString();
