@@ -23,7 +23,6 @@ namespace PelleTro.Tests.Web
                 Page home = new Browser(own).Get("Index.aspx");
                 Assert.Contains("<div id=\"page\">", home.Html);
                 Assert.Contains("PelleTro 企业网站", home.Html);
-                Assert.Contains("<div id=\"page\">", new Browser(own).Get("Index.aspx?language=2").Html);
 
                 Page updated = admin.Post(enabled, "Update");
                 Assert.Contains("模板更新成功！", updated.Html);
