@@ -5,7 +5,7 @@
 </asp:Content>
 <asp:Content ID="Content2" ContentPlaceHolderID="MidContent" runat="server">
   <h2>产品属性设置：<asp:Label ID="MenuName" runat="server" /></h2>
-  <p><a href="ProductAdd.aspx">添加产品</a> | <a href="ProductList.aspx">产品列表</a> | <a href="ProductClass.aspx">分类管理</a></p>
+  <p><a href="ProductAdd.aspx">添加产品</a> | <a href="ProductList.aspx">产品列表</a> | <a href="ProductClass.aspx">分类管理</a> | <a href="OrderList.aspx">订单管理</a></p>
   <asp:Label ID="Msg" runat="server" CssClass="msg" />
   <asp:HiddenField ID="ProductConfigId" runat="server" />
   <table>

@@ -5,7 +5,7 @@
 </asp:Content>
 <asp:Content ID="Content2" ContentPlaceHolderID="MidContent" runat="server">
   <h2>产品列表：<asp:Label ID="MenuName" runat="server" /></h2>
-  <p><asp:HyperLink ID="ProductLink" runat="server" Text="属性设置" /> | <a href="ProductAdd.aspx">添加产品</a> | <a href="ProductList.aspx">产品列表</a> | <a href="ProductClass.aspx">分类管理</a></p>
+  <p><asp:HyperLink ID="ProductLink" runat="server" Text="属性设置" /> | <a href="ProductAdd.aspx">添加产品</a> | <a href="ProductList.aspx">产品列表</a> | <a href="ProductClass.aspx">分类管理</a> | <a href="OrderList.aspx">订单管理</a></p>
   <asp:Label ID="Msg" runat="server" CssClass="msg" />
   <p>分类：<asp:DropDownList ID="ClassList" runat="server" />
     名称、编号或介绍：<asp:TextBox ID="ProductName" runat="server" />
