@@ -26,9 +26,8 @@ namespace URLRewriter
 		private static void Rewrite(object sender, EventArgs e)
 		{
 			HttpContext context = ((HttpApplication)sender).Context;
-			string urlXmlDoc = WebConfigurationManager.AppSettings["URLXmlDoc"];
-			XmlDocument rules = SearchDir.Load(urlXmlDoc);
-			if (rules == null || SearchDir.GetPostfix(urlXmlDoc) == "")
+			XmlDocument rules = SearchDir.Load(WebConfigurationManager.AppSettings["URLXmlDoc"]);
+			if (SearchDir.Postfix(rules) == "")
 			{
 				return;
 			}

@@ -44,8 +44,12 @@ namespace URLRewriter
 		/// <summary>The postfix (such as ".html") the rules file gives, "" when there is no file or none is set.</summary>
 		public static string GetPostfix(string urlXmlDoc)
 		{
-			XmlDocument doc = Load(urlXmlDoc);
-			XmlNode node = doc == null ? null : doc.SelectSingleNode("/RewriterConfig/Postfix");
+			return Postfix(Load(urlXmlDoc));
+		}
+
+		internal static string Postfix(XmlDocument rules)
+		{
+			XmlNode node = rules == null ? null : rules.SelectSingleNode("/RewriterConfig/Postfix");
 			return node == null ? "" : node.InnerText.Trim();
 		}
 	}
