@@ -130,26 +130,7 @@ namespace PelleTro.Tests.Web
         /// pressing the button whose name ends with the given one (null for none).</summary>
         public Page Post(Page page, string button, params string[] fieldsAndValues)
         {
-            Dictionary<string, string> fields = page.Fields();
-            for (int i = 0; i < fieldsAndValues.Length; i += 2)
-            {
-                string name = page.Name(fieldsAndValues[i]);
-                if (fieldsAndValues[i + 1] == null)
-                {
-                    fields.Remove(name);
-                }
-                else
-                {
-                    fields[name] = fieldsAndValues[i + 1];
-                }
-            }
-            if (button != null)
-            {
-                string name = page.Name(button);
-                Match tag = Regex.Match(page.Html, "<input[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>");
-                Match value = Regex.Match(tag.Value, "value=\"([^\"]*)\"");
-                fields[name] = HttpUtility.HtmlDecode(value.Groups[1].Value);
-            }
+            Dictionary<string, string> fields = Submitted(page, button, fieldsAndValues);
             string body = string.Join("&", fields.Select(f => HttpUtility.UrlEncode(f.Key) + "=" + HttpUtility.UrlEncode(f.Value)));
             return Send(new Uri(page.Action()), Encoding.UTF8.GetBytes(body), "application/x-www-form-urlencoded");
         }
@@ -170,17 +151,7 @@ namespace PelleTro.Tests.Web
         /// <summary>Posts a multipart form (for uploads); files maps field name → (file name, bytes).</summary>
         public Page PostFiles(Page page, string button, Dictionary<string, Tuple<string, byte[]>> files, params string[] fieldsAndValues)
         {
-            Dictionary<string, string> fields = page.Fields();
-            for (int i = 0; i < fieldsAndValues.Length; i += 2)
-            {
-                fields[page.Name(fieldsAndValues[i])] = fieldsAndValues[i + 1];
-            }
-            if (button != null)
-            {
-                string name = page.Name(button);
-                Match tag = Regex.Match(page.Html, "<input[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>");
-                fields[name] = HttpUtility.HtmlDecode(Regex.Match(tag.Value, "value=\"([^\"]*)\"").Groups[1].Value);
-            }
+            Dictionary<string, string> fields = Submitted(page, button, fieldsAndValues);
             string boundary = "----pelletro" + Guid.NewGuid().ToString("N");
             MemoryStream body = new MemoryStream();
             Action<string> write = s => { byte[] b = Encoding.UTF8.GetBytes(s); body.Write(b, 0, b.Length); };
@@ -196,6 +167,31 @@ namespace PelleTro.Tests.Web
             }
             write("--" + boundary + "--\r\n");
             return Send(new Uri(page.Action()), body.ToArray(), "multipart/form-data; boundary=" + boundary);
+        }
+
+        /// <summary>The form's fields with the given ones changed (a null value leaves the field out) and the pressed button.</summary>
+        private static Dictionary<string, string> Submitted(Page page, string button, string[] fieldsAndValues)
+        {
+            Dictionary<string, string> fields = page.Fields();
+            for (int i = 0; i < fieldsAndValues.Length; i += 2)
+            {
+                string name = page.Name(fieldsAndValues[i]);
+                if (fieldsAndValues[i + 1] == null)
+                {
+                    fields.Remove(name);
+                }
+                else
+                {
+                    fields[name] = fieldsAndValues[i + 1];
+                }
+            }
+            if (button != null)
+            {
+                string name = page.Name(button);
+                Match tag = Regex.Match(page.Html, "<input[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>");
+                fields[name] = HttpUtility.HtmlDecode(Regex.Match(tag.Value, "value=\"([^\"]*)\"").Groups[1].Value);
+            }
+            return fields;
         }
 
         private HttpWebRequest Request(Uri url)

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using Xunit;
 
 namespace PelleTro.Tests.Web
@@ -138,7 +136,7 @@ namespace PelleTro.Tests.Web
         {
             int gold = site.Execute("INSERT INTO MemberGroup (GroupName, SiteLanguage) VALUES ('i7金牌会员', 1)");
             int silver = site.Execute("INSERT INTO MemberGroup (GroupName, SiteLanguage) VALUES ('i7银牌会员', 1)");
-            string password = BitConverter.ToString(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes("i7secret"))).Replace("-", "");
+            string password = PelleTro.ERP.WebsiteData.Function.MD5("i7secret");
             site.Execute("INSERT INTO member (MemberName, Password, SiteLanguage, MemberGroup) VALUES ('i7gold', ?, 1, ?)", password, gold);
             foreach (var channel in new[] { Tuple.Create("i7vip", gold), Tuple.Create("i7vipsilver", silver) })
             {

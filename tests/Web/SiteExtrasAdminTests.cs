@@ -114,7 +114,7 @@ namespace PelleTro.Tests.Web
             Page added = admin.Post(admin.Get("admin/MemberAdd.aspx"), "Add", "MemberName", "会员14", "Password", "secret14", "pwd", "secret14",
                 "FullName", "李四", "Sex", "false", "Email", "m14@example.com");
             Assert.EndsWith("admin/MemberAdd.aspx", added.Url.AbsolutePath);
-            int id = Convert.ToInt32(site.Scalar("SELECT MemberId FROM member WHERE MemberName='会员14' AND Password=? AND Sex=0 AND FullName='李四'", Md5("secret14")));
+            int id = Convert.ToInt32(site.Scalar("SELECT MemberId FROM member WHERE MemberName='会员14' AND Password=? AND Sex=0 AND FullName='李四'", PelleTro.ERP.WebsiteData.Function.MD5("secret14")));
 
             Page taken = admin.Post(admin.Get("admin/MemberAdd.aspx"), "Add", "MemberName", "会员14", "Password", "other", "pwd", "other");
             Assert.Contains("alert('用户名已经存在！请用更改！')", taken.Html);
@@ -124,7 +124,7 @@ namespace PelleTro.Tests.Web
             Assert.Contains("<option selected=\"selected\" value=\"false\">", edit.Html);
             Page edited = admin.Post(edit, "Edit", "FullName", "李四四", "Tel", "010-14");
             Assert.Contains("会员资料更新成功！", edited.Html);
-            Assert.Equal("李四四|010-14|" + Md5("secret14"), site.Scalar("SELECT FullName || '|' || Tel || '|' || Password FROM member WHERE MemberId=?", id));
+            Assert.Equal("李四四|010-14|" + PelleTro.ERP.WebsiteData.Function.MD5("secret14"), site.Scalar("SELECT FullName || '|' || Tel || '|' || Password FROM member WHERE MemberId=?", id));
 
             Page found = admin.Post(admin.Get("admin/MemberList.aspx"), "Search", "MemberName", "010-14");
             Assert.Contains("MemberEdit.aspx?MemberId=" + id + "\">会员14</a>", found.Html);
@@ -211,14 +211,6 @@ namespace PelleTro.Tests.Web
             admin.PostBack(list, "GridView1", Rows.Command(list, "新品十四", "Delete"));
             Assert.DoesNotContain("新品十四", File.ReadAllText(xml));
             Assert.False(File.Exists(image));
-        }
-
-        private static string Md5(string text)
-        {
-            using (var md5 = System.Security.Cryptography.MD5.Create())
-            {
-                return BitConverter.ToString(md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(text))).Replace("-", "");
-            }
         }
     }
 
