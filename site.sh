@@ -54,6 +54,8 @@ error_log $RUN/nginx.log;
 events {}
 http {
   access_log off;
+  include /etc/nginx/mime.types;
+  charset utf-8;
   client_max_body_size 20m;
   client_body_temp_path $RUN/tmp;
   fastcgi_temp_path $RUN/tmp;

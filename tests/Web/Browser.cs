@@ -15,6 +15,8 @@ namespace PelleTro.Tests.Web
         public Uri Url;
         public string Html;
         public int Status;
+        /// <summary>The Content-Type header, with the character set the browser is told.</summary>
+        public string ContentType;
         /// <summary>Where a redirect points when the browser does not follow redirects.</summary>
         public string Location;
 
@@ -228,7 +230,7 @@ namespace PelleTro.Tests.Web
             using (response)
             using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
             {
-                return new Page { Url = response.ResponseUri, Html = reader.ReadToEnd(), Status = (int)response.StatusCode, Location = response.Headers["Location"] };
+                return new Page { Url = response.ResponseUri, Html = reader.ReadToEnd(), Status = (int)response.StatusCode, ContentType = response.ContentType, Location = response.Headers["Location"] };
             }
         }
     }

@@ -27,6 +27,7 @@ namespace PelleTro.Tests.Web
             Page home = new Browser(site).Get("Index.aspx");
 
             Assert.Equal(200, home.Status);
+            Assert.Equal("text/html; charset=utf-8", home.ContentType);
             Assert.Contains("<title>\n\tPelleTro 企业网站\n</title>", home.Html.Replace("\r", ""));
             Assert.Contains("News.aspx?FileName=homenews&Language=1\" Target=\"_self\">公司新闻</a>", home.Html);
             Assert.Contains("新品发布会", home.Html);
