@@ -165,6 +165,9 @@ namespace PelleTro.ERP.Web
                 ""
             );
 
+            // 订购商品的价格
+            DataTable goods = db.DataTable("ProductId,Price", "ProductList", String.Format("ProductId IN({0}) ", CartObj.IdList()), "");
+
             db.Close();//    关闭连接
 
             if (dr == null)
@@ -177,7 +180,11 @@ namespace PelleTro.ERP.Web
             // 修改应付价格
             DeliveryMoney.Text = _moneyUnit + deliveryMoneyvalue;
 
-            float gross = Convert.ToSingle(CartObj.GetGross()) + Convert.ToSingle(deliveryMoneyvalue);
+            float gross = Convert.ToSingle(deliveryMoneyvalue);
+            foreach (DataRow row in goods.Rows)
+            {
+                gross += CartObj.GetGoodsNum(row["ProductId"].ToString()) * Convert.ToSingle(row["Price"]);
+            }
 
             CartObj.SetGross(gross);
 

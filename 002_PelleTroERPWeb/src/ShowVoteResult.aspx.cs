@@ -56,9 +56,9 @@ namespace PelleTro.ERP.Web
             for (int i = 0; i < valStr.Length; i++)
             {
                 // With votes 3 and 1 the total is 4, giving 75.0 and 25.0. A zero total shows 0
-                // for every option. The ".0" format drops the leading zero, so 0.5 prints as ".5".
+                // for every option.
                 float persent = countVal == 0 ? 0f : (float)valueList[i] * 100 / countVal;
-                VoteListBuilder.AppendFormat("<li>{0}<span>[{1}{3};{2}%]</span></li>\n", labeStr[i], valueList[i].ToString() , persent.ToString(".0"),"票");
+                VoteListBuilder.AppendFormat("<li>{0}<span>[{1}{3};{2}%]</span></li>\n", labeStr[i], valueList[i].ToString() , persent.ToString("0.0"),"票");
             }
 
             ShowVoteList.Text = string.Format("<ul>\n{0}</ul>\n", VoteListBuilder.ToString());

@@ -127,9 +127,7 @@ namespace PelleTro.ERP.Web
             }
            
             SiteMapPath.Text = string.Format("<a href=\"{0}\" >{1}</a>&gt;{2}", jumppath, GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), " " + GetGlobalResourceObject("WebResourcesGlobal", "NoticeText").ToString() + " ");
-            // The count covers notices of every language, while the page rows are filtered by
-            // SiteLanguage, so the page count can be higher than the rows shown.
-            NoticeListPager.RecordCount = myIDb.Scalar("count(NoticeId)", "Notice", "1=1");
+            NoticeListPager.RecordCount = myIDb.Scalar("count(NoticeId)", "Notice", "SiteLanguage=" + Website.GetLanguage());
 
             // With no rows on this page the pager is hidden.
             if (myNoticeList.Rows.Count == 0)

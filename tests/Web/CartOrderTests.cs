@@ -60,6 +60,7 @@ namespace PelleTro.Tests.Web
         {
             int tv = Product("订单电视10", 100m);
             int delivery = site.Execute("INSERT INTO Delivery (DeliveryName, DeliveryMoney, SiteLanguage) VALUES ('订单快递10', 12, 1)");
+            int post = site.Execute("INSERT INTO Delivery (DeliveryName, DeliveryMoney, SiteLanguage) VALUES ('订单平邮10', 5, 1)");
             int payment = site.Execute("INSERT INTO Payment (PaymentName, SiteLanguage, UserName, PInterface) VALUES ('订单PayPal10', 1, 'shop10@example.com', 5)");
             int member = site.Execute("INSERT INTO member (MemberName, Password, FullName, Email, Tel, Address, SiteLanguage) VALUES ('buyer10', ?, '张三', 'buyer10@example.com', '010-1234', '北京路1号', 1)", Md5("secret10"));
             Browser buyer = new Browser(site);
@@ -78,7 +79,8 @@ namespace PelleTro.Tests.Web
             Assert.DoesNotMatch("<span id=\"PaymentRepeaterCustom\"[^>]*display:none", refused.Html);
             Assert.Null(site.Scalar("SELECT OrderId FROM orderTable WHERE MemberId = ?", member));
 
-            order = buyer.Post(refused, null, "__EVENTTARGET", "DeliverySubmitButton", "Delivery", delivery + "|12");
+            order = buyer.Post(refused, null, "__EVENTTARGET", "DeliverySubmitButton", "Delivery", post + "|5");
+            order = buyer.Post(order, null, "__EVENTTARGET", "DeliverySubmitButton", "Delivery", delivery + "|12");
             Assert.Contains("<span id=\"DeliveryMoney\">￥12</span>", order.Html);
             Assert.Contains("￥112.00", order.Html);
 

@@ -42,15 +42,19 @@ namespace PelleTro.Tests.Web
         public void AnEditedChannelPassesItsNameToItsRootClass()
         {
             Browser admin = Admin.Browser(site);
+            int other = AddChannel(admin, "别的12", "chother12", "2");
+            admin.Get("admin/Article.aspx?menuId=" + other);
             int id = AddChannel(admin, "旧名12", "chold12", "2");
             admin.Get("admin/Article.aspx?menuId=" + id);
 
             Page edit = admin.Get("admin/ChannelEdit.aspx?Id=" + id);
             Assert.Contains("value=\"chold12\"", edit.Html);
-            Page saved = admin.Post(edit, "Update", "MenuName", "新名12", "FileName", "chnew12", "Show", "0");
+            string group = Regex.Match(edit.Html, @"\$chkListGroup\$0"" value=""(\d+)""").Groups[1].Value;
+            Page saved = admin.Post(edit, "Update", "MenuName", "新名12", "FileName", "chnew12", "Show", "0", "chkListGroup$0", group);
             Assert.Contains("频道更新成功！", saved.Html);
             Assert.Equal("新名12|chnew12|0", site.Scalar("SELECT MenuName || '|' || FileName || '|' || Show FROM menu WHERE MenuId=?", id));
-            Assert.Equal("新名12|chnew12", site.Scalar("SELECT ClassName || '|' || FileName FROM articleClass WHERE MenuId=? AND ParentId=0", id));
+            Assert.Equal("新名12|chnew12|_" + group, site.Scalar("SELECT ClassName || '|' || FileName || '|' || LimitGruop FROM articleClass WHERE MenuId=? AND ParentId=0", id));
+            Assert.Equal("", site.Scalar("SELECT IFNULL(LimitGruop, '') FROM articleClass WHERE MenuId=?", other));
         }
 
         [Fact]
@@ -101,11 +105,11 @@ namespace PelleTro.Tests.Web
             Browser admin = Admin.Browser(site);
             int id = AddChannel(admin, "文章频道12", "charticle12", "2", "MiddelShow", "1");
             Page form = admin.Get("admin/Article.aspx?menuId=" + id);
-            Page added = admin.Post(form, "Add", "ArticleTitle", "单页文章12", "ArticleContent", "<p>一页</p>");
+            Page added = admin.Post(form, "Add", "ArticleTitle", "单页文章12", "ArticleContent", "<p>一页</p>", "AddTime", "2026-03-05");
             Assert.Contains("文章添加成功！", added.Html);
             Page again = admin.Post(added, "Add", "ArticleTitle", "单页文章12", "ArticleContent", "<p>重复</p>");
             Assert.Contains("该类中已存在此标题的文章", again.Html);
-            Assert.Equal(1L, site.Scalar("SELECT COUNT(*) FROM article WHERE Title='单页文章12'"));
+            Assert.Equal(1L, site.Scalar("SELECT COUNT(*) FROM article WHERE Title='单页文章12' AND AddTime LIKE '2026-03-05%'"));
 
             Page next = admin.Post(added, "Insert", "ArticleTitle", "多页文章12", "ArticleContent", "第一页");
             Assert.EndsWith("admin/ArticleInsert.aspx", next.Url.AbsolutePath);

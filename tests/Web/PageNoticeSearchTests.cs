@@ -57,6 +57,7 @@ namespace PelleTro.Tests.Web
             Assert.Contains("<span id=\"ctl00_Main_NoticeTitle\">i7 notice 02</span>", notice.Html);
             Assert.Contains("<span id=\"ctl00_Main_NoticeContent\">Text 2</span>", notice.Html);
             Assert.Contains(">Home</a>&gt; Notice </div>", notice.Html);
+            Assert.DoesNotContain("page=2", visitor.Get("allNotice.aspx?Language=1").Html);
         }
 
         [Fact]

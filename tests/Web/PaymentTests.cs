@@ -42,7 +42,7 @@ namespace PelleTro.Tests.Web
             Assert.Equal(CartOrderTests.Md5("110.00CNY10470000000000001merchant" + returns + "WangYinReceive.aspxkey47"), chinaBank["v_md5info"]);
 
             var alipay = pay(2);
-            Assert.Equal(new[] { "https://www.alipay.com/cooperate/gateway.do", "partner47", "10470000000000002", "110.00", "10.00", returns + "Alipay_Return.aspx" },
+            Assert.Equal(new[] { "https://www.alipay.com/cooperate/gateway.do", "partner47", "10470000000000002", "100.00", "10.00", returns + "Alipay_Return.aspx" },
                 new[] { alipay["gateway"], alipay["partner"], alipay["out_trade_no"], alipay["price"], alipay["logistics_fee"], alipay["notify_url"] });
             Assert.Equal(AlipaySign(alipay, "key47"), alipay["sign"]);
 

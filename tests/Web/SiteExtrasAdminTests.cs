@@ -21,9 +21,9 @@ namespace PelleTro.Tests.Web
         public void NoticesAreAddedShownEditedAndDeleted()
         {
             Browser admin = Admin.Browser(site);
-            Page added = admin.Post(admin.Get("admin/NoticeAdd.aspx"), "Add", "NoticeTitle", "停电通知14", "NoticeContent", "周六停电");
+            Page added = admin.Post(admin.Get("admin/NoticeAdd.aspx"), "Add", "NoticeTitle", "停电通知14", "NoticeContent", "周六停电", "AddTime", "2026-01-20");
             Assert.Contains("公告添加成功！", added.Html);
-            int id = Convert.ToInt32(site.Scalar("SELECT NoticeId FROM notice WHERE Title='停电通知14' AND NoticeContent='周六停电' AND SiteLanguage=1"));
+            int id = Convert.ToInt32(site.Scalar("SELECT NoticeId FROM notice WHERE Title='停电通知14' AND NoticeContent='周六停电' AND SiteLanguage=1 AND AddTime LIKE '2026-01-20%'"));
             Assert.Contains("停电通知14", new Browser(site).Get("Index.aspx").Html);
 
             Page edit = admin.Get("admin/NoticeEdit.aspx?NoticeId=" + id);

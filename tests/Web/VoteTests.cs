@@ -42,10 +42,10 @@ namespace PelleTro.Tests.Web
             Assert.DoesNotContain("VoteButton", visitor.Get("Index.aspx").Html);
 
             Page result = visitor.Get("ShowVoteResult.aspx?id=1");
-            Assert.Contains("<li>甲<span>[0票;.0%]</span></li>", result.Html);
+            Assert.Contains("<li>甲<span>[0票;0.0%]</span></li>", result.Html);
             Assert.Contains("<li>乙<span>[1票;100.0%]</span></li>", result.Html);
-            Assert.Contains("[投票]", result.Html);
-            Assert.Contains("[查看]", new Browser(site).Get("ShowVoteResult.aspx?id=1").Html);
+            Assert.Contains("[您已投票]", result.Html);
+            Assert.Contains("[您尚未投票]", new Browser(site).Get("ShowVoteResult.aspx?id=1").Html);
         }
 
         [Fact]

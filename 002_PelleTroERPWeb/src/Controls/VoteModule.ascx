@@ -7,8 +7,8 @@
   <asp:HiddenField ID="ValueStr" runat="server" />
   <asp:HiddenField ID="EditId" runat="server" />
   <asp:CustomValidator ID="VoteListCustom" runat="server" ValidationGroup="Vote" OnServerValidate="VoteListCustom_ServerValidate" ErrorMessage="*" Display="Dynamic" />
-  <asp:Button ID="VoteButton" runat="server" ValidationGroup="Vote" OnClick="VoteButton_Click" Text="<%$ Resources:WebResourcesGlobal, VoteButton1 %>" />
-  <asp:Button ID="ShowButton" runat="server" CausesValidation="false" OnClick="ShowButton_Click" Text="<%$ Resources:WebResourcesGlobal, VoteButton2 %>" />
+  <asp:Button ID="VoteButton" runat="server" ValidationGroup="Vote" OnClick="VoteButton_Click" Text="<%$ Resources:VoteButton.Text %>" />
+  <asp:Button ID="ShowButton" runat="server" CausesValidation="false" OnClick="ShowButton_Click" Text="<%$ Resources:ShowButton.Text %>" />
 </asp:Panel>
 <asp:Panel ID="ShowPanel" runat="server">
   <asp:Label ID="ShowTitle" runat="server" CssClass="voteTitle" />

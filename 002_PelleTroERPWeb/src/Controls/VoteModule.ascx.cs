@@ -127,7 +127,7 @@ namespace PelleTro.ERP.Web.Controls
             {
                 float Percent = TotalCount == 0 ? 0f : ValidateData[i] * 100f / TotalCount;
                 sb.AppendFormat("<li>{0}<span>[{1}{3};{2}%]</span></li>\n",
-                    LabArr[i], ValidateData[i].ToString(), Percent.ToString(".0"),GetLocalResourceObject("Vote.Unit"));
+                    LabArr[i], ValidateData[i].ToString(), Percent.ToString("0.0"),GetLocalResourceObject("Vote.Unit"));
             }
             ShowVoteList.Text = string.Format("<ul>\n{0}</ul>\n", sb.ToString());
         }

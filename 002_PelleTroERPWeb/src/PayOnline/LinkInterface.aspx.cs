@@ -89,7 +89,7 @@ namespace PelleTro.ERP.Web.PayOnline
             string transportType=orderrow["DInterface"].ToString();
             string paymentType=orderrow["Manner"].ToString();
             string payOrderNum = orderrow["OrderNum"].ToString();
-            StandardGoods sg = new StandardGoods("trade_create_by_buyer",partner,key, "MD5",subject, payOrderNum, Convert.ToDecimal(amount), 1, email, email, transportType,Convert.ToDecimal(logisticsType),paymentType,"1");
+            StandardGoods sg = new StandardGoods("trade_create_by_buyer",partner,key, "MD5",subject, payOrderNum, Convert.ToDecimal(amount) - Convert.ToDecimal(logisticsType), 1, email, email, transportType,Convert.ToDecimal(logisticsType),paymentType,"1");
             string domain = WebConfigurationManager.AppSettings["domain"].Trim();
             sg.Notify_Url = domain+"PayOnline/Alipay_Return.aspx";
             sg.Body = "实际购买情况以提交的订单为准";

@@ -36,10 +36,6 @@ namespace PelleTro.ERP.Web.admin
         protected Button Add;
         protected Button Insert;
 
-        /// <summary>
-        /// AddTime is reset to the current time on every request, postbacks included, so it only
-        /// shows the time of the last round trip.
-        /// </summary>
         protected void Page_Load(object sender, EventArgs e)
         {
             this.Page.Title = "星辰CWMS后台管理";
@@ -47,9 +43,8 @@ namespace PelleTro.ERP.Web.admin
             if (!IsPostBack)
             {
                 Bind();
-
+                AddTime.Text = System.DateTime.Now.ToString();
             }
-            AddTime.Text = System.DateTime.Now.ToString();
         }
         protected void Bind()
         {

@@ -323,9 +323,7 @@ namespace PelleTro.ERP.Web.admin
                     string[,] Updatallchild
                         = { { "LimitGruop", limitgroup, "NVarChar", "32" } };
                     Updatallchilds = Updatallchild;
-                    // An empty filter applies the group string to every row of articleClass,
-                    // across all channels.
-                    myidb.Update("articleClass", Updatallchilds, "");
+                    myidb.Update("articleClass", Updatallchilds, string.Format("MenuId={0}", id));
                     break;
                 case "3":
                     _myStructure
@@ -350,8 +348,7 @@ namespace PelleTro.ERP.Web.admin
                     string[,] Updateproductsz1
                         = { { "LimitGruop", limitgroup, "NVarChar", "32" } };
                     Updateproductsz = Updateproductsz1;
-                    // As for articles, every productClass row receives the new group string.
-                    myidb.Update("productClass", Updateproductsz, "");
+                    myidb.Update("productClass", Updateproductsz, string.Format("MenuId={0}", id));
                     break;
                 case "5":
                     _myStructure

@@ -16,7 +16,10 @@ namespace PelleTro.ERP.Web.admin
 
             Msg.Visible = false;
 
-            Bind();
+            if (!IsPostBack)
+            {
+                Bind();
+            }
         }
 
         #region Function
