@@ -47,6 +47,20 @@ namespace PelleTro.Tests
             batch.Add("Title='third'");
             db.Update("notice", new string[,] { { "SiteLanguage", "2", "int", "0" } }, batch);
             Assert.Equal(2, db.Scalar("count(*)", "notice", "SiteLanguage=2"));
+            // a batch sets text as a value, not as SQL
+            db.Update("notice", new string[,] { { "NoticeContent", "Tom's", "NText", "0" } }, batch);
+            Assert.Equal(2, db.Scalar("count(*)", "notice", "NoticeContent='Tom''s'"));
+            // a failing batch is rolled back and leaves the connection usable
+            ArrayList failing = new ArrayList();
+            failing.Add("Title='second'");
+            failing.Add("NoSuchColumn=1");
+            Assert.ThrowsAny<Exception>(() => db.Update("notice", new string[,] { { "SiteLanguage", "3", "int", "0" } }, failing));
+            AddNotice("after", "2026-12-04 08:00:00");
+            db.Close();
+            db.Open();
+            Assert.Equal(0, db.Scalar("count(*)", "notice", "SiteLanguage=3"));
+            Assert.Equal(1, db.Scalar("count(*)", "notice", "Title='after'"));
+            db.Delete("notice", "Title='after'");
 
             db.Delete("notice", "Title='changed'");
             Assert.Equal(0, db.Scalar("count(*)", "notice", "SiteLanguage=1"));
@@ -88,6 +102,7 @@ namespace PelleTro.Tests
 
             DataSet set = db.DataSet("DeliveryMoney,DeliveryIsShow", "Delivery", "DeliveryIsShow<>0", "");
             Assert.Equal(12.5m, (decimal)set.Tables[0].Rows[0]["DeliveryMoney"]);
+            Assert.Equal(12, db.Scalar("sum(DeliveryMoney)", "Delivery", "DeliveryIsShow<>0"));
             Assert.Equal("True", set.Tables[0].Rows[0]["DeliveryIsShow"].ToString());
 
             IDataReader reader = db.Reader("Title,AddTime", "notice", "", "");
@@ -128,6 +143,11 @@ namespace PelleTro.Tests
             Assert.Equal(3, db.Scalar("count(NoticeId)", "notice", range));
             // a quoted date compares as a date, as Jet does
             Assert.Equal(2, db.Scalar("count(NoticeId)", "notice", "AddTime<'" + new DateTime(2026, 12, 3).ToString() + "'"));
+            // a text literal before a date literal stays text
+            Assert.Equal(1, db.Scalar("count(NoticeId)", "notice", "Title='n1' and AddTime<'2026-12-03 00:00:00'"));
+            // an empty condition counts every row; sums give whole numbers, 0 over no rows
+            Assert.Equal(5, db.Scalar("count(NoticeId)", "notice", ""));
+            Assert.Equal(0, db.Scalar("sum(SiteLanguage)", "notice", "Title='missing'"));
 
             // AccessStatement turns '1' and '0' into true and false, the Yes/No values
             db.Insert("menu", new string[,] {

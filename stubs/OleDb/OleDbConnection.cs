@@ -149,5 +149,15 @@ namespace System.Data.OleDb
 		{
 			Inner.Rollback();
 		}
+
+		/// <summary>As the provider does, a transaction disposed before Commit is rolled back.</summary>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				Inner.Dispose();
+			}
+			base.Dispose(disposing);
+		}
 	}
 }

@@ -63,7 +63,8 @@ namespace PelleTro.ERP.Data.Access
 		{
 			string commandText = AccessStatement.CreateScalarSql(countStr, tableName, whereStr);
 			myCmd = new OleDbCommand(commandText.ToString(), myConn);
-			return (int)myCmd.ExecuteScalar();
+			object result = myCmd.ExecuteScalar();
+			return result is DBNull ? 0 : Convert.ToInt32(result);
 		}
 
 		/// <summary>
@@ -101,16 +102,19 @@ namespace PelleTro.ERP.Data.Access
 				string commandText = AccessStatement.CreateUpdateBatchSql(tableName, includeColumns, whereStr[i].ToString());
 				commandTextlist.Add(commandText);
 			}
-			OleDbTransaction trans = myConn.BeginTransaction();
-			myCmd = new OleDbCommand();
-			myCmd.Connection = myConn;
-			myCmd.Transaction = trans;
-			for (int i = 0; i < commandTextlist.Count; i++)
+			using (OleDbTransaction trans = myConn.BeginTransaction())
 			{
-				myCmd.CommandText = commandTextlist[i].ToString();
-				myCmd.ExecuteNonQuery();
+				myCmd = new OleDbCommand();
+				AccessStatement.CreateUpdateParameter(myCmd, includeColumns);
+				myCmd.Connection = myConn;
+				myCmd.Transaction = trans;
+				for (int i = 0; i < commandTextlist.Count; i++)
+				{
+					myCmd.CommandText = commandTextlist[i].ToString();
+					myCmd.ExecuteNonQuery();
+				}
+				trans.Commit();
 			}
-			trans.Commit();
 			return 1;
 		}
 
@@ -149,16 +153,18 @@ namespace PelleTro.ERP.Data.Access
 				string commandText = AccessStatement.CreateDeleteSql(tableName, whereStr[i].ToString());
 				commandTextlist.Add(commandText);
 			}
-			OleDbTransaction trans = myConn.BeginTransaction();
-			myCmd = new OleDbCommand();
-			myCmd.Connection = myConn;
-			myCmd.Transaction = trans;
-			for (int i = 0; i < commandTextlist.Count; i++)
+			using (OleDbTransaction trans = myConn.BeginTransaction())
 			{
-				myCmd.CommandText = commandTextlist[i].ToString();
-				myCmd.ExecuteNonQuery();
+				myCmd = new OleDbCommand();
+				myCmd.Connection = myConn;
+				myCmd.Transaction = trans;
+				for (int i = 0; i < commandTextlist.Count; i++)
+				{
+					myCmd.CommandText = commandTextlist[i].ToString();
+					myCmd.ExecuteNonQuery();
+				}
+				trans.Commit();
 			}
-			trans.Commit();
 			return 1;
 		}
 

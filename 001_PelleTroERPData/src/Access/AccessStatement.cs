@@ -33,7 +33,7 @@ namespace PelleTro.ERP.Data.Access
 		/// </summary>
         public static string CreateScalarSql(string countStr, string tableName, string whereStr)
 		{
-			string wS = FormatWhereStr(whereStr);
+			string wS = whereStr == "" ? "1=1" : FormatWhereStr(whereStr);
 			String cmdSql = String.Format("SELECT {0} FROM {1} WHERE {2}", countStr, tableName, wS);
 			return cmdSql;
 		}
@@ -117,7 +117,7 @@ namespace PelleTro.ERP.Data.Access
 			StringBuilder cms = new StringBuilder();
 			for (int i = 0; i < includeColumns.GetLength(0); i++)
 			{
-				cms.Append(string.Format("[{0}]={1},", includeColumns[i, 0], includeColumns[i, 1]));
+				cms.Append(string.Format("[{0}]={1}{0},", includeColumns[i, 0], PARAMETER_TOKEN));
 
 			}
 
@@ -267,7 +267,7 @@ namespace PelleTro.ERP.Data.Access
 			String temp = whereStr;
 			if (whereStr != null)
 			{
-				temp = Regex.Replace(temp, @"'(?<datetime>.*?\d{2,4}-\d{1,2}-\d{1,2}.*?)'", "#${datetime}#");
+				temp = Regex.Replace(temp, @"'(?<datetime>[^']*?\d{2,4}-\d{1,2}-\d{1,2}[^']*?)'", "#${datetime}#");
 				temp = temp.Replace("'1'", "true");
 				temp = temp.Replace("'0'", "false");
 			}

@@ -52,7 +52,8 @@ namespace PelleTro.ERP.Data.SqlServer
         {
             string sqlStr = SqlServerStatement.CreateScalarSql(countStr, tableName, whereStr);
             myCmd = new System.Data.SqlClient.SqlCommand(sqlStr.ToString(), myConn);
-            return (int)myCmd.ExecuteScalar();
+            object result = myCmd.ExecuteScalar();
+            return result is System.DBNull ? 0 : System.Convert.ToInt32(result);
         }
         public int Insert(string tableName, string[,] includeColumns)
         {
@@ -81,8 +82,8 @@ namespace PelleTro.ERP.Data.SqlServer
                     sqlStrList.Add(sqlStr);
                 }
             }
+            using (SqlTransaction mySqlTrans = myConn.BeginTransaction())
             {
-                SqlTransaction mySqlTrans = myConn.BeginTransaction();
 
                 myCmd = new System.Data.SqlClient.SqlCommand();
                 SqlServerStatement.CreateUpdateParameter(myCmd, includeColumns);
@@ -119,8 +120,8 @@ namespace PelleTro.ERP.Data.SqlServer
                     sqlStrList.Add(sqlStr);
                 }
             }
+            using (SqlTransaction mySqlTrans = myConn.BeginTransaction())
             {
-                SqlTransaction mySqlTrans = myConn.BeginTransaction();
 
                 myCmd = new System.Data.SqlClient.SqlCommand();
                 myCmd.Connection = myConn;

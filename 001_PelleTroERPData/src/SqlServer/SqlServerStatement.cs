@@ -34,7 +34,7 @@ namespace PelleTro.ERP.Data.SqlServer
 		/// </summary>
         public static string CreateScalarSql(string countStr, string tableName, string whereStr)
 		{
-			String cmdSql = String.Format("SELECT {0} FROM {1} WHERE {2}", countStr, tableName, whereStr);
+			String cmdSql = String.Format("SELECT {0} FROM {1} WHERE {2}", countStr, tableName, whereStr == "" ? "1=1" : whereStr);
 			return cmdSql;
 		}
 
