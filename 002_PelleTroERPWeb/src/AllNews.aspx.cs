@@ -219,7 +219,7 @@ namespace PelleTro.ERP.Web
                                 LimitGruopDB = System.Web.HttpContext.Current.Session["LimitGroup"].ToString();
                             }
                             //过滤不需要的信息
-                            if (LimitGruopDB.IndexOf(limitGroup) < 0)
+                            if ((LimitGruopDB + "_").IndexOf(limitGroup + "_") < 0)
                             {
                                 string dir = VirtualPathUtility.ToAbsolute("~/");
                                 string newUrl = string.Format("Limit" + Function.GetPostfixName());
@@ -227,6 +227,7 @@ namespace PelleTro.ERP.Web
                                 {
                                     newUrl = "Limit.aspx";
                                 }
+                                db.Close();
                                 Response.Redirect(dir + newUrl);
                             }
                         }

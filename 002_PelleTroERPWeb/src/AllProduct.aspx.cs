@@ -252,7 +252,7 @@ namespace PelleTro.ERP.Web
                             }
 
 
-                            if (LimitGroup.IndexOf(SGrooupId) < 0)
+                            if ((LimitGroup + "_").IndexOf(SGrooupId + "_") < 0)
                             {
                                 //权限判断到对应模块跳转
                                 string rootPath = VirtualPathUtility.ToAbsolute("~/");
@@ -261,6 +261,7 @@ namespace PelleTro.ERP.Web
                                 {
                                     limitUrl = "Limit.aspx";
                                 }
+                                db.Close();
                                 Response.Redirect(rootPath + limitUrl);
 
                             }

@@ -164,7 +164,7 @@ namespace PelleTro.ERP.Web
                             {
                                 limitGroup = Session["LimitGroup"].ToString();
                             }
-                            if (limitGroup.IndexOf(memberGroupID) < 0)
+                            if ((limitGroup + "_").IndexOf(memberGroupID + "_") < 0)
                             {
                                 baseurl = System.Web.VirtualPathUtility.ToAbsolute("~/");
                                 string limitpath = string.Format("Limit" + Function.GetPostfixName());
@@ -172,6 +172,7 @@ namespace PelleTro.ERP.Web
                                 {
                                     limitpath = "Limit.aspx";
                                 }
+                                db.Close();
                                 Response.Redirect(baseurl + limitpath);
                             }
                         }

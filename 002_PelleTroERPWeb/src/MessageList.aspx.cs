@@ -216,7 +216,7 @@ namespace PelleTro.ERP.Web
                             {
                                 groupIDs = HttpContext.Current.Session["LimitGroup"].ToString();
                             }
-                            if (groupIDs.IndexOf(groupID) < 0)
+                            if ((groupIDs + "_").IndexOf(groupID + "_") < 0)
                             {
                                 string rootURL = VirtualPathUtility.ToAbsolute("~/");
                                 string limitUrl = string.Format("Limit" + Function.GetPostfixName() + "");
@@ -224,6 +224,7 @@ namespace PelleTro.ERP.Web
                                 {
                                     limitUrl = "Limit.aspx";
                                 }
+                                myDb.Close();
                                 Response.Redirect(rootURL + limitUrl);
                             }
                         }

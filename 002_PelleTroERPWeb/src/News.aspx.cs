@@ -175,7 +175,7 @@ namespace PelleTro.ERP.Web
                             {
                                 gruopinfo = System.Web.HttpContext.Current.Session["LimitGroup"].ToString();
                             }
-                            if (gruopinfo.IndexOf(check) < 0)
+                            if ((gruopinfo + "_").IndexOf(check + "_") < 0)
                             {
                                 string url2 = System.Web.VirtualPathUtility.ToAbsolute("~/");
                                 string file = string.Format("Limit" + Function.GetPostfixName());
@@ -183,6 +183,7 @@ namespace PelleTro.ERP.Web
                                 {
                                     file = "Limit.aspx";
                                 }
+                                db.Close();
                                 Response.Redirect(url2+file);
                             }
                         }

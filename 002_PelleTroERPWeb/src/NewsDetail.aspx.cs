@@ -154,13 +154,13 @@ namespace PelleTro.ERP.Web
 						else
 						{
 							// Membership is found by a text search for "_" plus the session
-							// GroupId inside the stored restriction list.
+							// GroupId plus "_" inside the stored restriction list closed by "_".
 							string userGroup="_"+HttpContext.Current.Session["GroupId"].ToString();
 							string limitUserGroup=string.Empty ;
 							if(HttpContext.Current.Session["LimitGroup"].ToString()=="")
 							{limitUserGroup="";}
 							else{limitUserGroup=HttpContext.Current.Session["LimitGroup"].ToString();}
-							if(limitUserGroup.IndexOf(userGroup)<0)
+							if((limitUserGroup+"_").IndexOf(userGroup+"_")<0)
 							{
 								string applicationPath = System.Web.VirtualPathUtility.ToAbsolute("~/");
 								string url1=string.Format("Limit" + Function.GetPostfixName());
@@ -168,6 +168,7 @@ namespace PelleTro.ERP.Web
 								{
 									url1="Limit.aspx";
 								}
+								dB.Close();
 								// Members outside the allowed groups go to the Limit page, using
 								// the rewritten or the .aspx form of its address.
 								Response.Redirect(applicationPath+url1);

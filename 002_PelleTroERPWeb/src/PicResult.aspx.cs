@@ -142,8 +142,8 @@ namespace PelleTro.ERP.Web
                 {
                     PicListPager.Visible = false;
                 }
-                db.Close();
             }
+            db.Close();
         }
 
         protected void PicListPager_PageChanged(object src, EventArgs e)

@@ -207,7 +207,7 @@ namespace PelleTro.ERP.Web
                             {
                                 str2 = Session["LimitGroup"].ToString();
                             }
-                            if (str2.IndexOf(str) < 0)
+                            if ((str2 + "_").IndexOf(str + "_") < 0)
                             {
                                 string root = VirtualPathUtility.ToAbsolute("~/");
                                 string temp = string.Format("Limit" + Function.GetPostfixName(), "");
@@ -215,6 +215,7 @@ namespace PelleTro.ERP.Web
                                 {
                                     temp = "Limit.aspx";
                                 }
+                                db.Close();
                                 Response.Redirect(root + temp);
                             }
                         }
@@ -224,8 +225,8 @@ namespace PelleTro.ERP.Web
                 {
                     PicListPager.Visible = false;
                 }
-                db.Close();
             }
+            db.Close();
         }
 
         protected void PicListPager_PageChanged(object src, System.EventArgs e)

@@ -227,7 +227,7 @@ namespace PelleTro.ERP.Web
                             {
                                 temp = Session["LimitGroup"].ToString();
                             }
-                            if (temp.IndexOf(grp_Session) < 0)
+                            if ((temp + "_").IndexOf(grp_Session + "_") < 0)
                             {
                                 string virtualbasepath = VirtualPathUtility.ToAbsolute("~/");
                                 string filename = string.Format("Limit" + PelleTro.ERP.WebsiteData.Function.GetPostfixName() + "");
@@ -235,6 +235,7 @@ namespace PelleTro.ERP.Web
                                 {
                                     filename = "Limit.aspx";
                                 }
+                                mydb.Close();
                                 Response.Redirect(virtualbasepath + filename);
                             }
                         }

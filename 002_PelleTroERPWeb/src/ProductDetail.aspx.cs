@@ -238,7 +238,7 @@ namespace PelleTro.ERP.Web
                             {
                                 _limit = HttpContext.Current.Session["LimitGroup"].ToString();
                             }
-                            if (_limit.IndexOf(_level) < 0)
+                            if ((_limit + "_").IndexOf(_level + "_") < 0)
                             {
                                 _sitePath = VirtualPathUtility.ToAbsolute("~/");
                                 string _suffix = String.Format("Limit{0}", Function.GetPostfixName());
@@ -246,6 +246,7 @@ namespace PelleTro.ERP.Web
                                 {
                                     _suffix = "Limit.aspx";
                                 }
+                                driverdb.Close();
                                 Response.Redirect(_sitePath + _suffix);
                             }
                         }

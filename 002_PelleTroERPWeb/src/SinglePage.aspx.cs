@@ -131,11 +131,12 @@ namespace PelleTro.ERP.Web
                            string limitGroup = string.Empty;
                            if (Session["LimitGroup"].ToString() == "") { limitGroup = ""; }
                            else { limitGroup = Session["LimitGroup"].ToString(); }
-                           if (limitGroup.IndexOf(gid) < 0)//没有权限访问
+                           if ((limitGroup + "_").IndexOf(gid + "_") < 0)//没有权限访问
                            { 
                                url = VirtualPathUtility.ToAbsolute("~/");
                                string limiturl = string.Format("Limit" + Function.GetPostfixName());
                                if (!Website.IsURLRewriter()) { limiturl = "Limit.aspx"; }
+                               myDb.Close();
                                Response.Redirect(url + limiturl);
                            }
                        }

@@ -191,6 +191,7 @@ namespace PelleTro.ERP.Web
             dtPic = db.SearchDataTable("[PicId],[Title],[AddTime],[FileName],[ClassName],[PicShortContent]", "picList", picSel, "OrderId ASC,AddTime DESC");
             DataTable dtProduct = new DataTable();
             dtProduct = db.SearchDataTable("[ProductId],[ProductName],[AddTime],[FileName],[ClassName],[ProductShortContent]", "productList", productSel, "OrderId ASC,AddTime DESC");
+            db.Close();
             for (int i = 0; i < dtNews.Rows.Count; i++)
             {
                 DataRow dr = dt.NewRow();

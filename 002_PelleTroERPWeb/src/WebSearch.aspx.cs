@@ -139,6 +139,7 @@ namespace PelleTro.ERP.Web
             li.Value = "";
             li.Text = "";
             ddlCategory.Items.Add(li);
+            iDb.Close();
         }
 
         protected void Button1_Click(object sender, EventArgs e)

@@ -97,6 +97,7 @@ namespace PelleTro.ERP.Web
                 {
                     Bind();
                 }
+                myIDb.Close();
             }
             else
             {
@@ -137,6 +138,7 @@ namespace PelleTro.ERP.Web
 
             NoticeList.DataSource = myNoticeList;
             NoticeList.DataBind();
+            myIDb.Close();
         }
         protected void ArticleListPager_PageChanged(Object src, EventArgs e)
         {

@@ -138,7 +138,7 @@ namespace PelleTro.Tests.Web
             int silver = site.Execute("INSERT INTO MemberGroup (GroupName, SiteLanguage) VALUES ('i7银牌会员', 1)");
             string password = PelleTro.ERP.WebsiteData.Function.MD5("i7secret");
             site.Execute("INSERT INTO member (MemberName, Password, SiteLanguage, MemberGroup) VALUES ('i7gold', ?, 1, ?)", password, gold);
-            foreach (var channel in new[] { Tuple.Create("i7vip", gold), Tuple.Create("i7vipsilver", silver) })
+            foreach (var channel in new[] { Tuple.Create("i7vip", gold), Tuple.Create("i7vipsilver", silver), Tuple.Create("i7vipgold2", gold * 10 + 2) })
             {
                 int menu = Channels.Menu(site, 2, channel.Item1, "会员专区", limitGroup: "_" + channel.Item2);
                 int root = Channels.Class(site, "articleClass", menu, 0, channel.Item1, "会员专区", limitGroup: "_" + channel.Item2);
@@ -157,6 +157,7 @@ namespace PelleTro.Tests.Web
             Page limit = member.Get("News.aspx?FileName=i7vipsilver&Language=1");
             Assert.Equal("/Limit.aspx", limit.Url.AbsolutePath);
             Assert.Contains("您所在的会员组无权查看本栏目内容", limit.Html);
+            Assert.Equal("/Limit.aspx", member.Get("News.aspx?FileName=i7vipgold2&Language=1").Url.AbsolutePath);
         }
     }
 }
