@@ -53,7 +53,7 @@ namespace PelleTro.ERP.Web
 
         protected void Bind()
         {
-            string productId = Request.QueryString["id"].Trim();
+            string productId = (Request.QueryString["id"] ?? "").Trim();
             if (IsPostBack)
             {
                 productId = "0";

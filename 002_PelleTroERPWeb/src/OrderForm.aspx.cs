@@ -112,7 +112,7 @@ namespace PelleTro.ERP.Web
             DeliveryMoney.Text = _moneyUnit + "0.00";
 
             Session["LimitGroup"] = "";
-            if (MemberLogin.Validate())
+            if (MemberLogin.Validate() && !IsPostBack)
             {
                 DataRow dr = db.TopRow("*", "member", String.Format("memberId={0}", (string)Session["memberId"]), "");
                 ConsigneeName.Text = (string)dr["FullName"];
@@ -120,7 +120,7 @@ namespace PelleTro.ERP.Web
                 ConsigneeTel.Text = (string)dr["Tel"];
                 ConsigneeAddress.Text = (string)dr["Address"];
             }
-            else
+            else if (!MemberLogin.Validate())
             {
                 PlealseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
                 NoLoginPanel.Visible = true;
@@ -294,7 +294,7 @@ namespace PelleTro.ERP.Web
 
                 Application.UnLock();
 
-                DataRow dr = db.TopRow("*", "orderTable", "", "OrderId DESC");
+                DataRow dr = db.TopRow("*", "orderTable", "OrderNum=@OrderNum", new IDataParameter[] { new System.Data.SqlClient.SqlParameter("@OrderNum", orderNum) }, "OrderId DESC");
 
                 CartObj.Char();//   商品购物车初始化
                 CartObj.GrossChar();//  商品购物车初始化

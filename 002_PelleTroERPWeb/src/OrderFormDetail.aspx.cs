@@ -149,11 +149,12 @@ namespace PelleTro.ERP.Web
 				DbFactory myFactory=new DbFactory();
 				IDb myIDb=myFactory.DriverDb();
 				myIDb.Open();
-				DataRow dr=myIDb.TopRow("*","orderList",string.Format("SiteLanguage={0} AND OrderId={1}",Website.GetLanguage(),id),"OrderId DESC");
+				DataRow dr=myIDb.TopRow("*","orderList",string.Format("SiteLanguage={0} AND OrderId={1} AND MemberId={2}",Website.GetLanguage(),id,Session["MemberId"]),"OrderId DESC");
 				if(dr==null)
 				{
 					this.Panel1.Visible=true;
 					this.Panel2.Visible=false;
+					myIDb.Close();
 				}
 				else
 				{
@@ -225,7 +226,7 @@ namespace PelleTro.ERP.Web
 				string[,] orderTable={
 										  {"PurchaserState","1","int","32"},										
 									};
-				myIDb.Update("orderTable",orderTable,string.Format("OrderId ={0}",id));
+				myIDb.Update("orderTable",orderTable,string.Format("OrderId ={0} AND MemberId={1}",id,Session["MemberId"]));
 				myIDb.Close();
 				this.Message.Visible=true;
 				this.Message.Text=this.GetLocalResourceObject("Message.Text2").ToString();
@@ -244,7 +245,7 @@ namespace PelleTro.ERP.Web
 				string[,] orderTable={
 										  {"PurchaserState","2","int","32"},										
 									};
-				myIDb.Update("orderTable",orderTable,string.Format("OrderId ={0}",id));
+				myIDb.Update("orderTable",orderTable,string.Format("OrderId ={0} AND MemberId={1}",id,Session["MemberId"]));
 				myIDb.Close();
 				this.Message.Visible=true;
 				this.Message.Text=this.GetLocalResourceObject("Message.Text1").ToString();
@@ -261,7 +262,7 @@ namespace PelleTro.ERP.Web
 				DbFactory myFactory=new DbFactory();
 				IDb myIDb=myFactory.DriverDb();
 				myIDb.Open();
-				myIDb.Delete("orderTable",string.Format("OrderId ={0}",id));
+				myIDb.Delete("orderTable",string.Format("OrderId ={0} AND MemberId={1}",id,Session["MemberId"]));
 				//关联删除
 				myIDb.Delete("goods",string.Format("OrderNum='{0}'",orderNum));
 				myIDb.Close();

@@ -32,6 +32,7 @@ namespace PelleTro.Tests.Web
             Page shown = visitor.Get("Cart.aspx?id=0&Language=1");
             Assert.Equal("2", shown.Fields()[shown.Name("GoodsNum")]);
             Assert.Contains("总计：￥199.00", shown.Html);
+            Assert.Contains("总计：￥199.00", visitor.Get("Cart.aspx?Language=1").Html);
         }
 
         [Fact]
@@ -84,10 +85,10 @@ namespace PelleTro.Tests.Web
             Assert.Contains("<span id=\"DeliveryMoney\">￥12</span>", order.Html);
             Assert.Contains("￥112.00", order.Html);
 
-            Page placed = buyer.Post(order, "SubmitButton", "ConsigneePost", "100010", "Payment", payment.ToString());
-            var row = site.Query("SELECT OrderId, OrderNum, TotalPrices, DeliveryId, PaymentId, ConsigneeName FROM orderTable WHERE MemberId = ?", member).Rows[0];
+            Page placed = buyer.Post(order, "SubmitButton", "ConsigneePost", "100010", "Payment", payment.ToString(), "ConsigneeAddress", "上海路2号");
+            var row = site.Query("SELECT OrderId, OrderNum, TotalPrices, DeliveryId, PaymentId, ConsigneeName, ConsigneeAddress FROM orderTable WHERE MemberId = ?", member).Rows[0];
             Assert.Equal("112.00", row["TotalPrices"]);
-            Assert.Equal(new object[] { delivery, payment, "张三" }, new[] { row["DeliveryId"], row["PaymentId"], row["ConsigneeName"] });
+            Assert.Equal(new object[] { delivery, payment, "张三", "上海路2号" }, new[] { row["DeliveryId"], row["PaymentId"], row["ConsigneeName"], row["ConsigneeAddress"] });
             Assert.Equal(1, site.Scalar("SELECT Num FROM goods WHERE OrderNum = ? AND ProductId = ?", row["OrderNum"], tv));
             string payPage = "PayOnline/LinkInterface.aspx?Id=" + row["OrderId"];
             Assert.Contains("window.open('" + payPage + "')", placed.Html);

@@ -162,6 +162,10 @@ namespace PelleTro.Tests.Web
             Assert.Contains("OrderFormDetail.aspx?id=" + kept + "\">900000000000000091</a>", list.Html);
             Assert.Contains("OrderFormDetail.aspx?id=" + cancelled + "\">900000000000000092</a>", list.Html);
 
+            Browser other = new Browser(site);
+            Member(other, "issue9other");
+            Assert.DoesNotContain("900000000000000091", other.Get("OrderFormDetail.aspx?id=" + kept).Html);
+
             Page detail = browser.Get("OrderFormDetail.aspx?id=" + kept);
             Assert.Contains("issue9快递", detail.Html);
             Assert.Contains("issue9茶杯", detail.Html);

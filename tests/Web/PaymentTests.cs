@@ -3,6 +3,7 @@ using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Threading;
 using System.Security.Cryptography;
 using System.Text;
 using System.Web;
@@ -55,13 +56,26 @@ namespace PelleTro.Tests.Web
                 + "&total_fee=11000&fee_type=1&return_url=" + returns + "TenReturn.aspx&attach=&key=key47"), tenpay["sign"]);
 
             var bill99 = pay(4);
-            Assert.Equal(new[] { "https://www.99bill.com/webapp/receiveMerchantInfoAction.do", "merchant", "10470000000000004", "110", returns + "QuickReturn.aspx" },
+            Assert.Equal(new[] { "https://www.99bill.com/webapp/receiveMerchantInfoAction.do", "merchant", "10470000000000004", "110.00", returns + "QuickReturn.aspx" },
                 new[] { bill99["gateway"], bill99["merchant_id"], bill99["orderid"], bill99["amount"], bill99["merchant_url"] });
-            Assert.Equal(CartOrderTests.Md5("merchant_id=merchant&orderid=10470000000000004&amount=110&merchant_url=" + returns + "QuickReturn.aspx&merchant_key=key47"), bill99["mac"]);
+            Assert.Equal(CartOrderTests.Md5("merchant_id=merchant&orderid=10470000000000004&amount=110.00&merchant_url=" + returns + "QuickReturn.aspx&merchant_key=key47"), bill99["mac"]);
 
             var payPal = pay(5);
             Assert.Equal(new[] { "https://www.paypal.com/cgi-bin/webscr", "merchant", "10470000000000005", "110.00", returns + "PayPalReturn.aspx" },
                 new[] { payPal["gateway"], payPal["business"], payPal["item_name"], payPal["amount"], payPal["return"] });
+        }
+
+        [Fact]
+        public void ThePayPageChargesTheCentsAndGivesEachTenpayOrderItsOwnBillNumber()
+        {
+            Browser buyer = new Browser(site) { FollowRedirects = false };
+            Func<int, NameValueCollection> pay = id => HttpUtility.ParseQueryString(new Uri(buyer.Get("PayOnline/LinkInterface.aspx?Id=" + id).Location).Query);
+            var first = pay(Order(3, "10540000000000001", "key54", "99.50"));
+            Thread.Sleep(1100);
+            var second = pay(Order(3, "10540000000000002", "key54", "99.50"));
+            Assert.Equal("9950", first["total_fee"]);
+            Assert.NotEqual(first["sp_billno"], second["sp_billno"]);
+            Assert.Equal("99.50", pay(Order(4, "10540000000000003", "key54", "99.50"))["amount"]);
         }
 
         [Fact]
@@ -79,6 +93,12 @@ namespace PelleTro.Tests.Web
             notice["sign"] = AlipaySign(notice, "wrong");
             notify();
             Assert.Equal(0, State("10480000000000001"));
+
+            notice["trade_status"] = "WAIT_BUYER_PAY";
+            notice["sign"] = AlipaySign(notice, "key48");
+            notify();
+            Assert.Equal(0, State("10480000000000001"));
+            notice["trade_status"] = "TRADE_FINISHED";
 
             notice["sign"] = AlipaySign(notice, "key48");
             notify();
@@ -153,12 +173,12 @@ namespace PelleTro.Tests.Web
             Assert.Contains("签名验证失败", buyer.Get(TenpayResult("QueryReturn.aspx", 2, "5300053", "wrong")).Html);
         }
 
-        /// <summary>An order of 100 plus 10 delivery, paid through a payment method of the given gateway with the given key.</summary>
-        private int Order(int gateway, string orderNum, string key)
+        /// <summary>An order of 100 plus 10 delivery (or the given total), paid through a payment method of the given gateway with the given key.</summary>
+        private int Order(int gateway, string orderNum, string key, string total = "110.00")
         {
             int delivery = site.Execute("INSERT INTO Delivery (DeliveryName, DeliveryMoney, SiteLanguage, DInterface, Manner) VALUES ('快递', 10, 1, 'EXPRESS', 'BUYER_PAY')");
             int payment = site.Execute("INSERT INTO Payment (PaymentName, SiteLanguage, UserName, IKey, PartnerId, Email, PInterface) VALUES ('在线支付', 1, 'merchant', ?, 'partner47', 'shop@example.com', ?)", key, gateway);
-            return site.Execute("INSERT INTO orderTable (OrderNum, MemberId, ConsigneeName, TotalPrices, DeliveryId, PaymentId, SiteLanguage) VALUES (?, 0, '王五', '110.00', ?, ?, 1)", orderNum, delivery, payment);
+            return site.Execute("INSERT INTO orderTable (OrderNum, MemberId, ConsigneeName, TotalPrices, DeliveryId, PaymentId, SiteLanguage) VALUES (?, 0, '王五', ?, ?, ?, 1)", orderNum, total, delivery, payment);
         }
 
         private int State(string orderNum)

@@ -153,7 +153,7 @@ namespace PelleTro.ERP.Web.PayOnline
                         
             #endregion
 
-            if (prestr == alipaysign && responseTxt == "true" && Regex.IsMatch(out_trade_no ?? "", "^[0-9]+$"))
+            if (prestr == alipaysign && responseTxt == "true" && Regex.IsMatch(out_trade_no ?? "", "^[0-9]+$") && Regex.IsMatch(Request.Form["trade_status"] ?? "", "^(WAIT_SELLER_SEND_GOODS|WAIT_BUYER_CONFIRM_GOODS|TRADE_FINISHED)$"))
             {
 
                 DbFactory Fact = new DbFactory();

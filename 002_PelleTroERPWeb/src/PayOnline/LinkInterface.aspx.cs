@@ -103,9 +103,7 @@ namespace PelleTro.ERP.Web.PayOnline
             string merchant_id = orderrow["UserName"].ToString();
             string merchant_key = orderrow["IKey"].ToString();
             string amount = orderrow["TotalPrices"].ToString();
-            int pointIndex = amount.IndexOf(".");
-            string goodPrice = amount.Substring(0, pointIndex);
-            int sum = int.Parse(goodPrice);
+            decimal sum = Convert.ToDecimal(amount);
             string domain = WebConfigurationManager.AppSettings["domain"].Trim();
             string merchant_url = domain+"PayOnline/QuickReturn.aspx";
             string text="merchant_id=" + merchant_id + "&orderid=" + payOrderId + "&amount=" + sum.ToString() + "&merchant_url=" + merchant_url + "&merchant_key=" + merchant_key;
@@ -129,9 +127,7 @@ namespace PelleTro.ERP.Web.PayOnline
             md.Bargainor_Id = orderrow["UserName"].ToString();   //商户号
             md.Sp_billno = long.Parse(GetRewriteOrderNum(orderrow["OrderNum"].ToString()));   //订单号
             string amount = orderrow["TotalPrices"].ToString();
-            int endIndex = amount.IndexOf(".");
-            string goodPrice = amount.Substring(0, endIndex);
-            md.Total_fee =long.Parse(goodPrice) * 100;   //Total_fee需要相应的币种来传送
+            md.Total_fee =(long)(Convert.ToDecimal(amount) * 100);   //Total_fee需要相应的币种来传送
             md.Key = orderrow["IKey"].ToString();  //商家密钥
             string domain = WebConfigurationManager.AppSettings["domain"].Trim();
             string url="";
@@ -189,15 +185,16 @@ namespace PelleTro.ERP.Web.PayOnline
         {
             string year = DateTime.Now.Year.ToString();
             year = year.Substring(2, 2);
-            string month = DateTime.Now.Month.ToString();
+            string month = DateTime.Now.Month.ToString("00");
             string day = DateTime.Now.Day.ToString();
-            string hour = DateTime.Now.Hour.ToString();
-            string minute = DateTime.Now.Minute.ToString();
+            string hour = DateTime.Now.Hour.ToString("00");
+            string minute = DateTime.Now.Minute.ToString("00");
+            string second = DateTime.Now.Second.ToString("00");
             if (day.Length < 2)
             {
                 day = "0".ToString() + day;
             }
-            string tenordernum = year + month + day + hour + minute;
+            string tenordernum = year + month + day + hour + minute + second;
             DbFactory df = new DbFactory();
             IDb myDb = df.DriverDb();
             myDb.Open();
