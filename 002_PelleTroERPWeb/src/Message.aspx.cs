@@ -221,7 +221,7 @@ namespace PelleTro.ERP.Web
                 string[,] para ={
 				                 { "MenuId",this.MenuId.Value,"NVarChar","0"},
 				                 { "Title",MessageTitle.Text,"NVarChar","0"},
-				                 { "MessageContent",MessageContent.Text.Trim('\n', '\r').Replace("\r\n","<br />"),"NVarChar","0"},
+				                 { "MessageContent",System.Web.HttpUtility.HtmlEncode(MessageContent.Text.Trim('\n', '\r')).Replace("\r\n","<br />"),"NVarChar","0"},
 				                 { "AddTime",DateTime.Now.ToString(),"DateTime","0"},
 				                 { "AddIp",Function.GetIP(),"NVarChar","0"},
 				                 { "Answer","","NVarChar","0"},

@@ -19,22 +19,22 @@
     <asp:Repeater ID="MessageListRepeater" runat="server" EnableViewState="false" OnItemCreated="MessageListRepeater_ItemCreated" OnItemDataBound="MessageListRepeater_ItemDataBound">
       <ItemTemplate>
         <asp:Table ID="MessageTable" runat="server" CssClass="message">
-          <asp:TableRow><asp:TableCell><%# Eval("Title") %></asp:TableCell><asp:TableCell><%# Eval("AddTime") %></asp:TableCell></asp:TableRow>
-          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field0"] %></asp:TableCell><asp:TableCell><%# Eval("Field0") %></asp:TableCell></asp:TableRow>
-          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field1"] %></asp:TableCell><asp:TableCell><%# Eval("Field1") %></asp:TableCell></asp:TableRow>
-          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field2"] %></asp:TableCell><asp:TableCell><%# Eval("Field2") %></asp:TableCell></asp:TableRow>
-          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field3"] %></asp:TableCell><asp:TableCell><%# Eval("Field3") %></asp:TableCell></asp:TableRow>
-          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field4"] %></asp:TableCell><asp:TableCell><%# Eval("Field4") %></asp:TableCell></asp:TableRow>
-          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field5"] %></asp:TableCell><asp:TableCell><%# Eval("Field5") %></asp:TableCell></asp:TableRow>
-          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field6"] %></asp:TableCell><asp:TableCell><%# Eval("Field6") %></asp:TableCell></asp:TableRow>
-          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field7"] %></asp:TableCell><asp:TableCell><%# Eval("Field7") %></asp:TableCell></asp:TableRow>
-          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field8"] %></asp:TableCell><asp:TableCell><%# Eval("Field8") %></asp:TableCell></asp:TableRow>
-          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field9"] %></asp:TableCell><asp:TableCell><%# Eval("Field9") %></asp:TableCell></asp:TableRow>
-          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field10"] %></asp:TableCell><asp:TableCell><%# Eval("Field10") %></asp:TableCell></asp:TableRow>
-          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field11"] %></asp:TableCell><asp:TableCell><%# Eval("Field11") %></asp:TableCell></asp:TableRow>
-          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field12"] %></asp:TableCell><asp:TableCell><%# Eval("Field12") %></asp:TableCell></asp:TableRow>
-          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field13"] %></asp:TableCell><asp:TableCell><%# Eval("Field13") %></asp:TableCell></asp:TableRow>
-          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field14"] %></asp:TableCell><asp:TableCell><%# Eval("Field14") %></asp:TableCell></asp:TableRow>
+          <asp:TableRow><asp:TableCell><%# HttpUtility.HtmlEncode(Eval("Title")) %></asp:TableCell><asp:TableCell><%# Eval("AddTime") %></asp:TableCell></asp:TableRow>
+          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field0"] %></asp:TableCell><asp:TableCell><%# HttpUtility.HtmlEncode(Eval("Field0")) %></asp:TableCell></asp:TableRow>
+          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field1"] %></asp:TableCell><asp:TableCell><%# HttpUtility.HtmlEncode(Eval("Field1")) %></asp:TableCell></asp:TableRow>
+          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field2"] %></asp:TableCell><asp:TableCell><%# HttpUtility.HtmlEncode(Eval("Field2")) %></asp:TableCell></asp:TableRow>
+          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field3"] %></asp:TableCell><asp:TableCell><%# HttpUtility.HtmlEncode(Eval("Field3")) %></asp:TableCell></asp:TableRow>
+          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field4"] %></asp:TableCell><asp:TableCell><%# HttpUtility.HtmlEncode(Eval("Field4")) %></asp:TableCell></asp:TableRow>
+          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field5"] %></asp:TableCell><asp:TableCell><%# HttpUtility.HtmlEncode(Eval("Field5")) %></asp:TableCell></asp:TableRow>
+          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field6"] %></asp:TableCell><asp:TableCell><%# HttpUtility.HtmlEncode(Eval("Field6")) %></asp:TableCell></asp:TableRow>
+          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field7"] %></asp:TableCell><asp:TableCell><%# HttpUtility.HtmlEncode(Eval("Field7")) %></asp:TableCell></asp:TableRow>
+          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field8"] %></asp:TableCell><asp:TableCell><%# HttpUtility.HtmlEncode(Eval("Field8")) %></asp:TableCell></asp:TableRow>
+          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field9"] %></asp:TableCell><asp:TableCell><%# HttpUtility.HtmlEncode(Eval("Field9")) %></asp:TableCell></asp:TableRow>
+          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field10"] %></asp:TableCell><asp:TableCell><%# HttpUtility.HtmlEncode(Eval("Field10")) %></asp:TableCell></asp:TableRow>
+          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field11"] %></asp:TableCell><asp:TableCell><%# HttpUtility.HtmlEncode(Eval("Field11")) %></asp:TableCell></asp:TableRow>
+          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field12"] %></asp:TableCell><asp:TableCell><%# HttpUtility.HtmlEncode(Eval("Field12")) %></asp:TableCell></asp:TableRow>
+          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field13"] %></asp:TableCell><asp:TableCell><%# HttpUtility.HtmlEncode(Eval("Field13")) %></asp:TableCell></asp:TableRow>
+          <asp:TableRow><asp:TableCell><%# myConfigDataRow["Field14"] %></asp:TableCell><asp:TableCell><%# HttpUtility.HtmlEncode(Eval("Field14")) %></asp:TableCell></asp:TableRow>
           <asp:TableRow><asp:TableCell ColumnSpan="2"><%# Eval("MessageContent") %></asp:TableCell></asp:TableRow>
           <asp:TableRow CssClass="answer"><asp:TableCell ColumnSpan="2">回复：<asp:Literal ID="Answer" runat="server" Text='<%# Eval("Answer") %>' /></asp:TableCell></asp:TableRow>
         </asp:Table>

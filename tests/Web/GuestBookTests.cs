@@ -42,27 +42,27 @@ namespace PelleTro.Tests.Web
             Assert.Contains(">电话须为数字<", wrong.Html);
             Assert.Equal(0, Convert.ToInt32(site.Scalar("SELECT COUNT(*) FROM message WHERE MenuId = ?", menu)));
 
-            Page sent = visitor.Post(form, "SubmitButton", "MessageTitle", "会员留言8", "Field0", "123", "Field1", "北京", "MessageContent", "第一行\r\n第二行");
+            Page sent = visitor.Post(form, "SubmitButton", "MessageTitle", "会员留言8", "Field0", "123", "Field1", "北京", "MessageContent", "第一行 a<b\r\n第二行");
             Assert.Contains("留言已发送", sent.Html);
             DataRow row = site.Query("SELECT * FROM message WHERE MenuId = ?", menu).Rows[0];
             Assert.Equal("会员留言8", row["Title"]);
             Assert.Equal(member, Convert.ToInt32(row["MemberId"]));
             Assert.Equal("123", row["Field0"]);
             Assert.Equal("北京", row["Field1"]);
-            Assert.Equal("第一行<br />第二行", row["MessageContent"]);
+            Assert.Equal("第一行 a&lt;b<br />第二行", row["MessageContent"]);
         }
 
         [Fact]
         public void TheListShowsFieldsAndAnswersAsTheSecrecyAllows()
         {
             int menu = Book("book8list", 1);
-            site.Execute("INSERT INTO message (MenuId, Title, MessageContent, Answer, IsAuditing, Field0) VALUES (?, '已审留言8', '问题', '这是回复', 1, '555')", menu);
+            site.Execute("INSERT INTO message (MenuId, Title, MessageContent, Answer, IsAuditing, Field0) VALUES (?, '已审留言8 <Ltd>', '问题', '这是回复', 1, '555 & 6')", menu);
             site.Execute("INSERT INTO message (MenuId, Title, MessageContent, IsAuditing) VALUES (?, '未审留言8', '问题', 0)", menu);
             Browser visitor = new Browser(site);
 
             Page list = visitor.Get("MessageList.aspx?FileName=book8list");
-            Assert.Contains("已审留言8", list.Html);
-            Assert.Matches("电话</td><td>555</td>", list.Html);
+            Assert.Contains("已审留言8 &lt;Ltd&gt;", list.Html);
+            Assert.Matches("电话</td><td>555 &amp; 6</td>", list.Html);
             Assert.Contains("回复：这是回复", list.Html);
             Assert.DoesNotContain("未审留言8", list.Html);
 

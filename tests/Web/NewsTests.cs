@@ -158,6 +158,9 @@ namespace PelleTro.Tests.Web
             Assert.Equal("/Limit.aspx", limit.Url.AbsolutePath);
             Assert.Contains("您所在的会员组无权查看本栏目内容", limit.Html);
             Assert.Equal("/Limit.aspx", member.Get("News.aspx?FileName=i7vipgold2&Language=1").Url.AbsolutePath);
+            Browser boxLogin = new Browser(site);
+            Page gold2 = boxLogin.Get("News.aspx?FileName=i7vipgold2&Language=1");
+            Assert.Equal("/Limit.aspx", boxLogin.Post(gold2, "MemberLogin1$LoginBt", "MemberLogin1$MemberName", "i7gold", "MemberLogin1$Password", "i7secret").Url.AbsolutePath);
         }
     }
 }

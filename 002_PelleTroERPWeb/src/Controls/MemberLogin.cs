@@ -116,7 +116,7 @@ namespace PelleTro.ERP.Web.Controls
                     {
                         string group = System.Web.HttpContext.Current.Session["LimitGroup"].ToString();
                         string groupcomp = "_" + System.Web.HttpContext.Current.Session["GroupId"].ToString();
-                        if (group.IndexOf(groupcomp) < 0)
+                        if ((group + "_").IndexOf(groupcomp + "_") < 0)
                         {
                            
                             string path = VirtualPathUtility.ToAbsolute("~/");
