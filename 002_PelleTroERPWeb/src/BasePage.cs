@@ -75,20 +75,29 @@ namespace PelleTro.ERP.Web
                 case "Default":
                     DataRow drDefault = db.TopRow("FileName,Attributer", "menu"
                                 , "MenuId=" + ToSafeId(ClassID) + " and SiteLanguage=" + PelleTro.ERP.WebsiteData.Website.GetLanguage(), "");
-                    fileName = drDefault["FileName"].ToString();
-                    attributer = drDefault["Attributer"].ToString();
+                    if (drDefault != null)
+                    {
+                        fileName = drDefault["FileName"].ToString();
+                        attributer = drDefault["Attributer"].ToString();
+                    }
                     break;
                 case "DefaultSmall":
                     DataRow drDefaultSmall = db.TopRow("FileName,MenuId", "singlePage"
-                                , "SinglePageId='" + ToSafeId(ClassID) + "' and SiteLanguage=" + PelleTro.ERP.WebsiteData.Website.GetLanguage(), "");
+                                , "SinglePageId=" + ToSafeId(ClassID) + " and SiteLanguage=" + PelleTro.ERP.WebsiteData.Website.GetLanguage(), "");
+                    if (drDefaultSmall != null)
+                    {
+                        DataRow drDefaultSmalle = db.TopRow("Attributer", "menu"
+                                    , "MenuId=" + drDefaultSmall["MenuId"].ToString() + " and SiteLanguage=" + PelleTro.ERP.WebsiteData.Website.GetLanguage(), "");
 
-                    DataRow drDefaultSmalle = db.TopRow("Attributer", "menu"
-                                , "MenuId=" + drDefaultSmall["MenuId"].ToString() + " and SiteLanguage=" + PelleTro.ERP.WebsiteData.Website.GetLanguage(), "");
-
-                    fileName = drDefaultSmall["FileName"].ToString();
-                    attributer = drDefaultSmalle["Attributer"].ToString();
+                        fileName = drDefaultSmall["FileName"].ToString();
+                        if (drDefaultSmalle != null)
+                        {
+                            attributer = drDefaultSmalle["Attributer"].ToString();
+                        }
+                    }
                     break;
             }
+            db.Close();
             string url_temp = string.Empty;
             if (PelleTro.ERP.WebsiteData.Website.IsURLRewriter())
             {
@@ -150,6 +159,7 @@ namespace PelleTro.ERP.Web
             {
                 url = "SinglePage.aspx?FileName=" + SmallType + "&Language=" + PelleTro.ERP.WebsiteData.Website.GetLanguage();
             }
+            db.Close();
             return url;
         }
         /// <summary>
@@ -197,10 +207,10 @@ namespace PelleTro.ERP.Web
             {
                 DataRow dr = dt.Rows[i];
                 string strTitle = string.Format("<img src=\"{0}\" width=\"{1}\" height=\"{2}\" alt=\"{3}\"  border=\"0\" />"
-                    , VirtualPathUtility.ToAbsolute((string)dr["LogoPath"]), ImgWidth, ImgHeight, (string)dr["FriendLinkDescribe"]);
+                    , VirtualPathUtility.ToAbsolute((string)dr["LogoPath"]), ImgWidth, ImgHeight, HttpUtility.HtmlEncode((string)dr["FriendLinkDescribe"]));
 
                 sb.AppendFormat("<li><a href=\"{0}\" target=\"_blank\" title=\"{1}\">{2}</a></li>\n"
-                        , dr["Url"], dr["FriendLinkDescribe"], strTitle);
+                        , HttpUtility.HtmlEncode(dr["Url"].ToString()), HttpUtility.HtmlEncode(dr["FriendLinkDescribe"].ToString()), strTitle);
             }
             return sb.ToString();
         }
@@ -219,10 +229,10 @@ namespace PelleTro.ERP.Web
             for (int i = 0; i < dt.Rows.Count; i++)
             {
                 DataRow dr = dt.Rows[i];
-                string strTitle = (string)dr["Title"];
+                string strTitle = HttpUtility.HtmlEncode((string)dr["Title"]);
 
                 sb.AppendFormat("<li><a href=\"{0}\" target=\"_blank\" title=\"{1}\">{2}</a></li>\n"
-                        , dr["Url"], dr["FriendLinkDescribe"], strTitle);
+                        , HttpUtility.HtmlEncode(dr["Url"].ToString()), HttpUtility.HtmlEncode(dr["FriendLinkDescribe"].ToString()), strTitle);
             }
             return sb.ToString();
         }
@@ -244,6 +254,7 @@ namespace PelleTro.ERP.Web
             {
                 strhtml = dr["Ad_Text"].ToString().Replace("<p>", "").Replace("</p>", "").Trim();
             }
+            db.Close();
 
             return strhtml;
         }
@@ -307,16 +318,23 @@ namespace PelleTro.ERP.Web
                 case "Default":
                     DataRow Defaultt = db.TopRow("MenuName", "menu", "MenuId=" + ToSafeId(ClassID) + " and SiteLanguage=" + PelleTro.ERP.WebsiteData.Website.GetLanguage()
                             , "");
-                    strMenuLsit = Defaultt["MenuName"].ToString();
+                    if (Defaultt != null)
+                    {
+                        strMenuLsit = Defaultt["MenuName"].ToString();
+                    }
                     break;
                 case "DefaultSmall":
                     DataRow DefaultSmall = db.TopRow("[Title]", "singlePage", "SinglePageId=" + ToSafeId(ClassID) + " and SiteLanguage=" + PelleTro.ERP.WebsiteData.Website.GetLanguage()
                             , "");
 
-                    strMenuLsit = DefaultSmall["Title"].ToString();
+                    if (DefaultSmall != null)
+                    {
+                        strMenuLsit = DefaultSmall["Title"].ToString();
+                    }
                     break;
 
             }
+            db.Close();
 
 
 
@@ -607,15 +625,15 @@ namespace PelleTro.ERP.Web
                 if ((strImgPath + " " != " ") && System.IO.File.Exists(HttpContext.Current.Server.MapPath(strImgPath)))
                 {
                     strTitle = string.Format("<img src=\"{0}\" width=\"{1}\" height=\"{2}\" alt=\"{3}\"  border=\"0\" />"
-                        , VirtualPathUtility.ToAbsolute((string)dr["LogoPath"]), _width, _height, (string)dr["FriendLinkDescribe"]);
+                        , VirtualPathUtility.ToAbsolute((string)dr["LogoPath"]), _width, _height, HttpUtility.HtmlEncode((string)dr["FriendLinkDescribe"]));
                 }
                 else
                 {
-                    strTitle = (string)dr["Title"];
+                    strTitle = HttpUtility.HtmlEncode((string)dr["Title"]);
                 }
 
                 sb.AppendFormat("<li><a href=\"{0}\" target=\"_blank\" title=\"{1}\">{2}</a></li>\n"
-                        , dr["Url"], dr["FriendLinkDescribe"], strTitle);
+                        , HttpUtility.HtmlEncode(dr["Url"].ToString()), HttpUtility.HtmlEncode(dr["FriendLinkDescribe"].ToString()), strTitle);
             }
 
             return string.Format("<ul>\n{0}</ul>\n", sb.ToString());
@@ -1175,15 +1193,15 @@ namespace PelleTro.ERP.Web
                 if (_type)
                 {
                     strTitle = string.Format("<img src=\"{0}\" width=\"{1}\" height=\"{2}\" alt=\"{3}\"  border=\"0\" />"
-                        , VirtualPathUtility.ToAbsolute((string)dr["LogoPath"]), _width, _height, (string)dr["FriendLinkDescribe"]);
+                        , VirtualPathUtility.ToAbsolute((string)dr["LogoPath"]), _width, _height, HttpUtility.HtmlEncode((string)dr["FriendLinkDescribe"]));
                 }
                 else
                 {
-                    strTitle = (string)dr["Title"];
+                    strTitle = HttpUtility.HtmlEncode((string)dr["Title"]);
                 }
 
                 sb.AppendFormat("<li><a href=\"{0}\" target=\"_blank\" title=\"{1}\">{2}</a></li>\n"
-                        , dr["Url"], dr["FriendLinkDescribe"], strTitle);
+                        , HttpUtility.HtmlEncode(dr["Url"].ToString()), HttpUtility.HtmlEncode(dr["FriendLinkDescribe"].ToString()), strTitle);
             }
 
             return string.Format("<ul>\n{0}</ul>\n", sb.ToString());
@@ -1217,15 +1235,15 @@ namespace PelleTro.ERP.Web
                 if ((strImgPath + " " != " ") && System.IO.File.Exists(HttpContext.Current.Server.MapPath(strImgPath)))
                 {
                     strTitle = string.Format("<img src=\"{0}\" width=\"{1}\" height=\"{2}\" alt=\"{3}\"  border=\"0\" />"
-                        , VirtualPathUtility.ToAbsolute((string)dr["LogoPath"]), _width, _height, (string)dr["FriendLinkDescribe"]);
+                        , VirtualPathUtility.ToAbsolute((string)dr["LogoPath"]), _width, _height, HttpUtility.HtmlEncode((string)dr["FriendLinkDescribe"]));
                 }
                 else
                 {
-                    strTitle = (string)dr["Title"];
+                    strTitle = HttpUtility.HtmlEncode((string)dr["Title"]);
                 }
 
                 sb.AppendFormat("<li><a href=\"{0}\" target=\"_blank\" title=\"{1}\">{2}</a></li>\n"
-                        , dr["Url"], dr["FriendLinkDescribe"], strTitle);
+                        , HttpUtility.HtmlEncode(dr["Url"].ToString()), HttpUtility.HtmlEncode(dr["FriendLinkDescribe"].ToString()), strTitle);
             }
 
             return string.Format("<ul>\n{0}</ul>\n", sb.ToString());
@@ -1239,7 +1257,7 @@ namespace PelleTro.ERP.Web
         {
             string strDateTime = System.DateTime.Now.ToString();
             int intLength = strDateTime.IndexOf(" ");
-            return strDateTime.Substring(0, strDateTime.Length - intLength);
+            return strDateTime.Substring(0, intLength);
         }
 
         /// <summary>
@@ -1262,6 +1280,8 @@ namespace PelleTro.ERP.Web
                 {
                     i = Convert.ToInt32(dr["Count"]);
                 }
+                db.Close();
+                HttpContext.Current.Application.UnLock();
 
                 return (i + 1).ToString();
             }
@@ -1291,8 +1311,8 @@ namespace PelleTro.ERP.Web
                 strUrl2 = "~/ALLFriendLink.aspx?Language=" + strLanguage;
             }
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            sb.Append("<a href='" + strUrl + "'>" + System.Web.HttpContext.GetLocalResourceObject("OperatFriendLink.ascx", "hlApplate.Text").ToString() + "</a>");
-            sb.Append("<a href='" + strUrl2 + "'>" + System.Web.HttpContext.GetLocalResourceObject("OperatFriendLink.ascx", "htMore.Text").ToString() + "</a>");
+            sb.Append("<a href='" + VirtualPathUtility.ToAbsolute(strUrl) + "'>" + System.Web.HttpContext.GetLocalResourceObject("OperatFriendLink.ascx", "hlApplate.Text").ToString() + "</a>");
+            sb.Append("<a href='" + VirtualPathUtility.ToAbsolute(strUrl2) + "'>" + System.Web.HttpContext.GetLocalResourceObject("OperatFriendLink.ascx", "htMore.Text").ToString() + "</a>");
             return sb.ToString();
         }
 

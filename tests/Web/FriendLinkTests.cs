@@ -39,6 +39,14 @@ namespace PelleTro.Tests.Web
         }
 
         [Fact]
+        public void TheHomePageShowsALinksTitleAndDescriptionAsText()
+        {
+            site.Execute("INSERT INTO friendLink (Title, Type, Url, FriendLinkDescribe, SiteLanguage, Auditing) VALUES ('Tom & Jerry <Ltd>', 0, 'http://tj8.example/?a=1&b=2', 'Say \"hi\"', 1, 1)");
+            Assert.Contains("<a href=\"http://tj8.example/?a=1&amp;b=2\" target=\"_blank\" title=\"Say &quot;hi&quot;\">Tom &amp; Jerry &lt;Ltd&gt;</a>",
+                new Browser(site).Get("Index.aspx?Language=1").Html);
+        }
+
+        [Fact]
         public void AVisitorAppliesForATextOrALogoLink()
         {
             Browser visitor = new Browser(site);

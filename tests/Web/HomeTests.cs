@@ -1,9 +1,10 @@
 using System;
+using System.Linq;
 using Xunit;
 
 namespace PelleTro.Tests.Web
 {
-    /// <summary>Jobs 1, 2, 26 and 27: the home page, its language, the visit counter and the site information.</summary>
+    /// <summary>Jobs 1, 2, 26 and 27: the home page, its language, the visit counter and the site information; the side search box.</summary>
     [Collection("Site")]
     public class HomeTests
     {
@@ -68,6 +69,28 @@ namespace PelleTro.Tests.Web
             Page home = new Browser(site).Get("Index.aspx?language=2");
             Assert.Contains("<strong>PelleTro Enterprise Site</strong>", home.Html);
             Assert.Contains("<p>Copyright &copy; PelleTro. All rights reserved.</p><div class='foot'>Powered by", home.Html);
+        }
+
+        [Fact]
+        public void TheSearchBoxHandsTheWholeTextToTheResultPage()
+        {
+            int[] news = Channels.WithRoot(site, 2, "articleClass", "h11news", "搜索新闻");
+            site.Execute("INSERT INTO article (ArticleClassId, Title, MenuId, SiteLanguage) VALUES (?, 'Tom & Jerry', ?, 1)", news[1], news[0]);
+            site.Execute("INSERT INTO article (ArticleClassId, Title, MenuId, SiteLanguage) VALUES (?, 'Tom Sawyer', ?, 1)", news[1], news[0]);
+            Channels.WithRoot(site, 3, "picClass", "h11pics", "搜索图片");
+            Channels.WithRoot(site, 4, "productClass", "h11goods", "搜索产品");
+            Browser visitor = new Browser(site);
+            Page page = visitor.Get("News.aspx?FileName=h11news&Language=1");
+
+            string found = Channels.SearchBox(visitor, page, "News", "btnNSearch", "h11news", "Tom & Jerry");
+            Assert.Equal(new[] { "Tom & Jerry" }, Channels.Titles(visitor.Get(found), "NewsDetail.aspx").Select(System.Web.HttpUtility.HtmlDecode));
+            Assert.Equal("Say \"hi\"", Content(Channels.SearchBox(visitor, page, "Pic", "btnPicSearch", "h11pics", "Say \"hi\"")));
+            Assert.Equal("it's 5% off", Content(Channels.SearchBox(visitor, page, "Product", "btnPsearch", "h11goods", "it's 5% off")));
+        }
+
+        private static string Content(string address)
+        {
+            return System.Web.HttpUtility.ParseQueryString(address.Substring(address.IndexOf('?')))["Content"];
         }
 
         private static int Count(Page page)

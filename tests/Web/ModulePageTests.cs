@@ -44,5 +44,20 @@ namespace PelleTro.Tests.Web
             Assert.Contains("<a href='" + detail + "'>模块文章八</a> <span class=\"top\">top</span>", myTest.Html);
             Assert.Contains("<img src=\"/upload/pic8.jpg\" alt=\"模块图片八\" />", myTest.Html);
         }
+
+        [Fact]
+        public void AllLinksShowTheirTitlesAndDescriptionsAsText()
+        {
+            site.Execute("INSERT INTO friendLink (Title, Type, Url, FriendLinkDescribe, SiteLanguage, Auditing) VALUES ('Salt & Pepper <Co>', 0, 'http://sp8.example/?a=1&b=2', 'Say \"hello\"', 1, 1)");
+            Assert.Contains("<a href=\"http://sp8.example/?a=1&amp;b=2\" target=\"_blank\" title=\"Say &quot;hello&quot;\">Salt &amp; Pepper &lt;Co&gt;</a>",
+                new Browser(site).Get("Test.aspx").Html);
+        }
+
+        [Fact]
+        public void TheTimerShowsTodaysDate()
+        {
+            Assert.Contains("<span id=\"Timer1_lbTime\">" + DateTime.Now.ToString("d", new System.Globalization.CultureInfo("zh-CN")) + "</span>",
+                new Browser(site).Get("Test.aspx").Html);
+        }
     }
 }

@@ -72,16 +72,16 @@ namespace PelleTro.ERP.Web.Controls
                 if ((logoPath + " " == " ") || !File.Exists(Server.MapPath(logoPath)))
                 {
                     //不存在
-                    codeImage = (string)dr["Title"];
+                    codeImage = HttpUtility.HtmlEncode((string)dr["Title"]);
                 }
                 else
                 {
                     //存在
                     codeImage = string.Format("<img src=\"{0}\" width=\"{1}\" height=\"{2}\" alt=\"{3}\"  border=\"0\" />",
-                        VirtualPathUtility.ToAbsolute((string)dr["LogoPath"]), _width, _height, (string)dr["FriendLinkDescribe"]);
+                        VirtualPathUtility.ToAbsolute((string)dr["LogoPath"]), _width, _height, HttpUtility.HtmlEncode((string)dr["FriendLinkDescribe"]));
                 }
                 sb.AppendFormat("<li><a href=\"{0}\" target=\"_blank\" title=\"{1}\">{2}</a></li>\n",
-                    dr["Url"],dr["FriendLinkDescribe"], codeImage);
+                    HttpUtility.HtmlEncode(dr["Url"].ToString()), HttpUtility.HtmlEncode(dr["FriendLinkDescribe"].ToString()), codeImage);
             }
            FriendLinkList.Text = string.Format("<ul>\n{0}</ul>\n",sb.ToString());
         }

@@ -105,13 +105,13 @@ namespace PelleTro.ERP.Web.Controls
                 string img;
                 if (_type)
                 {
-                    img = String.Format("<img src=\"{0}\" width=\"{1}\" height=\"{2}\" alt=\"{3}\"  border=\"0\" />", VirtualPathUtility.ToAbsolute((string)row["LogoPath"]), _width, _height, (string)row["FriendLinkDescribe"]);
+                    img = String.Format("<img src=\"{0}\" width=\"{1}\" height=\"{2}\" alt=\"{3}\"  border=\"0\" />", VirtualPathUtility.ToAbsolute((string)row["LogoPath"]), _width, _height, HttpUtility.HtmlEncode((string)row["FriendLinkDescribe"]));
                 }
                 else
                 {
-                    img = (string)row["Title"];
+                    img = HttpUtility.HtmlEncode((string)row["Title"]);
                 }
-                strLink.AppendFormat("<li><a href=\"{0}\" target=\"_blank\" title=\"{1}\">{2}</a></li>\n", row["Url"], row["FriendLinkDescribe"], img);
+                strLink.AppendFormat("<li><a href=\"{0}\" target=\"_blank\" title=\"{1}\">{2}</a></li>\n", HttpUtility.HtmlEncode(row["Url"].ToString()), HttpUtility.HtmlEncode(row["FriendLinkDescribe"].ToString()), img);
             }
             FriendLinkList.Text = String.Format("<ul>\n{0}</ul>\n", strLink.ToString());
         }

@@ -107,10 +107,14 @@ namespace PelleTro.ERP.Web.Controls
                     break;
                 case "Default":
                     DataRow _menu = _db.TopRow("FileName,Attributer", "menu", "MenuId=" + classID, "");
-                    FileName = _menu["FileName"].ToString();
-                    Attributer = _menu["Attributer"].ToString();
+                    if (_menu != null)
+                    {
+                        FileName = _menu["FileName"].ToString();
+                        Attributer = _menu["Attributer"].ToString();
+                    }
                     break;
             }
+            _db.Close();
 
             string _type = string.Empty;
             if (Website.IsURLRewriter())

@@ -108,8 +108,8 @@ namespace PelleTro.ERP.Web.Controls
         {
             string strClassName = ProductClass.SelectedValue.ToString();
             string strTitle = ProductContent.Text;
-            // The values are HTML-encoded, not URL-encoded, before they go into the query string.
-            Response.Write("<script>window.open('ProductResult.aspx?FileName=" + Server.HtmlEncode(strClassName) + "&Content=" + Server.HtmlEncode(strTitle) + "')</script>");
+            // The values are URL-encoded before they go into the query string.
+            Response.Write("<script>window.open('ProductResult.aspx?FileName=" + HttpUtility.UrlEncode(strClassName) + "&Content=" + HttpUtility.UrlEncode(strTitle) + "')</script>");
             
         }
 
@@ -137,7 +137,7 @@ namespace PelleTro.ERP.Web.Controls
         {
             string strClassName = NewsClass.SelectedValue.ToString();
             string strTitle = NewsContent.Text;
-            Response.Write("<script>window.open('NewsResult.aspx?FileName=" + Server.HtmlEncode(strClassName) + "&Content=" + Server.HtmlEncode(strTitle) + "')</script>");
+            Response.Write("<script>window.open('NewsResult.aspx?FileName=" + HttpUtility.UrlEncode(strClassName) + "&Content=" + HttpUtility.UrlEncode(strTitle) + "')</script>");
         }
 //==================================图文搜索==============================================================
         protected void PicBind(IDb myIDb)
@@ -162,7 +162,7 @@ namespace PelleTro.ERP.Web.Controls
         {
             string strClassName = PicClass.SelectedValue.ToString();
             string strTitle = PicContent.Text;
-            Response.Write("<script>window.open('PicResult.aspx?FileName=" + Server.HtmlEncode(strClassName) + "&Content=" + Server.HtmlEncode(strTitle) + "')</script>");
+            Response.Write("<script>window.open('PicResult.aspx?FileName=" + HttpUtility.UrlEncode(strClassName) + "&Content=" + HttpUtility.UrlEncode(strTitle) + "')</script>");
         }
     }
 }

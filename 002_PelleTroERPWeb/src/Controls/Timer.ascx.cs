@@ -16,7 +16,7 @@ namespace PelleTro.ERP.Web.Controls
         {
             string s = System.DateTime.Now.ToString();
             int i = s.IndexOf(" ");
-            lbTime.Text = s.Substring(0, s.Length - i);//这样就获取到了当前时间；
+            lbTime.Text = s.Substring(0, i);//这样就获取到了当前时间；
         }
     }
 }
