@@ -126,7 +126,7 @@ namespace PelleTro.Tests.Web
 
             string result = Channels.SearchBox(visitor, news, "News", "btnNSearch", "i7find", "季度");
 
-            Assert.Equal("NewsResult.aspx?FileName=i7find&Content=季度", result);
+            Assert.Equal("NewsResult.aspx?FileName=i7find&Content=" + System.Web.HttpUtility.UrlEncode("季度"), result);
             Assert.Equal(new[] { "第一季度报告", "年度总结" }, Channels.Titles(visitor.Get(result), "NewsDetail.aspx"));
             Assert.Contains("没有找到符合条件的记录", visitor.Get("NewsResult.aspx?FileName=i7find&Content=没有的词").Html);
         }

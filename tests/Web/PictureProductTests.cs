@@ -88,7 +88,7 @@ namespace PelleTro.Tests.Web
 
             string result = Channels.SearchBox(visitor, pictures, "Pic", "btnPicSearch", "i7picfind", "日出");
 
-            Assert.Equal("PicResult.aspx?FileName=i7picfind&Content=日出", result);
+            Assert.Equal("PicResult.aspx?FileName=i7picfind&Content=" + System.Web.HttpUtility.UrlEncode("日出"), result);
             Assert.Equal(new[] { "长城日出" }, Channels.Titles(visitor.Get(result), "PicDetail.aspx"));
             Assert.Contains("没有找到符合条件的记录", visitor.Get("PicResult.aspx?FileName=i7picfind&Content=雪山").Html);
         }
