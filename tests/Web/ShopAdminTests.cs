@@ -48,6 +48,9 @@ namespace PelleTro.Tests.Web
             Browser admin = Admin.Browser(site);
             Page add = admin.Get("admin/PaymentAdd.aspx");
             Assert.Contains("function ShowTB(value)", add.Html);
+            Page unchosen = admin.Post(add, "Add", "PaymentName", "支付宝14", "tbEmail", "pay14@example.com");
+            Assert.Contains("请选择支付接口", unchosen.Html);
+            Assert.Contains("value=\"pay14@example.com\"", unchosen.Html);
             Page added = admin.Post(add, "Add", "PaymentName", "支付宝14", "ddlInterface", "2", "tbUserName", "seller14",
                 "tbParterID", "2088014", "tbIKey", "key14", "tbEmail", "pay14@example.com", "PaymentContent", "在线付款");
             Assert.Contains("支付方式添加成功！", added.Html);

@@ -48,6 +48,10 @@ namespace PelleTro.Tests.Web
                 "LabelStr", "满意\r\n一般\r\n", "ValueStr", "3\r\n1\r\n9");
             Assert.Contains("投票添加成功！", added.Html);
             Assert.Equal("2|1|0|满意|一般|3|1", site.Scalar("SELECT VoteNum || '|' || Type || '|' || Locked || '|' || LabelStr || '|' || ValueStr FROM vote WHERE Title='满意度14'"));
+            Page fewer = admin.Post(admin.Get("admin/VoteAdd.aspx"), "Add", "VoteTitle", "来源14", "TypeList", "false", "LabelStr", "朋友\r\n网络\r\n报纸", "ValueStr", "2");
+            Assert.Contains("投票添加成功！", fewer.Html);
+            Assert.Equal("3|朋友|网络|报纸|2|0|0", site.Scalar("SELECT VoteNum || '|' || LabelStr || '|' || ValueStr FROM vote WHERE Title='来源14'"));
+            site.Execute("DELETE FROM vote WHERE Title='来源14'");
 
             Page list = admin.Get("admin/VoteList.aspx");
             Page deleted = admin.Post(list, "btnDelete", Rows.Check(list, "满意度14", "chkDelete"), "on");
@@ -68,6 +72,10 @@ namespace PelleTro.Tests.Web
             Assert.Contains("您从哪里知道本站14", home.Html);
             Assert.Contains(">搜索引擎</label>", home.Html);
             Assert.Contains("type=\"radio\"", home.Html);
+
+            Page added = admin.Post(admin.Get("admin/VoteEdit.aspx?VoteId=1"), "Edit", "LabelStr", "朋友介绍\r\n搜索引擎\r\n广告", "ValueStr", "0\r\n0");
+            Assert.Contains("投票更新成功！", added.Html);
+            Assert.Equal("3|朋友介绍|搜索引擎|广告|0|0|0", site.Scalar("SELECT VoteNum || '|' || LabelStr || '|' || ValueStr FROM vote WHERE VoteId=1"));
         }
 
         [Fact]
@@ -111,8 +119,9 @@ namespace PelleTro.Tests.Web
         public void MembersAreAddedEditedAndDeletedButNamesStayUnique()
         {
             Browser admin = Admin.Browser(site);
+            string address = "上海市浦东新区世纪大道一百号环球金融中心七十八层七千八百零八室李四收";
             Page added = admin.Post(admin.Get("admin/MemberAdd.aspx"), "Add", "MemberName", "会员14", "Password", "secret14", "pwd", "secret14",
-                "FullName", "李四", "Sex", "false", "Email", "m14@example.com");
+                "FullName", "李四", "Sex", "false", "Email", "li.si.member.fourteen@mail.example.com", "Address", address);
             Assert.EndsWith("admin/MemberAdd.aspx", added.Url.AbsolutePath);
             int id = Convert.ToInt32(site.Scalar("SELECT MemberId FROM member WHERE MemberName='会员14' AND Password=? AND Sex=0 AND FullName='李四'", PelleTro.ERP.WebsiteData.Function.MD5("secret14")));
 
@@ -125,6 +134,7 @@ namespace PelleTro.Tests.Web
             Page edited = admin.Post(edit, "Edit", "FullName", "李四四", "Tel", "010-14");
             Assert.Contains("会员资料更新成功！", edited.Html);
             Assert.Equal("李四四|010-14|" + PelleTro.ERP.WebsiteData.Function.MD5("secret14"), site.Scalar("SELECT FullName || '|' || Tel || '|' || Password FROM member WHERE MemberId=?", id));
+            Assert.Equal("li.si.member.fourteen@mail.example.com|" + address, site.Scalar("SELECT Email || '|' || Address FROM member WHERE MemberId=?", id));
 
             Page found = admin.Post(admin.Get("admin/MemberList.aspx"), "Search", "MemberName", "010-14");
             Assert.Contains("MemberEdit.aspx?MemberId=" + id + "\">会员14</a>", found.Html);
@@ -145,6 +155,8 @@ namespace PelleTro.Tests.Web
             int standard = Convert.ToInt32(site.Scalar("SELECT Id FROM MemberGroup WHERE GroupName='普通会员' AND SiteLanguage=1"));
             int member = site.Execute("INSERT INTO member (MemberName, Password, SiteLanguage, MemberGroup) VALUES ('金卡会员14', 'x', 1, ?)", group);
             site.Execute("INSERT INTO menu (MenuName, FileName, Attributer, Show, SiteLanguage, LimitGruop) VALUES ('会员专区14', 'vip14', 1, 0, 1, ?)", "_" + group);
+            site.Execute("INSERT INTO MemberGroup (Id, GroupName, SiteLanguage) VALUES (?, 'Gold14', 2)", group * 10);
+            site.Execute("INSERT INTO menu (MenuName, FileName, Attributer, Show, SiteLanguage, LimitGruop) VALUES ('VIP14', 'vip14en', 1, 0, 2, ?)", "_" + group * 10);
 
             groups = admin.Get("admin/MemberGroup.aspx");
             Page editing = admin.PostBack(groups, Rows.Target(groups, "金卡14", "EditBt"));
@@ -160,6 +172,9 @@ namespace PelleTro.Tests.Web
             Assert.Equal(1L, site.Scalar("SELECT COUNT(*) FROM MemberGroup WHERE Id=?", standard));
             Assert.Equal(standard, Convert.ToInt32(site.Scalar("SELECT MemberGroup FROM member WHERE MemberId=?", member)));
             Assert.Equal("", site.Scalar("SELECT LimitGruop FROM menu WHERE FileName='vip14'"));
+            Assert.Equal("_" + group * 10, site.Scalar("SELECT LimitGruop FROM menu WHERE FileName='vip14en'"));
+            site.Execute("DELETE FROM menu WHERE FileName='vip14en'");
+            site.Execute("DELETE FROM MemberGroup WHERE Id=?", group * 10);
         }
 
         [Fact]
@@ -184,6 +199,7 @@ namespace PelleTro.Tests.Web
         public void RotatorSlidesAreAddedEditedAndDeleted()
         {
             string xml = Path.Combine(site.Root, "admin", "WebPic", "xml", "bcastr.xml");
+            File.WriteAllText(xml, File.ReadAllText(xml).Replace("<bcaster>", "<bcaster>\n  <!-- 首页轮换图片 -->"));
             Browser admin = Admin.Browser(site);
             Page added = admin.PostFiles(admin.Get("admin/XmlWeb.aspx"), "bt_save",
                 new Dictionary<string, Tuple<string, byte[]>> { { "FilePic", Tuple.Create("slide14.jpg", new byte[] { 255, 216, 255, 14 }) } },
@@ -206,11 +222,25 @@ namespace PelleTro.Tests.Web
             Assert.True(item.Success);
             image = Path.Combine(site.Root, item.Groups[1].Value);
             Assert.True(File.Exists(image));
+            var png = new Dictionary<string, Tuple<string, byte[]>> { { "FilePic", Tuple.Create("slide14c.png", new byte[] { 137, 80, 78, 71 }) } };
+            Assert.Contains("更新成功！", admin.PostFiles(admin.Get("admin/XmlWebEdit.aspx?ID=" + id), "bt_save", png).Html);
+            Assert.Contains("item_url=\"" + item.Groups[1].Value + "\"", File.ReadAllText(xml));
+            Assert.True(File.Exists(image));
+            Assert.Contains("添加成功！", admin.PostFiles(admin.Get("admin/XmlWeb.aspx"), "bt_save", png, "tb_title", "新品14乙", "tb_url", "http://slide14c.example/").Html);
+            Assert.Contains("item_url=\"\" link=\"http://slide14c.example/\"", File.ReadAllText(xml));
 
             list = admin.Get("admin/xmlwebmanage.aspx");
             admin.PostBack(list, "GridView1", Rows.Command(list, "新品十四", "Delete"));
             Assert.DoesNotContain("新品十四", File.ReadAllText(xml));
             Assert.False(File.Exists(image));
+
+            foreach (string title in new[] { "新品14乙", "PelleTro" })
+            {
+                list = admin.Get("admin/xmlwebmanage.aspx");
+                admin.PostBack(list, "GridView1", Rows.Command(list, title, "Delete"));
+            }
+            Assert.Contains("添加成功！", admin.PostFiles(admin.Get("admin/XmlWeb.aspx"), "bt_save", png, "tb_title", "新品14丙").Html);
+            Assert.Contains("<item id=\"1\" item_url=\"\" link=\"http://\" title=\"新品14丙\" />", File.ReadAllText(xml));
         }
     }
 

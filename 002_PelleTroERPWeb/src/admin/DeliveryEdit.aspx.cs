@@ -38,6 +38,7 @@ namespace PelleTro.ERP.Web.admin
             int deliveryIdValue;
             if (deliveryId == null | deliveryId == "" || !int.TryParse(deliveryId, out deliveryIdValue))
             {
+                db.Close();
             }
             else
             {

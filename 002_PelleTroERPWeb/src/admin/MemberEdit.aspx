@@ -14,12 +14,12 @@
       <asp:ListItem Value="true" Text="男" />
       <asp:ListItem Value="false" Text="女" />
     </asp:DropDownList></td></tr>
-    <tr><td>Email：</td><td><asp:TextBox ID="Email" runat="server" MaxLength="32" /></td></tr>
+    <tr><td>Email：</td><td><asp:TextBox ID="Email" runat="server" MaxLength="50" /></td></tr>
     <tr><td>电话：</td><td><asp:TextBox ID="Tel" runat="server" MaxLength="32" /></td></tr>
     <tr><td>传真：</td><td><asp:TextBox ID="Fax" runat="server" MaxLength="32" /></td></tr>
-    <tr><td>地址：</td><td><asp:TextBox ID="Address" runat="server" MaxLength="32" /></td></tr>
+    <tr><td>地址：</td><td><asp:TextBox ID="Address" runat="server" MaxLength="100" /></td></tr>
     <tr><td>QQ：</td><td><asp:TextBox ID="QQ" runat="server" MaxLength="32" /></td></tr>
-    <tr><td>MSN：</td><td><asp:TextBox ID="Msn" runat="server" MaxLength="32" /></td></tr>
+    <tr><td>MSN：</td><td><asp:TextBox ID="Msn" runat="server" MaxLength="50" /></td></tr>
     <tr><td>注册时间：</td><td><asp:Label ID="RegTime" runat="server" /></td></tr>
     <tr><td>注册IP：</td><td><asp:Label ID="RegIp" runat="server" /></td></tr>
   </table>

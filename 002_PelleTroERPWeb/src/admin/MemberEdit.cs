@@ -105,12 +105,12 @@ namespace PelleTro.ERP.Web.admin
 										  {"PassWord",TempPassword.Value,"NVarChar","32"},
 										  {"FullName",FullName.Text.ToString(),"NVarChar","32"},
 										  {"Sex",Sex.SelectedValue.ToString(),"Bit","0"},
-										  {"Email",Email.Text.ToString(),"NVarChar","32"},
+										  {"Email",Email.Text.ToString(),"NVarChar","50"},
 										  {"Tel",Tel.Text.ToString(),"NVarChar","32"},
 										  {"Fax",Fax.Text.ToString(),"NVarChar","32"},
-										  {"Address",Address.Text.ToString(),"NVarChar","32"},
+										  {"Address",Address.Text.ToString(),"NVarChar","100"},
 										  {"QQ",QQ.Text.ToString(),"NVarChar","32"},
-										  {"Msn",Msn.Text.ToString(),"NVarChar","32"},
+										  {"Msn",Msn.Text.ToString(),"NVarChar","50"},
 										  {"MemberGroup",ddlList.Items[ddlList.SelectedIndex].Value.ToString(),"NVChar","32"}
 									  };
 

@@ -111,6 +111,10 @@ namespace PelleTro.ERP.Web.admin
                 BindData();
                 Msg.Text = "添加成功";
             }
+            else
+            {
+                myidb.Close();
+            }
             Msg.Visible = true;
             tbName.Text = "";
         }
@@ -125,6 +129,7 @@ namespace PelleTro.ERP.Web.admin
             myidb.Open();
             string safeName = name == null ? name : name.Replace("'", "''");
             int rowNum = myidb.Scalar("count('Id')", "MemberGroup", string.Format("GroupName='{0}' AND SiteLanguage={1}", safeName, PelleTro.ERP.WebsiteData.SiteInfo.SiteLanguage()));
+            myidb.Close();
             if (rowNum > 0)
             {
                 Msg.Text = "此会员组已经存在";
@@ -215,10 +220,10 @@ namespace PelleTro.ERP.Web.admin
                 {
                     for (int j = 0; j < mydelId.Count; j++)
                     {
-                        if (limitgroup.IndexOf(mydelId[j].ToString()) >= 0)
+                        if ((limitgroup + "_").IndexOf(mydelId[j].ToString() + "_") >= 0)
                         {
-                            limitgroup1 = limitgroup.Replace(mydelId[j].ToString(), "");
-                            limitgroup = limitgroup1;
+                            limitgroup1 = (limitgroup + "_").Replace(mydelId[j].ToString() + "_", "_");
+                            limitgroup = limitgroup1.Substring(0, limitgroup1.Length - 1);
                         }
                     }
                     string[,] myindexArray = {

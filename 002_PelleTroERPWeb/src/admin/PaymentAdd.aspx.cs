@@ -52,6 +52,7 @@ namespace PelleTro.ERP.Web.admin
                 {
                     Msg.Text = "请选择支付接口";
                     Msg.Visible = true;
+                    return;
                 }
                 else
                 {

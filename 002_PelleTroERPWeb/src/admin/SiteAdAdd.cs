@@ -28,6 +28,7 @@ namespace PelleTro.ERP.Web.admin
             string[,] va = new string[,] { { "Ad_Title", AdTitle.Text.ToString(), "NVarChar", "100" }, 
                 { "Ad_Text", AdContent.Value.ToString(), "NText", "0" }, { "Ad_Date", DateTime.Now.ToString(), "DateTime", "0" }, { "SiteLanguage", SiteInfo.SiteLanguage(), "int", "0" } };
             db.Insert("SiteAd", va);
+            db.Close();
             Msg.Text = "添加成功！";
             Msg.Visible = true;
 

@@ -135,6 +135,7 @@ namespace PelleTro.ERP.Web.admin
             }
             GridView1.DataSource = dtNews.DefaultView;
             GridView1.DataBind();
+            iDb.Close();
 
         }
 
@@ -167,7 +168,7 @@ namespace PelleTro.ERP.Web.admin
             DataTable dt = iDb.DataTable("*", "articleClass", string.Format(" ParentId={0} and SiteLanguage={1}", ParentID, Website.GetLanguage()), "");
             if (dt.Rows.Count == 0)
             {
-               
+                iDb.Close();
             }
             else
             {
@@ -213,6 +214,7 @@ namespace PelleTro.ERP.Web.admin
             DataTable dt = iDb.DataTable("*", "picClass", string.Format(" ParentId={0} and SiteLanguage={1}", ParentID, Website.GetLanguage()), "");
             if (dt.Rows.Count == 0)
             {
+                iDb.Close();
             }
             else
             {
@@ -256,6 +258,7 @@ namespace PelleTro.ERP.Web.admin
             DataTable dt = iDb.DataTable("*", "productClass", string.Format(" ParentId={0} and SiteLanguage={1}", ParentID, Website.GetLanguage()), "");
             if (dt.Rows.Count == 0)
             {
+                iDb.Close();
             }
             else
             {
@@ -299,6 +302,7 @@ namespace PelleTro.ERP.Web.admin
             DataTable dt = iDb.DataTable("SinglePageId,[Title],FileName ", "singlePage", string.Format(" ParentId={0} and SiteLanguage={1}", ParentID, Website.GetLanguage()), "");
             if (dt.Rows.Count == 0)
             {
+                iDb.Close();
             }
             else
             {

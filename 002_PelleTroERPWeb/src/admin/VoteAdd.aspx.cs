@@ -56,7 +56,11 @@ namespace PelleTro.ERP.Web.admin
             sTrim = sTrim.Trim(new char[2] { Convert.ToChar(10), Convert.ToChar(13) });
             sTrim = sTrim.Replace("\r\n", "|");
             str = sTrim.Split('|');
-            VoteValueStr = String.Join("|", str, 0, Num);
+            VoteValueStr = String.Join("|", str, 0, Math.Min(Num, str.Length));
+            for (int i = str.Length; i < Num; i++)
+            {
+                VoteValueStr += "|0";
+            }
 
             DbFactory Fact = new DbFactory();
             IDb Db = Fact.DriverDb();

@@ -88,7 +88,11 @@ namespace PelleTro.ERP.Web.admin
                 string valueText=ValueStr.Text;
                 valuestr = valueText.Trim(new char[] { '\n', '\r' }).Replace("\r\n", "|");
                 string[] value=valuestr.Split('|');
-                valuestr = string.Join("|", value, 0, voteCount);
+                valuestr = string.Join("|", value, 0, Math.Min(voteCount, value.Length));
+                for (int i = value.Length; i < voteCount; i++)
+                {
+                    valuestr += "|0";
+                }
              
                 DbFactory myFactory = new DbFactory();
                 IDb myIDb = myFactory.DriverDb();

@@ -29,7 +29,8 @@ namespace PelleTro.ERP.Web.admin
             xmlDoc.XmlResolver = null;
             xmlDoc.Load(Server.MapPath("WebPic/xml/bcastr.xml"));
             XmlNode node = xmlDoc.SelectSingleNode("bcaster");
-            int count = Convert.ToInt32(node.LastChild.Attributes["id"].Value) + 1;
+            XmlNode last = node.SelectSingleNode("*[last()]");
+            int count = last == null ? 1 : Convert.ToInt32(last.Attributes["id"].Value) + 1;
             XmlElement xl = xmlDoc.CreateElement("item");
             xl.SetAttribute("id", count.ToString());
             xl.SetAttribute("item_url", imageFile);
@@ -54,8 +55,9 @@ namespace PelleTro.ERP.Web.admin
             if (fileExtension.ToLower() == "jpg" || fileExtension.ToLower() == "gif")
             {
                 FilePic.SaveAs(Server.MapPath("../images/pic/" + newFileName));
+                return returnStr;
             }
-            return returnStr;
+            return "";
         }
     }
 }

@@ -46,7 +46,7 @@ namespace PelleTro.ERP.Web.admin
             foreach (XmlNode objNode in objNodeList)
             {
                 XmlElement xe = objNode as XmlElement;
-                if (xe.Attributes["id"].Value.ToString() == id)
+                if (xe != null && xe.Attributes["id"].Value.ToString() == id)
                 {
                     HiddenField1.Value = xe.Attributes["item_url"].Value.ToString();
                     tb_url.Text = xe.Attributes["link"].Value.ToString();
@@ -66,13 +66,13 @@ namespace PelleTro.ERP.Web.admin
             if (FilePic.HasFile)
             {
                 picUrl = Upload();
-                String oldFile = "../" + HiddenField1.Value.ToString();
-                if (File.Exists(Server.MapPath(oldFile)))
+                String oldFile = "../images/pic/" + Path.GetFileName(HiddenField1.Value.ToString());
+                if (picUrl != "" && File.Exists(Server.MapPath(oldFile)))
                 {
                     File.Delete(Server.MapPath(oldFile));
                 }
             }
-            else
+            if (picUrl == "")
             {
                 picUrl = HiddenField1.Value.Trim();
             }
@@ -85,7 +85,7 @@ namespace PelleTro.ERP.Web.admin
             foreach (XmlNode objNode in objNodeList)
             {
                 XmlElement xe = objNode as XmlElement;
-                if (xe.Attributes["id"].Value.ToString() == id)
+                if (xe != null && xe.Attributes["id"].Value.ToString() == id)
                 {
                     xe.SetAttribute("item_url", picUrl);
                     xe.SetAttribute("link", url);
@@ -108,8 +108,9 @@ namespace PelleTro.ERP.Web.admin
             if (fileExtension.ToLower() == "jpg" || fileExtension.ToLower() == "gif")
             {
                 FilePic.SaveAs(Server.MapPath("../images/pic/" + NewFilename));
+                return picUrl;
             }
-            return picUrl;
+            return "";
         }
     }
 }

@@ -29,9 +29,9 @@ namespace PelleTro.ERP.Web.admin
         }
 
         /// <summary>
-        /// Loads every child of the bcaster root of bcastr.xml into a table of id, item_url, link
-        /// and titles and binds it to the grid. Each child is treated as an element that has all
-        /// four attributes.
+        /// Loads every element under the bcaster root of bcastr.xml into a table of id, item_url,
+        /// link and titles and binds it to the grid. Each element is expected to have all four
+        /// attributes.
         /// </summary>
         private void ReadXml()
         {
@@ -50,13 +50,17 @@ namespace PelleTro.ERP.Web.admin
             doc.Load(Server.MapPath("WebPic/xml/bcastr.xml"));//载入XML数据源
             XmlNode node = doc.SelectSingleNode("bcaster");
 
-            // ChildNodes includes comments and text nodes as well as elements, and each one here
-            // becomes a grid row.
+            // ChildNodes includes comments and text nodes as well as elements; only the elements
+            // become grid rows.
             XmlNodeList nodes = node.ChildNodes;
             
             foreach (XmlNode n in nodes)
             {
                 XmlElement ele = n as XmlElement;
+                if (ele == null)
+                {
+                    continue;
+                }
 
                 DataRow dr = dt.NewRow();
                 dr["id"] = ele.Attributes["id"].Value.ToString();
@@ -82,9 +86,10 @@ namespace PelleTro.ERP.Web.admin
             // Data key 0 is the entry id and data key 1 is its item_url, so the grid's
             // DataKeyNames must keep that order.
             string id = GridView1.DataKeys[e.RowIndex].Values[0].ToString();
-            // item_url is stored relative to a folder one level above this page, so "../" is added
-            // before mapping it. For example, "WebPic/a.jpg" becomes "../WebPic/a.jpg".
-            string item_url = "../"+GridView1.DataKeys[e.RowIndex].Values[1].ToString();
+            // item_url names a picture in the upload folder images/pic one level above this page,
+            // so only its file name is kept there. For example, "images/pic/a.jpg" becomes
+            // "../images/pic/a.jpg".
+            string item_url = "../images/pic/"+System.IO.Path.GetFileName(GridView1.DataKeys[e.RowIndex].Values[1].ToString());
 
           
             XmlDocument doc = new XmlDocument();//创建一个XML对象
@@ -101,7 +106,7 @@ namespace PelleTro.ERP.Web.admin
             {
                 
                 XmlElement ele = n as XmlElement;
-                if (ele.Attributes["id"].Value.ToString()==id)
+                if (ele != null && ele.Attributes["id"].Value.ToString()==id)
                 {
                     //del file
                     if (System.IO.File.Exists(Server.MapPath(item_url)) == true)
