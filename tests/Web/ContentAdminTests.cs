@@ -58,6 +58,18 @@ namespace PelleTro.Tests.Web
         }
 
         [Fact]
+        public void AChannelOfGroupTwelveDoesNotTickGroupOne()
+        {
+            Browser admin = Admin.Browser(site);
+            site.Execute("INSERT INTO MemberGroup (Id, GroupName, SiteLanguage) VALUES (1012, '十二组12', 2)");
+            int id = AddChannel(admin, "十二组频道12", "chgroup12", "2");
+            site.Execute("UPDATE menu SET LimitGruop='_1012' WHERE MenuId=?", id);
+            Page saved = admin.Post(admin.Get("admin/ChannelEdit.aspx?Id=" + id), "Update");
+            Assert.Contains("频道更新成功！", saved.Html);
+            Assert.Equal("_1012", site.Scalar("SELECT LimitGruop FROM menu WHERE MenuId=?", id));
+        }
+
+        [Fact]
         public void TheChannelListSavesOrderAndDeletes()
         {
             Browser admin = Admin.Browser(site);
@@ -100,6 +112,18 @@ namespace PelleTro.Tests.Web
         }
 
         [Fact]
+        public void SelectAllDeletesTheSubClassesButNotTheRoot()
+        {
+            Browser admin = Admin.Browser(site);
+            int id = AddChannel(admin, "全选频道12", "chall12", "2");
+            admin.Get("admin/Article.aspx?menuId=" + id);
+            Page added = admin.Post(admin.Get("admin/ArticleClass.aspx"), "AddClass", "ClassName", "全选子类12", "FileName", "allsub12");
+            Page deleted = admin.Post(admin.Post(added, "btnAll"), "btnDelete");
+            Assert.Contains("分类删除成功！", deleted.Html);
+            Assert.Equal("chall12", site.Scalar("SELECT group_concat(FileName) FROM articleClass WHERE MenuId=?", id));
+        }
+
+        [Fact]
         public void ArticlesOfOneOrSeveralPagesAreAddedAndShowOnTheHomePage()
         {
             Browser admin = Admin.Browser(site);
@@ -125,6 +149,36 @@ namespace PelleTro.Tests.Web
                 Assert.Contains("NewsDetail.aspx?Id=" + article + "&FileName=charticle12", home.Html);
             }
             Assert.Equal(new[] { "多页文章12", "单页文章12" }.OrderBy(t => t), Channels.Titles(new Browser(site).Get("News.aspx?FileName=charticle12&Language=1"), "NewsDetail.aspx").OrderBy(t => t));
+        }
+
+        [Fact]
+        public void TheArticleFormWithoutAMenuIdSavesInTheChannelItCameFrom()
+        {
+            Browser admin = Admin.Browser(site);
+            int id = AddChannel(admin, "无号频道12", "chnoid12", "2");
+            admin.Get("admin/Article.aspx?menuId=" + id);
+            Page form = admin.Get("admin/Article.aspx");
+            admin.Post(form, "Add", "ArticleTitle", "无号文章12", "ArticleContent", "一页");
+            Assert.Equal(id, Convert.ToInt32(site.Scalar("SELECT MenuId FROM article WHERE Title='无号文章12'")));
+            Page next = admin.Post(form, "Insert", "ArticleTitle", "无号多页12", "ArticleContent", "第一页");
+            admin.Post(next, "Edit", "ArticleContent", "第二页");
+            Assert.Equal(new[] { "第一页", "第二页" }, Pages("无号多页12"));
+            Assert.Equal(2L, site.Scalar("SELECT COUNT(*) FROM article WHERE Title='无号多页12' AND MenuId=?", id));
+        }
+
+        [Fact]
+        public void ANextPageMayGoIntoAnotherClassAndTheFirstKeepsItsIntro()
+        {
+            Browser admin = Admin.Browser(site);
+            int id = AddChannel(admin, "跨类频道12", "chsplit12", "2");
+            admin.Get("admin/Article.aspx?menuId=" + id);
+            admin.Post(admin.Get("admin/ArticleClass.aspx"), "AddClass", "ClassName", "另一类12", "FileName", "split12");
+            string other = site.Scalar("SELECT ArticleClassId FROM articleClass WHERE FileName='split12'").ToString();
+            Page next = admin.Post(admin.Get("admin/Article.aspx?menuId=" + id), "Insert", "ArticleTitle", "跨类文章12", "ArticleContent", "第一页",
+                "Intro", "跨类简介", "rbl_IsTop", "1", "tb_KeyWords", "一页词");
+            admin.Post(next, "Edit", "ArticleClassIdList", other, "ArticleContent", "第二页", "tb_KeyWords", "二页词");
+            Assert.Equal(new[] { "第一页", "第二页" }, Pages("跨类文章12"));
+            Assert.Equal("跨类简介|1|一页词", site.Scalar("SELECT Intro || '|' || IsTop || '|' || KeyWords FROM article WHERE Title='跨类文章12' AND PreviousPage=0"));
         }
 
         [Fact]
@@ -165,10 +219,11 @@ namespace PelleTro.Tests.Web
 
             Page edit = admin.Get("admin/ArticleEdit.aspx?ArticleId=" + first);
             Assert.DoesNotContain("$Previous\"", edit.Html);
-            Page second = admin.Post(edit, "Next", "ArticleContent", "第一页改");
-            Page saved = admin.Post(second, "Edit", "ArticleContent", "第二页改");
+            Page second = admin.Post(edit, "Next", "ArticleContent", "第一页改", "tb_KeyWords", "一页关键");
+            Page saved = admin.Post(second, "Edit", "ArticleContent", "第二页改", "tb_KeyWords", "二页关键");
             Assert.EndsWith("admin/ArticleList.aspx", saved.Url.AbsolutePath);
             Assert.Equal(new[] { "第一页改", "第二页改" }, Pages("编辑文章12"));
+            Assert.Equal("一页关键", site.Scalar("SELECT KeyWords FROM article WHERE ArticleId=?", first));
 
             string longPage = "插入甲" + new string('长', 40);
             Page insert = admin.Post(admin.Get("admin/ArticleEdit.aspx?ArticleId=" + first), "Button2", "ArticleContent", "第一页改");

@@ -93,5 +93,27 @@ namespace PelleTro.Tests.Web
             admin.PostBack(approved, "NoAuditingLinkButton");
             Assert.Equal(0, Convert.ToInt32(site.Scalar("SELECT IsAuditing FROM message WHERE MessageId=?", message)));
         }
+
+        [Fact]
+        public void TheTitleAndFieldsShowAsTyped()
+        {
+            int menu = EnterChannel("msg13text");
+            site.Execute("UPDATE messageConfig SET FieldNum=1, Field0='公司' WHERE MenuId=?", menu);
+            int message = site.Execute("INSERT INTO message (MenuId, Title, MessageContent, AddIp, IsAnswer, Field0) VALUES (?, 'Tom & Jerry <Ltd>', '内容', '127.0.0.1', 0, 'A&B <Co>')", menu);
+            Page form = admin.Get("admin/MessageEdit.aspx?MessageId=" + message);
+            Assert.Contains("Tom &amp; Jerry &lt;Ltd&gt;", form.Html);
+            Assert.Contains("A&amp;B &lt;Co&gt;", form.Html);
+        }
+
+        [Fact]
+        public void ADeletedMessageAsksForAnother()
+        {
+            int menu = EnterChannel("msg13gone");
+            int message = AddMessage(menu, "已删留言", false);
+            site.Execute("DELETE FROM message WHERE MessageId=?", message);
+            Page form = admin.Get("admin/MessageEdit.aspx?MessageId=" + message);
+            Assert.Equal(200, form.Status);
+            Assert.Contains("请选择需回复的反馈", form.Html);
+        }
     }
 }

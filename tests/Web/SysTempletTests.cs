@@ -15,6 +15,7 @@ namespace PelleTro.Tests.Web
                 Browser admin = Admin.Browser(own);
                 Page list = admin.Get("admin/SysTemplet.aspx");
                 Assert.Contains(">Default</span>", list.Html);
+                Assert.DoesNotContain("21232F297A57A5A743894A0E4A801FC3", list.Html);
 
                 Page enabled = admin.Post(list, "Enabled");
                 Assert.Contains("模板启用成功！", enabled.Html);

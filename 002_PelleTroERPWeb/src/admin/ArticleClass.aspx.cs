@@ -259,7 +259,7 @@ namespace PelleTro.ERP.Web.admin
             for (int i = 0; i < ArticleClassList.Rows.Count; i++)
             {
                 CheckBox chk = (CheckBox)ArticleClassList.Rows[i].FindControl("chkDelete");
-                chk.Checked = true;
+                chk.Checked = chk.Visible;
             }
         }
 
@@ -277,7 +277,7 @@ namespace PelleTro.ERP.Web.admin
                 if (chk.Checked)
                     chk.Checked = false;
                 else
-                    chk.Checked = true;
+                    chk.Checked = chk.Visible;
             }
         }
 

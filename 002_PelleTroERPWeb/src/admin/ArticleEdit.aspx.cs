@@ -181,10 +181,10 @@ namespace PelleTro.ERP.Web.admin
                     {"Title",dataTable.Rows[i]["Title"].ToString(),"NVarChar","32"},
                     {"Author",dataTable.Rows[i]["Author"].ToString(),"NVarChar","32"},
                     {"ArticleContent",dataTable.Rows[i]["ArticleContent"].ToString(),"NText","0"},
-                    {"Intro",Intro.Text.ToString(),"NText","0"},
-                    {"IsTop",rbl_IsTop.SelectedValue.ToString(),"int","0"},
-                    {"IsNew",rbl_IsNew.SelectedValue.ToString(),"int","0"},
-                    {"KeyWords",tb_KeyWords.Text.ToString(),"NText","0"}
+                    {"Intro",dataTable.Rows[i]["Intro"].ToString(),"NText","0"},
+                    {"IsTop",dataTable.Rows[i]["IsTop"].ToString(),"int","0"},
+                    {"IsNew",dataTable.Rows[i]["IsNew"].ToString(),"int","0"},
+                    {"KeyWords",dataTable.Rows[i]["KeyWords"].ToString(),"NText","0"}
                     };
                     mydb.Update("article", strParam, string.Format("ArticleId={0}", (int)dataTable.Rows[i]["ArticleId"]));
                 
@@ -400,6 +400,7 @@ namespace PelleTro.ERP.Web.admin
             // Only first pages (PreviousPage = 0) are compared, and the article itself is
             // excluded, so it does not match its own title.
             DataSet ds = mydb.DataSet("*", "article", string.Format("Title = '{0}' AND ArticleClassId = {1} AND PreviousPage = 0 AND ArticleId <> {2}",  title == null ? title : title.Replace("'", "''"), articleclassid, articleid),"");
+            mydb.Close();
             if (ds.Tables[0].Rows.Count > 0)
             {
                 return true;

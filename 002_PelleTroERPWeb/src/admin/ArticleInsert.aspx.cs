@@ -121,8 +121,8 @@ namespace PelleTro.ERP.Web.admin
         /// </summary>
         protected void Add_Click(object sender, System.EventArgs e)
         {
-            // A missing MenuId converts to 0, which is stored as the article's menu.
-            int menuid = Convert.ToInt32(Request.QueryString["MenuId"]);
+            // A missing MenuId falls back to the session copy, as in Bind.
+            int menuid = Convert.ToInt32(Request.QueryString["MenuId"] ?? (string)Session["MenuId"]);
             if (!Page.IsValid)
                 return;
             // Duplicate titles are only checked against saved articles in the chosen class, not
@@ -143,8 +143,8 @@ namespace PelleTro.ERP.Web.admin
         }
         /// <summary>
         /// Writes staged pages in order: the first gets PreviousPage 0, each later one points to
-        /// the highest ArticleId in its menu and class, i.e. the page just inserted, chaining the
-        /// pages together.
+        /// the highest ArticleId in the previous page's menu and class, i.e. the page just
+        /// inserted, chaining the pages together.
         /// </summary>
         protected void InsertToDB()
         {
@@ -179,7 +179,7 @@ namespace PelleTro.ERP.Web.admin
                 {
                     // Must run after the previous row's insert, or the link would point to an
                     // older article.
-                    int Max_id = GetMaxId(Convert.ToInt32(tableResult.Rows[count]["MenuId"]), Convert.ToInt32(tableResult.Rows[count]["ArticleClassId"]));
+                    int Max_id = GetMaxId(Convert.ToInt32(tableResult.Rows[count - 1]["MenuId"]), Convert.ToInt32(tableResult.Rows[count - 1]["ArticleClassId"]));
                     tmpSendData = new string[,] { 
 				{"ArticleClassId", tableResult.Rows[count]["ArticleClassId"].ToString(), "int", "0"},
 				{"Title", tableResult.Rows[count]["Title"].ToString(), "NVarChar", "32"},
@@ -231,7 +231,7 @@ namespace PelleTro.ERP.Web.admin
                     Msg.Visible = true;
                     return;
                 }
-                int menuid = Convert.ToInt32(Request.QueryString["MenuId"]);
+                int menuid = Convert.ToInt32(Request.QueryString["MenuId"] ?? (string)Session["MenuId"]);
                 InsertToSession(menuid);
                 // Keeps the "op" marker across the redirect so the reloaded page is shown the same
                 // way.
@@ -392,7 +392,7 @@ namespace PelleTro.ERP.Web.admin
                        string[,] values;
                         if (i == 0)
                         {
-                            values = new string[9, 4]{ 
+                            values = new string[12, 4]{ 
                                 {"ArticleClassId", dt.Rows[i]["ArticleClassId"].ToString(), "int", "0"}, 
                                 {"Title", dt.Rows[i]["Title"].ToString(), "NVarChar", "32"}, 
                                 {"Author", dt.Rows[i]["Author"].ToString(), "NVarChar", "32"}, 
@@ -401,14 +401,17 @@ namespace PelleTro.ERP.Web.admin
                                 {"AddTime", dt.Rows[i]["AddTime"].ToString(), "DateTime", "0"}, 
                                 {"SiteLanguage", SiteInfo.SiteLanguage(), "int", "0"},
                                 {"PreviousPage", (0).ToString(), "int", "0"},
-                                {"KeyWords", tb_KeyWords.Text.Trim(), "NText", "0"}};
+                                {"Intro", dt.Rows[i]["Intro"].ToString(), "NText", "0"},
+                                {"IsTop", dt.Rows[i]["IsTop"].ToString(), "int", "0"},
+                                {"IsNew", dt.Rows[i]["IsNew"].ToString(), "int", "0"},
+                                {"KeyWords", dt.Rows[i]["KeyWords"].ToString(), "NText", "0"}};
                             db.Open();
                             db.Insert("article", values);
                             db.Close();
                         }
                         else
                         {
-                            int previousPage = Select(dt.Rows[i]);
+                            int previousPage = Select(dt.Rows[i - 1]);
 
                             values = new string[9, 4]{ 
                                 {"ArticleClassId", dt.Rows[i]["ArticleClassId"].ToString(), "int", "0"}, 
@@ -419,7 +422,7 @@ namespace PelleTro.ERP.Web.admin
                                 {"AddTime", dt.Rows[i]["AddTime"].ToString(), "DateTime", "0"}, 
                                 {"SiteLanguage",SiteInfo.SiteLanguage(), "int", "0"},
                                 {"PreviousPage", previousPage.ToString(), "int", "0"},
-                                {"KeyWords", tb_KeyWords.Text.Trim(), "NText", "0"}
+                                {"KeyWords", dt.Rows[i]["KeyWords"].ToString(), "NText", "0"}
                             };
                             db.Open();
                             db.Insert("article", values);

@@ -131,6 +131,7 @@ namespace PelleTro.ERP.Web.admin
 
             db.Open();
             System.Data.DataRow myDataRow = db.TopRow("*", "menu", string.Format("MenuId={0}", System.Convert.ToInt32(Request.QueryString["Id"])), "");
+            db.Close();
             this.MenuName.Text = myDataRow["MenuName"].ToString();
             this.hfoldname.Value = MenuName.Text;
             this.FileName.Text = myDataRow["FileName"].ToString();
@@ -154,10 +155,9 @@ namespace PelleTro.ERP.Web.admin
             for (int i = 0; i < chkListGroup.Items.Count; i++)
             {
                 // LimitGruop is stored as an underscore-prefixed list, e.g. groups 3 and 12 give
-                // "_3_12". The substring test also matches "_1" inside "_12", so group 1 is ticked
-                // too.
+                // "_3_12". Both sides end in "_" for the test, so "_1" does not match inside "_12".
                 string group = "_" + chkListGroup.Items[i].Value.ToString();
-                if (myDataRow["LimitGruop"].ToString().IndexOf(group) >= 0)
+                if ((myDataRow["LimitGruop"].ToString() + "_").IndexOf(group + "_") >= 0)
                 {
                     chkListGroup.Items[i].Selected = true;
                 }

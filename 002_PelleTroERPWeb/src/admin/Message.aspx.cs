@@ -58,6 +58,7 @@ namespace PelleTro.ERP.Web.admin
                 objDb.Insert("MessageConfig", arrFile);
             }
             DataRow dr = objDb.TopRow("*", "MessageConfig", string.Format("MenuId={0}", menuId), "");
+            objDb.Close();
             MessageConfigId.Value = (string)dr["MessageConfigId"];
             int fieldNum = Convert.ToInt32((string)dr["FieldNum"]);
             FieldNum.SelectedValue = fieldNum.ToString();

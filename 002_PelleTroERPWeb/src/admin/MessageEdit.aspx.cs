@@ -124,6 +124,13 @@ namespace PelleTro.ERP.Web.admin
             DataRow dr = Db.TopRow("MemberId,IsAuditing,IsAnswer,Title,AddIp,AddTime,MessageId,MessageContent,Answer,Field0,Field1,Field2,Field3,Field4,Field5,Field6,Field7,Field8,Field9,Field10,Field11,Field12,Field13,Field14", "Message"
                 , "MessageId=@MessageId", parametermessage, "");
             Db.Close();
+            if (dr == null)
+            {
+                Msg.Text = "→ <a href=\"MessageList.aspx\">请选择需回复的反馈</a>";
+                Msg.Visible = true;
+                Edit.Enabled = false;
+                return;
+            }
 
             if (Convert.ToBoolean((string)dr["IsAuditing"]) == true)
             {
@@ -173,13 +180,13 @@ namespace PelleTro.ERP.Web.admin
                 if (FieldName != null && Field != null)
                 {
                     FieldTextBox1.Text = FieldName;
-                    FieldLabel1.Text = Field;
+                    FieldLabel1.Text = HttpUtility.HtmlEncode(Field);
                 }
             }
 
 
             ShowMessageId.Text = (string)dr["MessageId"];
-            MessageTitle.Text = (string)dr["Title"];
+            MessageTitle.Text = HttpUtility.HtmlEncode((string)dr["Title"]);
             MessageContent.Value = (string)dr["MessageContent"];
             AddTime.Text = (string)dr["AddTime"];
             AddIp.Text = (string)dr["AddIp"];

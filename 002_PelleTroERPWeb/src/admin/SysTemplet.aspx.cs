@@ -37,11 +37,10 @@ namespace PelleTro.ERP.Web.admin
             if (!IsPostBack)
             {
                 string MangerName = (string)Session["ManagerName"];
-                string password = (string)Session["password"];
                 if (MangerName != null)
                 {
                     PostMangerName.Value = MangerName;
-                    PostPassword.Value = password;                } 
+                } 
                 Bind();
             }
             else
@@ -240,8 +239,9 @@ namespace PelleTro.ERP.Web.admin
             IDb db = dbFactory.DriverDb();
             db.Open();
             string user = (PostMangerName.Value ?? "").Replace("'", "''");
-            string pwd = (PostPassword.Value ?? "").Replace("'", "''");
+            string pwd = ((string)Session["password"] ?? "").Replace("'", "''");
             int queryResultCount = db.Scalar("count('ManagerName')", "manager", string.Format("ManagerName='{0}' AND Password='{1}'", user, pwd));
+            db.Close();
             if (queryResultCount > 0)
             {
                 Session["managerLogin"] = true;
