@@ -47,17 +47,17 @@ namespace PelleTro.ERP.Data
 		}
 
 
-		public void CreateNode(string xPath, string nodeName, string[,] nodeDateList)
+		public void CreateNode(string xPath, string nodeName, string[,] nodeDataList)
 		{
 			XmlDocument myXml = new XmlDocument();
 			myXml.XmlResolver = null;
 			myXml.Load(_filePath);
 			XmlNode xmlNode = myXml.SelectSingleNode(xPath);
 			XmlElement node = myXml.CreateElement(nodeName);
-			for (int i = 0; i < nodeDateList.GetLength(0); i++)
+			for (int i = 0; i < nodeDataList.GetLength(0); i++)
 			{
-				XmlElement element = myXml.CreateElement(nodeDateList[i, 0]);
-				element.InnerText = nodeDateList[i, 1];
+				XmlElement element = myXml.CreateElement(nodeDataList[i, 0]);
+				element.InnerText = nodeDataList[i, 1];
 				node.AppendChild(element);
 			}
 			xmlNode.AppendChild(node);
@@ -67,18 +67,18 @@ namespace PelleTro.ERP.Data
 		/// <summary>
 		/// 修改节点内容
 		/// </summary>
-		public void ChangeNode(string xPath, string[,] nodeDateList)
+		public void ChangeNode(string xPath, string[,] nodeDataList)
 		{
 			XmlDocument myXml = new XmlDocument();
 			myXml.XmlResolver = null;
 			myXml.Load(_filePath);
 			XmlNode root = myXml.DocumentElement;
 			XmlNode node = root.SelectSingleNode(xPath);
-			for (int i = 0; i < nodeDateList.GetLength(0); i++)
+			for (int i = 0; i < nodeDataList.GetLength(0); i++)
 			{
-				XmlElement element = (XmlElement)node.SelectSingleNode(String.Format("descendant::{0}", nodeDateList[i, 0]));
+				XmlElement element = (XmlElement)node.SelectSingleNode(String.Format("descendant::{0}", nodeDataList[i, 0]));
 
-				element.InnerText = nodeDateList[i, 1];
+				element.InnerText = nodeDataList[i, 1];
 			}
 			myXml.Save(_filePath);
 		}

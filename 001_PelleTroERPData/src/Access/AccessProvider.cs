@@ -62,7 +62,7 @@ namespace PelleTro.ERP.Data.Access
 		public int Scalar(string countStr, string tableName, string whereStr)
 		{
 			string commandText = AccessStatement.CreateScalarSql(countStr, tableName, whereStr);
-			myCmd = new OleDbCommand(commandText.ToString(), myConn);
+			myCmd = new OleDbCommand(commandText, myConn);
 			object result = myCmd.ExecuteScalar();
 			return result is DBNull ? 0 : Convert.ToInt32(result);
 		}
@@ -121,7 +121,7 @@ namespace PelleTro.ERP.Data.Access
 		/// <summary>
 		/// 将实体类表信息转换为字符串数组
 		/// </summary>
-		protected string[,] GetCloumns(DataTable table, int i)
+		protected string[,] GetColumns(DataTable table, int i)
 		{
 			string[,] strArray = new string[5, 4] {{"Title", table.Rows[i]["Title"].ToString(),"NVarChar","32"},
                                                                    {"Author", table.Rows[i]["Author"].ToString(),"NVarChar","32"},
@@ -195,13 +195,13 @@ namespace PelleTro.ERP.Data.Access
 			if (dr.Read())
 			{
 				DataTable dt = new DataTable();
-				DataRow ddr = dt.NewRow();
+				DataRow newRow = dt.NewRow();
 				for (int i = 0; i < dr.FieldCount; i++)
 				{
 					dt.Columns.Add(dr.GetName(i));
-					ddr[i] = dr[i];
+					newRow[i] = dr[i];
 				}
-				dt.Rows.Add(ddr);
+				dt.Rows.Add(newRow);
 				dr.Close();
 				return dt.Rows[0];
 			}
@@ -268,9 +268,9 @@ namespace PelleTro.ERP.Data.Access
             //用来取出指定页的数据
 
             DataTable table = myDataTable.Clone();
-            int pageCount = Convert.ToInt32(page);
+            int pageNumber = Convert.ToInt32(page);
             int Psize =Convert.ToInt32(pageSize);
-            int pageStart = (pageCount - 1) * Psize;
+            int pageStart = (pageNumber - 1) * Psize;
             for (int i = 0; i < Psize; i++)
             {
                 int index = pageStart + i;

@@ -67,7 +67,7 @@ namespace PelleTro.ERP.Data.Access
 
 				newParam.ParameterName = includeColumns[i, 0];
 				newParam.OleDbType = StringToDbType(includeColumns[i, 2]);
-				int size = Convert.ToInt32(includeColumns[i, 3]); ;
+				int size = Convert.ToInt32(includeColumns[i, 3]);
 				if (size > 0)
 				{
 					newParam.Size = size;
@@ -137,7 +137,7 @@ namespace PelleTro.ERP.Data.Access
 				OleDbParameter newParam = new OleDbParameter();
 				newParam.ParameterName = includeColumns[i, 0];
 				newParam.OleDbType = StringToDbType(includeColumns[i, 2]);
-				int size = Convert.ToInt32(includeColumns[i, 3]); ;
+				int size = Convert.ToInt32(includeColumns[i, 3]);
 				if (size > 0)
 				{
 					newParam.Size = size;

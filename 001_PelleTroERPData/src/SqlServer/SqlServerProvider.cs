@@ -51,7 +51,7 @@ namespace PelleTro.ERP.Data.SqlServer
         public int Scalar(string countStr, string tableName, string whereStr)
         {
             string sqlStr = SqlServerStatement.CreateScalarSql(countStr, tableName, whereStr);
-            myCmd = new System.Data.SqlClient.SqlCommand(sqlStr.ToString(), myConn);
+            myCmd = new System.Data.SqlClient.SqlCommand(sqlStr, myConn);
             object result = myCmd.ExecuteScalar();
             return result is System.DBNull ? 0 : System.Convert.ToInt32(result);
         }
@@ -75,12 +75,10 @@ namespace PelleTro.ERP.Data.SqlServer
         public int Update(string tableName, string[,] includeColumns, ArrayList whereStr)
         {
             ArrayList sqlStrList = new ArrayList();
+            for (int i = 0; i < whereStr.Count; i++)
             {
-                for (int i = 0; i < whereStr.Count; i++)
-                {
-                    string sqlStr = SqlServerStatement.CreateUpdateSql(tableName, includeColumns, whereStr[i].ToString());
-                    sqlStrList.Add(sqlStr);
-                }
+                string sqlStr = SqlServerStatement.CreateUpdateSql(tableName, includeColumns, whereStr[i].ToString());
+                sqlStrList.Add(sqlStr);
             }
             using (SqlTransaction mySqlTrans = myConn.BeginTransaction())
             {
@@ -113,12 +111,10 @@ namespace PelleTro.ERP.Data.SqlServer
         public int Delete(string tableName, ArrayList whereStr)
         {
             ArrayList sqlStrList = new ArrayList();
+            for (int i = 0; i < whereStr.Count; i++)
             {
-                for (int i = 0; i < whereStr.Count; i++)
-                {
-                    string sqlStr = SqlServerStatement.CreateDeleteSql(tableName, whereStr[i].ToString());
-                    sqlStrList.Add(sqlStr);
-                }
+                string sqlStr = SqlServerStatement.CreateDeleteSql(tableName, whereStr[i].ToString());
+                sqlStrList.Add(sqlStr);
             }
             using (SqlTransaction mySqlTrans = myConn.BeginTransaction())
             {

@@ -67,7 +67,7 @@ namespace PelleTro.ERP.Data.SqlServer
 
 				newParam.ParameterName = includeColumns[i, 0];
 				newParam.SqlDbType = StringToDbType(includeColumns[i, 2]);
-				int size = Convert.ToInt32(includeColumns[i, 3]); ;
+				int size = Convert.ToInt32(includeColumns[i, 3]);
 				if (size > 0)
 				{
 					newParam.Size = size;
