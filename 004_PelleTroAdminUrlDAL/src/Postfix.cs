@@ -87,16 +87,16 @@ namespace PelleTro.AdminUrl.DAL
         /// </summary>
         public void Update(ArrayList strid)
         {
-            ArrayList a = new ArrayList();
+            ArrayList sqlList = new ArrayList();
             for (int i = 0; i < strid.Count; i++)
             {
                 StringBuilder strSql = new StringBuilder();
                 strSql.Append("update Postfix set ");
                 strSql.Append("IsUse=0");
                 strSql.Append(" where ID=" + Convert.ToInt32(strid[i]));
-                a.Add(strSql);
+                sqlList.Add(strSql);
             }
-            DbHelperOleDb.ExecuteSqlTran(a);
+            DbHelperOleDb.ExecuteSqlTran(sqlList);
         }
 		/// <summary>
 		/// 删除一条数据
@@ -118,15 +118,15 @@ namespace PelleTro.AdminUrl.DAL
         /// </summary>
         public void Delete(ArrayList strid)
         {
-            ArrayList a = new ArrayList();
+            ArrayList sqlList = new ArrayList();
             for (int i = 0; i < strid.Count; i++)
             {
                 StringBuilder strSql = new StringBuilder();
                 strSql.Append("delete from Postfix ");
                 strSql.Append(" where ID=" + Convert.ToInt32(strid[i]));
-                a.Add(strSql);
+                sqlList.Add(strSql);
             }
-            DbHelperOleDb.ExecuteSqlTran(a);
+            DbHelperOleDb.ExecuteSqlTran(sqlList);
         }
 
 
