@@ -39,12 +39,12 @@ namespace PelleTro.ERP.Web.Controls
 
             DataTable dt;
 			string orderstr = "IsTop desc,AddTime DESC";
-            DataTable dtmenu = Db.DataTable("OrderId,ClassName,FileName,ParentId,ArticleClassId", "ArticleClass", "ParentId=" + _classId.ToString(), "OrderId ASC");
-            string calssidlist = Function.ChildIdList(dtmenu, "ArticleClassId", "ParentId", _classId.ToString(), true);
+            DataTable dtClass = Db.DataTable("OrderId,ClassName,FileName,ParentId,ArticleClassId", "ArticleClass", "ParentId=" + _classId.ToString(), "OrderId ASC");
+            string classIdList = Function.ChildIdList(dtClass, "ArticleClassId", "ParentId", _classId.ToString(), true);
 
             string sqlstr;
             sqlstr = "TOP " + _rowNum + " ClassName,ArticleId,Title,FileName,AddTime,IsTop,IsNew,Intro";
-            dt = Db.DataTable(sqlstr, "ArticleList", "SiteLanguage=" + Website.GetLanguage() + " AND ArticleClassId IN (" + calssidlist + ") AND PreviousPage=0 ", orderstr);
+            dt = Db.DataTable(sqlstr, "ArticleList", "SiteLanguage=" + Website.GetLanguage() + " AND ArticleClassId IN (" + classIdList + ") AND PreviousPage=0 ", orderstr);
 
             Db.Close();
             StringBuilder ArticleListHtml = new StringBuilder();

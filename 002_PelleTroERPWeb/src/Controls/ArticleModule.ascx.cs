@@ -37,13 +37,13 @@ namespace PelleTro.ERP.Web.Controls
             DbFactory _dbFactory = new DbFactory();
             IDb _db = _dbFactory.DriverDb();
             _db.Open();
-            DataTable menuTable, articleClassTree; ;
+            DataTable articleTable, articleClassTree;
 
-            string _filterExpression1 = "OrderId ASC,AddTime DESC";
+            string orderBy = "OrderId ASC,AddTime DESC";
             //显示文章置顶
             if (IsTop)
             {
-                _filterExpression1 = "IsTop desc,AddTime DESC";
+                orderBy = "IsTop desc,AddTime DESC";
             }
 
 
@@ -51,20 +51,20 @@ namespace PelleTro.ERP.Web.Controls
             string childIdList = Function.ChildIdList(articleClassTree, "ArticleClassId", "ParentId", _classId.ToString(), true);
 
             //根据栏目表获得对应的文章记录
-            menuTable = _db.DataTable("TOP " + _rowNum + " ClassName,ArticleId,Title,FileName,AddTime,IsTop,IsNew", "ArticleList", "SiteLanguage=" + Website.GetLanguage() +
+            articleTable = _db.DataTable("TOP " + _rowNum + " ClassName,ArticleId,Title,FileName,AddTime,IsTop,IsNew", "ArticleList", "SiteLanguage=" + Website.GetLanguage() +
                                                          " AND ArticleClassId IN (" + childIdList + ") AND PreviousPage=0 "
-                                                         , _filterExpression1);
+                                                         , orderBy);
 
 
             _db.Close();
             StringBuilder titleHtml = new StringBuilder();
-            for (int i = 0; i < menuTable.Rows.Count; i++)
+            for (int i = 0; i < articleTable.Rows.Count; i++)
             {
-                DataRow r = menuTable.Rows[i];
+                DataRow r = articleTable.Rows[i];
 
                 //根据主系统的配置中的不同类型对地址栏进行不同的显示
-                string huiyejiashen;
-                huiyejiashen = System.Web.VirtualPathUtility.ToAbsolute("~/");
+                string root;
+                root = System.Web.VirtualPathUtility.ToAbsolute("~/");
                 if (Website.IsURLRewriter())
                 {
                     titleHtml.Append("<li>");
@@ -78,11 +78,11 @@ namespace PelleTro.ERP.Web.Controls
                     }
                     if (r["IsNew"].ToString() == "1")
                     {
-                        titleHtml.AppendFormat("<a href=\"" + huiyejiashen + "{4}-D1-{0}-{3}" + Function.GetPostfixName() + "\"target=\"_blank\" title=\"{2}\" class='highlight'>{1}</a>", r["ArticleId"], Strings.CutLenStr((string)r["Title"], _Length), r["Title"], Website.GetLanguage(),r["FileName"]);
+                        titleHtml.AppendFormat("<a href=\"" + root + "{4}-D1-{0}-{3}" + Function.GetPostfixName() + "\"target=\"_blank\" title=\"{2}\" class='highlight'>{1}</a>", r["ArticleId"], Strings.CutLenStr((string)r["Title"], _Length), r["Title"], Website.GetLanguage(),r["FileName"]);
                     }
                     else
                     {
-                        titleHtml.AppendFormat("<a href=\"" + huiyejiashen + "{4}-D1-{0}-{3}"+Function.GetPostfixName()+"\"target=\"_blank\" title=\"{2}\">{1}</a>", r["ArticleId"], Strings.CutLenStr((string)r["Title"], _Length), r["Title"], Website.GetLanguage(), r["FileName"]);
+                        titleHtml.AppendFormat("<a href=\"" + root + "{4}-D1-{0}-{3}"+Function.GetPostfixName()+"\"target=\"_blank\" title=\"{2}\">{1}</a>", r["ArticleId"], Strings.CutLenStr((string)r["Title"], _Length), r["Title"], Website.GetLanguage(), r["FileName"]);
 
                     }
                     //文章的显示置顶
@@ -108,12 +108,12 @@ namespace PelleTro.ERP.Web.Controls
                     }
                     if (r["IsNew"].ToString() == "1")
                     {
-                        titleHtml.AppendFormat("<a href=\"" + huiyejiashen + "NewsDetail.aspx?Id={0}&FileName={4}&Language={3}"+"\" target=\"_blank\" title=\"{2}\" class='highlight'>{1}</a>", r["ArticleId"], Strings.CutLenStr((string)r["Title"], _Length), r["Title"], Website.GetLanguage(), r["FileName"]);
+                        titleHtml.AppendFormat("<a href=\"" + root + "NewsDetail.aspx?Id={0}&FileName={4}&Language={3}"+"\" target=\"_blank\" title=\"{2}\" class='highlight'>{1}</a>", r["ArticleId"], Strings.CutLenStr((string)r["Title"], _Length), r["Title"], Website.GetLanguage(), r["FileName"]);
 
                     }
                     else
                     {
-                        titleHtml.AppendFormat("<a href=\"" + huiyejiashen + "NewsDetail.aspx?Id={0}&FileName={4}&Language={3}"+"\" target=\"_blank\" title=\"{2}\">{1}</a>", r["ArticleId"], Strings.CutLenStr((string)r["Title"], _Length), r["Title"], Website.GetLanguage(), r["FileName"]);
+                        titleHtml.AppendFormat("<a href=\"" + root + "NewsDetail.aspx?Id={0}&FileName={4}&Language={3}"+"\" target=\"_blank\" title=\"{2}\">{1}</a>", r["ArticleId"], Strings.CutLenStr((string)r["Title"], _Length), r["Title"], Website.GetLanguage(), r["FileName"]);
 
                     }
                     //文章的显示置顶

@@ -156,53 +156,53 @@ namespace PelleTro.ERP.Web.Controls
             // Builds an extra SQL condition beginning with "and", appended after PreviousPage=0.
             // Dates are written as #...# literals using the server's current culture. An
             // unrecognised ShowType yields an empty string, so no date filter applies.
-            DateTime dt = DateTime.Now;
-            int temp = 0;
-            // temp is the day offset back to the most recent Monday, so weeks run Monday to
+            DateTime now = DateTime.Now;
+            int daysToMonday = 0;
+            // daysToMonday is the day offset back to the most recent Monday, so weeks run Monday to
             // Sunday. For example, Thursday gives -3.
-            switch (dt.DayOfWeek.ToString())
+            switch (now.DayOfWeek.ToString())
             {
-                case "Monday": temp = 0; break;
-                case "Tuesday": temp = -1; break;
-                case "Wednesday": temp = -2; break;
-                case "Thursday": temp = -3; break;
-                case "Friday": temp = -4; break;
-                case "Saturday": temp = -5; break;
-                case "Sunday": temp = -6; break;
+                case "Monday": daysToMonday = 0; break;
+                case "Tuesday": daysToMonday = -1; break;
+                case "Wednesday": daysToMonday = -2; break;
+                case "Thursday": daysToMonday = -3; break;
+                case "Friday": daysToMonday = -4; break;
+                case "Saturday": daysToMonday = -5; break;
+                case "Sunday": daysToMonday = -6; break;
             }
-            // tempDay is the offset back to the first day of the month. For example, on the 17th
+            // daysToMonthStart is the offset back to the first day of the month. For example, on the 17th
             // it is -16.
-            int tempDay = -dt.Day + 1;
+            int daysToMonthStart = -now.Day + 1;
             string StrWhere = string.Empty;
             switch (_showType)
             {
                 case "day":
                     // Subtracting the hours keeps the current minutes and seconds. At 14:35 the
                     // window therefore starts at 00:35 today, not at midnight.
-                    int hour = -dt.Hour;
-                    DateTime oldDay = dt.AddHours(hour);
-                    StrWhere = "and AddTime between #" + oldDay.ToString() + "# and #" + dt.ToString() + "#";
+                    int hour = -now.Hour;
+                    DateTime oldDay = now.AddHours(hour);
+                    StrWhere = "and AddTime between #" + oldDay.ToString() + "# and #" + now.ToString() + "#";
                     break;
                 case "week":
                     // On Monday the week branch falls back to the same start-of-day logic as
                     // "day", including the kept minutes.
-                    if (temp == 0)
+                    if (daysToMonday == 0)
                     {
-                        int whour = -dt.Hour;
-                        DateTime woldDay = dt.AddHours(whour);
-                        StrWhere = "and AddTime between #" + woldDay.ToString() + "# and #" + dt.ToString() + "#";
+                        int whour = -now.Hour;
+                        DateTime woldDay = now.AddHours(whour);
+                        StrWhere = "and AddTime between #" + woldDay.ToString() + "# and #" + now.ToString() + "#";
                     }
                     else
                     {
-                        // Unlike the Monday case, dt.Date starts from midnight, so the window
+                        // Unlike the Monday case, now.Date starts from midnight, so the window
                         // opens at 00:00 on Monday.
-                        DateTime oldDate = dt.Date.AddDays(temp);
-                        StrWhere = "and AddTime between #" + oldDate.ToString() + "# and #" + dt.ToString() + "#";
+                        DateTime oldDate = now.Date.AddDays(daysToMonday);
+                        StrWhere = "and AddTime between #" + oldDate.ToString() + "# and #" + now.ToString() + "#";
                     }
                     break;
                 case "month":
-                    DateTime oldMonth = dt.Date.AddDays(tempDay);
-                    StrWhere = "and AddTime between #" + oldMonth.ToString() + "# and #" + dt.ToString() + "#";
+                    DateTime oldMonth = now.Date.AddDays(daysToMonthStart);
+                    StrWhere = "and AddTime between #" + oldMonth.ToString() + "# and #" + now.ToString() + "#";
                     break;
                 default:
                     break;

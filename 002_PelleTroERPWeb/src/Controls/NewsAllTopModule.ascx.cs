@@ -131,7 +131,7 @@ namespace PelleTro.ERP.Web.Controls
         {
             System.Web.UI.WebControls.HiddenField hfMenuId = (System.Web.UI.WebControls.HiddenField)e.Item.FindControl("hfMenuId");
             System.Web.UI.WebControls.DataList dlCategory = new System.Web.UI.WebControls.DataList();
-            int menuid = Convert.ToInt32(hfMenuId.Value.ToString());
+            int menuid = Convert.ToInt32(hfMenuId.Value);
             string SQlStr = string.Empty;
             DbFactory dbfactory = new DbFactory();
             IDb db = dbfactory.DriverDb();

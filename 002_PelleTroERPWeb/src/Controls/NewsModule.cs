@@ -117,7 +117,7 @@ namespace PelleTro.ERP.Web.Controls
         {
             HiddenField hfMenuId = (HiddenField) e.Item.FindControl("hfMenuId");
             DataList ddlCategory = new DataList();
-            int MenuId = Convert.ToInt32(hfMenuId.Value.ToString());
+            int MenuId = Convert.ToInt32(hfMenuId.Value);
             string Columns = string.Empty;
             DbFactory dbFactory = new DbFactory();
             IDb db = dbFactory.DriverDb();
