@@ -175,7 +175,7 @@ namespace PelleTro.ERP.Web.Controls
 
             HiddenField _hfMenuId = (HiddenField)e.Item.FindControl("hfMenuId");
             DataList ddlCategory = new DataList();
-            int _menuId = Convert.ToInt32(_hfMenuId.Value.ToString());
+            int _menuId = Convert.ToInt32(_hfMenuId.Value);
             string _showType = string.Empty;
 
             DbFactory _dbFactory = new DbFactory();

@@ -129,9 +129,9 @@ namespace PelleTro.ERP.Web.Controls
         protected void ddlAllCategory_ItemDataBound(object sender, DataListItemEventArgs e)
         {   
             //获取菜单Id值
-            HiddenField hfv = (HiddenField)e.Item.FindControl("hfMenuId");          
+            HiddenField hfMenuId = (HiddenField)e.Item.FindControl("hfMenuId");          
             DataList dl = new DataList();
-           int hfvalue = Convert.ToInt32(hfv.Value.ToString());
+           int menuId = Convert.ToInt32(hfMenuId.Value);
             string strRelationMenuId = string.Empty;
 
             DbFactory df = new DbFactory();
@@ -141,7 +141,7 @@ namespace PelleTro.ERP.Web.Controls
             DataTable dt = db.DataTable(string.Format("TOP {0} ClassName,PicId,Title,PicPathSmall,PicShortContent,FileName",(_rowNum*_columnsNum)),
                                                 "PicList", 
                                                 string.Format("MenuId={0} AND SiteLanguage={1}",
-                                                    hfvalue,Website.GetLanguage()),
+                                                    menuId,Website.GetLanguage()),
                                                 "OrderId ASC ,AddTime DESC");
             //绘制界面 
             dl =(DataList)e.Item.FindControl("ddlCategory");

@@ -149,8 +149,8 @@ namespace PelleTro.ERP.Web.Controls
             IDb _db = _dbFactory.DriverDb();
             _db.Open();
 
-            DataTable _ParentId = _db.DataTable("OrderId,ClassName,FileName,ParentId,PicClassId", "picClass", "ParentId=" + _classId.ToString(), "OrderId ASC");
-            string childIdList = Function.ChildIdList(_ParentId, "PicClassId", "ParentId", _classId.ToString(), true);
+            DataTable classTable = _db.DataTable("OrderId,ClassName,FileName,ParentId,PicClassId", "picClass", "ParentId=" + _classId.ToString(), "OrderId ASC");
+            string childIdList = Function.ChildIdList(classTable, "PicClassId", "ParentId", _classId.ToString(), true);
 
             myDataTable = _db.DataTable("TOP " + _totalCount + " ClassName,PicId,Title,FileName,AddTime,PicPathSmall,PicShortContent"
                                                         , "picList", "SiteLanguage=" + Website.GetLanguage() +

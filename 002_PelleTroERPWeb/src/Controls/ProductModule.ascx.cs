@@ -143,7 +143,7 @@ namespace PelleTro.ERP.Web.Controls
         {
             HiddenField _hfMenuId = (HiddenField)e.Item.FindControl("hfMenuId");
             DataList ddlCategory = new DataList();
-            int MenuId = Convert.ToInt32(_hfMenuId.Value.ToString());
+            int MenuId = Convert.ToInt32(_hfMenuId.Value);
             string keyWords = string.Empty;
 
             DbFactory dBFactory = new DbFactory();

@@ -190,12 +190,12 @@ namespace PelleTro.ERP.Web.Controls
             IDb myIDb = myDbFactory.DriverDb();
             myIDb.Open();
             // Only the direct children of ClassID are read before the id list is built.
-            DataTable myXmlDataTable = myIDb.DataTable("OrderId,ClassName,FileName,ParentId,ProductClassId", "productClass", "ParentId=" + _classId.ToString(), "OrderId ASC");
+            DataTable classTable = myIDb.DataTable("OrderId,ClassName,FileName,ParentId,ProductClassId", "productClass", "ParentId=" + _classId.ToString(), "OrderId ASC");
             // Builds the comma-separated id list for the IN filter; the true argument is passed on
             // to ChildIdList as it stands.
-            string parentId = Function.ChildIdList(myXmlDataTable, "ProductClassId", "ParentId", _classId.ToString(), true);
+            string childIdList = Function.ChildIdList(classTable, "ProductClassId", "ParentId", _classId.ToString(), true);
             // TOP needs TotalCount above zero; rows are sorted by OrderId, then newest first.
-            myDataTable = myIDb.DataTable(string.Format("TOP {0} ClassName,ProductId,ProductName,FileName,AddTime,PicPathSmall,ProductShortContent,Price,ProductNumber", _totalCount), "productList", "SiteLanguage=" + Website.GetLanguage() + " AND ProductClassId IN (" + parentId + ") ", "OrderId ASC,AddTime DESC");
+            myDataTable = myIDb.DataTable(string.Format("TOP {0} ClassName,ProductId,ProductName,FileName,AddTime,PicPathSmall,ProductShortContent,Price,ProductNumber", _totalCount), "productList", "SiteLanguage=" + Website.GetLanguage() + " AND ProductClassId IN (" + childIdList + ") ", "OrderId ASC,AddTime DESC");
 
             myIDb.Close();
         }
