@@ -66,10 +66,10 @@ namespace PelleTro.ERP.Web.Controls
             {   
                 DataRow dr=dt.Rows[i];
                 string logoPath = (string)dr["LogoPath"];                
-                bool b=File.Exists(Server.MapPath(logoPath));
+                bool logoExists=File.Exists(Server.MapPath(logoPath));
                 //图片是否存在
                 string codeImage;                
-                if ((logoPath + " " == " ") || !File.Exists(Server.MapPath(logoPath)))
+                if ((logoPath + " " == " ") || !logoExists)
                 {
                     //不存在
                     codeImage = HttpUtility.HtmlEncode((string)dr["Title"]);

@@ -102,16 +102,16 @@ namespace PelleTro.ERP.Web.Controls
             for (int i = 0; i < table.Rows.Count; i++)
             {
                 DataRow row = table.Rows[i];
-                string img;
+                string linkContent;
                 if (_type)
                 {
-                    img = String.Format("<img src=\"{0}\" width=\"{1}\" height=\"{2}\" alt=\"{3}\"  border=\"0\" />", VirtualPathUtility.ToAbsolute((string)row["LogoPath"]), _width, _height, HttpUtility.HtmlEncode((string)row["FriendLinkDescribe"]));
+                    linkContent = String.Format("<linkContent src=\"{0}\" width=\"{1}\" height=\"{2}\" alt=\"{3}\"  border=\"0\" />", VirtualPathUtility.ToAbsolute((string)row["LogoPath"]), _width, _height, HttpUtility.HtmlEncode((string)row["FriendLinkDescribe"]));
                 }
                 else
                 {
-                    img = HttpUtility.HtmlEncode((string)row["Title"]);
+                    linkContent = HttpUtility.HtmlEncode((string)row["Title"]);
                 }
-                strLink.AppendFormat("<li><a href=\"{0}\" target=\"_blank\" title=\"{1}\">{2}</a></li>\n", HttpUtility.HtmlEncode(row["Url"].ToString()), HttpUtility.HtmlEncode(row["FriendLinkDescribe"].ToString()), img);
+                strLink.AppendFormat("<li><a href=\"{0}\" target=\"_blank\" title=\"{1}\">{2}</a></li>\n", HttpUtility.HtmlEncode(row["Url"].ToString()), HttpUtility.HtmlEncode(row["FriendLinkDescribe"].ToString()), linkContent);
             }
             FriendLinkList.Text = String.Format("<ul>\n{0}</ul>\n", strLink.ToString());
         }

@@ -31,8 +31,8 @@ namespace PelleTro.ERP.Web.Controls
             myProvider.FilePath = HttpContext.Current.Server.MapPath("~/App_Data/WebsiteInfo.xml");
             _sList = myProvider.ReadNode("descendant::LanguageList", "Value", "Text");
 
-            IList list = _sList.GetKeyList();
-            IList list_content = _sList.GetValueList();
+            IList languageValues = _sList.GetKeyList();
+            IList languageNames = _sList.GetValueList();
 
             StringBuilder _sb = new StringBuilder();
 
@@ -41,11 +41,11 @@ namespace PelleTro.ERP.Web.Controls
                 string _sitePath = VirtualPathUtility.ToAbsolute("~/");
                 if (Website.IsURLRewriter())
                 {
-                    _sb.AppendFormat("<li><a href=\"{0}index{1}" + Function.GetPostfixName() + "\">{2}</a></li>\n", _sitePath, list[i], list_content[i]);
+                    _sb.AppendFormat("<li><a href=\"{0}index{1}" + Function.GetPostfixName() + "\">{2}</a></li>\n", _sitePath, languageValues[i], languageNames[i]);
                 }
                 else
                 {
-                    _sb.AppendFormat("<li><a href=\"{0}Index.aspx?language={1}\">{2}</a></li>\n",_sitePath, list[i], list_content[i]);
+                    _sb.AppendFormat("<li><a href=\"{0}Index.aspx?language={1}\">{2}</a></li>\n",_sitePath, languageValues[i], languageNames[i]);
                 }
             }
 

@@ -98,16 +98,16 @@ namespace PelleTro.ERP.Web.Controls
             if (_location == "main")
             {
                 string thisURL = (Request.Url.ToString()).ToLower();
-                string tempLiString = "";
-                tempLiString = " class='first'";
+                string firstItemClass = "";
+                firstItemClass = " class='first'";
                 if (isURLRewriter)
                 {
                     string rootPath = VirtualPathUtility.ToAbsolute("~/");
-                    MenuList.Text = string.Format("<ul id=\"{1}MenuUl\">\n<li><a href=\"" + rootPath + "index{3}" + WebsiteData.Function.GetPostfixName() + "\"{4}>{2}</a></li>\n{0}</ul>\n", sb.ToString(), _location, GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), WebsiteData.Website.GetLanguage(), tempLiString);
+                    MenuList.Text = string.Format("<ul id=\"{1}MenuUl\">\n<li><a href=\"" + rootPath + "index{3}" + WebsiteData.Function.GetPostfixName() + "\"{4}>{2}</a></li>\n{0}</ul>\n", sb.ToString(), _location, GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), WebsiteData.Website.GetLanguage(), firstItemClass);
                 }
                 else
                 {
-                    MenuList.Text = string.Format("<ul id=\"{1}MenuUl\">\n<li><a href=\"Index.aspx?Language={3}\"{4}>{2}</a></li>\n{0}</ul>\n", sb.ToString(), _location, GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), WebsiteData.Website.GetLanguage(), tempLiString);
+                    MenuList.Text = string.Format("<ul id=\"{1}MenuUl\">\n<li><a href=\"Index.aspx?Language={3}\"{4}>{2}</a></li>\n{0}</ul>\n", sb.ToString(), _location, GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), WebsiteData.Website.GetLanguage(), firstItemClass);
                 }
             }
             else

@@ -29,7 +29,7 @@ namespace PelleTro.ERP.Web.Controls
             // Read once per call: true gives rewritten links of the form
             // {path}{FileName}{attribute}-{language}{postfix}, false gives
             // {path}{page}.aspx?FileName=..&Language=.. links.
-            bool isRule = Website.IsURLRewriter();
+            bool isURLRewriter = Website.IsURLRewriter();
             DbFactory dbf = new DbFactory();
             IDb db = dbf.DriverDb();
             db.Open();
@@ -46,16 +46,16 @@ namespace PelleTro.ERP.Web.Controls
                 DataRow dr = dt.Rows[i];
                 //处理大类菜单
                 string attribute = ((int)dr["Attributer"]).ToString();
-                string parentmenu;
+                string pageName;
                 string applicationPath;
                 // A row whose Attributer is 901 gets no top-level link, but it still goes through
                 // the child-menu switch below.
                 if (attribute != "901")
                 {
-                    parentmenu = MenuProvider.FormatMenuUrl(attribute);
+                    pageName = MenuProvider.FormatMenuUrl(attribute);
                     applicationPath = System.Web.VirtualPathUtility.ToAbsolute("~/");
 
-                    if (isRule)
+                    if (isURLRewriter)
                     {
                         // Format slots are reordered. With path "/", FileName "news", attribute 2,
                         // language 1 and postfix ".html", the link is "/news2-1.html".
@@ -64,12 +64,12 @@ namespace PelleTro.ERP.Web.Controls
                             (string)dr["Target"],
                             (string)dr["MenuName"],
                             Website.GetLanguage(),
-                            attribute.ToString(),
+                            attribute,
                             Function.GetPostfixName());
                     }
                     else
                     {
-                        stbmenu.AppendFormat("<li class='sitemap1'><a href=\"{5}{0}.aspx?FileName={1}&Language={4}\" Target=\"{2}\"><h2>{3}</h2></a></li>\n", parentmenu,
+                        stbmenu.AppendFormat("<li class='sitemap1'><a href=\"{5}{0}.aspx?FileName={1}&Language={4}\" Target=\"{2}\"><h2>{3}</h2></a></li>\n", pageName,
                             (string)dr["FileName"],
                             (string)dr["Target"],
                             (string)dr["MenuName"],
@@ -131,15 +131,15 @@ namespace PelleTro.ERP.Web.Controls
         /// <summary>
         /// 绑定文章栏目子菜单
         /// </summary>
-        protected string ChildMenu(string ParentID, string attribute, string strSplit)
+        protected string ChildMenu(string ParentID, string attribute, string parentIndent)
         {
             string str = "";
-            string gs = "";
+            string indent = "";
             // Indentation grows by two &nbsp; per level: level 1 gets 2, level 2 gets 4, and so
             // on.
-            gs = gs + strSplit + "&nbsp;&nbsp;";
+            indent = indent + parentIndent + "&nbsp;&nbsp;";
 
-            bool isRule = Website.IsURLRewriter();
+            bool isURLRewriter = Website.IsURLRewriter();
             DbFactory dbf = new DbFactory();
             IDb db = dbf.DriverDb();
             db.Open();
@@ -160,17 +160,17 @@ namespace PelleTro.ERP.Web.Controls
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {            
-                    if (isRule)
+                    if (isURLRewriter)
                     {
-                        str = str + "<li>" + gs +
+                        str = str + "<li>" + indent +
                         "┠&nbsp;" + "<a href='" + string.Format("{1}{0}-{2}{3}",attribute,dt.Rows[i]["FileName"].ToString(),Website.GetLanguage(),Function.GetPostfixName()) + "'><h2>" + dt.Rows[i]["ClassName"].ToString() +
-                        "</h2></a></li>" + ChildMenu(dt.Rows[i]["ArticleClassId"].ToString(), attribute, gs);
+                        "</h2></a></li>" + ChildMenu(dt.Rows[i]["ArticleClassId"].ToString(), attribute, indent);
                     }
                     else
                     {
-                        str = str + "<li>" + gs +
+                        str = str + "<li>" + indent +
                         "┠&nbsp;" + "<a href='" + string.Format("{0}.aspx?FileName={1}&Language={2}", MenuProvider.FormatMenuUrl(attribute),dt.Rows[i]["FileName"].ToString(),Website.GetLanguage()) + "'><h2>" + dt.Rows[i]["ClassName"].ToString() +
-                        "</h2></a></li>" + ChildMenu(dt.Rows[i]["ArticleClassId"].ToString(), attribute, gs);
+                        "</h2></a></li>" + ChildMenu(dt.Rows[i]["ArticleClassId"].ToString(), attribute, indent);
                     }
                 }
                 return str;
@@ -181,13 +181,13 @@ namespace PelleTro.ERP.Web.Controls
         /// <summary>
         /// 绑定图文栏目子菜单
         /// </summary>
-        protected string ChildMenuPic(string ParentID, string attribute, string strSplit)
+        protected string ChildMenuPic(string ParentID, string attribute, string parentIndent)
         {
             string str = "";
-            string gs = "";
-            gs = gs + strSplit + "&nbsp;&nbsp;";
+            string indent = "";
+            indent = indent + parentIndent + "&nbsp;&nbsp;";
 
-            bool isRule = Website.IsURLRewriter();
+            bool isURLRewriter = Website.IsURLRewriter();
             DbFactory dbf = new DbFactory();
             IDb db = dbf.DriverDb();
             db.Open();
@@ -206,17 +206,17 @@ namespace PelleTro.ERP.Web.Controls
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {                
-                    if (isRule)
+                    if (isURLRewriter)
                     {
-                        str = str + "<li>" + gs +
+                        str = str + "<li>" + indent +
                         "┠&nbsp;" + "<a href='" + string.Format("{1}{0}-{2}{3}", attribute, dt.Rows[i]["FileName"].ToString(), Website.GetLanguage(), Function.GetPostfixName()) + "'><h2>" + dt.Rows[i]["ClassName"].ToString() +
-                        "</h2></a></li>" + ChildMenuPic(dt.Rows[i]["PicClassId"].ToString(), attribute, gs);
+                        "</h2></a></li>" + ChildMenuPic(dt.Rows[i]["PicClassId"].ToString(), attribute, indent);
                     }
                     else
                     {
-                        str = str + "<li>" + gs +
+                        str = str + "<li>" + indent +
                         "┠&nbsp;" + "<a href='" + string.Format("{0}.aspx?FileName={1}&Language={2}", MenuProvider.FormatMenuUrl(attribute), dt.Rows[i]["FileName"].ToString(), Website.GetLanguage()) + "'><h2>" + dt.Rows[i]["ClassName"].ToString() +
-                        "</h2></a></li>" + ChildMenuPic(dt.Rows[i]["PicClassId"].ToString(), attribute, gs);
+                        "</h2></a></li>" + ChildMenuPic(dt.Rows[i]["PicClassId"].ToString(), attribute, indent);
                     }
                 }
                 return str;
@@ -226,13 +226,13 @@ namespace PelleTro.ERP.Web.Controls
         /// <summary>
         /// 绑定产品栏目子菜单
         /// </summary>
-        protected string ChildMenuPro(string ParentID, string attribute, string strSplit)
+        protected string ChildMenuPro(string ParentID, string attribute, string parentIndent)
         {
             string str = "";
-            string gs = "";
-            gs = gs + strSplit + "&nbsp;&nbsp;";
+            string indent = "";
+            indent = indent + parentIndent + "&nbsp;&nbsp;";
 
-            bool isRule = Website.IsURLRewriter();
+            bool isURLRewriter = Website.IsURLRewriter();
             DbFactory dbf = new DbFactory();
             IDb db = dbf.DriverDb();
             db.Open();
@@ -251,17 +251,17 @@ namespace PelleTro.ERP.Web.Controls
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {        
-                    if (isRule)
+                    if (isURLRewriter)
                     {
-                        str = str + "<li>" + gs +
+                        str = str + "<li>" + indent +
                         "┠&nbsp;" + "<a href='" + string.Format("{1}{0}-{2}{3}",attribute, dt.Rows[i]["FileName"].ToString(), Website.GetLanguage(), Function.GetPostfixName()) + "'><h2>" + dt.Rows[i]["ClassName"].ToString() +
-                        "</h2></a></li>" + ChildMenuPro(dt.Rows[i]["ProductClassId"].ToString(), attribute, gs);
+                        "</h2></a></li>" + ChildMenuPro(dt.Rows[i]["ProductClassId"].ToString(), attribute, indent);
                     }
                     else
                     {
-                        str = str + "<li>" + gs +
+                        str = str + "<li>" + indent +
                         "┠&nbsp;" + "<a href='" + string.Format("{0}.aspx?FileName={1}&Language={2}",MenuProvider.FormatMenuUrl(attribute),dt.Rows[i]["FileName"].ToString(),Website.GetLanguage()) + "'><h2>" + dt.Rows[i]["ClassName"].ToString() +
-                        "</h2></a></li>" + ChildMenuPro(dt.Rows[i]["ProductClassId"].ToString(), attribute, gs);
+                        "</h2></a></li>" + ChildMenuPro(dt.Rows[i]["ProductClassId"].ToString(), attribute, indent);
                     }
                 }
                 return str;

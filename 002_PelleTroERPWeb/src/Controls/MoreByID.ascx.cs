@@ -66,8 +66,7 @@ namespace PelleTro.ERP.Web.Controls
             DbFactory _dbFactory = new DbFactory();
             IDb _db = _dbFactory.DriverDb();
             _db.Open();
-            string str = moreType.ToString();
-            switch (str)
+            switch (moreType.ToString())
             {
                 case "Product":
                     DataRow _productClass = _db.TopRow("MenuId,FileName", "productClass", "ProductClassId=" + classID, "");
@@ -116,7 +115,7 @@ namespace PelleTro.ERP.Web.Controls
             }
             _db.Close();
 
-            string _type = string.Empty;
+            string pageName = string.Empty;
             if (Website.IsURLRewriter())
             {
                 urlString = string.Format("../{2}{0}-{1}"+Function.GetPostfixName(), Attributer, Website.GetLanguage(), FileName);
@@ -126,19 +125,19 @@ namespace PelleTro.ERP.Web.Controls
                 switch (Attributer)
                 {
                     case "1":
-                        _type = "SinglePage";
+                        pageName = "SinglePage";
                         break;
                     case "2":
-                        _type = "News";
+                        pageName = "News";
                         break;
                     case "3":
-                        _type = "Picture";
+                        pageName = "Picture";
                         break;
                     case "4":
-                        _type = "Product";
+                        pageName = "Product";
                         break;
                 }
-                urlString = "../" + _type + ".aspx?FileName=" + FileName + "&Language=" + Website.GetLanguage();
+                urlString = "../" + pageName + ".aspx?FileName=" + FileName + "&Language=" + Website.GetLanguage();
             }
             ShowUrl = urlString;
         }
