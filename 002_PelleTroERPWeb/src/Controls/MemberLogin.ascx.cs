@@ -27,7 +27,7 @@ namespace PelleTro.ERP.Web.Controls
                 _rng.GetBytes(_randomBytes);
             }
             string _strRandom = Convert.ToString(BitConverter.ToUInt32(_randomBytes, 0) % 10000);
-            string _strRandomMD5 = FormsAuthentication.HashPasswordForStoringInConfigFile(_strRandom, "md5"); ;
+            string _strRandomMD5 = FormsAuthentication.HashPasswordForStoringInConfigFile(_strRandom, "md5");
             Session[Website.CodeString] = _strRandomMD5;
         }
 
@@ -37,11 +37,11 @@ namespace PelleTro.ERP.Web.Controls
 
 
 
-            DbFactory db = new DbFactory();
-            IDb Driverdb = db.DriverDb();
+            DbFactory dbFactory = new DbFactory();
+            IDb Driverdb = dbFactory.DriverDb();
             Driverdb.Open();
-            string _groupName = UsernameTextBox.Text.ToString().Trim();
-            string _md5Password = FormsAuthentication.HashPasswordForStoringInConfigFile(args.Value.ToString(), "md5");
+            string _groupName = UsernameTextBox.Text.Trim();
+            string _md5Password = FormsAuthentication.HashPasswordForStoringInConfigFile(args.Value, "md5");
             DataTable _dt = Driverdb.DataTable("GroupName", "groupTable", String.Format("GroupName='{0}' AND Password='{1}'",_groupName.Replace("'", "''"),_md5Password), "");
             if (_dt.Rows.Count > 0)
             {
@@ -55,7 +55,7 @@ namespace PelleTro.ERP.Web.Controls
         }
         protected void LoginBt_Click(object sender, EventArgs e)
         {
-            string _code = VerificationCodeTextBox.Text.ToString().Trim();
+            string _code = VerificationCodeTextBox.Text.Trim();
             string _sessionValue = (string)Session[Website.CodeString];
 
             string _newCode=FormsAuthentication.HashPasswordForStoringInConfigFile(_code.ToUpper(), "md5");
@@ -65,9 +65,9 @@ namespace PelleTro.ERP.Web.Controls
             {
                 if (Page.IsValid)
                 {
-                    string _groupName = UsernameTextBox.Text.ToString().Trim();
-                    DbFactory db = new DbFactory();
-                    IDb Driverdb = db.DriverDb();
+                    string _groupName = UsernameTextBox.Text.Trim();
+                    DbFactory dbFactory = new DbFactory();
+                    IDb Driverdb = dbFactory.DriverDb();
                     Driverdb.Open();
                     DataRow _dr = Driverdb.TopRow("GroupName,GroupId,DeployLevel,AddTime,CheckInTime,CheckOutTime,ExpireDate", "groupTable", String.Format("GroupName='{0}'", _groupName.Replace("'", "''")), "");
                     Driverdb.Close();
@@ -76,7 +76,7 @@ namespace PelleTro.ERP.Web.Controls
                     Session["MemberLogin"] = "MemberLogin";
                     if ((rememberCheckBox.Checked == true) && (AutoLoginInterval.SelectedItem.Value != "0"))
                     {
-                        PelleTro.ERP.WebsiteData.MemberLogin.LogIn((string)_dr["GroupId"], (string)_dr["GroupName"], RLables(AutoLoginInterval.SelectedItem.Value.ToString()));
+                        PelleTro.ERP.WebsiteData.MemberLogin.LogIn((string)_dr["GroupId"], (string)_dr["GroupName"], RLables(AutoLoginInterval.SelectedItem.Value));
                     }
                     else {
                         Session["LogState"] = null;
@@ -88,8 +88,8 @@ namespace PelleTro.ERP.Web.Controls
                         //临时数据库Session统计信息
 
                         int _count = 0;
-                        DbFactory db1 = new DbFactory();
-                        IDb driverdb1 = db1.DriverDb();
+                        DbFactory dbFactory1 = new DbFactory();
+                        IDb driverdb1 = dbFactory1.DriverDb();
                         driverdb1.Open();
                         _count = driverdb1.Scalar("count(GroupId)", "groupTable", String.Format("GroupId={0}", (string)_dr["GroupId"]));
                         driverdb1.Close();
@@ -100,10 +100,10 @@ namespace PelleTro.ERP.Web.Controls
                             {
                                 {"LastCheckInTime",DateTime.Now.ToString(),"datatime","0"}
                             };
-                            DbFactory db2 = new DbFactory();
-                            IDb driverdb2 = db2.DriverDb();
+                            DbFactory dbFactory2 = new DbFactory();
+                            IDb driverdb2 = dbFactory2.DriverDb();
                             driverdb2.Open();
-                            driverdb2.Update("groupTable", _arrUpdate, String.Format("GroupId={0}", ((string)_dr["GroupId"]).ToString()));
+                            driverdb2.Update("groupTable", _arrUpdate, String.Format("GroupId={0}", (string)_dr["GroupId"]));
                             driverdb2.Close();
 
                         }
@@ -116,8 +116,8 @@ namespace PelleTro.ERP.Web.Controls
                                 {"GroupName",(string)_dr["GroupName"],"NVarChar","32"},
                                 {"StartTime",DateTime.Now.ToString(),"datatime","0"}
                             };
-                            DbFactory db2 = new DbFactory();
-                            IDb driverdb2 = db2.DriverDb();
+                            DbFactory dbFactory2 = new DbFactory();
+                            IDb driverdb2 = dbFactory2.DriverDb();
                             driverdb2.Open();
                             driverdb2.Insert("groupTable", _arrInsert);
                             driverdb2.Close();

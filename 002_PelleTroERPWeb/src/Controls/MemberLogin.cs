@@ -196,11 +196,11 @@ namespace PelleTro.ERP.Web.Controls
         {
             string _name = MemberName.Text;
             string _passWord = Password.Text;
-            bool _bool = MemberNameRequired.IsValid & PasswordRequired.IsValid & CodeRequired.IsValid & CodeCustom.IsValid;
-            if (_bool)
+            bool isValid = MemberNameRequired.IsValid & PasswordRequired.IsValid & CodeRequired.IsValid & CodeCustom.IsValid;
+            if (isValid)
             {
-                _bool = WebsiteData.MemberLogin.Login(_name, _passWord);
-                if (!_bool)
+                isValid = WebsiteData.MemberLogin.Login(_name, _passWord);
+                if (!isValid)
                 {
                     Code.Text = "";
                 }

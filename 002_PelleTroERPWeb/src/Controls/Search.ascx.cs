@@ -67,14 +67,14 @@ namespace PelleTro.ERP.Web.Controls
 
         protected void ddlBind(IDb myIDb)
         {
-            DataTable myNewsList = myIDb.DataTable("*", "searchcategory", "IsShow<>0 AND SiteLanguage=" + Website.GetLanguage(), "");
-            for (int i = 0; i < myNewsList.Rows.Count; i++)
+            DataTable categoryList = myIDb.DataTable("*", "searchcategory", "IsShow<>0 AND SiteLanguage=" + Website.GetLanguage(), "");
+            for (int i = 0; i < categoryList.Rows.Count; i++)
             {
                 ListItem NewItem = new ListItem();
                 // The shown text is the category name up to its first "("; a name with no "("
                 // makes IndexOf return -1 and Substring throw.
-                NewItem.Text = ( myNewsList.Rows[i]["CategoryName"].ToString() ).Substring(0 , (myNewsList.Rows[i]["CategoryName"].ToString()).IndexOf("(") );
-                NewItem.Value = myNewsList.Rows[i]["CategoryValue"].ToString();
+                NewItem.Text = ( categoryList.Rows[i]["CategoryName"].ToString() ).Substring(0 , (categoryList.Rows[i]["CategoryName"].ToString()).IndexOf("(") );
+                NewItem.Value = categoryList.Rows[i]["CategoryValue"].ToString();
                 ddlCategory.Items.Add(NewItem);
             }
         }
@@ -106,10 +106,10 @@ namespace PelleTro.ERP.Web.Controls
 
         protected void btnPsearch_Click(object sender, EventArgs e)
         {
-            string strClassName = ProductClass.SelectedValue.ToString();
-            string strTitle = ProductContent.Text;
+            string classFileName = ProductClass.SelectedValue;
+            string searchText = ProductContent.Text;
             // The values are URL-encoded before they go into the query string.
-            Response.Write("<script>window.open('ProductResult.aspx?FileName=" + HttpUtility.UrlEncode(strClassName) + "&Content=" + HttpUtility.UrlEncode(strTitle) + "')</script>");
+            Response.Write("<script>window.open('ProductResult.aspx?FileName=" + HttpUtility.UrlEncode(classFileName) + "&Content=" + HttpUtility.UrlEncode(searchText) + "')</script>");
             
         }
 
@@ -135,9 +135,9 @@ namespace PelleTro.ERP.Web.Controls
 
         protected void btnNSearch_Click(object sender, EventArgs e)
         {
-            string strClassName = NewsClass.SelectedValue.ToString();
-            string strTitle = NewsContent.Text;
-            Response.Write("<script>window.open('NewsResult.aspx?FileName=" + HttpUtility.UrlEncode(strClassName) + "&Content=" + HttpUtility.UrlEncode(strTitle) + "')</script>");
+            string classFileName = NewsClass.SelectedValue;
+            string searchText = NewsContent.Text;
+            Response.Write("<script>window.open('NewsResult.aspx?FileName=" + HttpUtility.UrlEncode(classFileName) + "&Content=" + HttpUtility.UrlEncode(searchText) + "')</script>");
         }
 //==================================图文搜索==============================================================
         protected void PicBind(IDb myIDb)
@@ -160,9 +160,9 @@ namespace PelleTro.ERP.Web.Controls
 
         protected void btnPicSearch_Click(object sender, EventArgs e)
         {
-            string strClassName = PicClass.SelectedValue.ToString();
-            string strTitle = PicContent.Text;
-            Response.Write("<script>window.open('PicResult.aspx?FileName=" + HttpUtility.UrlEncode(strClassName) + "&Content=" + HttpUtility.UrlEncode(strTitle) + "')</script>");
+            string classFileName = PicClass.SelectedValue;
+            string searchText = PicContent.Text;
+            Response.Write("<script>window.open('PicResult.aspx?FileName=" + HttpUtility.UrlEncode(classFileName) + "&Content=" + HttpUtility.UrlEncode(searchText) + "')</script>");
         }
     }
 }

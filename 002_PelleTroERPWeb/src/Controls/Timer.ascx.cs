@@ -14,9 +14,9 @@ namespace PelleTro.ERP.Web.Controls
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            string s = System.DateTime.Now.ToString();
-            int i = s.IndexOf(" ");
-            lbTime.Text = s.Substring(0, i);//这样就获取到了当前时间；
+            string now = System.DateTime.Now.ToString();
+            int spaceIndex = now.IndexOf(" ");
+            lbTime.Text = now.Substring(0, spaceIndex);//这样就获取到了当前时间；
         }
     }
 }

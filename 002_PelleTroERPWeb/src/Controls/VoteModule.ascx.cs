@@ -56,41 +56,41 @@ namespace PelleTro.ERP.Web.Controls
                 //投票内容类型:true-复选框 false-单选框
                 LabelStr.Value = (string)dr["LabelStr"];
                 ValueStr.Value = (string)dr["ValueStr"];
-                bool type =Convert.ToBoolean((string)dr["Type"]);                
+                bool isMultiSelect =Convert.ToBoolean((string)dr["Type"]);                
                 //投票是否锁定
                 bool locked = Convert.ToBoolean((string)dr["Locked"]);
                 //分离LabelStr
-                string[] arr = LabelStr.Value.Split('|');
+                string[] labels = LabelStr.Value.Split('|');
                 if (locked)
                 {
                     VoteButton.Enabled = !locked;
                     VoteButton.Text = GetLocalResourceObject("VoteButton.Locked").ToString();
                 }
-                if (type)
+                if (isMultiSelect)
                 {
                     //复选框
-                    CheckBoxList calAndClo = new CheckBoxList();
-                    calAndClo.DataSource = arr;
-                    calAndClo.DataBind();
-                    calAndClo.ID = "VoteList";
-                    calAndClo.CssClass = "voteList";
-                    calAndClo.ValidationGroup = "Vote";
-                    calAndClo.RepeatDirection = RepeatDirection.Vertical;//垂直
-                    calAndClo.RepeatLayout = RepeatLayout.Flow;//仅输出需要的HTML元素
-                    VoteListPlaceHolder.Controls.Add(calAndClo);
+                    CheckBoxList voteList = new CheckBoxList();
+                    voteList.DataSource = labels;
+                    voteList.DataBind();
+                    voteList.ID = "VoteList";
+                    voteList.CssClass = "voteList";
+                    voteList.ValidationGroup = "Vote";
+                    voteList.RepeatDirection = RepeatDirection.Vertical;//垂直
+                    voteList.RepeatLayout = RepeatLayout.Flow;//仅输出需要的HTML元素
+                    VoteListPlaceHolder.Controls.Add(voteList);
                 }
                 else
                 {
                     //单选框
-                    RadioButtonList calAndClo = new RadioButtonList();
-                    calAndClo.DataSource = arr;
-                    calAndClo.DataBind();
-                    calAndClo.ID = "VoteList";
-                    calAndClo.CssClass = "voteList";
-                    calAndClo.ValidationGroup = "Vote";
-                    calAndClo.RepeatDirection = RepeatDirection.Vertical;//垂直
-                    calAndClo.RepeatLayout = RepeatLayout.Flow;//仅输出需要的HTML元素
-                    VoteListPlaceHolder.Controls.Add(calAndClo);
+                    RadioButtonList voteList = new RadioButtonList();
+                    voteList.DataSource = labels;
+                    voteList.DataBind();
+                    voteList.ID = "VoteList";
+                    voteList.CssClass = "voteList";
+                    voteList.ValidationGroup = "Vote";
+                    voteList.RepeatDirection = RepeatDirection.Vertical;//垂直
+                    voteList.RepeatLayout = RepeatLayout.Flow;//仅输出需要的HTML元素
+                    VoteListPlaceHolder.Controls.Add(voteList);
                 }
             }
         }
@@ -114,20 +114,20 @@ namespace PelleTro.ERP.Web.Controls
             //投票内容
             string[] LabArr = ((string)(dr["LabelStr"])).Split('|');
             string[] ValArr = ((string)(dr["ValueStr"])).Split('|');
-            int[] ValidateData = new int[ValArr.Length];
+            int[] voteCounts = new int[ValArr.Length];
             int TotalCount=0;
             StringBuilder sb = new StringBuilder();
             for (int i = 0; i < ValArr.Length; i++)
             {
-                ValidateData[i] = Convert.ToInt32(ValArr[i]);
-                TotalCount += ValidateData[i];
+                voteCounts[i] = Convert.ToInt32(ValArr[i]);
+                TotalCount += voteCounts[i];
             }
             //绘制html表单并绑定数据
             for (int i = 0; i < ValArr.Length; i++)
             {
-                float Percent = TotalCount == 0 ? 0f : ValidateData[i] * 100f / TotalCount;
+                float Percent = TotalCount == 0 ? 0f : voteCounts[i] * 100f / TotalCount;
                 sb.AppendFormat("<li>{0}<span>[{1}{3};{2}%]</span></li>\n",
-                    LabArr[i], ValidateData[i].ToString(), Percent.ToString("0.0"),GetLocalResourceObject("Vote.Unit"));
+                    LabArr[i], voteCounts[i].ToString(), Percent.ToString("0.0"),GetLocalResourceObject("Vote.Unit"));
             }
             ShowVoteList.Text = string.Format("<ul>\n{0}</ul>\n", sb.ToString());
         }
@@ -164,11 +164,11 @@ namespace PelleTro.ERP.Web.Controls
                     //投票前票数集合
                     string[] ValArr = ((string)dr["ValueStr"]).Split('|');
                     //读取投票数据控件 投票列表控件为VoteList
-                    ListControl Lc =(ListControl)VoteListPlaceHolder.FindControl("VoteList");
-                    for (int i = 0; i < Lc.Items.Count && i < ValArr.Length; i++)
+                    ListControl voteList =(ListControl)VoteListPlaceHolder.FindControl("VoteList");
+                    for (int i = 0; i < voteList.Items.Count && i < ValArr.Length; i++)
                     {
                         //有选择则+1
-                        if (Lc.Items[i].Selected == true)
+                        if (voteList.Items[i].Selected == true)
                         {
                             ValArr[i] = (Convert.ToInt32(ValArr[i]) + 1).ToString();
                         }
@@ -208,8 +208,8 @@ namespace PelleTro.ERP.Web.Controls
         }
         protected void VoteListCustom_ServerValidate(object source, ServerValidateEventArgs args)
         {
-            ListControl Lc = (ListControl)VoteListPlaceHolder.FindControl("VoteList");
-            if (Lc.SelectedIndex < 0)
+            ListControl voteList = (ListControl)VoteListPlaceHolder.FindControl("VoteList");
+            if (voteList.SelectedIndex < 0)
             {
                 args.IsValid = false;
             }

@@ -26,8 +26,8 @@ namespace PelleTro.ERP.Web.Controls
 
         protected void Button1_Click(object sender, EventArgs e)
         {
-            string searchType = rbtnSearchType.SelectedValue.ToString();
-            string keyWord = txtKeyWord.Text.ToString().Trim().Replace("'", "");
+            string searchType = rbtnSearchType.SelectedValue;
+            string keyWord = txtKeyWord.Text.Trim().Replace("'", "");
             if (Website.IsURLRewriter())
             {
                 Response.Redirect("/SuperSearch.aspx?keyWord="+Server.UrlEncode(keyWord)+"&searchType="+Server.UrlEncode(searchType));
