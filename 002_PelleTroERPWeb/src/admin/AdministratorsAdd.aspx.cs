@@ -23,9 +23,9 @@ namespace PelleTro.ERP.Web.admin
             if (IsValid)
             {
                 string[,] values ={ 
-                    { "ManagerName", ManagerName.Text.ToString(), "NVarChar", "32" }, 
-                    { "Password", PelleTro.ERP.WebsiteData.Function.MD5(Password.Text.ToString()), "NVarChar", "32" }, 
-                    { "PenName", PenName.Text.ToString(), "NVarChar", "32" } 
+                    { "ManagerName", ManagerName.Text, "NVarChar", "32" }, 
+                    { "Password", PelleTro.ERP.WebsiteData.Function.MD5(Password.Text), "NVarChar", "32" }, 
+                    { "PenName", PenName.Text, "NVarChar", "32" } 
                 };
                 DbFactory myDbFactory = new DbFactory();
                 IDb myIDb = myDbFactory.DriverDb();
@@ -47,7 +47,7 @@ namespace PelleTro.ERP.Web.admin
             IDb myIDb = myDbFactory.DriverDb();
 
             myIDb.Open();
-            int ExistValue = myIDb.Scalar("count('ManagerName')", "manager", string.Format("ManagerName='{0}'", args.Value.ToString().Replace("'", "''")));
+            int ExistValue = myIDb.Scalar("count('ManagerName')", "manager", string.Format("ManagerName='{0}'", args.Value.Replace("'", "''")));
             myIDb.Close();
 
             if (ExistValue > 0)

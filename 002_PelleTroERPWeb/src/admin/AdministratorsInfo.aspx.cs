@@ -39,7 +39,7 @@ namespace PelleTro.ERP.Web.admin
                 DbFactory factory = new DbFactory();
                 IDb dbo = factory.DriverDb();
                 dbo.Open();
-                DataRow dr = dbo.TopRow("*", "manager", "ManagerId=" + Convert.ToInt32(Request.Params["ManagerId"].ToString()), "");
+                DataRow dr = dbo.TopRow("*", "manager", "ManagerId=" + Convert.ToInt32(Request.Params["ManagerId"]), "");
                 if (dr != null)
                 {
                     ManagerName.Text = dr["ManagerName"].ToString();
@@ -50,7 +50,7 @@ namespace PelleTro.ERP.Web.admin
         }
         protected void CustomValidator1_ServerValidate(object source, ServerValidateEventArgs args)
         {
-            string OldLoginInfo = string.Format("ManagerName='{0}' AND Password='{1}'", ManagerName.Text.Trim(), Function.MD5(args.Value.ToString()));
+            string OldLoginInfo = string.Format("ManagerName='{0}' AND Password='{1}'", ManagerName.Text.Trim(), Function.MD5(args.Value));
             DbFactory factory = new DbFactory();
             IDb dbo = factory.DriverDb();
             dbo.Open();
@@ -76,19 +76,19 @@ namespace PelleTro.ERP.Web.admin
                 dbo.Open();
                 if(OldPassword.Text.Trim()==""|| Password.Text.Trim()==""|| AffirmPassword.Text.Trim()==""){
                     managerinfo = new string[,]{
-                                {"PenName",PenName.Text.ToString(),"NVarChar","32"},
+                                {"PenName",PenName.Text,"NVarChar","32"},
                                 {"UpTime",DateTime.Now.ToString(),"DateTime","0"}
                                 };
                 }else{
                     managerinfo = new string[,]{
-                                {"PenName",PenName.Text.ToString(),"NVarChar","32"},
+                                {"PenName",PenName.Text,"NVarChar","32"},
                                 {"UpTime",DateTime.Now.ToString(),"DateTime","0"},
-                                {"Password",Function.MD5(Password.Text.ToString()),"NVarChar","32"}
+                                {"Password",Function.MD5(Password.Text),"NVarChar","32"}
                                 };
                 }               
                 where = string.Format("ManagerName='{0}'", (string)Session["ManagerName"]);
                 dbo.Update("manager", managerinfo, where);
-                Session["penName"] = PenName.Text.ToString();
+                Session["penName"] = PenName.Text;
                 ShowInfo();
                 Msg.Text = "资料修改成功！";
                 Msg.Visible = true;

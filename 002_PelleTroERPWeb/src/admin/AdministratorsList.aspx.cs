@@ -56,10 +56,10 @@ namespace PelleTro.ERP.Web.admin
         {
             int RowIndex = e.RowIndex;
             string ManagerId = gvManagerList.DataKeys[RowIndex].Values[0].ToString();
-            string ManagerName = gvManagerList.Rows[RowIndex].Cells[1].Text.ToString();
-            string ChangPassword = ((TextBox)gvManagerList.Rows[RowIndex].FindControl("ChangPassword")).Text.ToString();
+            string ManagerName = gvManagerList.Rows[RowIndex].Cells[1].Text;
+            string ChangPassword = ((TextBox)gvManagerList.Rows[RowIndex].FindControl("ChangPassword")).Text;
             string sPassword = PelleTro.ERP.WebsiteData.Function.MD5(ChangPassword);
-            string PenName = ((TextBox)gvManagerList.Rows[RowIndex].Cells[3].Controls[0]).Text.ToString();
+            string PenName = ((TextBox)gvManagerList.Rows[RowIndex].Cells[3].Controls[0]).Text;
             string[,] Data;
             if (ChangPassword == "")
             {
