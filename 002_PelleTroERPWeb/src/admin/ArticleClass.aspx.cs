@@ -111,9 +111,9 @@ namespace PelleTro.ERP.Web.admin
             if (IsValid)
             {
                 int iRow = e.RowIndex;
-                string OrderId = ((TextBox)ArticleClassList.Rows[iRow].Cells[1].Controls[0]).Text.ToString();
-                string ClassName = ((TextBox)ArticleClassList.Rows[iRow].FindControl("ClassName")).Text.ToString();
-                string FileName = ((TextBox)ArticleClassList.Rows[iRow].FindControl("FileName")).Text.ToString();
+                string OrderId = ((TextBox)ArticleClassList.Rows[iRow].Cells[1].Controls[0]).Text;
+                string ClassName = ((TextBox)ArticleClassList.Rows[iRow].FindControl("ClassName")).Text;
+                string FileName = ((TextBox)ArticleClassList.Rows[iRow].FindControl("FileName")).Text;
 
                 DbFactory db = new DbFactory();
                 IDb dbclient = db.DriverDb();
@@ -125,8 +125,8 @@ namespace PelleTro.ERP.Web.admin
                                     {"OrderId",OrderId,"int","0"}
                                     };
 
-                string category = ArticleClassList.DataKeys[iRow].Values[0].ToString();
-                string sqlWhere = string.Format("ArticleClassId={0}", category);
+                string articleClassId = ArticleClassList.DataKeys[iRow].Values[0].ToString();
+                string sqlWhere = string.Format("ArticleClassId={0}", articleClassId);
 
                 dbclient.Update("ArticleClass", cellValues, sqlWhere);
                 dbclient.Close();
@@ -149,7 +149,7 @@ namespace PelleTro.ERP.Web.admin
             DbFactory db = new DbFactory();
             IDb dbclient = db.DriverDb();
             dbclient.Open();
-            int Count = dbclient.Scalar("count(FileName)", "ArticleClass", string.Format("FileName='{0}'", args.Value.ToString().Replace("'", "''")));
+            int Count = dbclient.Scalar("count(FileName)", "ArticleClass", string.Format("FileName='{0}'", args.Value.Replace("'", "''")));
             dbclient.Close();
 
             if (Count > 0)
@@ -175,7 +175,7 @@ namespace PelleTro.ERP.Web.admin
             string parentId = "";
             if (hidden != null)
             {
-                parentId = hidden.Value.ToString();
+                parentId = hidden.Value;
             }
 
             if (parentId == "0")
@@ -207,7 +207,7 @@ namespace PelleTro.ERP.Web.admin
 
                 string[,] cellValues =
                                     {
-                                    {"ParentId",ClassList.SelectedValue.ToString(),"int","0"},
+                                    {"ParentId",ClassList.SelectedValue,"int","0"},
                                     {"ClassName",ClassName.Text,"NVarChar","32"},
                                     {"FileName",FileName.Text,"NVarChar","32"},
                                     {"MenuId",(string)Session["MenuId"],"int","0"},
@@ -236,7 +236,7 @@ namespace PelleTro.ERP.Web.admin
             DbFactory db = new DbFactory();
             IDb dbclient = db.DriverDb();
             dbclient.Open();
-            int Count = dbclient.Scalar("count(FileName)", "ArticleClass", string.Format("FileName='{0}' AND ArticleClassId<>{1}", args.Value.ToString().Replace("'", "''"), ArticleClassId));
+            int Count = dbclient.Scalar("count(FileName)", "ArticleClass", string.Format("FileName='{0}' AND ArticleClassId<>{1}", args.Value.Replace("'", "''"), ArticleClassId));
             dbclient.Close();
 
             if (Count > 0)
@@ -310,9 +310,9 @@ namespace PelleTro.ERP.Web.admin
 
                 if (chk.Checked)
                 {
-                    int ArticleId = Convert.ToInt32(ArticleClassList.DataKeys[i].Value);
+                    int ArticleClassId = Convert.ToInt32(ArticleClassList.DataKeys[i].Value);
 
-                    list.Add("ArticleClassId=" + ArticleId);
+                    list.Add("ArticleClassId=" + ArticleClassId);
                 }
             }
 

@@ -64,15 +64,14 @@ namespace PelleTro.ERP.Web.admin
             }
             else
             {
-                string strMenuId = menuid;
                 // Keeps "op=Hidden" on every link and redirect so the hidden-articles view stays
                 // selected while moving between pages.
                 string strOp = Request.Params["op"]==null ? "" : "&op=Hidden" ;
-                ArticleLink.NavigateUrl = "Article.aspx?menuId=" + strMenuId + strOp;
+                ArticleLink.NavigateUrl = "Article.aspx?menuId=" + menuid + strOp;
                 MenuName.Text = menuname;
 
-                // A missing or empty ArticleId converts to 0, which shows the prompt to choose an
-                // article and disables saving.
+                // A missing ArticleId converts to 0, which shows the prompt to choose an article
+                // and disables saving.
                 int myArticleId = Convert.ToInt32(Request.QueryString["ArticleId"]);
                 if (myArticleId == 0)
                 {
@@ -94,7 +93,7 @@ namespace PelleTro.ERP.Web.admin
                     // 连接数据库
                     mydb.Open();
                     // 绑定文章分类下拉列表
-                    DataTable dt = mydb.DataTable("ClassName,ParentId,ArticleClassId", "ArticleClass", string.Format("MenuId={0}",strMenuId), "OrderId ASC");
+                    DataTable dt = mydb.DataTable("ClassName,ParentId,ArticleClassId", "ArticleClass", string.Format("MenuId={0}",menuid), "OrderId ASC");
                
                     // PopulateTable copies rows into dtreturn, which has the same schema as dt;
                     // the extra column holds the display text for each class.
@@ -371,10 +370,10 @@ namespace PelleTro.ERP.Web.admin
 
         }//end delete
         //判断当前文章是否有下一条记录
-        protected int IsPrivorPageId(int currentid, IDb myIdb)
+        protected int IsPrivorPageId(int currentid, IDb myIDb)
         {
             // If several rows point to the same page, only the first one returned is used.
-            DataSet ds = myIdb.DataSet("*", "article", string.Format("PreviousPage ={0}",currentid), "");
+            DataSet ds = myIDb.DataSet("*", "article", string.Format("PreviousPage ={0}",currentid), "");
             if (ds.Tables[0].Rows.Count > 0)
             {
                 return Convert.ToInt32(ds.Tables[0].Rows[0]["ArticleId"]);
@@ -385,9 +384,9 @@ namespace PelleTro.ERP.Web.admin
             }
         }
         //获取当前文章的上一条记录，即previousID
-        protected int GetPrivorPageId(int currentid, IDb myIdb)
+        protected int GetPrivorPageId(int currentid, IDb myIDb)
         {
-            DataSet ds = myIdb.DataSet("*", "article", string.Format("ArticleId ={0}",currentid), "");
+            DataSet ds = myIDb.DataSet("*", "article", string.Format("ArticleId ={0}",currentid), "");
             return Convert.ToInt32(ds.Tables[0].Rows[0]["PreviousPage"]);
         }
         //判断文章是否已在某分类下存在同名标题
@@ -422,7 +421,7 @@ namespace PelleTro.ERP.Web.admin
             {
                 if (Convert.ToInt32(table.Rows[i]["ArticleId"]) == myArticleId)
                 {
-                    table.Rows[i]["ArticleClassId"] = ArticleClassIdList.SelectedValue.ToString();
+                    table.Rows[i]["ArticleClassId"] = ArticleClassIdList.SelectedValue;
                     table.Rows[i]["Title"] = lbTitle.Text;
                     table.Rows[i]["ArticleContent"] = ArticleContent.Value;
                     table.Rows[i]["PreviousPage"] = Convert.ToInt32(privorpage.Value);
@@ -431,8 +430,8 @@ namespace PelleTro.ERP.Web.admin
                     table.Rows[i]["ArticleClassId"] = Convert.ToInt32(ArticleClassIdList.Items[ArticleClassIdList.SelectedIndex].Value);
                     table.Rows[i]["Author"] = Author.Text;
                     table.Rows[i]["Intro"] = Intro.Text;
-                    table.Rows[i]["IsTop"] = Convert.ToInt32(rbl_IsTop.SelectedValue.ToString());
-                    table.Rows[i]["IsNew"] = Convert.ToInt32(rbl_IsNew.SelectedValue.ToString());
+                    table.Rows[i]["IsTop"] = Convert.ToInt32(rbl_IsTop.SelectedValue);
+                    table.Rows[i]["IsNew"] = Convert.ToInt32(rbl_IsNew.SelectedValue);
                     table.Rows[i]["KeyWords"] = tb_KeyWords.Text.Trim();
                     break;
                 }
@@ -444,7 +443,7 @@ namespace PelleTro.ERP.Web.admin
                 // The new row takes its id from ShowArticleId, while the lookup uses the query
                 // string; the two match when the page was bound from that same id.
                 dataRow["ArticleId"] = Convert.ToInt32(ShowArticleId.Text);
-                dataRow["ArticleClassId"] = ArticleClassIdList.SelectedValue.ToString();
+                dataRow["ArticleClassId"] = ArticleClassIdList.SelectedValue;
                 dataRow["Title"] = lbTitle.Text;
                 dataRow["ArticleContent"] = ArticleContent.Value;
                 dataRow["PreviousPage"] = Convert.ToInt32(privorpage.Value);
@@ -452,8 +451,8 @@ namespace PelleTro.ERP.Web.admin
                 dataRow["ArticleClassId"] = Convert.ToInt32(ArticleClassIdList.Items[ArticleClassIdList.SelectedIndex].Value);
                 dataRow["Author"] = Author.Text;
                 dataRow["Intro"] = Intro.Text;
-                dataRow["IsTop"] = Convert.ToInt32(rbl_IsTop.SelectedValue.ToString());
-                dataRow["IsNew"] = Convert.ToInt32(rbl_IsNew.SelectedValue.ToString());
+                dataRow["IsTop"] = Convert.ToInt32(rbl_IsTop.SelectedValue);
+                dataRow["IsNew"] = Convert.ToInt32(rbl_IsNew.SelectedValue);
                 dataRow["KeyWords"] = tb_KeyWords.Text.Trim();
                 table.Rows.Add(dataRow);
             }

@@ -74,15 +74,15 @@ namespace PelleTro.ERP.Web.admin
 
             }
 
-            DataTable td;
+            DataTable classTable;
             
-            td = myIDb.DataTable("ClassName,ParentId,ArticleClassId", "ArticleClass", string.Format("MenuId={0}", menuid), "OrderId ASC");
+            classTable = myIDb.DataTable("ClassName,ParentId,ArticleClassId", "ArticleClass", string.Format("MenuId={0}", menuid), "OrderId ASC");
             myIDb.Close();
-            td.Columns.Add("ClassNameText");       
-            DataTable td2;
-            td2 = td.Clone();
-            Function.PopulateTable(td, td2, "ClassName", "ArticleClassId", "ParentId", 0, 0);
-            ArticleClassIdList.DataSource = td2;
+            classTable.Columns.Add("ClassNameText");       
+            DataTable classList;
+            classList = classTable.Clone();
+            Function.PopulateTable(classTable, classList, "ClassName", "ArticleClassId", "ParentId", 0, 0);
+            ArticleClassIdList.DataSource = classList;
             ArticleClassIdList.DataTextField = "ClassNameText";
             ArticleClassIdList.DataValueField = "ArticleClassId";
             ArticleClassIdList.DataBind();
@@ -163,7 +163,7 @@ namespace PelleTro.ERP.Web.admin
             datarow["ArticleClassId"] = Convert.ToInt32(ArticleClassIdList.Items[ArticleClassIdList.SelectedIndex].Value);
             datarow["AddTime"] = ShowAddTime.Text;
             
-            datarow["KeyWords"] = tb_KeyWords.Text.ToString();
+            datarow["KeyWords"] = tb_KeyWords.Text;
             table.Rows.Add(datarow);
             Session["EditInsert"] = table;
         }
@@ -232,34 +232,34 @@ namespace PelleTro.ERP.Web.admin
         //存入数据库
         public void Insert(DataTable table, IDb myIDb)
         {
-            int alertid = 0;
+            int nextPageId = 0;
             for (int i = 0; i < table.Rows.Count; i++)//第一次根据传递过来的只一栏目自增ID
             {
                 string title = table.Rows[i]["Title"].ToString();
                 DateTime time = Convert.ToDateTime(table.Rows[i]["AddTime"]);
                 string content = table.Rows[i]["ArticleContent"].ToString();
                 string author = table.Rows[i]["Author"].ToString();
-                int aid = Convert.ToInt32(table.Rows[i]["ArticleClassId"]);
-                int articleid = 0;
+                int articleClassId = Convert.ToInt32(table.Rows[i]["ArticleClassId"]);
+                int previousPageId = 0;
                 if (i == 0)
                 {
-                    articleid = Convert.ToInt32(Request.QueryString["previorid"]);//此行为找到首位ID
-                    DataSet first = myIDb.DataSet("*", "article", string.Format("PreviousPage={0}",articleid), "");
+                    previousPageId = Convert.ToInt32(Request.QueryString["previorid"]);//此行为找到首位ID
+                    DataSet first = myIDb.DataSet("*", "article", string.Format("PreviousPage={0}",previousPageId), "");
                     if (first.Tables[0].Rows.Count > 0)
                     {
-                        alertid = Convert.ToInt32(first.Tables[0].Rows[0]["ArticleId"]);//再找下一位ID,为下个记录的下一位做出标记 
+                        nextPageId = Convert.ToInt32(first.Tables[0].Rows[0]["ArticleId"]);//再找下一位ID,为下个记录的下一位做出标记 
                     }
                 }
                 else
                 {
-                    articleid = GetNextPage(table.Rows[i]["Title"].ToString(), Convert.ToInt32(table.Rows[i]["ArticleClassId"]), myIDb);
+                    previousPageId = GetNextPage(table.Rows[i]["Title"].ToString(), Convert.ToInt32(table.Rows[i]["ArticleClassId"]), myIDb);
                 }
                 string[,] cmdstr ={{ "Title", table.Rows[i]["Title"].ToString(),"NVChar","32" },
                                    {"ArticleContent",table.Rows[i]["ArticleContent"].ToString(),"NText","0"},
                                    {"Author",table.Rows[i]["Author"].ToString(),"NVChar","32"},
                                     {"ArticleClassId",table.Rows[i]["ArticleClassId"].ToString(),"int","0"},
                                    { "AddTime", table.Rows[i]["AddTime"].ToString(),"NVChar","32" },
-                                    {"PreviousPage",articleid.ToString(),"int","0"},
+                                    {"PreviousPage",previousPageId.ToString(),"int","0"},
                                     { "MenuId", table.Rows[i]["MenuId"].ToString(),"int","0"},
                                      {"KeyWords",table.Rows[i]["KeyWords"].ToString(),"NText","0" }
                                   };
@@ -267,7 +267,7 @@ namespace PelleTro.ERP.Web.admin
                 myIDb.Insert("article", cmdstr);//临时数据表插入数据
 
             }
-            Alert(alertid, myIDb); //给倒数第二个记录下个ID赋值
+            Alert(nextPageId, myIDb); //给倒数第二个记录下个ID赋值
 
             Cache.Remove("AllNews");
             Session["EditTable"] = null;
@@ -277,16 +277,16 @@ namespace PelleTro.ERP.Web.admin
 
         //记录下一条的ID
 
-        protected void Alert(int alertid, IDb myIDb)
+        protected void Alert(int nextPageId, IDb myIDb)
         {
 
-            DataRow _dr= myIDb.TopRow("ArticleId", "article", "", "ArticleId DESC");
+            DataRow dr= myIDb.TopRow("ArticleId", "article", "", "ArticleId DESC");
 
-            int previorid = Convert.ToInt32(_dr["ArticleId"]);
+            int lastArticleId = Convert.ToInt32(dr["ArticleId"]);
 
-             string[,] field ={ { "PreviousPage", previorid.ToString(), "int", "0" } };
+             string[,] field ={ { "PreviousPage", lastArticleId.ToString(), "int", "0" } };
 
-             myIDb.Update("article",field , string.Format("ArticleId={0}",alertid));
+             myIDb.Update("article",field , string.Format("ArticleId={0}",nextPageId));
         }
 
       

@@ -148,30 +148,30 @@ namespace PelleTro.ERP.Web.admin
         /// </summary>
         protected void InsertToDB()
         {
-            DataTable tableResult = new DataTable();
-            tableResult = (DataTable)Session["ArticleTable"];
+            DataTable tableArticle = new DataTable();
+            tableArticle = (DataTable)Session["ArticleTable"];
             DbFactory factory = new DbFactory();
             IDb database = factory.DriverDb();
             database.Open();
             // Intro, IsTop, IsNew and KeyWords come from the current form for every row, not from
             // the staged values.
-            for (int count = 0; count < tableResult.Rows.Count; count++)
+            for (int count = 0; count < tableArticle.Rows.Count; count++)
             {
                 String[,] tmpSendData;
                 if (count == 0)
                 {
                     tmpSendData = new string[,] { 
-				{"ArticleClassId", tableResult.Rows[count]["ArticleClassId"].ToString(), "int", "0"},
-				{"Title", tableResult.Rows[count]["Title"].ToString(), "NVarChar", "32"},
-				{"Author",tableResult.Rows[count]["Author"].ToString(), "NVarChar", "32"},
-				{"ArticleContent",tableResult.Rows[count]["ArticleContent"].ToString(), "NText", "0"},
-				{"MenuId", tableResult.Rows[count]["MenuId"].ToString(), "int", "0"},
-				{"AddTime",tableResult.Rows[count]["AddTime"].ToString(), "DateTime", "0"},
-				{"SiteLanguage",tableResult.Rows[count]["SiteLanguage"].ToString(), "int", "0"},
-				{"PreviousPage",0.ToString(), "int", "0"},
-				{"Intro",Intro.Text.ToString(), "NText", "0"},
-                {"IsTop",rbl_IsTop.SelectedValue.ToString(), "int", "0"},
-                {"IsNew",rbl_IsNew.SelectedValue.ToString(), "int", "0"},
+				{"ArticleClassId", tableArticle.Rows[count]["ArticleClassId"].ToString(), "int", "0"},
+				{"Title", tableArticle.Rows[count]["Title"].ToString(), "NVarChar", "32"},
+				{"Author",tableArticle.Rows[count]["Author"].ToString(), "NVarChar", "32"},
+				{"ArticleContent",tableArticle.Rows[count]["ArticleContent"].ToString(), "NText", "0"},
+				{"MenuId", tableArticle.Rows[count]["MenuId"].ToString(), "int", "0"},
+				{"AddTime",tableArticle.Rows[count]["AddTime"].ToString(), "DateTime", "0"},
+				{"SiteLanguage",tableArticle.Rows[count]["SiteLanguage"].ToString(), "int", "0"},
+				{"PreviousPage","0", "int", "0"},
+				{"Intro",Intro.Text, "NText", "0"},
+                {"IsTop",rbl_IsTop.SelectedValue, "int", "0"},
+                {"IsNew",rbl_IsNew.SelectedValue, "int", "0"},
                 {"KeyWords",tb_KeyWords.Text, "NText", "0"}};
                     database.Insert("Article", tmpSendData);
                 }
@@ -179,19 +179,19 @@ namespace PelleTro.ERP.Web.admin
                 {
                     // Must run after the previous row's insert, or the link would point to an
                     // older article.
-                    int Max_id = GetMaxId(Convert.ToInt32(tableResult.Rows[count - 1]["MenuId"]), Convert.ToInt32(tableResult.Rows[count - 1]["ArticleClassId"]));
+                    int Max_id = GetMaxId(Convert.ToInt32(tableArticle.Rows[count - 1]["MenuId"]), Convert.ToInt32(tableArticle.Rows[count - 1]["ArticleClassId"]));
                     tmpSendData = new string[,] { 
-				{"ArticleClassId", tableResult.Rows[count]["ArticleClassId"].ToString(), "int", "0"},
-				{"Title", tableResult.Rows[count]["Title"].ToString(), "NVarChar", "32"},
-				{"Author",tableResult.Rows[count]["Author"].ToString(), "NVarChar", "32"},
-				{"ArticleContent",tableResult.Rows[count]["ArticleContent"].ToString(), "NText", "0"},
-				{"MenuId", tableResult.Rows[count]["MenuId"].ToString(), "int", "0"},
-				{"AddTime",tableResult.Rows[count]["AddTime"].ToString(), "DateTime", "0"},
-				{"SiteLanguage",tableResult.Rows[count]["SiteLanguage"].ToString(), "int", "0"},
+				{"ArticleClassId", tableArticle.Rows[count]["ArticleClassId"].ToString(), "int", "0"},
+				{"Title", tableArticle.Rows[count]["Title"].ToString(), "NVarChar", "32"},
+				{"Author",tableArticle.Rows[count]["Author"].ToString(), "NVarChar", "32"},
+				{"ArticleContent",tableArticle.Rows[count]["ArticleContent"].ToString(), "NText", "0"},
+				{"MenuId", tableArticle.Rows[count]["MenuId"].ToString(), "int", "0"},
+				{"AddTime",tableArticle.Rows[count]["AddTime"].ToString(), "DateTime", "0"},
+				{"SiteLanguage",tableArticle.Rows[count]["SiteLanguage"].ToString(), "int", "0"},
 				{"PreviousPage",Max_id.ToString(), "int", "0"},
-				{"Intro",Intro.Text.ToString(), "NText", "0"},
-                {"IsTop",rbl_IsTop.SelectedValue.ToString(), "int", "0"},
-                {"IsNew",rbl_IsNew.SelectedValue.ToString(), "int", "0"},
+				{"Intro",Intro.Text, "NText", "0"},
+                {"IsTop",rbl_IsTop.SelectedValue, "int", "0"},
+                {"IsNew",rbl_IsNew.SelectedValue, "int", "0"},
                 {"KeyWords",tb_KeyWords.Text, "NText", "0"}};
                     database.Insert("Article", tmpSendData);
                 }
@@ -204,14 +204,14 @@ namespace PelleTro.ERP.Web.admin
             // Clearing the staged table starts the next article with an empty chain.
             Session["ArticleTable"] = null;
         }
-        protected int GetMaxId(int menuid, int articleid)
+        protected int GetMaxId(int menuid, int articleClassId)
         {
             DbFactory factory = new DbFactory();
             IDb database = factory.DriverDb();
             database.Open();
-            // With no matching article Max_row is empty and the conversion below fails; in
-            // InsertToDB the previous insert guarantees a match.
-            DataRow Max_row = database.TopRow("*", "article", string.Format("MenuId={0} AND ArticleClassId={1}", menuid, articleid), "ArticleId DESC");
+            // With no matching article Max_row is null and reading it below fails; in InsertToDB
+            // the previous insert guarantees a match.
+            DataRow Max_row = database.TopRow("*", "article", string.Format("MenuId={0} AND ArticleClassId={1}", menuid, articleClassId), "ArticleId DESC");
             database.Close();
             return Convert.ToInt32(Max_row["ArticleId"]);
         }
@@ -254,7 +254,7 @@ namespace PelleTro.ERP.Web.admin
             row["ArticleContent"] = ArticleContent.Value;
             row["Author"] = Author.Text;
             row["MenuId"] = menuid;
-            row["ArticleClassId"] = ArticleClassIdList.SelectedValue.ToString();
+            row["ArticleClassId"] = ArticleClassIdList.SelectedValue;
             // AddTime text is parsed into a DateTime column here; CustomValidator1 checks it is
             // parseable beforehand.
             row["AddTime"] = AddTime.Text;
@@ -400,7 +400,7 @@ namespace PelleTro.ERP.Web.admin
                                 {"MenuId", (string)Session["MenuId"], "int", "0"}, 
                                 {"AddTime", dt.Rows[i]["AddTime"].ToString(), "DateTime", "0"}, 
                                 {"SiteLanguage", SiteInfo.SiteLanguage(), "int", "0"},
-                                {"PreviousPage", (0).ToString(), "int", "0"},
+                                {"PreviousPage", "0", "int", "0"},
                                 {"Intro", dt.Rows[i]["Intro"].ToString(), "NText", "0"},
                                 {"IsTop", dt.Rows[i]["IsTop"].ToString(), "int", "0"},
                                 {"IsNew", dt.Rows[i]["IsNew"].ToString(), "int", "0"},
@@ -474,10 +474,10 @@ namespace PelleTro.ERP.Web.admin
                 Session["ArticleTable"] = dt;
             }
             DataRow dr = dt.NewRow();
-            dr["ArticleClassId"] = ArticleClassIdList.SelectedValue.ToString();
+            dr["ArticleClassId"] = ArticleClassIdList.SelectedValue;
             dr["Title"] = LTitle.Text;
             dr["Author"] = Author.Text;
-            dr["ArticleContent"] = ArticleContent.Value.ToString();
+            dr["ArticleContent"] = ArticleContent.Value;
             dr["MenuId"] = menuid;
             dr["AddTime"] = AddTime.Text;
             dr["SiteLanguage"]=SiteInfo.SiteLanguage();

@@ -56,7 +56,7 @@ namespace PelleTro.ERP.Web.admin
                 if (IsSearch.Value == "1")
                 {
                     // 分类查询条件
-                    string ArticleClassId = ClassList.SelectedValue.ToString();
+                    string ArticleClassId = ClassList.SelectedValue;
                     string ChildCategoryIdList = PelleTro.ERP.WebsiteData.Function.ChildIdList(CategoryTable, "ArticleClassId", "ParentId", ArticleClassId, true);
                     Sql = string.Format("MenuId={0} AND ArticleClassId IN({1}) AND PreviousPage={2}", menuId, ChildCategoryIdList, 0);
                     // 标题查询条件
@@ -113,7 +113,7 @@ namespace PelleTro.ERP.Web.admin
             DataTable ArticleClassTable = myIDb.DataTable("OrderId,ClassName,FileName,ParentId,ArticleClassId", "ArticleClass", string.Format("MenuId={0}", (string)Session["MenuId"]), "OrderId ASC");
             //声明一个表用来存储新行
             ArticleClassTable.Columns.Add("ClassNameText");
-            DataTable ClassTable = ((DataTable)ArticleClassTable.Clone());
+            DataTable ClassTable = ArticleClassTable.Clone();
             PelleTro.ERP.WebsiteData.Function.PopulateTable(ArticleClassTable, ClassTable, "ClassName", "ArticleClassId", "ParentId", 0, 0);
 
             myIDb.Close();
@@ -156,21 +156,21 @@ namespace PelleTro.ERP.Web.admin
 
         protected void ArticleList_RowUpdating(object sender, GridViewUpdateEventArgs e)
         {
-            int ArticleId = Convert.ToInt32(gvArticleList.DataKeys[Convert.ToInt32(e.RowIndex)].Value);
-            TextBox tb = (TextBox)gvArticleList.Rows[Convert.ToInt32(e.RowIndex)].FindControl("gvtbTitle");					
+            int ArticleId = Convert.ToInt32(gvArticleList.DataKeys[e.RowIndex].Value);
+            TextBox tb = (TextBox)gvArticleList.Rows[e.RowIndex].FindControl("gvtbTitle");					
             string Title = tb.Text;
-            tb = (TextBox)gvArticleList.Rows[Convert.ToInt32(e.RowIndex)].FindControl("gvtbAuthor");
+            tb = (TextBox)gvArticleList.Rows[e.RowIndex].FindControl("gvtbAuthor");
             string Author = tb.Text;
-            DropDownList ddl = (DropDownList)gvArticleList.Rows[Convert.ToInt32(e.RowIndex)].FindControl("ddlArticleClass");
-            string ArticleClassId = ddl.SelectedValue.ToString();
+            DropDownList ddl = (DropDownList)gvArticleList.Rows[e.RowIndex].FindControl("ddlArticleClass");
+            string ArticleClassId = ddl.SelectedValue;
 
             DbFactory myDbFactory = new DbFactory();
             IDb myIDb = myDbFactory.DriverDb();
 
             myIDb.Open();
             DataSet ds = myIDb.DataSet("Title,ArticleClassId", "article", string.Format("ArticleId={0}", ArticleId), "");
-            string template_Title = ds.Tables[0].Rows[0]["Title"].ToString();
-            int template_ArticleClassId = Convert.ToInt32(ds.Tables[0].Rows[0]["ArticleClassId"]);
+            string oldTitle = ds.Tables[0].Rows[0]["Title"].ToString();
+            int oldArticleClassId = Convert.ToInt32(ds.Tables[0].Rows[0]["ArticleClassId"]);
 
             if (HaveTitle(Title, Convert.ToInt32(ArticleClassId), ArticleId))
             {
@@ -185,7 +185,7 @@ namespace PelleTro.ERP.Web.admin
                                      { "Author", Author, "NVChar", "32" },
                                      { "ArticleClassId", ArticleClassId, "int", "0" }
                                  };
-                myIDb.Update("article", Values, string.Format("Title='{0}' AND ArticleClassId={1} ", template_Title.Replace("'", "''"), template_ArticleClassId));
+                myIDb.Update("article", Values, string.Format("Title='{0}' AND ArticleClassId={1} ", oldTitle.Replace("'", "''"), oldArticleClassId));
 
             }
 
@@ -267,9 +267,9 @@ namespace PelleTro.ERP.Web.admin
             for (int i = 0; i < gvArticleList.Rows.Count; i++)
             {                
                 int ArticleId = Convert.ToInt32(gvArticleList.DataKeys[i].Value);
-                System.Data.DataRow ds = myIDb.TopRow("*", "article", string.Format("ArticleId={0}", ArticleId), "");
-                string Title = ds["Title"].ToString();
-                int ArticleClassId = Convert.ToInt32(ds["ArticleClassId"]);
+                System.Data.DataRow dr = myIDb.TopRow("*", "article", string.Format("ArticleId={0}", ArticleId), "");
+                string Title = dr["Title"].ToString();
+                int ArticleClassId = Convert.ToInt32(dr["ArticleClassId"]);
                 CheckBox chkF = ((CheckBox)(gvArticleList.Rows[i].FindControl("chkDelete")));
                 if (chkF.Checked)
                 {
