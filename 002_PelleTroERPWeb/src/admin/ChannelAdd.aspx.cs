@@ -51,25 +51,25 @@ namespace  PelleTro.ERP.Web.admin {
         //按钮添加
         protected void Add_Click(object sender, System.EventArgs e) {
             if(IsValid == true) {
-                string menuName = MenuName.Text.ToString() ;
-                string fileName = FileName.Text.ToString() ;
+                string menuName = MenuName.Text;
+                string fileName = FileName.Text;
                 // relocation 目录就是上级ID
                 string location = "0";
                 // Location stays "0" when no placement is selected; otherwise the last selected
                 // item's key is used.
                 for(int i = 0; i < LocationList.Items.Count; i++) {
                     if(LocationList.Items[i].Selected) {
-                        location = LocationList.Items[i].Value.ToString() ; 
+                        location = LocationList.Items[i].Value;
                     }
                 }
                 // SelectedItem is null when nothing is selected, so this line assumes
                 // AttributerValidator has already passed.
-                string attributer = AttributerList.SelectedItem.Value.ToString() ;
-                string href = Href.Text.ToString() ;
-                string show = Show.SelectedItem.Value.ToString() ;
-                string target = TargetList.SelectedItem.Value.ToString() ;
-                string IsMapShow = RBL_IsMapShow.SelectedValue.ToString();
-                string IsLeft = RBL_Isleft.SelectedValue.ToString();
+                string attributer = AttributerList.SelectedItem.Value;
+                string href = Href.Text;
+                string show = Show.SelectedItem.Value;
+                string target = TargetList.SelectedItem.Value;
+                string IsMapShow = RBL_IsMapShow.SelectedValue;
+                string IsLeft = RBL_Isleft.SelectedValue;
                 // 隐藏组，权限组多选
                 string chkGroup = string.Empty;
                 for (int i = 0; i < chkListGroup.Items.Count; i++)
@@ -77,7 +77,7 @@ namespace  PelleTro.ERP.Web.admin {
                     if (chkListGroup.Items[i].Selected)
                     {
                         // 值类似 "_3_4_5"
-                        chkGroup += "_" + chkListGroup.Items[i].Value.ToString();
+                        chkGroup += "_" + chkListGroup.Items[i].Value;
                     }
                 }
                 // 打开数据库链接
@@ -96,7 +96,7 @@ namespace  PelleTro.ERP.Web.admin {
                     {"Target",target,"Nvarchar","32"},
                     {"LimitGruop",chkGroup,"Nvarchar","32"},
                     {"SiteLanguage",SiteInfo.SiteLanguage(),"int","0"},
-                    {"ShowMiddle",MiddelShow.SelectedItem.Value.ToString(),"int","0"},
+                    {"ShowMiddle",MiddelShow.SelectedItem.Value,"int","0"},
                     {"IsMapShow",IsMapShow,"int","0"},
                     {"IsLeft",IsLeft,"int","0"}
                 };
@@ -122,7 +122,7 @@ namespace  PelleTro.ERP.Web.admin {
         protected void Bind() {
             // 绑定位置，属性，目标下拉列表、单选列表
             MenuProvider menu = new MenuProvider();
-            LocationList.DataSource = (SortedList) menu.Location;
+            LocationList.DataSource = menu.Location;
             LocationList.DataValueField = "key";
             LocationList.DataTextField = "value";
             LocationList.DataBind();
@@ -133,7 +133,7 @@ namespace  PelleTro.ERP.Web.admin {
             AttributerList.DataTextField = "value";
             AttributerList.DataBind();
 
-            TargetList.DataSource = (SortedList) menu.Target;
+            TargetList.DataSource = menu.Target;
             TargetList.DataValueField = "key";
             TargetList.DataTextField = "value";
             TargetList.DataBind();
@@ -161,11 +161,11 @@ namespace  PelleTro.ERP.Web.admin {
             mydb.Open();
             // Single quotes are doubled before the value goes into the filter, so a name
             // containing a quote is still matched literally.
-            int i = mydb.Scalar("count(FileName)","menu",string.Format("FileName='{0}'",args.Value.ToString().Replace("'", "''")));
+            int count = mydb.Scalar("count(FileName)","menu",string.Format("FileName='{0}'",args.Value.Replace("'", "''")));
             mydb.Close();
             // Any existing row with the same FileName fails validation, so file names stay unique
             // across all languages.
-            if (i > 0)
+            if (count > 0)
             {
                  args.IsValid = false;
             }else

@@ -138,7 +138,7 @@ namespace PelleTro.ERP.Web.admin
             this.hffilename.Value = FileName.Text;
             for (int i = 0; i < this.LocationList.Items.Count; i++)
             {
-                if (this.LocationList.Items[i].Value.ToString() == myDataRow["Location"].ToString())
+                if (this.LocationList.Items[i].Value == myDataRow["Location"].ToString())
                 {
                     this.LocationList.Items[i].Selected = true;
                 };
@@ -146,7 +146,7 @@ namespace PelleTro.ERP.Web.admin
 
             for (int j = 0; j < AttributerList.Items.Count; j++)
             {
-                if (this.AttributerList.Items[j].Value.ToString() == myDataRow["Attributer"].ToString())
+                if (this.AttributerList.Items[j].Value == myDataRow["Attributer"].ToString())
                 {
                     this.AttributerList.Items[j].Selected = true;
                 };
@@ -156,7 +156,7 @@ namespace PelleTro.ERP.Web.admin
             {
                 // LimitGruop is stored as an underscore-prefixed list, e.g. groups 3 and 12 give
                 // "_3_12". Both sides end in "_" for the test, so "_1" does not match inside "_12".
-                string group = "_" + chkListGroup.Items[i].Value.ToString();
+                string group = "_" + chkListGroup.Items[i].Value;
                 if ((myDataRow["LimitGruop"].ToString() + "_").IndexOf(group + "_") >= 0)
                 {
                     chkListGroup.Items[i].Selected = true;
@@ -165,7 +165,7 @@ namespace PelleTro.ERP.Web.admin
             this.Href.Text = myDataRow["Href"].ToString();
             for (int i = 0; i < TargetList.Items.Count; i++)
             {
-                if (this.TargetList.Items[i].Value.ToString() == myDataRow["Target"].ToString())
+                if (this.TargetList.Items[i].Value == myDataRow["Target"].ToString())
                 {
                     this.TargetList.Items[i].Selected = true;
                 };
@@ -203,7 +203,7 @@ namespace PelleTro.ERP.Web.admin
             PelleTro.ERP.Data.DbFactory dbf = new PelleTro.ERP.Data.DbFactory();
             PelleTro.ERP.Data.IDb db = dbf.DriverDb();
             db.Open();
-            int count = db.Scalar("count(FileName)", "menu", string.Format("FileName='{0}'", args.Value.ToString().Replace("'", "''")));
+            int count = db.Scalar("count(FileName)", "menu", string.Format("FileName='{0}'", args.Value.Replace("'", "''")));
             db.Close();
             if (count > 0)
             {
@@ -230,23 +230,22 @@ namespace PelleTro.ERP.Web.admin
                     {
                         // Same underscore format that Initale reads, e.g. groups 3 and 12 give
                         // "_3_12"; no groups selected gives an empty string.
-                        myLimitGroup += "_" + chkListGroup.Items[i].Value.ToString();
+                        myLimitGroup += "_" + chkListGroup.Items[i].Value;
                     }
                 }
-                string myMenuName = this.MenuName.Text.ToString();
-                string myFileName = this.FileName.Text.ToString();
-                string myLocation = this.LocationList.SelectedItem.Value.ToString();
-                string myAttributer = this.AttributerList.SelectedItem.Value.ToString();
-                string myHref = this.Href.Text.ToString();
-                string myShow = this.Show.SelectedItem.Value.ToString();
-                string myTarget = this.TargetList.SelectedItem.Value.ToString();
-                string myIsMapShow = this.RBL_IsMapShow.SelectedValue.ToString();
+                string myMenuName = this.MenuName.Text;
+                string myFileName = this.FileName.Text;
+                string myLocation = this.LocationList.SelectedItem.Value;
+                string myAttributer = this.AttributerList.SelectedItem.Value;
+                string myHref = this.Href.Text;
+                string myShow = this.Show.SelectedItem.Value;
+                string myTarget = this.TargetList.SelectedItem.Value;
+                string myIsMapShow = this.RBL_IsMapShow.SelectedValue;
                 PelleTro.ERP.Data.DbFactory dbf = new PelleTro.ERP.Data.DbFactory();
                 PelleTro.ERP.Data.IDb db = dbf.DriverDb();
                 db.Open();
 
 
-                string[,] myStructure1;
                 string[,] myStructure
                     = {{"MenuName", myMenuName , "NVarChar" , "32"},
 						  {"FileName", myFileName , "NVarChar" , "32"},
@@ -258,16 +257,15 @@ namespace PelleTro.ERP.Web.admin
 						  {"LimitGruop",myLimitGroup,"Nvarchar","32"},
 						  {"SiteLanguage", SiteInfo.SiteLanguage(), "int", "0"},
 						  {"UpTime", System.DateTime.Now.ToString() , "Nvarchar" , "32"},
-						  {"ShowMiddle", this.MiddelShow.SelectedItem.Value.ToString() , "int" , "0" },
-						  {"IsMapShow",this.RBL_IsMapShow.SelectedValue.ToString(),"int",
+						  {"ShowMiddle", this.MiddelShow.SelectedItem.Value , "int" , "0" },
+						  {"IsMapShow",this.RBL_IsMapShow.SelectedValue,"int",
 							  "0"},
-                            {"IsLeft",this.RBL_Isleft.SelectedValue.ToString(),"int",
+                            {"IsLeft",this.RBL_Isleft.SelectedValue,"int",
 							  "0"}
 						  };
-                myStructure1 = myStructure;
                 // The Id is converted to an int before being joined into the filter, so only a
                 // number reaches the where clause.
-                db.Update("menu", myStructure1, "MenuId=" + System.Convert.ToInt32(Request.QueryString["Id"]));
+                db.Update("menu", myStructure, "MenuId=" + System.Convert.ToInt32(Request.QueryString["Id"]));
 
                 //修改父节点的连带信息
                 if (hfoldname.Value != myMenuName || hffilename.Value != myFileName || hfLimitGroup.Value != myLimitGroup)
@@ -292,75 +290,65 @@ namespace PelleTro.ERP.Web.admin
         /// channel type: 1 single page, 2 article, 3 picture, 4 product, 5 message; other types
         /// change nothing.
         /// </summary>
-        protected void UpdataChile(PelleTro.ERP.Data.IDb myidb, string myattrbuter, string menuname, string filename,int id,string limitgroup)
+        protected void UpdataChile(PelleTro.ERP.Data.IDb myidb, string attributer, string menuname, string filename,int id,string limitgroup)
         {
-            string[,] _myStructure, _myStructure1;
-            string _mywhere = string.Empty;
-            string myqr = myattrbuter;
-            switch (myqr)
+            string[,] values;
+            string where = string.Empty;
+            switch (attributer)
             {
                 case "1":
-                    _myStructure
+                    values
                         = new string[,] {{"Title", menuname , "NVarChar" , "32"},
 						  {"FileName", filename , "NVarChar" , "32"},
                           {"LimitGruop",limitgroup,"NVarChar","32"}
 						  };
-                    _myStructure1 = _myStructure;
-                    _mywhere = string.Format("MenuId={0} AND ParentId=0", id);
-                    myidb.Update("singlePage", _myStructure1, _mywhere);
+                    where = string.Format("MenuId={0} AND ParentId=0", id);
+                    myidb.Update("singlePage", values, where);
                     break;
                 case "2":
-                    _myStructure
+                    values
                         = new string[,] {{"ClassName", menuname , "NVarChar" , "32"},
 						  {"FileName", filename , "NVarChar" , "32"},
                           {"LimitGruop",limitgroup,"NVarChar","32"}
 						  };
-                    _myStructure1 = _myStructure;
-                    _mywhere = string.Format("MenuId={0} AND ParentId=0", id);
-                    myidb.Update("articleClass", _myStructure1, _mywhere);
+                    where = string.Format("MenuId={0} AND ParentId=0", id);
+                    myidb.Update("articleClass", values, where);
 
-                    string[,] Updatallchilds;
-                    string[,] Updatallchild
+                    string[,] articleGroupValues
                         = { { "LimitGruop", limitgroup, "NVarChar", "32" } };
-                    Updatallchilds = Updatallchild;
-                    myidb.Update("articleClass", Updatallchilds, string.Format("MenuId={0}", id));
+                    myidb.Update("articleClass", articleGroupValues, string.Format("MenuId={0}", id));
                     break;
                 case "3":
-                    _myStructure
+                    values
                         = new string[,] {{"ClassName", menuname , "NVarChar" , "32"},
 						  {"FileName", filename , "NVarChar" , "32"},
                           {"LimitGruop",limitgroup,"NVarChar","32"}
 						  };
-                    _myStructure1 = _myStructure;
-                    _mywhere = string.Format("MenuId={0} AND ParentId=0", id);
-                    myidb.Update("picClass", _myStructure1, _mywhere);
+                    where = string.Format("MenuId={0} AND ParentId=0", id);
+                    myidb.Update("picClass", values, where);
                     break;
                 case "4":
-                    _myStructure
+                    values
                         = new string[,] {{"ClassName", menuname , "NVarChar" , "32"},
 						  {"FileName", filename , "NVarChar" , "32"},
                           {"LimitGruop",limitgroup,"NVarChar","32"}
 						  };
-                    _myStructure1 = _myStructure;
-                    _mywhere = string.Format("MenuId={0} AND ParentId=0", id);
-                    myidb.Update("productClass", _myStructure1, _mywhere);
-                    string[,] Updateproductsz;
-                    string[,] Updateproductsz1
+                    where = string.Format("MenuId={0} AND ParentId=0", id);
+                    myidb.Update("productClass", values, where);
+                    string[,] productGroupValues
                         = { { "LimitGruop", limitgroup, "NVarChar", "32" } };
-                    Updateproductsz = Updateproductsz1;
-                    myidb.Update("productClass", Updateproductsz, string.Format("MenuId={0}", id));
+                    myidb.Update("productClass", productGroupValues, string.Format("MenuId={0}", id));
                     break;
                 case "5":
-                    _myStructure
+                    values
                         = new string[,] {{"MenuName", menuname , "NVarChar" , "32"},
 						  {"FileName", filename , "NVarChar" , "32"},
                           {"LimitGruop",limitgroup,"NVarChar","32"}
 						  };
-                    _myStructure1 = _myStructure;
                     // Message configuration has no ParentId, so every row of this channel is
                     // updated.
-                    _mywhere = string.Format("MenuId={0}", id);
-                    myidb.Update("messageConfig", _myStructure1, _mywhere);
+                    where = string.Format("MenuId={0}", id);
+                    myidb.Update("messageConfig", values, where);
                     break;
             }
         }

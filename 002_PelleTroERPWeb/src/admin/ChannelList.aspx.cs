@@ -69,7 +69,7 @@ namespace PelleTro.ERP.Web.admin
 			//新排序号
             string Order = "0";
             if (tborder.Text + " " != " ")
-                Order = tborder.Text.ToString();
+                Order = tborder.Text;
 			
 			//更新单项内容
 			PelleTro.ERP.Data.DbFactory dbFactory=new PelleTro.ERP.Data.DbFactory();
@@ -128,7 +128,7 @@ namespace PelleTro.ERP.Web.admin
 			PelleTro.ERP.Data.DbFactory dbFactory=new PelleTro.ERP.Data.DbFactory();
 			PelleTro.ERP.Data.IDb db=dbFactory.DriverDb();
 			db.Open();
-			string where=string.Format("FileName='{0}' AND MenuId<>{1}",args.Value.ToString().Replace("'","''"),Id);
+			string where=string.Format("FileName='{0}' AND MenuId<>{1}",args.Value.Replace("'","''"),Id);
 			int FileNameCount=db.Scalar("count(FileName)","menu",where);
 			db.Close();
 			if(FileNameCount >0)
