@@ -48,8 +48,8 @@ namespace PelleTro.ERP.Web.admin
             ContentMenuList.DataBind();
             
 
-            var str= Request.Params["op"] == null ? "" : "?op=Hidden";
-           var item= new System.Web.UI.WebControls.ListItem("频道管理", "ChannelList.aspx" +str);
+            var opParam= Request.Params["op"] == null ? "" : "?op=Hidden";
+           var item= new System.Web.UI.WebControls.ListItem("频道管理", "ChannelList.aspx" +opParam);
             ContentMenuList.Items.Insert(0, item);
 
         }

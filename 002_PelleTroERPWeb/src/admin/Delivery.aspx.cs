@@ -55,14 +55,14 @@ namespace PelleTro.ERP.Web.admin
             if(IsValid)
             {
                 //选择运送方和付款方接口为不可选
-                if(Convert.ToInt32(ddlInterface.SelectedIndex)==0||Convert.ToInt32(ddlManner.SelectedIndex)==0)
+                if(ddlInterface.SelectedIndex==0||ddlManner.SelectedIndex==0)
                 {
                     Msg.Text = "请选择运送接口或付款方";
                     Msg.Visible=true;
                 }
                 else
                 {
-                    string IsShowString=IsShow.SelectedValue.ToString();
+                    string IsShowString=IsShow.SelectedValue;
                     //新增delivery表
                     PelleTro.ERP.Data.DbFactory dbFactory=new PelleTro.ERP.Data.DbFactory();
                     PelleTro.ERP.Data.IDb db=dbFactory.DriverDb();
@@ -70,12 +70,12 @@ namespace PelleTro.ERP.Web.admin
                     string[,] cell={
 								   {"DeliveryName",DeliveryName.Text,"NVarChar","32"},
 								   {"DeliveryMoney",DeliveryMoney.Text,"Money","0"},
-								   {"DeliveryContent",DeliveryContent.Value.ToString(),"NText","0"},
+								   {"DeliveryContent",DeliveryContent.Value,"NText","0"},
 								   {"MenuId",(string)Session["MenuId"],"int","0"},
 								   {"SiteLanguage",PelleTro.ERP.WebsiteData.SiteInfo.SiteLanguage(),"int","0"},
 								   {"DeliveryIsShow",IsShowString,"int","0"},
-								   {"DInterface",ddlInterface.SelectedValue.ToString(),"NVarChar","32"},
-								   {"Manner",ddlManner.SelectedValue.ToString(),"NVarChar","32"}
+								   {"DInterface",ddlInterface.SelectedValue,"NVarChar","32"},
+								   {"Manner",ddlManner.SelectedValue,"NVarChar","32"}
 							   };
                     db.Insert("delivery",cell);
 					db.Close();

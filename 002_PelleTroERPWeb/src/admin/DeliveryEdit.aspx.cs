@@ -94,14 +94,14 @@ namespace PelleTro.ERP.Web.admin
             {
                 // Unlike the payment page, this check uses SelectedIndex, so the item at position
                 // 0 counts as unselected regardless of its value.
-                if (Convert.ToInt32(ddlInterface.SelectedIndex) == 0 || Convert.ToInt32(ddlManner.SelectedIndex) == 0 ) //如果未选择运送接口或者付款方
+                if (ddlInterface.SelectedIndex == 0 || ddlManner.SelectedIndex == 0 ) //如果未选择运送接口或者付款方
                 {
                     Msg.Text = "请选择运送接口或付款方";
                     Msg.Visible = true;                
                 }
                 else
                 {                  
-                    string istobe = IsShow.SelectedValue.ToString();
+                    string isShowValue = IsShow.SelectedValue;
                     DbFactory dbf = new DbFactory();
                     IDb db = dbf.DriverDb();
                     db.Open();
@@ -122,26 +122,26 @@ namespace PelleTro.ERP.Web.admin
                                         },
                                          {
                                             "DeliveryContent",
-                                            DeliveryContent.Value.ToString(),
+                                            DeliveryContent.Value,
                                             SqlDbType.NText.ToString(),
                                             "0"
                                         },
                                                                                 
                                         {
                                             "DeliveryIsShow",
-                                            istobe,
+                                            isShowValue,
                                             "int",
                                             "0"
                                         },
                                        {
                                             "DInterface",
-                                            ddlInterface.SelectedValue.ToString(),
+                                            ddlInterface.SelectedValue,
                                             SqlDbType.NVarChar.ToString(),
                                             "32"
                                         },
                                        {
                                             "Manner",
-                                            ddlManner.SelectedValue.ToString(),
+                                            ddlManner.SelectedValue,
                                             SqlDbType.NVarChar.ToString(),
                                             "32"
                                         }

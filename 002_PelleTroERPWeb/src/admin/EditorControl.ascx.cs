@@ -66,7 +66,7 @@ namespace PelleTro.ERP.Web.admin
         }
         protected void Page_Load(object sender, EventArgs e)
         {
-            // Height and width default to 100% when the host page sets neither of them.
+            // Height and width each default to 100% when the host page does not set them.
             if (m_height == null)
             {
                 m_height = "100%";

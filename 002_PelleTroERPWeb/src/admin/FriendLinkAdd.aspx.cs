@@ -54,7 +54,7 @@ namespace PelleTro.ERP.Web.admin
                 {"friendLinkDescribe",friendLinkDescribe.Text,"NVarChar","100"},
                 {"LogoPath",LogoPath,"NVarChar","100"},
                 {"SiteLanguage",PelleTro.ERP.WebsiteData.SiteInfo.SiteLanguage(),"int","0"},
-                {"Auditing",1.ToString(),"int","0"}
+                {"Auditing","1","int","0"}
 				};
                 Db.Insert("FriendLink", InsertData);
 

@@ -179,10 +179,10 @@ namespace PelleTro.ERP.Web.admin
             }
 
             string[,] ParamOn = {
-                                     {"Auditing",1.ToString(), "int","0"}
+                                     {"Auditing","1", "int","0"}
                                 };
             string[,] ParamOut ={
-                                     {"Auditing",0.ToString(), "int","0"}
+                                     {"Auditing","0", "int","0"}
                                 };
 
             // If either list is empty, its update gets no id clauses; the effect of that depends
