@@ -23,7 +23,7 @@ namespace PelleTro.ERP.Web.admin
 
                 if (Validate.validateC() && Validate.validateD())
                 {
-                    if (PelleTro.ERP.WebsiteData.ManagerLogin.Login(UserName.Text.ToString(), Password.Text.ToString()))
+                    if (PelleTro.ERP.WebsiteData.ManagerLogin.Login(UserName.Text, Password.Text))
                     {
                         Response.Redirect("LoginInfo.aspx", true);
                     }

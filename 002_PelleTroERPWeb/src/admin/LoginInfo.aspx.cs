@@ -28,10 +28,10 @@ namespace PelleTro.ERP.Web.admin
             string managerName = (string)Session["managerName"];
             if(managerName == null || managerName == "")
             {
-               HttpCookie FriendCookie = HttpContext.Current.Request.Cookies["PelleTroWebSite"];
-              if (FriendCookie != null)
+               HttpCookie siteCookie = HttpContext.Current.Request.Cookies["PelleTroWebSite"];
+              if (siteCookie != null)
               {
-                  managerName = FriendCookie["managerName"].ToString();
+                  managerName = siteCookie["managerName"].ToString();
               }
             }
             if (managerName != null)

@@ -70,9 +70,9 @@ namespace PelleTro.ERP.Web.admin
                        { "QQ",         QQ.Text, "NVarChar", "15" },
                        { "Msn",        Msn.Text, "NVarChar", "50" },
                        { "RegIp",        TB_IP.Text.Trim(), "NVarChar", "32" }, 
-                       { "RegTime",        TB_Reg.Text.ToString() ,"dateTime", "0"},
+                       { "RegTime",        TB_Reg.Text, "dateTime", "0"},
                        { "SiteLanguage", PelleTro.ERP.WebsiteData.Website.GetLanguage(), "int", "0" },
-                       { "MemberGroup", ddlList.SelectedValue.ToString(), "int", "0" },
+                       { "MemberGroup", ddlList.SelectedValue, "int", "0" },
                        { "Question", tbQuestion.Text, "NVarChar", "100" },
                        { "Answer", tbAnswer.Text, "NVarChar", "100" }
                     };

@@ -82,7 +82,7 @@ namespace PelleTro.ERP.Web.admin
 
             for (int i = 0; i < ddlList.Items.Count; i++)
             {
-                if (ddlList.Items[i].Value.ToString() == myrow["MemberGroup"].ToString())
+                if (ddlList.Items[i].Value == myrow["MemberGroup"].ToString())
                     ddlList.Items[i].Selected = true;
             }
 
@@ -92,26 +92,26 @@ namespace PelleTro.ERP.Web.admin
         {
             if (IsValid)
             {
-                string value3 = PassWord.Text;
-                if (!(value3 == "" | value3 == null))
+                string newPassword = PassWord.Text;
+                if (!(newPassword == "" | newPassword == null))
                 {
-                    TempPassword.Value = Function.MD5(value3);
+                    TempPassword.Value = Function.MD5(newPassword);
                 }
                 DbFactory dbFactory = new DbFactory();
                 IDb myidb = dbFactory.DriverDb();
                 myidb.Open();
                 string[,] valueArray = {
-										  {"MemberName",MemberName.Text.ToString(),"NVarChar","32"},
+										  {"MemberName",MemberName.Text,"NVarChar","32"},
 										  {"PassWord",TempPassword.Value,"NVarChar","32"},
-										  {"FullName",FullName.Text.ToString(),"NVarChar","32"},
-										  {"Sex",Sex.SelectedValue.ToString(),"Bit","0"},
-										  {"Email",Email.Text.ToString(),"NVarChar","50"},
-										  {"Tel",Tel.Text.ToString(),"NVarChar","32"},
-										  {"Fax",Fax.Text.ToString(),"NVarChar","32"},
-										  {"Address",Address.Text.ToString(),"NVarChar","100"},
-										  {"QQ",QQ.Text.ToString(),"NVarChar","32"},
-										  {"Msn",Msn.Text.ToString(),"NVarChar","50"},
-										  {"MemberGroup",ddlList.Items[ddlList.SelectedIndex].Value.ToString(),"NVChar","32"}
+										  {"FullName",FullName.Text,"NVarChar","32"},
+										  {"Sex",Sex.SelectedValue,"Bit","0"},
+										  {"Email",Email.Text,"NVarChar","50"},
+										  {"Tel",Tel.Text,"NVarChar","32"},
+										  {"Fax",Fax.Text,"NVarChar","32"},
+										  {"Address",Address.Text,"NVarChar","100"},
+										  {"QQ",QQ.Text,"NVarChar","32"},
+										  {"Msn",Msn.Text,"NVarChar","50"},
+										  {"MemberGroup",ddlList.Items[ddlList.SelectedIndex].Value,"NVChar","32"}
 									  };
 
                 myidb.Update("Member", valueArray, string.Format("MemberId ={0}", Convert.ToInt32(ShowMemberId.Text)));

@@ -82,9 +82,9 @@ namespace PelleTro.ERP.Web.admin
             DbFactory dbFactory = new DbFactory();
             IDb myidb = dbFactory.DriverDb();
             myidb.Open();
-            TextBox name = (TextBox)gvGroup.Rows[Convert.ToInt32(e.RowIndex)].FindControl("gvtbName");
+            TextBox name = (TextBox)gvGroup.Rows[e.RowIndex].FindControl("gvtbName");
             string myName = name.Text;
-            int myid = Convert.ToInt32(gvGroup.DataKeys[Convert.ToInt32(e.RowIndex)].Value);
+            int myid = Convert.ToInt32(gvGroup.DataKeys[e.RowIndex].Value);
             string[,] valueArray = {   { "GroupName",myName,"NVChar","32"}			   
 							   };
             myidb.Update("MemberGroup", valueArray, "Id=" + myid + "");
@@ -104,7 +104,7 @@ namespace PelleTro.ERP.Web.admin
             {
                 string[,] valueArray = {
 				                                        {"GroupName",tbName.Text,"NVChar","32"},
-                                                        {"SiteLanguage",PelleTro.ERP.WebsiteData.SiteInfo.SiteLanguage().ToString(),"NVChar","32"}
+                                                        {"SiteLanguage",PelleTro.ERP.WebsiteData.SiteInfo.SiteLanguage(),"NVChar","32"}
 								        };
                 myidb.Insert("MemberGroup", valueArray);
                 myidb.Close();
@@ -180,24 +180,24 @@ namespace PelleTro.ERP.Web.admin
             DbFactory dbFactory = new DbFactory();
             IDb myidb = dbFactory.DriverDb();
             myidb.Open();
-            System.Collections.ArrayList myId = new System.Collections.ArrayList();
-            System.Collections.ArrayList valueArray = new System.Collections.ArrayList();
+            System.Collections.ArrayList memberWhere = new System.Collections.ArrayList();
+            System.Collections.ArrayList groupWhere = new System.Collections.ArrayList();
             System.Collections.ArrayList mydelId = new System.Collections.ArrayList();
             for (int i = 0; i < gvGroup.Rows.Count; i++)
             {
                 CheckBox checkbox = (CheckBox)gvGroup.Rows[i].FindControl("chkDelete");
                 if (checkbox.Checked && checkbox.Visible)
                 {
-                    myId.Add("MemberGroup=" + Convert.ToInt32(gvGroup.DataKeys[i].Value));
-                    valueArray.Add("Id=" + Convert.ToInt32(gvGroup.DataKeys[i].Value));
+                    memberWhere.Add("MemberGroup=" + Convert.ToInt32(gvGroup.DataKeys[i].Value));
+                    groupWhere.Add("Id=" + Convert.ToInt32(gvGroup.DataKeys[i].Value));
                     mydelId.Add("_" + Convert.ToInt32(gvGroup.DataKeys[i].Value));
                 }
             }
             string[,] UgroupArray = {
-										{ "MemberGroup",HiddenField1.Value.ToString(),"int","0"}
+										{ "MemberGroup",HiddenField1.Value,"int","0"}
 							   };
-            myidb.Delete("MemberGroup", valueArray);
-            myidb.Update("member", UgroupArray, myId);
+            myidb.Delete("MemberGroup", groupWhere);
+            myidb.Update("member", UgroupArray, memberWhere);
             UpMenu(mydelId, myidb);
             Msg.Text = "删除成功";
             myidb.Close();

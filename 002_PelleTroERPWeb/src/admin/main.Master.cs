@@ -80,7 +80,7 @@ namespace PelleTro.ERP.Web.admin
 
         protected void SiteLanguageList_SelectedIndexChanged(object sender, EventArgs e)
         {
-            SiteInfo.SetSiteLanguage(SiteLanguageList.SelectedValue.ToString());
+            SiteInfo.SetSiteLanguage(SiteLanguageList.SelectedValue);
             SiteLanguageStr.Text = SiteLanguageList.SelectedItem.Text;
             Response.Redirect("LoginInfo.aspx", true);
         }
