@@ -30,13 +30,13 @@ namespace PelleTro.ERP.Web.admin
             string menuId = Request.QueryString["menuId"];//菜单ID
             if (menuId == null)
             {
-                string MENUID = (string)Session["MenuId"];//菜单ID
-                if (MENUID == null)
+                string sessionMenuId = (string)Session["MenuId"];//菜单ID
+                if (sessionMenuId == null)
                 {//用户已过期，请重新登录！
                     ManagerLogin.Out();
                     return;
                 }
-                menuId = MENUID;
+                menuId = sessionMenuId;
             }
             if (!Strings.RegexValid(menuId, "^[0-9]{1,30}$"))
             {
@@ -136,8 +136,8 @@ namespace PelleTro.ERP.Web.admin
                 IDb objDb = objDbfactory.DriverDb();
                 objDb.Open();
                 string[,] arrFile ={
-								{"FieldNum",FieldNum.SelectedValue.ToString(),"int","0"},
-								{"Secrecy",Secrecy.SelectedValue.ToString(),"int","0"},
+								{"FieldNum",FieldNum.SelectedValue,"int","0"},
+								{"Secrecy",Secrecy.SelectedValue,"int","0"},
 								{"Field0",_field[0],"NVarChar","0"},
 								{"Field1",_field[1],"NVarChar","0"},
 								{"Field2",_field[2],"NVarChar","0"},
@@ -168,36 +168,36 @@ namespace PelleTro.ERP.Web.admin
 								{"Required12",_required[12].ToString(),"bit","0"},
 								{"Required13",_required[13].ToString(),"bit","0"},
 								{"Required14",_required[14].ToString(),"bit","0"},
-								{"RegularExpression0",_regularExpression[0].ToString(),"NVarChar","0"},
-								{"RegularExpression1",_regularExpression[1].ToString(),"NVarChar","0"},
-								{"RegularExpression2",_regularExpression[2].ToString(),"NVarChar","0"},
-								{"RegularExpression3",_regularExpression[3].ToString(),"NVarChar","0"},
-								{"RegularExpression4",_regularExpression[4].ToString(),"NVarChar","0"},
-								{"RegularExpression5",_regularExpression[5].ToString(),"NVarChar","0"},
-								{"RegularExpression6",_regularExpression[6].ToString(),"NVarChar","0"},
-								{"RegularExpression7",_regularExpression[7].ToString(),"NVarChar","0"},
-								{"RegularExpression8",_regularExpression[8].ToString(),"NVarChar","0"},
-								{"RegularExpression9",_regularExpression[9].ToString(),"NVarChar","0"},
-								{"RegularExpression10",_regularExpression[10].ToString(),"NVarChar","0"},
-								{"RegularExpression11",_regularExpression[11].ToString(),"NVarChar","0"},
-								{"RegularExpression12",_regularExpression[12].ToString(),"NVarChar","0"},
-								{"RegularExpression13",_regularExpression[13].ToString(),"NVarChar","0"},
-								{"RegularExpression14",_regularExpression[14].ToString(),"NVarChar","0"},
-								{"RegularExpressionMsg0",_regularExpressionMsg[0].ToString(),"NVarChar","0"},
-								{"RegularExpressionMsg1",_regularExpressionMsg[1].ToString(),"NVarChar","0"},
-								{"RegularExpressionMsg2",_regularExpressionMsg[2].ToString(),"NVarChar","0"},
-								{"RegularExpressionMsg3",_regularExpressionMsg[3].ToString(),"NVarChar","0"},
-								{"RegularExpressionMsg4",_regularExpressionMsg[4].ToString(),"NVarChar","0"},
-								{"RegularExpressionMsg5",_regularExpressionMsg[5].ToString(),"NVarChar","0"},
-								{"RegularExpressionMsg6",_regularExpressionMsg[6].ToString(),"NVarChar","0"},
-								{"RegularExpressionMsg7",_regularExpressionMsg[7].ToString(),"NVarChar","0"},
-								{"RegularExpressionMsg8",_regularExpressionMsg[8].ToString(),"NVarChar","0"},
-								{"RegularExpressionMsg9",_regularExpressionMsg[9].ToString(),"NVarChar","0"},
-								{"RegularExpressionMsg10",_regularExpressionMsg[10].ToString(),"NVarChar","0"},
-								{"RegularExpressionMsg11",_regularExpressionMsg[11].ToString(),"NVarChar","0"},
-								{"RegularExpressionMsg12",_regularExpressionMsg[12].ToString(),"NVarChar","0"},
-								{"RegularExpressionMsg13",_regularExpressionMsg[13].ToString(),"NVarChar","0"},
-								{"RegularExpressionMsg14",_regularExpressionMsg[14].ToString(),"NVarChar","0"}
+								{"RegularExpression0",_regularExpression[0],"NVarChar","0"},
+								{"RegularExpression1",_regularExpression[1],"NVarChar","0"},
+								{"RegularExpression2",_regularExpression[2],"NVarChar","0"},
+								{"RegularExpression3",_regularExpression[3],"NVarChar","0"},
+								{"RegularExpression4",_regularExpression[4],"NVarChar","0"},
+								{"RegularExpression5",_regularExpression[5],"NVarChar","0"},
+								{"RegularExpression6",_regularExpression[6],"NVarChar","0"},
+								{"RegularExpression7",_regularExpression[7],"NVarChar","0"},
+								{"RegularExpression8",_regularExpression[8],"NVarChar","0"},
+								{"RegularExpression9",_regularExpression[9],"NVarChar","0"},
+								{"RegularExpression10",_regularExpression[10],"NVarChar","0"},
+								{"RegularExpression11",_regularExpression[11],"NVarChar","0"},
+								{"RegularExpression12",_regularExpression[12],"NVarChar","0"},
+								{"RegularExpression13",_regularExpression[13],"NVarChar","0"},
+								{"RegularExpression14",_regularExpression[14],"NVarChar","0"},
+								{"RegularExpressionMsg0",_regularExpressionMsg[0],"NVarChar","0"},
+								{"RegularExpressionMsg1",_regularExpressionMsg[1],"NVarChar","0"},
+								{"RegularExpressionMsg2",_regularExpressionMsg[2],"NVarChar","0"},
+								{"RegularExpressionMsg3",_regularExpressionMsg[3],"NVarChar","0"},
+								{"RegularExpressionMsg4",_regularExpressionMsg[4],"NVarChar","0"},
+								{"RegularExpressionMsg5",_regularExpressionMsg[5],"NVarChar","0"},
+								{"RegularExpressionMsg6",_regularExpressionMsg[6],"NVarChar","0"},
+								{"RegularExpressionMsg7",_regularExpressionMsg[7],"NVarChar","0"},
+								{"RegularExpressionMsg8",_regularExpressionMsg[8],"NVarChar","0"},
+								{"RegularExpressionMsg9",_regularExpressionMsg[9],"NVarChar","0"},
+								{"RegularExpressionMsg10",_regularExpressionMsg[10],"NVarChar","0"},
+								{"RegularExpressionMsg11",_regularExpressionMsg[11],"NVarChar","0"},
+								{"RegularExpressionMsg12",_regularExpressionMsg[12],"NVarChar","0"},
+								{"RegularExpressionMsg13",_regularExpressionMsg[13],"NVarChar","0"},
+								{"RegularExpressionMsg14",_regularExpressionMsg[14],"NVarChar","0"}
 								};
                 objDb.Update("MessageConfig", arrFile, string.Format("MessageConfigId={0}", MessageConfigId.Value));
                 objDb.Close();

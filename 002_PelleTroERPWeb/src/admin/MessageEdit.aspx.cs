@@ -87,9 +87,7 @@ namespace PelleTro.ERP.Web.admin
             {
                 ManagerLogin.Out(); return;
             }
-            String iMenuId = MenuId;
-
-            MessageLink.NavigateUrl = "Message.aspx?menuId=" + iMenuId;//返回列表
+            MessageLink.NavigateUrl = "Message.aspx?menuId=" + MenuId;//返回列表
 
             MenuName.Text = SessionMenuName;//菜单列表
 
@@ -113,13 +111,13 @@ namespace PelleTro.ERP.Web.admin
             Db.Open();
 
             SqlParameter[] parameter ={  
-                new SqlParameter("@MenuId", iMenuId)
+                new SqlParameter("@MenuId", MenuId)
             };
             SqlParameter[] parametermessage ={  
                 new SqlParameter("@MessageId", MessageId)  
             };
 
-            DataRow drf = Db.TopRow("MessageConfigId,FieldNum,Field0,Field1,Field2,Field3,Field4,Field5,Field6,Field7,Field8,Field9,Field10,Field11,Field12,Field13,Field14", "MessageConfig"
+            DataRow drConfig = Db.TopRow("MessageConfigId,FieldNum,Field0,Field1,Field2,Field3,Field4,Field5,Field6,Field7,Field8,Field9,Field10,Field11,Field12,Field13,Field14", "MessageConfig"
                 , "MenuId=@MenuId", parameter, "");
             DataRow dr = Db.TopRow("MemberId,IsAuditing,IsAnswer,Title,AddIp,AddTime,MessageId,MessageContent,Answer,Field0,Field1,Field2,Field3,Field4,Field5,Field6,Field7,Field8,Field9,Field10,Field11,Field12,Field13,Field14", "Message"
                 , "MessageId=@MessageId", parametermessage, "");
@@ -160,11 +158,11 @@ namespace PelleTro.ERP.Web.admin
                 MemberHyperLink.Text = "会员 [ID:" + MemberId + "]";
                 MemberHyperLink.NavigateUrl = "MemberEdit.aspx?MemberId=" + MemberId;
             }
-            Int32 FieldCount = Convert.ToInt32((string)drf["FieldNum"]);
+            Int32 FieldCount = Convert.ToInt32((string)drConfig["FieldNum"]);
             FieldNum.Value = FieldCount.ToString();
             for (int j = 0; j < FieldCount; j++)
             {
-                String FieldName = (string)drf["Field" + j.ToString()];
+                String FieldName = (string)drConfig["Field" + j.ToString()];
                 String Field;
                 try
                 {
@@ -175,12 +173,12 @@ namespace PelleTro.ERP.Web.admin
                     Field = "-";
                 }
 
-                Label FieldTextBox1 = (Label)FieldName0.Parent.FindControl("FieldName" + j.ToString());
-                Label FieldLabel1 = (Label)Field0.Parent.FindControl("Field" + j.ToString());
+                Label FieldNameLabel = (Label)FieldName0.Parent.FindControl("FieldName" + j.ToString());
+                Label FieldLabel = (Label)Field0.Parent.FindControl("Field" + j.ToString());
                 if (FieldName != null && Field != null)
                 {
-                    FieldTextBox1.Text = FieldName;
-                    FieldLabel1.Text = HttpUtility.HtmlEncode(Field);
+                    FieldNameLabel.Text = FieldName;
+                    FieldLabel.Text = HttpUtility.HtmlEncode(Field);
                 }
             }
 
@@ -206,15 +204,13 @@ namespace PelleTro.ERP.Web.admin
             {
                 ManagerLogin.Out(); return;
             }
-            String iMenuId = MenuId;
-
             DbFactory Fact;
             IDb Db;
             Fact = new DbFactory();
             Db = Fact.DriverDb();
             Db.Open();
             string[,] EditParameter ={  
-                                {"Answer",Answer.Value.ToString(),"NText","0"},
+                                {"Answer",Answer.Value,"NText","0"},
                                 {"AnswerTime",DateTime.Now.ToString(),"DateTime","0"},
                                 {"IsAnswer",true.ToString(),"Bit","0"}
                             };
@@ -246,8 +242,6 @@ namespace PelleTro.ERP.Web.admin
             {
                 ManagerLogin.Out(); return;
             }
-            String iMenuId = MenuId;
-
             DbFactory Fact;
             IDb Db;
             Fact = new DbFactory();
@@ -275,8 +269,6 @@ namespace PelleTro.ERP.Web.admin
             {
                 ManagerLogin.Out(); return;
             }
-            String iMenuId = MenuId;
-
             DbFactory Fact;
             IDb Db;
             Fact = new DbFactory();

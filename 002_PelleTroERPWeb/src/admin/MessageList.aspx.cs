@@ -60,12 +60,12 @@ namespace PelleTro.ERP.Web.admin
 
             if (IsSearch.Value == "1")
             {
-                string temp1 = IsAnswerList.SelectedValue.ToString();
-                if (temp1 == "10")
+                string answerFilter = IsAnswerList.SelectedValue;
+                if (answerFilter == "10")
                 {
                     selectString = String.Format("MenuId={0} ", menuId);
                 }
-                else if (temp1 == "1")
+                else if (answerFilter == "1")
                 {
                     selectString = String.Format("MenuId={0} AND IsAnswer <> '0'", menuId);
                 }
@@ -74,10 +74,10 @@ namespace PelleTro.ERP.Web.admin
                     selectString = String.Format("MenuId={0} AND IsAnswer = '0'", menuId);
                 }
 
-                string temp2 = this.MessageTitle.Text;
-                if (temp2 != "" && temp2 != null)
+                string keyword = this.MessageTitle.Text;
+                if (keyword != "" && keyword != null)
                 {
-                    selectString = String.Format("{0} AND (Title LIKE '%{1}%' OR MessageContent LIKE '%{1}%') ", selectString, temp2.Replace("'", "''"));
+                    selectString = String.Format("{0} AND (Title LIKE '%{1}%' OR MessageContent LIKE '%{1}%') ", selectString, keyword.Replace("'", "''"));
                 }
             }
             else
@@ -159,20 +159,20 @@ namespace PelleTro.ERP.Web.admin
 
         protected void btnDelete_Click(object sender, EventArgs e)
         {
-            ArrayList temp = new ArrayList();
+            ArrayList deleteWhere = new ArrayList();
             for (int i = 0; i < gvMessageList.Rows.Count; i++)
             {
                 CheckBox chkDelete = (CheckBox)gvMessageList.Rows[i].FindControl("chkDelete");
                 if (chkDelete.Checked)
                 {
                     int messageId = Convert.ToInt32(gvMessageList.DataKeys[i].Value);
-                    temp.Add("MessageId=" + messageId);
+                    deleteWhere.Add("MessageId=" + messageId);
                 }
             }
             DbFactory factory = new DbFactory();
             IDb db = factory.DriverDb();
             db.Open();
-            db.Delete("Message", temp);
+            db.Delete("Message", deleteWhere);
             db.Close();
             Bind();
             Msg.Text = "反馈删除成功！";
