@@ -147,10 +147,10 @@ namespace PelleTro.ERP.Web.admin
 
             // Pages form a chain in which each article stores the ArticleId of the page before it
             // in PreviousPage; 0 marks the first page.
-            privorpage.Value = GetPrivorPageId(articleId, myIDb).ToString();
+            privorpage.Value = GetPreviousPageId(articleId, myIDb).ToString();
             // The next page is the article whose PreviousPage is this one; 0 means this is the
             // last page.
-            nextpage.Value = IsPrivorPageId(articleId, myIDb).ToString();
+            nextpage.Value = GetNextPageId(articleId, myIDb).ToString();
         }//end initialization
         //按钮修改
         protected void Edit_Click(object sender, System.EventArgs e)
@@ -370,7 +370,7 @@ namespace PelleTro.ERP.Web.admin
 
         }//end delete
         //判断当前文章是否有下一条记录
-        protected int IsPrivorPageId(int currentid, IDb myIDb)
+        protected int GetNextPageId(int currentid, IDb myIDb)
         {
             // If several rows point to the same page, only the first one returned is used.
             DataSet ds = myIDb.DataSet("*", "article", string.Format("PreviousPage ={0}",currentid), "");
@@ -384,7 +384,7 @@ namespace PelleTro.ERP.Web.admin
             }
         }
         //获取当前文章的上一条记录，即previousID
-        protected int GetPrivorPageId(int currentid, IDb myIDb)
+        protected int GetPreviousPageId(int currentid, IDb myIDb)
         {
             DataSet ds = myIDb.DataSet("*", "article", string.Format("ArticleId ={0}",currentid), "");
             return Convert.ToInt32(ds.Tables[0].Rows[0]["PreviousPage"]);

@@ -267,7 +267,7 @@ namespace PelleTro.ERP.Web.admin
                 myIDb.Insert("article", cmdstr);//临时数据表插入数据
 
             }
-            Alert(nextPageId, myIDb); //给倒数第二个记录下个ID赋值
+            LinkNextPage(nextPageId, myIDb); //给倒数第二个记录下个ID赋值
 
             Cache.Remove("AllNews");
             Session["EditTable"] = null;
@@ -277,7 +277,7 @@ namespace PelleTro.ERP.Web.admin
 
         //记录下一条的ID
 
-        protected void Alert(int nextPageId, IDb myIDb)
+        protected void LinkNextPage(int nextPageId, IDb myIDb)
         {
 
             DataRow dr= myIDb.TopRow("ArticleId", "article", "", "ArticleId DESC");
