@@ -41,7 +41,7 @@ namespace PelleTro.ERP.Web.admin
 
                 string[,] InsertData = new string[,]
 				{{"Title",NoticeTitle.Text,"NVarChar","32"},
-                {"NoticeContent",NoticeContent.Value.ToString(),"NText","0"},
+                {"NoticeContent",NoticeContent.Value,"NText","0"},
                 {"AddTime",AddTime.Text,"dateTime","0"},
                 {"SiteLanguage",PelleTro.ERP.WebsiteData.SiteInfo.SiteLanguage(),"int","0"},
 				};

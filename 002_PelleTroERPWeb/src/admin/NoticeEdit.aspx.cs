@@ -82,9 +82,9 @@ namespace PelleTro.ERP.Web.admin
                 IDb myIDb = myDbFactory.DriverDb();
                 myIDb.Open();
                 string[,] list ={
-									{"Title",NoticeTitle.Text.ToString(),"NVarChar","32"},
-									{"AddTime",AddTime.Text.ToString(),"DateTime", "0"},
-									{"NoticeContent",NoticeContent.Value.ToString(),"NText", "0"}
+									{"Title",NoticeTitle.Text,"NVarChar","32"},
+									{"AddTime",AddTime.Text,"DateTime", "0"},
+									{"NoticeContent",NoticeContent.Value,"NText", "0"}
 								};
                 // Updates only the notice whose id is shown on the page; the title, time and
                 // content are all written over.

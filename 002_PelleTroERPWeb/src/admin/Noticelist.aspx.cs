@@ -87,8 +87,8 @@ namespace PelleTro.ERP.Web.admin
             // Acts only on rows of the page currently displayed.
             for (int i = 0; i < gvNoticeList.Rows.Count; i++)
             {
-                CheckBox Your_CheckBox = (CheckBox)gvNoticeList.Rows[i].FindControl("chkDelete");
-                Your_CheckBox.Checked = true;
+                CheckBox ckb = (CheckBox)gvNoticeList.Rows[i].FindControl("chkDelete");
+                ckb.Checked = true;
             }
         }
         /// <summary>
@@ -98,14 +98,14 @@ namespace PelleTro.ERP.Web.admin
         {
             for (int i = 0; i < gvNoticeList.Rows.Count; i++)
             {
-                CheckBox Your_CheckBox = (CheckBox)gvNoticeList.Rows[i].FindControl("chkDelete");
-                if (Your_CheckBox.Checked)
+                CheckBox ckb = (CheckBox)gvNoticeList.Rows[i].FindControl("chkDelete");
+                if (ckb.Checked)
                 {
-                    Your_CheckBox.Checked = false;
+                    ckb.Checked = false;
                 }
                 else
                 {
-                    Your_CheckBox.Checked = true;
+                    ckb.Checked = true;
                 }
             }
         }
@@ -116,8 +116,8 @@ namespace PelleTro.ERP.Web.admin
         {
             for (int i = 0; i < gvNoticeList.Rows.Count; i++)
             {
-                CheckBox Your_CheckBox = (CheckBox)gvNoticeList.Rows[i].FindControl("chkDelete");
-                Your_CheckBox.Checked = false;
+                CheckBox ckb = (CheckBox)gvNoticeList.Rows[i].FindControl("chkDelete");
+                ckb.Checked = false;
             }
         }
 
@@ -127,20 +127,20 @@ namespace PelleTro.ERP.Web.admin
         protected void btnDelete_Click(object sender, EventArgs e)
         {
             //获取复选框的值
-            ArrayList val = new ArrayList();
+            ArrayList conditions = new ArrayList();
             for (int i = 0; i < gvNoticeList.Rows.Count; i++)
             {
                 CheckBox ckb = (CheckBox)gvNoticeList.Rows[i].FindControl("chkDelete");
                 if (ckb.Checked)
                 {
                     int ID = Convert.ToInt32(gvNoticeList.DataKeys[i].Value);
-                    val.Add("NoticeId=" + ID);
+                    conditions.Add("NoticeId=" + ID);
                 }
             }
             DbFactory dbf = new DbFactory();
             IDb db = dbf.DriverDb();
             db.Open();
-            db.Delete("notice", val);
+            db.Delete("notice", conditions);
             db.Close();
             Bind();
             Msg.Text = "公告删除成功！";

@@ -26,19 +26,18 @@ namespace PelleTro.ERP.Web.admin
         protected void Bind()
         {
             string menuId = (string)Session["MenuId"];//菜单ID
-            string MenuName = (string)Session["MenuName"];//菜单名
+            string menuName = (string)Session["MenuName"];//菜单名
             if (menuId == null)
             {//用户已过期，请重新登录！
                 ManagerLogin.Out();
             }
             else
             {
-                string MENUID = menuId;
-                ProductLink.NavigateUrl = "Product.aspx?menuId=" + MENUID;
-                this.MenuName.Text = MenuName;
+                ProductLink.NavigateUrl = "Product.aspx?menuId=" + menuId;
+                this.MenuName.Text = menuName;
 
-                string OrderId = Request.QueryString["OrderId"];
-                if (OrderId == null)
+                string orderId = Request.QueryString["OrderId"];
+                if (orderId == null)
                 {
                     this.OrderId.Text = "→ <a href=\"OrderList.aspx\">请选择需处理的订单</a>";
                     Msg.Text = "→ <a href=\"OrderList.aspx\">请选择需处理的订单</a>";
@@ -48,13 +47,13 @@ namespace PelleTro.ERP.Web.admin
                 }
                 else
                 {
-                    bool isNum = Strings.RegexValid(OrderId, "^[0-9_]{0,30}$");//验证id
+                    bool isNum = Strings.RegexValid(orderId, "^[0-9_]{0,30}$");//验证id
                     if (isNum)
                     {
                         DbFactory objDbfactory = new DbFactory();
                         IDb objDb = objDbfactory.DriverDb();
                         objDb.Open();
-                        DataRow dr = objDb.TopRow("*", "orderList", string.Format("SiteLanguage={0} AND OrderId={1}", Website.GetLanguage(), OrderId), "OrderId DESC");
+                        DataRow dr = objDb.TopRow("*", "orderList", string.Format("SiteLanguage={0} AND OrderId={1}", Website.GetLanguage(), orderId), "OrderId DESC");
                         this.OrderId.Text = (string)dr["OrderId"];
                         this.ConsigneeName.Text = Server.HtmlEncode((string)dr["ConsigneeName"]);
                         this.ConsigneeEmail.Text = Server.HtmlEncode((string)dr["ConsigneeEmail"]);
@@ -91,19 +90,19 @@ namespace PelleTro.ERP.Web.admin
         //确认到款
         protected void Button1_Click(object sender, EventArgs e)
         {
-            string OrderId = this.OrderId.Text.Trim();
-            bool isNum = Strings.RegexValid(OrderId, "^[0-9]{0,30}$");//验证表id
+            string orderId = this.OrderId.Text.Trim();
+            bool isNum = Strings.RegexValid(orderId, "^[0-9]{0,30}$");//验证表id
             if (isNum)
             {
                 DbFactory objDbfactory = new DbFactory();
                 IDb objDb = objDbfactory.DriverDb();
                 objDb.Open();
 
-                string[,] arrFile ={
+                string[,] updateValues ={
 								{"BargainorState","1","int","32"},
 
                                        };
-                objDb.Update("orderTable", arrFile, string.Format("OrderId ={0}", OrderId));
+                objDb.Update("orderTable", updateValues, string.Format("OrderId ={0}", orderId));
                 objDb.Close();
                 Msg.Visible = true;
                 Msg.Text = "确认到款操作成功！";
@@ -113,19 +112,19 @@ namespace PelleTro.ERP.Web.admin
         //确认已发货
         protected void Button2_Click(object sender, EventArgs e)
         {
-            string OrderId = this.OrderId.Text.Trim();
-            bool isNum = Strings.RegexValid(OrderId, "^[0-9]{0,30}$");//验证表id
+            string orderId = this.OrderId.Text.Trim();
+            bool isNum = Strings.RegexValid(orderId, "^[0-9]{0,30}$");//验证表id
             if (isNum)
             {
                 DbFactory objDbfactory = new DbFactory();
                 IDb objDb = objDbfactory.DriverDb();
                 objDb.Open();
 
-                string[,] arrFile ={
+                string[,] updateValues ={
 								{"BargainorState","2","int","32"},
 
                                        };
-                objDb.Update("orderTable", arrFile, string.Format("OrderId ={0}", OrderId));
+                objDb.Update("orderTable", updateValues, string.Format("OrderId ={0}", orderId));
                 objDb.Close();
                 Msg.Visible = true;
                 Msg.Text = "确认已发货操作成功！";
@@ -135,19 +134,19 @@ namespace PelleTro.ERP.Web.admin
         //订单归档
         protected void Button3_Click(object sender, EventArgs e)
         {
-            string OrderId = this.OrderId.Text.Trim();
-            bool isNum = Strings.RegexValid(OrderId, "^[0-9]{0,30}$");//验证表id
+            string orderId = this.OrderId.Text.Trim();
+            bool isNum = Strings.RegexValid(orderId, "^[0-9]{0,30}$");//验证表id
             if (isNum)
             {
                 DbFactory objDbfactory = new DbFactory();
                 IDb objDb = objDbfactory.DriverDb();
                 objDb.Open();
 
-                string[,] arrFile ={
+                string[,] updateValues ={
 								{"BargainorState","3","int","32"},
 
                                        };
-                objDb.Update("orderTable", arrFile, string.Format("OrderId ={0}", OrderId));
+                objDb.Update("orderTable", updateValues, string.Format("OrderId ={0}", orderId));
                 objDb.Close();
                 Msg.Visible = true;
                 Msg.Text = "订单归档操作成功！";
@@ -158,17 +157,17 @@ namespace PelleTro.ERP.Web.admin
         //删除订单
         protected void Button0_Click(object sender, EventArgs e)
         {
-            string OrderId = this.OrderId.Text.Trim();
-            string OrderNum = this.OrderNum.Text.Trim();
-            bool isNum = Strings.RegexValid(OrderId + OrderNum, "^[0-9]{0,30}$");//验证表id
+            string orderId = this.OrderId.Text.Trim();
+            string orderNum = this.OrderNum.Text.Trim();
+            bool isNum = Strings.RegexValid(orderId + orderNum, "^[0-9]{0,30}$");//验证表id
             if (isNum)
             {
                 DbFactory objDbfactory = new DbFactory();
                 IDb objDb = objDbfactory.DriverDb();
                 objDb.Open();
 
-                objDb.Delete("orderTable", string.Format("OrderId ={0}", OrderId));
-                objDb.Delete("goods", string.Format("OrderNum='{0}'", OrderNum));
+                objDb.Delete("orderTable", string.Format("OrderId ={0}", orderId));
+                objDb.Delete("goods", string.Format("OrderNum='{0}'", orderNum));
                 objDb.Close();
                 string op = Request.Params["op"] == null ? "" : "?op=Hidden";
                 Response.Redirect("OrderList.aspx"+op);

@@ -48,14 +48,14 @@ namespace PelleTro.ERP.Web.admin
             {
                 ProductLink.NavigateUrl = "Product.aspx?menuId=" + menuId;
                 MenuName.Text = menuName;
-                DbFactory db = new DbFactory();
-                IDb dbo = db.DriverDb();
-                dbo.Open();
+                DbFactory dbf = new DbFactory();
+                IDb db = dbf.DriverDb();
+                db.Open();
                 string where,bargainorState,purchaserState,orderNum;
                 if (IsSearch.Value == "1")
                 {
-                    purchaserState = PurchaserStateList.SelectedValue.ToString();
-                    bargainorState = BargainorStateList.SelectedValue.ToString();
+                    purchaserState = PurchaserStateList.SelectedValue;
+                    bargainorState = BargainorStateList.SelectedValue;
                     //模糊搜索
                     where = string.Format("BargainorState IN({0}) AND PurchaserState IN({1}) AND SiteLanguage={2}",bargainorState,purchaserState,SiteInfo.SiteLanguage());
                     orderNum = OrderNum.Text;
@@ -68,8 +68,8 @@ namespace PelleTro.ERP.Web.admin
                 {
                     where = string.Format("SiteLanguage={0}", SiteInfo.SiteLanguage());
                 }
-                DataTable dt = dbo.DataTable("OrderNum,OrderId,TotalPrices,PurchaserState,BargainorState,AddTime,AddIP", "orderTable", where, "OrderId DESC");
-                dbo.Close();
+                DataTable dt = db.DataTable("OrderNum,OrderId,TotalPrices,PurchaserState,BargainorState,AddTime,AddIP", "orderTable", where, "OrderId DESC");
+                db.Close();
                 gvOrderList.DataSource = dt;
                 gvOrderList.DataBind();
             }
