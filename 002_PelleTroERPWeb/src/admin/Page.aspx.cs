@@ -33,14 +33,14 @@ namespace PelleTro.ERP.Web.admin
             string menuId = Request.QueryString["menuId"];
             if (menuId == null)
             {
-                string temp;
-                temp = (string)Session["MenuId"];
-                if (temp == null)
+                string sessionMenuId;
+                sessionMenuId = (string)Session["MenuId"];
+                if (sessionMenuId == null)
                 {
                     ManagerLogin.Out();
                     return;
                 }
-                menuId = temp;
+                menuId = sessionMenuId;
             }
             int parsedMenuId;
             if (!int.TryParse(menuId, out parsedMenuId))
@@ -56,7 +56,7 @@ namespace PelleTro.ERP.Web.admin
 
             if (contentInfo == null)
             {
-                string[,] updateConent = {
+                string[,] insertContent = {
                                       {"Title",(string)menuInfo["MenuName"],"NVarChar","32"},
                                       {"FileName",(string)menuInfo["FileName"],"NVarChar","32"},
                                       {"MenuId",menuId,"int","0"},
@@ -64,7 +64,7 @@ namespace PelleTro.ERP.Web.admin
                                       {"SiteLanguage",SiteInfo.SiteLanguage(),"int","0"}
                                   };
 
-                db.Insert("SinglePage", updateConent);
+                db.Insert("SinglePage", insertContent);
 
             }
             else
@@ -101,12 +101,12 @@ namespace PelleTro.ERP.Web.admin
             db.Open();
 
 
-            string[,] updateConent = {
+            string[,] updateContent = {
                                           {"Title",menuName,"NVarChar","32"},
                                           {"FileName",fileName,"NVarChar","32"},
-                                          {"PageContent",EditorControl1.Value.ToString(),"NText","0"}
+                                          {"PageContent",EditorControl1.Value,"NText","0"}
                                       };
-            db.Update("singlePage", updateConent, string.Format("MenuId={0} AND ParentId =0", menuId));
+            db.Update("singlePage", updateContent, string.Format("MenuId={0} AND ParentId =0", menuId));
 
             db.Close();
 

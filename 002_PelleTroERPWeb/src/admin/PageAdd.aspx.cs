@@ -53,15 +53,15 @@ namespace PelleTro.ERP.Web.admin
                 string op = Request.Params["op"] == null ? "" : "&op=Hidden";
                 PageLink.NavigateUrl = "Page.aspx?menuId=" + menuId + op;
                 MenuName.Text = menuName;
-                DbFactory db = new DbFactory();
-                IDb dbo = db.DriverDb();
-                dbo.Open();
-                DataTable dt = dbo.DataTable("Title,ParentId,SinglePageId", "SinglePage", string.Format("MenuId={0}", menuId), "OrderId ASC");
-                dbo.Close();
+                DbFactory dbFactory = new DbFactory();
+                IDb db = dbFactory.DriverDb();
+                db.Open();
+                DataTable dt = db.DataTable("Title,ParentId,SinglePageId", "SinglePage", string.Format("MenuId={0}", menuId), "OrderId ASC");
+                db.Close();
                 dt.Columns.Add("TitleText");
-                DataTable dt3 = dt.Clone();
-                Function.PopulateTable(dt, dt3, "Title", "SinglePageId", "ParentId", 0, 0);
-                ParentIdList.DataSource = dt3;
+                DataTable dtTree = dt.Clone();
+                Function.PopulateTable(dt, dtTree, "Title", "SinglePageId", "ParentId", 0, 0);
+                ParentIdList.DataSource = dtTree;
                 ParentIdList.DataTextField = "TitleText";
                 ParentIdList.DataValueField = "SinglePageId";
                 ParentIdList.DataBind();
@@ -69,11 +69,11 @@ namespace PelleTro.ERP.Web.admin
         }
         protected void CustomValidator1_ServerValidate(object source, ServerValidateEventArgs args)
         {
-            DbFactory factory = new DbFactory();
-            IDb dbo = factory.DriverDb();
-            dbo.Open();
-            Int32 intCount = dbo.Scalar("count(" + "FileName" + ")", "SinglePage", string.Format("FileName='{0}'", args.Value.ToString().Replace("'", "''")));
-            dbo.Close();
+            DbFactory dbFactory = new DbFactory();
+            IDb db = dbFactory.DriverDb();
+            db.Open();
+            Int32 intCount = db.Scalar("count(" + "FileName" + ")", "SinglePage", string.Format("FileName='{0}'", args.Value.Replace("'", "''")));
+            db.Close();
             if (intCount > 0)
             {
                 args.IsValid = false;
@@ -97,10 +97,10 @@ namespace PelleTro.ERP.Web.admin
                 db.Open();
                 string[,] singlepage = new string[,]
                 {
-                    {"ParentId",ParentIdList.SelectedValue.ToString(),"int","0"},
+                    {"ParentId",ParentIdList.SelectedValue,"int","0"},
                     {"Title",PageTitle.Text,"NVarChar","32"},                    
                     {"FileName", FileName.Text,"NVarChar","32"},
-				    {"PageContent",PageContent.Value.ToString(),"NText","0"},
+				    {"PageContent",PageContent.Value,"NText","0"},
                     {"MenuId",(string)Session["MenuId"],"int","0"},
                     {"SiteLanguage", SiteInfo.SiteLanguage(),"int","0"}
 				};

@@ -47,17 +47,17 @@ namespace PelleTro.ERP.Web.admin
                 string op = Request.Params["op"] == null ? "" : "&op=Hidden";
                 PageLink.NavigateUrl = "Page.aspx?menuId=" + menuId + op;
                 MenuName.Text = menuName;
-                DbFactory db = new DbFactory();
-                IDb dbo = db.DriverDb();
-                dbo.Open();
-                DataTable dt, dt3;
+                DbFactory dbFactory = new DbFactory();
+                IDb db = dbFactory.DriverDb();
+                db.Open();
+                DataTable dt, dtTree;
                 if (!IsPostBack)
                 {
-                    dt = dbo.DataTable("Title,ParentId,SinglePageId", "SinglePage", string.Format("MenuId={0}", menuId), "OrderId ASC");
+                    dt = db.DataTable("Title,ParentId,SinglePageId", "SinglePage", string.Format("MenuId={0}", menuId), "OrderId ASC");
                     dt.Columns.Add("TitleText");
-                    dt3 = dt.Clone();
-                    Function.PopulateTable(dt, dt3, "Title", "SinglePageId", "ParentId", 0, 0);
-                    SinglePageIdList.DataSource = dt3;
+                    dtTree = dt.Clone();
+                    Function.PopulateTable(dt, dtTree, "Title", "SinglePageId", "ParentId", 0, 0);
+                    SinglePageIdList.DataSource = dtTree;
                     SinglePageIdList.DataTextField = "TitleText";
                     SinglePageIdList.DataValueField = "SinglePageId";
                     SinglePageIdList.DataBind();
@@ -76,9 +76,9 @@ namespace PelleTro.ERP.Web.admin
                     singlePageId = SinglePageIdList.SelectedValue;
                 }
                 SinglePageIdList.SelectedValue = singlePageId;
-                DataRow dr = dbo.TopRow("PageContent", "singlePage", string.Format("SinglePageId={0}", Convert.ToInt32(singlePageId)), "");
+                DataRow dr = db.TopRow("PageContent", "singlePage", string.Format("SinglePageId={0}", Convert.ToInt32(singlePageId)), "");
                 PageContent.Value = (string)dr["PageContent"];
-                dbo.Close();
+                db.Close();
             }
         }
         /// <summary>
@@ -91,7 +91,7 @@ namespace PelleTro.ERP.Web.admin
             DbFactory dbFactory = new DbFactory();
             IDb db = dbFactory.DriverDb();
             db.Open();
-            db.Update("singlePage", new string[,]{{"PageContent", PageContent.Value.ToString(), "NText", "0"}
+            db.Update("singlePage", new string[,]{{"PageContent", PageContent.Value, "NText", "0"}
             },"SinglePageId ="+Convert.ToInt32(SinglePageIdList.SelectedValue));
             db.Close();
             Msg.Text = "内容更新成功！";

@@ -96,14 +96,14 @@ namespace PelleTro.ERP.Web.admin
             if (IsValid)
             {
                 int i = e.RowIndex;
-                string gvOrderid = ((TextBox)gvPageList.Rows[i].Cells[0].Controls[0]).Text.ToString();
-                string gvTitle = ((TextBox)gvPageList.Rows[i].FindControl("PageTitle")).Text.ToString();
-                string gvFileName = ((TextBox)gvPageList.Rows[i].FindControl("FileName")).Text.ToString();
+                string gvOrderid = ((TextBox)gvPageList.Rows[i].Cells[0].Controls[0]).Text;
+                string gvTitle = ((TextBox)gvPageList.Rows[i].FindControl("PageTitle")).Text;
+                string gvFileName = ((TextBox)gvPageList.Rows[i].FindControl("FileName")).Text;
 
                 
                 DbFactory dbF = new DbFactory();
                 IDb driverdb = dbF.DriverDb();
-                string[,] _updataString =
+                string[,] updateData =
                 {
                     {"Title",gvTitle,"NVarChar","32"},
                     {"FileName",gvFileName,"NVarChar","32"},
@@ -112,8 +112,8 @@ namespace PelleTro.ERP.Web.admin
 
                 driverdb.Open();
                 string SinglePageId = gvPageList.DataKeys[i].Values[0].ToString();
-                string _tempString = String.Format("SinglePageId={0}", SinglePageId);
-                driverdb.Update("SinglePage", _updataString, _tempString);
+                string condition = String.Format("SinglePageId={0}", SinglePageId);
+                driverdb.Update("SinglePage", updateData, condition);
                 driverdb.Close();
 
                 Msg.Text = "子频道编辑成功！";
@@ -130,7 +130,7 @@ namespace PelleTro.ERP.Web.admin
             string _parentId = "";
             if (_ParentHidden != null)
             {
-                _parentId = _ParentHidden.Value.ToString();
+                _parentId = _ParentHidden.Value;
             }
 
             if (_parentId == "0")
@@ -160,7 +160,7 @@ namespace PelleTro.ERP.Web.admin
             DbFactory dbF = new DbFactory();
             IDb driverdb = dbF.DriverDb();
             driverdb.Open();
-            int count = driverdb.Scalar("count(FileName)", "SinglePage", String.Format("FileName='{0}' AND SinglePageId<>{1}", args.Value.ToString().Replace("'", "''"), SinglePageId));
+            int count = driverdb.Scalar("count(FileName)", "SinglePage", String.Format("FileName='{0}' AND SinglePageId<>{1}", args.Value.Replace("'", "''"), SinglePageId));
             driverdb.Close();
             if (count > 0)
             {
@@ -216,8 +216,8 @@ namespace PelleTro.ERP.Web.admin
                 CheckBox _ContentCheckBox = (CheckBox)gvPageList.Rows[i].FindControl("chkDelete");
                 if (_ContentCheckBox.Checked == true)//已经选项
                 {
-                    int temp = Convert.ToInt32(gvPageList.DataKeys[i].Value);//id
-                    _list.Add("SinglePageId=" + temp);
+                    int id = Convert.ToInt32(gvPageList.DataKeys[i].Value);//id
+                    _list.Add("SinglePageId=" + id);
                 }
 
             }

@@ -68,7 +68,7 @@ namespace PelleTro.ERP.Web.admin
                     string[,] Param = 
                     {
                      {"PaymentName", PaymentName.Text, "NVarChar","32"},
-                     {"PaymentContent", PaymentContent.Value.ToString(), "NText","0"},
+                     {"PaymentContent", PaymentContent.Value, "NText","0"},
                      {"MenuId", (string)Session["MenuId"], "int","0"},
                      {"SiteLanguage",SiteInfo.SiteLanguage(), "int","0"},
                      {"PaymentIsShow",inIsShow.ToString(), "int","0"},
@@ -76,7 +76,7 @@ namespace PelleTro.ERP.Web.admin
                      {"IKey",tbIKey.Text,"NVarChar","32"},
                      {"PartnerId",tbParterID.Text,"NVarChar","32"},
                      {"Email",tbEmail.Text,"NVarChar","32"},
-                     {"PInterface",ddlInterface.SelectedValue.ToString(),"int","0"},
+                     {"PInterface",ddlInterface.SelectedValue,"int","0"},
 
 
                      };

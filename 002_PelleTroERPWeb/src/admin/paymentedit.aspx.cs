@@ -87,7 +87,7 @@ namespace PelleTro.ERP.Web.admin
                 }
                 else
                 {
-                    string istobe = IsShow.SelectedValue.ToString(); 
+                    string showValue = IsShow.SelectedValue; 
                     DbFactory dbf = new DbFactory();
                     IDb db = dbf.DriverDb();
                     db.Open();
@@ -103,7 +103,7 @@ namespace PelleTro.ERP.Web.admin
                                         },
                                        {
                                             "PaymentContent",
-                                            PaymentContent.Value.ToString(),
+                                            PaymentContent.Value,
                                             SqlDbType.NText.ToString(),
                                             "0"
                                         },
@@ -115,7 +115,7 @@ namespace PelleTro.ERP.Web.admin
                                         },
                                        {
                                             "PaymentIsShow",
-                                            istobe.ToString(),
+                                            showValue,
                                             "int",
                                             "0"
                                         },
@@ -145,7 +145,7 @@ namespace PelleTro.ERP.Web.admin
                                         },
                                        {
                                             "PInterface",
-                                            ddlInterface.SelectedValue.ToString(),
+                                            ddlInterface.SelectedValue,
                                             "int",
                                             "0"
                                         }
