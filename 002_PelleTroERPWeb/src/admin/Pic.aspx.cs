@@ -73,22 +73,22 @@ namespace PelleTro.ERP.Web.admin
             DbFactory myDbFactory = new DbFactory();
             IDb myIDb = myDbFactory.DriverDb();
             myIDb.Open();
-            DataRow myNewsRow = myIDb.TopRow("MenuName,FileName,MenuId", "menu", "MenuId=" +menuId , "");
+            DataRow myMenuRow = myIDb.TopRow("MenuName,FileName,MenuId", "menu", "MenuId=" +menuId , "");
             // 如果栏目分类是空设置栏目为默认分类
             int myCount = myIDb.Scalar("count(PicClassId)", "PicClass", "MenuId=" + menuId);
             // A menu with no picture class gets one class named after the menu, so the class list
             // is never empty.
             if (myCount < 1)
             {
-                string[,] list2 ={
-                                {"ClassName", (string)myNewsRow["MenuName"], "NVarChar", "32"},
-                                {"FileName", (string)myNewsRow["FileName"], "NVarChar", "32"},
-                                {"MenuId",menuId.ToString(),"int","0"},
-								{"SiteLanguage",SiteInfo.SiteLanguage().ToString(),"int","0"}
+                string[,] classValues ={
+                                {"ClassName", (string)myMenuRow["MenuName"], "NVarChar", "32"},
+                                {"FileName", (string)myMenuRow["FileName"], "NVarChar", "32"},
+                                {"MenuId",menuId,"int","0"},
+								{"SiteLanguage",SiteInfo.SiteLanguage(),"int","0"}
 											   };
-                myIDb.Insert("PicClass", list2);
+                myIDb.Insert("PicClass", classValues);
             }
-            DataTable myClassList = myIDb.DataTable("ClassName,ParentId,PicClassId", "PicClass", "MenuId=" + menuId + "", "OrderId ASC");
+            DataTable myClassList = myIDb.DataTable("ClassName,ParentId,PicClassId", "PicClass", "MenuId=" + menuId, "OrderId ASC");
             myIDb.Close();
             // 产生类别名称的缩进效果
             myClassList.Columns.Add("ClassNameText");
@@ -107,10 +107,10 @@ namespace PelleTro.ERP.Web.admin
 
             AddTime.Text = DateTime.Now.ToString();
             // 保存栏目信息
-            Session["MenuName"] = (string)myNewsRow["MenuName"];
-            Session["FileName"] = (string)myNewsRow["FileName"];
-            Session["MenuId"] = (string)myNewsRow["MenuId"];
-            MenuName.Text = (string)myNewsRow["MenuName"];
+            Session["MenuName"] = (string)myMenuRow["MenuName"];
+            Session["FileName"] = (string)myMenuRow["FileName"];
+            Session["MenuId"] = (string)myMenuRow["MenuId"];
+            MenuName.Text = (string)myMenuRow["MenuName"];
         }
 
         /// <summary>
@@ -145,28 +145,27 @@ namespace PelleTro.ERP.Web.admin
                     return;
                 }
                 // 创建目录
-                string tempId = menuId;
-                string SmallUrl = "";
+                string SmallServerPath = "";
                 string SmallPath = "";
                 // The file name is randomised, so two uploads with the same name do not overwrite
                 // each other.
                 if (PicSmall.HasFile)
                 {
-                    SmallPath = FSO.GetUploadPath() + tempId + "/Small/" + FSO.RandomFileName(PicSmall.FileName);
-                    SmallUrl = Server.MapPath(SmallPath);
+                    SmallPath = FSO.GetUploadPath() + menuId + "/Small/" + FSO.RandomFileName(PicSmall.FileName);
+                    SmallServerPath = Server.MapPath(SmallPath);
                     // Called before SaveAs so the Small folder for this menu exists when the file
                     // is written.
-                    FSO.PathExists(SmallUrl);
-                    PicSmall.SaveAs(SmallUrl);
+                    FSO.PathExists(SmallServerPath);
+                    PicSmall.SaveAs(SmallServerPath);
                 }
-                string BigUrl = "";
+                string BigServerPath = "";
                 string BigPath = "";
                 if (PicBig.HasFile)
                 {
-                    BigPath = FSO.GetUploadPath() + tempId + "/Big/" + FSO.RandomFileName(PicBig.FileName);
-                    BigUrl = Server.MapPath(BigPath);
-                    FSO.PathExists(BigUrl);
-                    PicBig.SaveAs(BigUrl);
+                    BigPath = FSO.GetUploadPath() + menuId + "/Big/" + FSO.RandomFileName(PicBig.FileName);
+                    BigServerPath = Server.MapPath(BigPath);
+                    FSO.PathExists(BigServerPath);
+                    PicBig.SaveAs(BigServerPath);
                 }
 
                 DbFactory myDbFactory = new DbFactory();
@@ -177,14 +176,14 @@ namespace PelleTro.ERP.Web.admin
 				string[,] listSql ={
 									{"PicPathSmall", SmallPath, "NvarChar", "0"},
 									{"PicPathBig",BigPath,"NVarChar","0"},
-									{"PicClassId",PicClassIdList.SelectedValue.ToString(), "int","0"},
+									{"PicClassId",PicClassIdList.SelectedValue, "int","0"},
 									{"Title",PicTitle.Text,"NVarChar","32"},
 									{"PicShortContent",PicShortContent.Text,"NVarChar","300"},
-									{"PicContent",PicContent.Value.ToString(),"NText", "0"},
+									{"PicContent",PicContent.Value,"NText", "0"},
 									{"MenuId",(string)Session["MenuId"],"int", "0"},
 									{"AddTime",AddTime.Text,"DateTime", "0"},
-                                    {"SiteLanguage",SiteInfo.SiteLanguage().ToString(),"int","0"},
-                                    {"KeyWords",tb_KeyWords.Text.ToString(),"NText","0"},
+                                    {"SiteLanguage",SiteInfo.SiteLanguage(),"int","0"},
+                                    {"KeyWords",tb_KeyWords.Text,"NText","0"},
 								  };
                 myIDb.Insert("Pic", listSql);
                 myIDb.Close();

@@ -45,20 +45,20 @@ namespace PelleTro.ERP.Web.admin
         protected void Bind()
         {
             //验证是否登录
-            string MenuId=(string)Session["MenuId"];
-            string FileName=(string)Session["FileName"];
-            string MenuName=(string)Session["MenuName"];
-            if (MenuId == null)
+            string menuId=(string)Session["MenuId"];
+            string fileName=(string)Session["FileName"];
+            string menuName=(string)Session["MenuName"];
+            if (menuId == null)
                 PelleTro.ERP.WebsiteData.ManagerLogin.Out();
             else
             {
                 //判断是否有隐藏属性
                 string op=Request.Params["op"]==null?"":"&op=Hidden";
-                PicLink.NavigateUrl="Pic.aspx?menuId="+MenuId+op;
+                PicLink.NavigateUrl="Pic.aspx?menuId="+menuId+op;
                 PelleTro.ERP.Data.DbFactory dbFactory=new PelleTro.ERP.Data.DbFactory();
                 PelleTro.ERP.Data.IDb db=dbFactory.DriverDb();
 				db.Open();
-                string whereString=string.Format("MenuId={0}",MenuId);
+                string whereString=string.Format("MenuId={0}",menuId);
                 DataTable myDataTable=db.DataTable("OrderId,ClassName,FileName,ParentId,PicClassId","PicClass",whereString,"OrderId ASC");
 				db.Close();
                 myDataTable.Columns.Add("ClassNameText");
@@ -98,17 +98,17 @@ namespace PelleTro.ERP.Web.admin
             if (IsValid)
             {
                 int i = e.RowIndex;
-                string OrderId=((System.Web.UI.WebControls.TextBox)PicClassList.Rows[i].Cells[1].Controls[0]).Text.ToString();
-                string ClassName=((System.Web.UI.WebControls.TextBox)(PicClassList.Rows[i].FindControl("ClassName"))).Text.ToString();
-                string FileName=((System.Web.UI.WebControls.TextBox)(PicClassList.Rows[i].FindControl("FileName"))).Text.ToString();
+                string orderId=((System.Web.UI.WebControls.TextBox)PicClassList.Rows[i].Cells[1].Controls[0]).Text;
+                string className=((System.Web.UI.WebControls.TextBox)(PicClassList.Rows[i].FindControl("ClassName"))).Text;
+                string fileName=((System.Web.UI.WebControls.TextBox)(PicClassList.Rows[i].FindControl("FileName"))).Text;
                 //更新单项内容
                 PelleTro.ERP.Data.DbFactory dbFactory=new PelleTro.ERP.Data.DbFactory();
                 PelleTro.ERP.Data.IDb db=dbFactory.DriverDb();
 				db.Open();
                 string[,] cell={
-								{"ClassName",ClassName,"NVarChar","32"},
-								{"FileName",FileName,"NVarChar","32"},
-								{"OrderId",OrderId,"int","0"}
+								{"ClassName",className,"NVarChar","32"},
+								{"FileName",fileName,"NVarChar","32"},
+								{"OrderId",orderId,"int","0"}
 							};
                 string id=PicClassList.DataKeys[i].Values[0].ToString();
                 string whereString=string.Format("PicClassId={0}",id);
@@ -127,7 +127,7 @@ namespace PelleTro.ERP.Web.admin
             PelleTro.ERP.Data.DbFactory dbFactory=new PelleTro.ERP.Data.DbFactory();
             PelleTro.ERP.Data.IDb db=dbFactory.DriverDb();
 			db.Open();
-            string where=string.Format("FileName='{0}'",args.Value.ToString().Replace("'","''"));
+            string where=string.Format("FileName='{0}'",args.Value.Replace("'","''"));
             int FileNameCount=db.Scalar("count(FileName)","PicClass",where);
             db.Close();
             if(FileNameCount >0)
@@ -150,7 +150,7 @@ namespace PelleTro.ERP.Web.admin
             string ParentIdString="";
             if(ParentIdHiddenField!=null)
             {
-                ParentIdString=ParentIdHiddenField.Value.ToString();
+                ParentIdString=ParentIdHiddenField.Value;
             }
             if(ParentIdString=="0")
             {
@@ -167,7 +167,7 @@ namespace PelleTro.ERP.Web.admin
                 PelleTro.ERP.Data.IDb db=dbFactory.DriverDb();
 				db.Open();
                 string[,] cell={
-								   {"ParentId",ClassList.SelectedValue.ToString(),"int","0"},
+								   {"ParentId",ClassList.SelectedValue,"int","0"},
 								   {"ClassName",ClassName.Text,"NVarChar","32"},
 								   {"FileName",FileName.Text,"NVarChar","32"},
 								   {"MenuId",(string)Session["MenuId"],"int","0"},
@@ -190,7 +190,7 @@ namespace PelleTro.ERP.Web.admin
             PelleTro.ERP.Data.DbFactory dbFactory=new PelleTro.ERP.Data.DbFactory();
             PelleTro.ERP.Data.IDb db=dbFactory.DriverDb();
 			db.Open();
-            string where=string.Format("FileName='{0}' AND PicClassId<>{1}",args.Value.ToString().Replace("'","''"),id);
+            string where=string.Format("FileName='{0}' AND PicClassId<>{1}",args.Value.Replace("'","''"),id);
             int FileNameCount=db.Scalar("count(FileName)","PicClass",where);
             db.Close();
             if(FileNameCount >0 )
@@ -240,21 +240,21 @@ namespace PelleTro.ERP.Web.admin
 
         protected void btnDelete_Click(object sender, System.EventArgs e)
         {
-            ArrayList lstDelNews=new ArrayList();
+            ArrayList lstDelClass=new ArrayList();
 			for (int i=0;i<this.PicClassList.Rows.Count;i++)
 			{
 				CheckBox cb=(CheckBox)this.PicClassList.Rows[i].FindControl("chkDelete");
 				if (cb.Checked)
 				{
 					int id=Convert.ToInt32(this.PicClassList.DataKeys[i].Value);
-					lstDelNews.Add("PicClassId="+id);
+					lstDelClass.Add("PicClassId="+id);
 				}
 			}
             PelleTro.ERP.Data.DbFactory dbFactory=new PelleTro.ERP.Data.DbFactory();
             PelleTro.ERP.Data.IDb db=dbFactory.DriverDb();
 			db.Open();
             try{
-                db.Delete("picClass",lstDelNews);
+                db.Delete("picClass",lstDelClass);
 				db.Close();
                 Bind();
                 Msg.Text = "分类删除成功！";

@@ -51,11 +51,10 @@ namespace PelleTro.ERP.Web.admin
                 return;
             }
 
-            string MenuId = sMenuId;
             // The op flag is carried forward only as "op=Hidden", whatever its value, so the back
             // link keeps the same mode.
             string strPages = (Request.Params["op"] == null) ? "" : "&op=Hidden";
-            PicLink.NavigateUrl = "Pic.aspx?menuId=" + MenuId + strPages;
+            PicLink.NavigateUrl = "Pic.aspx?menuId=" + sMenuId + strPages;
             MenuName.Text = sMenuName;
 
             string strPicId = Request.QueryString["PicId"];
@@ -81,7 +80,7 @@ namespace PelleTro.ERP.Web.admin
                 mydbI.Open();
                 // MenuId comes from session, not from the request, and is formatted straight into
                 // the filter.
-                DataTable dtPicClassId = mydbI.DataTable("ClassName,ParentId,PicClassId", "PicClass", string.Format("MenuId={0}", MenuId), "OrderId ASC");
+                DataTable dtPicClassId = mydbI.DataTable("ClassName,ParentId,PicClassId", "PicClass", string.Format("MenuId={0}", sMenuId), "OrderId ASC");
                 // ClassNameText is added to both tables before cloning, so the clone that
                 // PopulateTable fills has the column for the dropdown text.
                 dtPicClassId.Columns.Add("ClassNameText");
@@ -131,35 +130,29 @@ namespace PelleTro.ERP.Web.admin
                     return;
                 }
 
-                string MenuId = sMenuId;
-
                 string strServerPathSmall;
                 string strFileVirtualPathSmall;
-                string strHyperLinkPathSmall;
                 if (PicSmall.HasFile)
                 {
                     // Uploads go to upload path + menu id + "/Small/" + a random file name, so a
                     // new upload does not overwrite an existing file with the same original name.
-                    strFileVirtualPathSmall = FSO.GetUploadPath() + MenuId + "/Small/" + FSO.RandomFileName(PicSmall.FileName);
+                    strFileVirtualPathSmall = FSO.GetUploadPath() + sMenuId + "/Small/" + FSO.RandomFileName(PicSmall.FileName);
                     strServerPathSmall = Server.MapPath(strFileVirtualPathSmall);
                     // Called before SaveAs, which needs the target folder to exist.
                     FSO.PathExists(strServerPathSmall);
                     PicSmall.SaveAs(strServerPathSmall);
-                    strHyperLinkPathSmall = strFileVirtualPathSmall;
-                    PicSmallHyperLink.NavigateUrl = strHyperLinkPathSmall;
+                    PicSmallHyperLink.NavigateUrl = strFileVirtualPathSmall;
                 }
 
                 string strServerPathBig;
                 string strFileVirtualPathBig;
-                string strHyperLinkPathBig;
                 if (PicBig.HasFile)
                 {
-                    strFileVirtualPathBig = FSO.GetUploadPath() + MenuId + "/Big/" + FSO.RandomFileName(PicBig.FileName);
+                    strFileVirtualPathBig = FSO.GetUploadPath() + sMenuId + "/Big/" + FSO.RandomFileName(PicBig.FileName);
                     strServerPathBig = Server.MapPath(strFileVirtualPathBig);
                     FSO.PathExists(strServerPathBig);
                     PicBig.SaveAs(strServerPathBig);
-                    strHyperLinkPathBig = strFileVirtualPathBig;
-                    PicBigHyperLink.NavigateUrl = strHyperLinkPathBig;
+                    PicBigHyperLink.NavigateUrl = strFileVirtualPathBig;
                 }
                 DbFactory mydbF = new DbFactory();
                 IDb mydbI;
@@ -170,12 +163,12 @@ namespace PelleTro.ERP.Web.admin
                     {
                         {"PicPathSmall", PicSmallHyperLink.NavigateUrl, "NvarChar","0"},
                         {"PicPathBig", PicBigHyperLink.NavigateUrl, "NVarChar","0"},
-                        {"Title", PicTitle.Text.ToString(), "NVarChar","50"},
-                        {"PicShortContent", PicShortContent.Text.ToString(), "NVarChar","300"},
-                        {"AddTime", AddTime.Text.ToString(), "DateTime","0"},
-                        {"PicClassId", PicClassIdList.SelectedValue.ToString(), "int","0"},
-                        {"PicContent", PicContent.Value.ToString(), "NText","0"},
-                        {"KeyWords", tb_KeyWords.Text.ToString(), "NText","0"}
+                        {"Title", PicTitle.Text, "NVarChar","50"},
+                        {"PicShortContent", PicShortContent.Text, "NVarChar","300"},
+                        {"AddTime", AddTime.Text, "DateTime","0"},
+                        {"PicClassId", PicClassIdList.SelectedValue, "int","0"},
+                        {"PicContent", PicContent.Value, "NText","0"},
+                        {"KeyWords", tb_KeyWords.Text, "NText","0"}
                     };
 
                 // The row is picked by the id shown on the page, so that label must still hold the

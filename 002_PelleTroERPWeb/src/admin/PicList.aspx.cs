@@ -62,25 +62,25 @@ namespace PelleTro.ERP.Web.admin
             DataTable pictureClassTable = db.DataTable("OrderId,ClassName,FileName,ParentId,PicClassId", "PicClass", String.Format("MenuId={0}", menuId), "OrderId ASC");
 
             /*查询模式*/
-            string queryMode;
+            string where;
             if (IsSearch.Value == "1")
             {
-                string classinfo = ClassList.SelectedValue.ToString();
-                string picClassIdList = Function.ChildIdList(pictureClassTable, "PicClassId", "ParentId", classinfo, true);
-                queryMode = String.Format("MenuId={0} AND PicClassId IN({1})", menuId, picClassIdList);
+                string classId = ClassList.SelectedValue;
+                string picClassIdList = Function.ChildIdList(pictureClassTable, "PicClassId", "ParentId", classId, true);
+                where = String.Format("MenuId={0} AND PicClassId IN({1})", menuId, picClassIdList);
                 string title = PicTitle.Text;
                 if (title != "" && title != null)
                 {
-                    queryMode = String.Format("{0} AND (Title LIKE '%{1}%' OR PicContent LIKE '%{1}%')", queryMode, title.Replace("'", "''"));
+                    where = String.Format("{0} AND (Title LIKE '%{1}%' OR PicContent LIKE '%{1}%')", where, title.Replace("'", "''"));
                 }
             }
             else
             {
-                queryMode = String.Format("MenuId={0}", menuId);
+                where = String.Format("MenuId={0}", menuId);
             }
 
             /*图片列表的载入*/
-            DataTable picList = db.DataTable("ClassName,PicId,Title,PicPathSmall,PicPathBig,AddTime", "PicList", queryMode, "AddTime DESC,PicClassId ASC,OrderId ASC");
+            DataTable picList = db.DataTable("ClassName,PicId,Title,PicPathSmall,PicPathBig,AddTime", "PicList", where, "AddTime DESC,PicClassId ASC,OrderId ASC");
             db.Close();
 
 
@@ -138,8 +138,8 @@ namespace PelleTro.ERP.Web.admin
         {
             for (int i = 0; i < gvPicList.Rows.Count; i++)
             {
-                CheckBox temp = (CheckBox)gvPicList.Rows[i].FindControl("chkDelete"); //选择checkbox
-                temp.Checked = true;
+                CheckBox chk = (CheckBox)gvPicList.Rows[i].FindControl("chkDelete"); //选择checkbox
+                chk.Checked = true;
             }
 
 
@@ -150,14 +150,14 @@ namespace PelleTro.ERP.Web.admin
         {
             for (int i = 0; i < gvPicList.Rows.Count; i++)
             {
-                CheckBox temp = (CheckBox)gvPicList.Rows[i].FindControl("chkDelete"); //选择checkbox
-                if (temp.Checked)
+                CheckBox chk = (CheckBox)gvPicList.Rows[i].FindControl("chkDelete"); //选择checkbox
+                if (chk.Checked)
                 {
-                    temp.Checked = false;
+                    chk.Checked = false;
                 }
                 else
                 {
-                    temp.Checked = true;
+                    chk.Checked = true;
                 }
 
             }
@@ -167,8 +167,8 @@ namespace PelleTro.ERP.Web.admin
         {
             for (int i = 0; i < gvPicList.Rows.Count; i++)
             {
-                CheckBox temp = (CheckBox)gvPicList.Rows[i].FindControl("chkDelete"); //选择checkbox
-                temp.Checked = false;
+                CheckBox chk = (CheckBox)gvPicList.Rows[i].FindControl("chkDelete"); //选择checkbox
+                chk.Checked = false;
             }
         }
 
@@ -179,13 +179,13 @@ namespace PelleTro.ERP.Web.admin
             {
 
 
-                CheckBox temp = (CheckBox)gvPicList.Rows[i].FindControl("chkDelete"); //选择checkbox
+                CheckBox chk = (CheckBox)gvPicList.Rows[i].FindControl("chkDelete"); //选择checkbox
 
-                if (temp.Checked)
+                if (chk.Checked)
                 {
 
-                    int ITemId = Convert.ToInt32(gvPicList.DataKeys[i].Value); //取得对应行的DateKeys值（ID）
-                    conditionsArray.Add("PicId=" + ITemId);
+                    int picId = Convert.ToInt32(gvPicList.DataKeys[i].Value); //取得对应行的DateKeys值（ID）
+                    conditionsArray.Add("PicId=" + picId);
 
                 }
 
