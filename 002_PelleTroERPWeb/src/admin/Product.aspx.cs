@@ -73,49 +73,45 @@ namespace PelleTro.ERP.Web.admin
             DbFactory factory=new DbFactory();
             IDb db=factory.DriverDb();
             db.Open();
-            DataRow myDataRow = db.TopRow("MenuName,FileName,MenuId", "menu", String.Format("MenuId={0}", menuId), "");
+            DataRow menuRow = db.TopRow("MenuName,FileName,MenuId", "menu", String.Format("MenuId={0}", menuId), "");
 
             //数据库加载链接属性
-            int count = (int)db.Scalar("count(ProductClassId)", "ProductClass", String.Format("MenuId={0}", menuId));
-            string[,] condition;
-            string[,] updateValues;
+            int count = db.Scalar("count(ProductClassId)", "ProductClass", String.Format("MenuId={0}", menuId));
 
             
             if (count < 1)  //如果不存在则新建产品分类
             {
-                string[,] tempVar = {   { "ClassName", (string)myDataRow["MenuName"],"NVarChar","32"}, { "FileName", (string)myDataRow["FileName"],"NVarChar","32"}, { "MenuId", menuId,"int","0"}, 
+                string[,] classValues = {   { "ClassName", (string)menuRow["MenuName"],"NVarChar","32"}, { "FileName", (string)menuRow["FileName"],"NVarChar","32"}, { "MenuId", menuId,"int","0"}, 
                                         { "SiteLanguage", SiteInfo.SiteLanguage(),"int","0"}
                                     };
-                    condition = tempVar;
-                db.Insert("ProductClass", condition);
+                db.Insert("ProductClass", classValues);
             }
 
-            count = (int)db.Scalar("count(ProductConfigId)", "ProductConfig", String.Format("MenuId={0}", menuId));
+            count = db.Scalar("count(ProductConfigId)", "ProductConfig", String.Format("MenuId={0}", menuId));
             if (count < 1)
             {
-                string[,] tempVar2 = { { "MenuId", menuId, "int", "0" } };
-                    updateValues = tempVar2;
+                string[,] configValues = { { "MenuId", menuId, "int", "0" } };
 
-                db.Insert("ProductConfig", updateValues);
+                db.Insert("ProductConfig", configValues);
             }
 
-            DataRow myDataRow2 = db.TopRow("ProductConfigId,AttributeNum,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,"
+            DataRow configRow = db.TopRow("ProductConfigId,AttributeNum,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,"
                 +"Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14", "ProductConfig", String.Format("MenuId={0}", menuId), "");
-            ProductConfigId.Value = ((string)myDataRow2["ProductConfigId"]).ToString();
-            int attributeNum = System.Convert.ToInt32((string)myDataRow2["AttributeNum"]);
+            ProductConfigId.Value = (string)configRow["ProductConfigId"];
+            int attributeNum = System.Convert.ToInt32((string)configRow["AttributeNum"]);
             AttributeNum.SelectedValue = attributeNum.ToString();
 
             for (int i = 0; i < attributeNum; i++)
             {
-                String str = (string)myDataRow2["Attribute" + i.ToString()];
+                String attributeName = (string)configRow["Attribute" + i.ToString()];
                 String attributeId = "Attribute" + i.ToString();
                 TextBox attribute = (TextBox)Attribute0.Parent.FindControl(attributeId);
-                attribute.Text = str;
+                attribute.Text = attributeName;
             }
-            Session["MenuName"] = (string)myDataRow["MenuName"];
-            Session["FileName"] = (string)myDataRow["FileName"];
-            Session["MenuId"] = (string)myDataRow["MenuId"];
-            MenuName.Text = (string)myDataRow["MenuName"];
+            Session["MenuName"] = (string)menuRow["MenuName"];
+            Session["FileName"] = (string)menuRow["FileName"];
+            Session["MenuId"] = (string)menuRow["MenuId"];
+            MenuName.Text = (string)menuRow["MenuName"];
             db.Close();
             AttributeNum.Attributes.Add("onchange", "attributeTrShow(this)");
         }
@@ -161,13 +157,11 @@ namespace PelleTro.ERP.Web.admin
                 db.Open();
 
                 //修改数据库设置
-                string[,] updateValues;
-                string[,] tempVar ={ { "AttributeNum", AttributeNum.SelectedValue.ToString(),"int","0" },
+                string[,] updateValues ={ { "AttributeNum", AttributeNum.SelectedValue,"int","0" },
                                        { "Attribute0", attributeValues[0],"NVarChar","0" }, { "Attribute1", attributeValues[1],"NVarChar","0" }, { "Attribute2", attributeValues[2],"NVarChar","0" }, { "Attribute3", attributeValues[3],"NVarChar","0" }, { "Attribute4", attributeValues[4],"NVarChar","0" },
                                        { "Attribute5", attributeValues[5],"NVarChar","0" }, { "Attribute6", attributeValues[6],"NVarChar","0" }, { "Attribute7", attributeValues[7],"NVarChar","0" }, { "Attribute8", attributeValues[8],"NVarChar","0" }, { "Attribute9", attributeValues[9],"NVarChar","0" },
                                        { "Attribute10", attributeValues[10],"NVarChar","0" }, { "Attribute11", attributeValues[11],"NVarChar","0" }, { "Attribute12", attributeValues[12],"NVarChar","0" }, { "Attribute13", attributeValues[13],"NVarChar","0" }, { "Attribute14", attributeValues[14],"NVarChar","0" }
                                    };
-                    updateValues = tempVar;
 
                 //执行写数据库操作
                 db.Update("ProductConfig", updateValues, String.Format("ProductConfigId={0}", productConfigId));

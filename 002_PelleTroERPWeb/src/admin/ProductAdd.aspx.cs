@@ -104,27 +104,26 @@ namespace PelleTro.ERP.Web.admin
         /// </summary>
         protected void Bind()
         {
-            string MenuId = (string)Session["MenuId"];
-            string FileName = (string)Session["FileName"];
-            string MenuName = (string)Session["MenuName"];
+            string menuId = (string)Session["MenuId"];
+            string fileName = (string)Session["FileName"];
+            string menuName = (string)Session["MenuName"];
 
-            if (MenuId == null)
+            if (menuId == null)
             {
                 ManagerLogin.Out();
                 return;
             }
 
-            string myMenuId = MenuId;
-            ProductLink.NavigateUrl = "Product.aspx?menuId=" + myMenuId + ((Request.Params["op"] == null) ? "" : "&op=Hidden");
-            this.MenuName.Text = MenuName;
+            ProductLink.NavigateUrl = "Product.aspx?menuId=" + menuId + ((Request.Params["op"] == null) ? "" : "&op=Hidden");
+            this.MenuName.Text = menuName;
             PelleTro.ERP.Data.DbFactory dbf = new PelleTro.ERP.Data.DbFactory();
             PelleTro.ERP.Data.IDb db = dbf.DriverDb();
             db.Open();
             // MenuId comes from session and is formatted straight into the filter, so it must hold
             // a numeric id.
-            System.Data.DataRow dr = db.TopRow("MenuName,FileName,MenuId", "menu", string.Format("MenuId={0}", myMenuId), "");
+            System.Data.DataRow dr = db.TopRow("MenuName,FileName,MenuId", "menu", string.Format("MenuId={0}", menuId), "");
 
-            System.Data.DataTable dt = db.DataTable("ClassName,ParentId,ProductClassId", "ProductClass", string.Format("MenuId={0} AND DeleteClass=0", myMenuId), "OrderId ASC");
+            System.Data.DataTable dt = db.DataTable("ClassName,ParentId,ProductClassId", "ProductClass", string.Format("MenuId={0} AND DeleteClass=0", menuId), "OrderId ASC");
             // The extra ClassNameText column receives the indented display text that PopulateTable
             // builds from the ParentId tree, starting at root 0.
             dt.Columns.Add("ClassNameText");
@@ -144,18 +143,18 @@ namespace PelleTro.ERP.Web.admin
                 this.ProductClassIdList.SelectedValue = myproductclassId;
             }
 
-            System.Data.DataRow _dr = db.TopRow("ProductConfigId,AttributeNum,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14", "ProductConfig", string.Format("MenuId={0}", myMenuId), "");
+            System.Data.DataRow configRow = db.TopRow("ProductConfigId,AttributeNum,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14", "ProductConfig", string.Format("MenuId={0}", menuId), "");
             db.Close();
 
-            int AttributeNum;
+            int attributeNum;
             // AttributeNum is read as a string column; only the first AttributeNum labels are
             // shown, so it must stay between 0 and 15 to match the declared controls.
-            AttributeNum = System.Convert.ToInt32((string)_dr["AttributeNum"]);
-            this.AttributeNum.Value = AttributeNum.ToString();
+            attributeNum = System.Convert.ToInt32((string)configRow["AttributeNum"]);
+            this.AttributeNum.Value = attributeNum.ToString();
 
-            for (int i = 0; i < AttributeNum; i++)
+            for (int i = 0; i < attributeNum; i++)
             {
-                string _text = (string)_dr["Attribute" + i.ToString()];
+                string _text = (string)configRow["Attribute" + i.ToString()];
                 string _controlid = "AttributeName" + i.ToString();
                 // Attribute controls are found by name under the parent of AttributeName0, so
                 // every AttributeNameN and AttributeN must share that parent.
@@ -201,23 +200,22 @@ namespace PelleTro.ERP.Web.admin
         {
             if (IsValid)
             {
-                string MenuId = (string)Session["MenuId"];
-                string FileName = (string)Session["FileName"];
-                string MenuName = (string)Session["MenuName"];
+                string menuId = (string)Session["MenuId"];
+                string fileName = (string)Session["FileName"];
+                string menuName = (string)Session["MenuName"];
 
-                if (MenuId == null)
+                if (menuId == null)
                 {
                     ManagerLogin.Out();
                     return;
                 }
 
-                string myMenuId = MenuId;
 
 
                 // Pictures go under the upload root in a per-channel folder, split into Small and
                 // Big, with a random file name keeping the original extension.
-                string smallpath = string.Format("{0}{1}/Small/{2}", FSO.GetUploadPath(), myMenuId, FSO.RandomFileName(PicSmall.FileName));
-                string bigpath = string.Format("{0}{1}/Big/{2}", FSO.GetUploadPath(), myMenuId, FSO.RandomFileName(PicBig.FileName));
+                string smallpath = string.Format("{0}{1}/Small/{2}", FSO.GetUploadPath(), menuId, FSO.RandomFileName(PicSmall.FileName));
+                string bigpath = string.Format("{0}{1}/Big/{2}", FSO.GetUploadPath(), menuId, FSO.RandomFileName(PicBig.FileName));
                 string ServerSmallPath = Server.MapPath(smallpath);
                 string ServerBigPath = Server.MapPath(bigpath);
                 // PathExists is called before SaveAs so the target folder is there when the file
@@ -251,7 +249,6 @@ namespace PelleTro.ERP.Web.admin
                 PelleTro.ERP.Data.IDb db = dbf.DriverDb();
                 db.Open();
 
-                string[,] myStructure1;
                 // Each entry is column, value, SQL type and size; 0 is used where no length
                 // applies.
                 string[,] myStructure
@@ -272,20 +269,19 @@ namespace PelleTro.ERP.Web.admin
 						  {"Attribute12", myAttributes[12] , "NVarChar" , "0"},
 						  {"Attribute13", myAttributes[13] , "NVarChar" , "0"},
 						  {"Attribute14", myAttributes[14] , "NVarChar" , "0"},
-						  {"ProductClassId", this.ProductClassIdList.SelectedValue.ToString() , "int" , "0"},
+						  {"ProductClassId", this.ProductClassIdList.SelectedValue , "int" , "0"},
 						  {"ProductName", this.ProductName.Text , "NVarChar" , "32"},
 						  {"ProductNumber", this.ProductNumber.Text , "NVarChar" , "32"},
 						  {"price", this.Price.Text , "money" , "0"},
 						  {"ProductShortContent", this.ProductShortContent.Text , "NVarChar" , "200"},
-						  {"ProductContent", this.ProductContent.Value.ToString() , "NText" , "0"},
+						  {"ProductContent", this.ProductContent.Value , "NText" , "0"},
 						  {"MenuId", (string)Session["MenuId"] , "int" , "0"},
 						  {"AddTime", this.AddTime.Text , "DateTime" , "0"},
 						  {"SiteLanguage", SiteInfo.SiteLanguage(), "int", "0"},
-						  {"KeyWords",this.tb_KeyWords.Text.ToString(),"NText","0"}};
+						  {"KeyWords",this.tb_KeyWords.Text,"NText","0"}};
                 // Files are already on disk here, so a failing insert leaves the saved pictures
                 // without a product row.
-                myStructure1 = myStructure;
-                db.Insert("Product", myStructure1);
+                db.Insert("Product", myStructure);
                 db.Close();
                 Msg.Text = "产品添加成功！";
                 Msg.Visible = true;
@@ -353,10 +349,10 @@ namespace PelleTro.ERP.Web.admin
         /// </summary>
         protected void AttributeValidator_ServerValidate(object source, System.Web.UI.WebControls.ServerValidateEventArgs args)
         {
-            int AttributeNum = System.Convert.ToInt32(this.AttributeNum.Value);
+            int attributeNum = System.Convert.ToInt32(this.AttributeNum.Value);
             string messagelist = "";
             bool ValidAll = true;
-            for (int i = 0; i < AttributeNum; i++)
+            for (int i = 0; i < attributeNum; i++)
             {
                 Label mylabel = (Label)this.AttributeName0.Parent.FindControl("AttributeName" + i.ToString());
 

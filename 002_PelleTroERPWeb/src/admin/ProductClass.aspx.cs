@@ -55,8 +55,8 @@ namespace PelleTro.ERP.Web.admin
             ProductLink.NavigateUrl = "Product.aspx?menuId=" + menuId + signString;
 
             //  实例化
-            DbFactory db_fac = new DbFactory();
-            IDb db = db_fac.DriverDb();//   实例化
+            DbFactory dbFac = new DbFactory();
+            IDb db = dbFac.DriverDb();//   实例化
             db.Open();
 
             String whereStr = String.Format("MenuId={0} AND DeleteClass=0", menuId);
@@ -119,13 +119,13 @@ namespace PelleTro.ERP.Web.admin
                 int Index = e.RowIndex;//   序号
 
                 //  排序
-                String orderId = ((TextBox)ProductClassList.Rows[Index].Cells[1].Controls[0]).Text.ToString();
+                String orderId = ((TextBox)ProductClassList.Rows[Index].Cells[1].Controls[0]).Text;
 
                 //  分类名称
-                String className = ((TextBox)ProductClassList.Rows[Index].FindControl("ClassName")).Text.ToString();
+                String className = ((TextBox)ProductClassList.Rows[Index].FindControl("ClassName")).Text;
 
                 //  文件名
-                String fileName = ((TextBox)ProductClassList.Rows[Index].FindControl("FileName")).Text.ToString();
+                String fileName = ((TextBox)ProductClassList.Rows[Index].FindControl("FileName")).Text;
 
                 DbFactory dbFac = new DbFactory();
                 IDb db = dbFac.DriverDb();
@@ -161,7 +161,7 @@ namespace PelleTro.ERP.Web.admin
             IDb db = dbFac.DriverDb();
             db.Open();
 
-            Int32 count = db.Scalar("count(FileName)", "ProductClass", String.Format("FileName='{0}' AND DeleteClass=0", args.Value.ToString().Replace("'", "''")));
+            Int32 count = db.Scalar("count(FileName)", "ProductClass", String.Format("FileName='{0}' AND DeleteClass=0", args.Value.Replace("'", "''")));
 
             db.Close();
 
@@ -182,7 +182,7 @@ namespace PelleTro.ERP.Web.admin
             String parentId = "";
             if (ParentIdHiddenField != null)
             {
-                parentId = ParentIdHiddenField.Value.ToString();
+                parentId = ParentIdHiddenField.Value;
             }
 
             if (parentId == "0")
@@ -210,7 +210,7 @@ namespace PelleTro.ERP.Web.admin
 
                 String[,] addItems = new String[,]    
                 {
-                    {"ParentId",ClassList.SelectedValue.ToString(),"int","0"},
+                    {"ParentId",ClassList.SelectedValue,"int","0"},
                     {"ClassName",ClassName.Text,"NVarChar","32"},
                     {"FileName",FileName.Text,"NVarChar","32"},
                     {"MenuId",(String)Session["MenuId"],"int","0"},
@@ -242,7 +242,7 @@ namespace PelleTro.ERP.Web.admin
             IDb db = dbFac.DriverDb();
             db.Open();
 
-            Int32 count = db.Scalar("count(FileName)", "ProductClass", String.Format("FileName='{0}' AND ProductClassId<>{1} AND DeleteClass=0", args.Value.ToString().Replace("'", "''"), id));
+            Int32 count = db.Scalar("count(FileName)", "ProductClass", String.Format("FileName='{0}' AND ProductClassId<>{1} AND DeleteClass=0", args.Value.Replace("'", "''"), id));
 
             db.Close();
 

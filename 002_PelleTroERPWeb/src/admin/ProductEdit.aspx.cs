@@ -28,37 +28,36 @@ namespace PelleTro.ERP.Web.admin
 
     protected void Bind()
     {
-        string MenuId = (string)Session["MenuId"];
-        string FileName = (string)Session["FileName"];
-        string MenuName = (string)Session["MenuName"];
+        string menuId = (string)Session["MenuId"];
+        string fileName = (string)Session["FileName"];
+        string menuName = (string)Session["MenuName"];
         //判断是否在线
-        if (MenuId == null)
+        if (menuId == null)
         {
             PelleTro.ERP.WebsiteData.ManagerLogin.Out();
             return;
         }
         else
         {
-            string temp_menuId = MenuId;
-            string temp_op = (Request.Params["op"] == null) ? "" : "&op=Hidden";
-            ProductLink.NavigateUrl = "Product.aspx?menuId=" + temp_menuId + temp_op;
-            this.MenuName.Text = MenuName;
+            string op = (Request.Params["op"] == null) ? "" : "&op=Hidden";
+            ProductLink.NavigateUrl = "Product.aspx?menuId=" + menuId + op;
+            this.MenuName.Text = menuName;
         }        
         string ProductId = Request.QueryString["ProductId"];
         if (ProductId == null)
         {
-            string temp_op = (Request.Params["op"] == null) ? "" : "?op=Hidden";
-            ShowProductId.Text = "→ <a href=\"ProductList.aspx" + temp_op + "\">请选择需编辑的产品</a>";
-            Msg.Text = "→ <a href=\"ProductList.aspx" + temp_op + "\">请选择需编辑的产品</a>";
+            string op = (Request.Params["op"] == null) ? "" : "?op=Hidden";
+            ShowProductId.Text = "→ <a href=\"ProductList.aspx" + op + "\">请选择需编辑的产品</a>";
+            Msg.Text = "→ <a href=\"ProductList.aspx" + op + "\">请选择需编辑的产品</a>";
             Msg.CssClass = "errorMsg";
             Msg.Visible = true;
             Edit.Enabled =false;
             return;
         }
-        PelleTro.ERP.Data.DbFactory MyData = new PelleTro.ERP.Data.DbFactory();
-        PelleTro.ERP.Data.IDb DB = MyData.DriverDb();
+        PelleTro.ERP.Data.DbFactory MyDbFactory = new PelleTro.ERP.Data.DbFactory();
+        PelleTro.ERP.Data.IDb DB = MyDbFactory.DriverDb();
         DB.Open();
-        DataTable ProductClassData = DB.DataTable("ClassName,ParentId,ProductClassId", "ProductClass", string.Format("MenuId={0} AND DeleteClass=0", MenuId), "OrderId ASC");
+        DataTable ProductClassData = DB.DataTable("ClassName,ParentId,ProductClassId", "ProductClass", string.Format("MenuId={0} AND DeleteClass=0", menuId), "OrderId ASC");
         ProductClassData.Columns.Add("ClassNameText");
         DataTable NewTable = ProductClassData.Clone();
         PelleTro.ERP.WebsiteData.Function.PopulateTable(ProductClassData, NewTable, "ClassName", "ProductClassId", "ParentId", 0, 0);
@@ -66,7 +65,7 @@ namespace PelleTro.ERP.Web.admin
         ProductClassIdList.DataTextField = "ClassNameText";
         ProductClassIdList.DataValueField = "ProductClassId";
         ProductClassIdList.DataBind();
-        DataRow ProductConfigData = DB.TopRow("ProductConfigId,AttributeNum,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14", "ProductConfig", string.Format("MenuId={0}", MenuId), "");
+        DataRow ProductConfigData = DB.TopRow("ProductConfigId,AttributeNum,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14", "ProductConfig", string.Format("MenuId={0}", menuId), "");
         DataRow ProductInfo = DB.TopRow("ProductName,Price,ProductNumber,ProductClassId,ProductId,ProductContent,ProductShortContent,PicPathSmall,PicPathBig,AddTime,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14,KeyWords", "Product", string.Format("ProductId={0}", Convert.ToInt32(ProductId)), "");
         DB.Close();
         int AttributeNumValue = Convert.ToInt32((string)ProductConfigData["AttributeNum"]);
@@ -101,35 +100,34 @@ namespace PelleTro.ERP.Web.admin
     {
         if (IsValid)
         {
-            string MenuId = (string)Session["MenuId"];
-            string FileName = (string)Session["FileName"];
-            string MenuName = (string)Session["MenuName"];
+            string menuId = (string)Session["MenuId"];
+            string fileName = (string)Session["FileName"];
+            string menuName = (string)Session["MenuName"];
             //判断是否在线
-            if (MenuId == null)
+            if (menuId == null)
             {
                 PelleTro.ERP.WebsiteData.ManagerLogin.Out();
                 return;
             }
-            string temp_menuId = MenuId;
-            string FileRootPath;
-            string PhysicalUploadPath;
+            string SmallVirtualPath;
+            string SmallPhysicalPath;
             if (PicSmall.HasFile)
             {
-                FileRootPath = PelleTro.ERP.WebsiteData.FSO.GetUploadPath() + temp_menuId + "/Small/" + PelleTro.ERP.WebsiteData.FSO.RandomFileName(PicSmall.FileName);
-                PhysicalUploadPath = Server.MapPath(FileRootPath);
-                PelleTro.ERP.WebsiteData.FSO.PathExists(PhysicalUploadPath);
-                PicSmall.SaveAs(PhysicalUploadPath);
-                PicSmallHyperLink.NavigateUrl = FileRootPath;
+                SmallVirtualPath = PelleTro.ERP.WebsiteData.FSO.GetUploadPath() + menuId + "/Small/" + PelleTro.ERP.WebsiteData.FSO.RandomFileName(PicSmall.FileName);
+                SmallPhysicalPath = Server.MapPath(SmallVirtualPath);
+                PelleTro.ERP.WebsiteData.FSO.PathExists(SmallPhysicalPath);
+                PicSmall.SaveAs(SmallPhysicalPath);
+                PicSmallHyperLink.NavigateUrl = SmallVirtualPath;
             }
-            string FileRootPath2;
-            string PhysicalUploadPath2;
+            string BigVirtualPath;
+            string BigPhysicalPath;
             if (PicBig.HasFile)
             {
-                FileRootPath2 = PelleTro.ERP.WebsiteData.FSO.GetUploadPath() + temp_menuId + "/Big/" + PelleTro.ERP.WebsiteData.FSO.RandomFileName(PicBig.FileName);
-                PhysicalUploadPath2 = Server.MapPath(FileRootPath2);
-                PelleTro.ERP.WebsiteData.FSO.PathExists(PhysicalUploadPath2);
-                PicBig.SaveAs(PhysicalUploadPath2);
-                PicBigHyperLink.NavigateUrl = FileRootPath2;
+                BigVirtualPath = PelleTro.ERP.WebsiteData.FSO.GetUploadPath() + menuId + "/Big/" + PelleTro.ERP.WebsiteData.FSO.RandomFileName(PicBig.FileName);
+                BigPhysicalPath = Server.MapPath(BigVirtualPath);
+                PelleTro.ERP.WebsiteData.FSO.PathExists(BigPhysicalPath);
+                PicBig.SaveAs(BigPhysicalPath);
+                PicBigHyperLink.NavigateUrl = BigVirtualPath;
             }
             string[] AttributeValue = new string[15];
             for (int i = 0; i < 15; i++)
@@ -144,8 +142,8 @@ namespace PelleTro.ERP.Web.admin
                     AttributeValue[i] = " ";
                 }
             }
-            PelleTro.ERP.Data.DbFactory MyData = new PelleTro.ERP.Data.DbFactory();
-            PelleTro.ERP.Data.IDb DB = MyData.DriverDb();
+            PelleTro.ERP.Data.DbFactory MyDbFactory = new PelleTro.ERP.Data.DbFactory();
+            PelleTro.ERP.Data.IDb DB = MyDbFactory.DriverDb();
             DB.Open();
             string[,] Data = new string[25, 4]{
         {"PicPathSmall",PicSmallHyperLink.NavigateUrl,"NvarChar","0"}, 
@@ -168,11 +166,11 @@ namespace PelleTro.ERP.Web.admin
         {"ProductName",ProductName.Text,"NVarChar","32"},  
         {"ProductNumber",ProductNumber.Text,"NVarChar","32"},  
         {"price",Price.Text,"money","0"}, 
-	{"ProductShortContent",ProductShortContent.Text.ToString(),"NVarChar","200"}, 
-        {"AddTime",AddTime.Text.ToString(),"DateTime","0"}, 
-        {"ProductClassId",ProductClassIdList.SelectedValue.ToString(),"int","0"}, 
-        {"ProductContent",ProductContent.Value.ToString(),"NText","0"},
-            {"KeyWords",tb_KeyWords.Text.ToString(),"NText","0"}
+	{"ProductShortContent",ProductShortContent.Text,"NVarChar","200"}, 
+        {"AddTime",AddTime.Text,"DateTime","0"}, 
+        {"ProductClassId",ProductClassIdList.SelectedValue,"int","0"}, 
+        {"ProductContent",ProductContent.Value,"NText","0"},
+            {"KeyWords",tb_KeyWords.Text,"NText","0"}
             };
             DB.Update("Product", Data, string.Format("ProductId ={0}", Convert.ToInt32(ShowProductId.Text)));
             DB.Close();
@@ -185,7 +183,7 @@ namespace PelleTro.ERP.Web.admin
     {
         try
         {
-            DateTime teststring = Convert.ToDateTime(AddTime.Text);
+            DateTime testTime = Convert.ToDateTime(AddTime.Text);
             args.IsValid = true;
         }
         catch
@@ -227,7 +225,7 @@ namespace PelleTro.ERP.Web.admin
     {
         int AttributeNumValue = Convert.ToInt32(AttributeNum.Value);
         string FailString = "";
-        bool GoodFlag = true;
+        bool AllFilled = true;
         for (int i = 0; i < AttributeNumValue; i++)
         {
             Label AttributeNameLabel = (Label)AttributeName0.Parent.FindControl("AttributeName" + i.ToString());
@@ -236,11 +234,11 @@ namespace PelleTro.ERP.Web.admin
             if (AttributeValue == null || AttributeValue == "")
             {
                 FailString = FailString + AttributeNameLabel.Text + " ";
-                GoodFlag = false;
+                AllFilled = false;
             }
         }
         AttributeValidator.ErrorMessage = "必须填写: " + FailString;
-        args.IsValid = GoodFlag;
+        args.IsValid = AllFilled;
     }
     }
 }

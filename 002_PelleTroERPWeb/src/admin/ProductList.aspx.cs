@@ -38,8 +38,8 @@ namespace PelleTro.ERP.Web.admin
                 return;
             };
 
-            string Temp = Request.Params["op"] == null ? "" : "&op=Hidden";
-            ProductLink.NavigateUrl = "Product.aspx?menuId=" + MenuId + Temp;
+            string op = Request.Params["op"] == null ? "" : "&op=Hidden";
+            ProductLink.NavigateUrl = "Product.aspx?menuId=" + MenuId + op;
 
             MenuName.Text = menuName;
 
@@ -57,7 +57,7 @@ namespace PelleTro.ERP.Web.admin
             string productName;
             if (IsSearch.Value == "1")
             {
-                classId = ClassList.SelectedValue.ToString();
+                classId = ClassList.SelectedValue;
                 productClassListId = PelleTro.ERP.WebsiteData.Function.ChildIdList(dtProductClass, "ProductClassId", "ParentId", classId, true);
                 sql = string.Format("MenuId={0} AND ProductClassId IN({1}) AND Delete=0", MenuId, productClassListId);
                 productName = ProductName.Text;
