@@ -61,12 +61,12 @@ namespace PelleTro.ERP.Web.admin
             XmlProvider doc = new XmlProvider(strRegisterSrc);//实例化操作对象
             string[,] Param ={ 
                                 {"Language",strLanguage},
-                                {"AgreementContent",AgreementContent.Value.ToString()}
+                                {"AgreementContent",AgreementContent.Value}
                             };//定义参数数组
 
             ///判断节点是否存在， 是 - 更新该节点信息   否 - 创建节点 
-            bool blnFlag = doc.ValidateNode(string.Format("descendant::Regist[Language='{0}']", strLanguage));
-            if (!blnFlag)
+            bool nodeExists = doc.ValidateNode(string.Format("descendant::Regist[Language='{0}']", strLanguage));
+            if (!nodeExists)
             {
                 doc.CreateNode("Doc", "Regist", Param);
             }

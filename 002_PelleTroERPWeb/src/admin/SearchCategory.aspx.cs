@@ -55,13 +55,13 @@ namespace PelleTro.ERP.Web.admin
             {
                 if (cblCategory.Items[i].Selected)
                 {
-                    string id = string.Format("ID={0} AND SiteLanguage={1}", Convert.ToInt32(cblCategory.Items[i].Value), SiteInfo.SiteLanguage());
-                    listIds.Add(id);
+                    string condition = string.Format("ID={0} AND SiteLanguage={1}", Convert.ToInt32(cblCategory.Items[i].Value), SiteInfo.SiteLanguage());
+                    listIds.Add(condition);
                 }
                 else
                 {
-                    string id = string.Format("ID={0} AND SiteLanguage={1}", Convert.ToInt32(cblCategory.Items[i].Value), SiteInfo.SiteLanguage());
-                    listIdNots.Add(id);
+                    string condition = string.Format("ID={0} AND SiteLanguage={1}", Convert.ToInt32(cblCategory.Items[i].Value), SiteInfo.SiteLanguage());
+                    listIdNots.Add(condition);
                 }
             }
 

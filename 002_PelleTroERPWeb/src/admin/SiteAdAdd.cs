@@ -25,9 +25,9 @@ namespace PelleTro.ERP.Web.admin
             DbFactory dbFactory = new DbFactory();
             IDb db = dbFactory.DriverDb();
             db.Open();
-            string[,] va = new string[,] { { "Ad_Title", AdTitle.Text.ToString(), "NVarChar", "100" }, 
-                { "Ad_Text", AdContent.Value.ToString(), "NText", "0" }, { "Ad_Date", DateTime.Now.ToString(), "DateTime", "0" }, { "SiteLanguage", SiteInfo.SiteLanguage(), "int", "0" } };
-            db.Insert("SiteAd", va);
+            string[,] adValues = new string[,] { { "Ad_Title", AdTitle.Text, "NVarChar", "100" }, 
+                { "Ad_Text", AdContent.Value, "NText", "0" }, { "Ad_Date", DateTime.Now.ToString(), "DateTime", "0" }, { "SiteLanguage", SiteInfo.SiteLanguage(), "int", "0" } };
+            db.Insert("SiteAd", adValues);
             db.Close();
             Msg.Text = "添加成功！";
             Msg.Visible = true;

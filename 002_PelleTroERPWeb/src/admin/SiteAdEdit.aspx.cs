@@ -52,11 +52,11 @@ namespace PelleTro.ERP.Web.admin
                 DbFactory factory=new DbFactory();
                 IDb db=factory.DriverDb();
                 db.Open();
-                DataRow myDataRow = db.TopRow("ID,Ad_Title,Ad_Text,Ad_Date", "SiteAd", String.Format("ID={0}", adId), "");
+                DataRow adRow = db.TopRow("ID,Ad_Title,Ad_Text,Ad_Date", "SiteAd", String.Format("ID={0}", adId), "");
                 db.Close();
-                ShowNoticeId.Text = (string)myDataRow["ID"];
-                AdTitle.Text = (string)myDataRow["Ad_Title"];
-                AdContent.Value = (string)myDataRow["Ad_Text"];
+                ShowNoticeId.Text = (string)adRow["ID"];
+                AdTitle.Text = (string)adRow["Ad_Title"];
+                AdContent.Value = (string)adRow["Ad_Text"];
             }
         }
 
@@ -74,11 +74,9 @@ namespace PelleTro.ERP.Web.admin
                 IDb db = factory.DriverDb();
                 db.Open();
 
-                string[,] updateValues;
-                string[,] tempVar ={ { "Ad_Title", AdTitle.Text.ToString(), "NVarChar", "100" }, { "Ad_Text", AdContent.Value.ToString(), "NText", "0" },
+                string[,] updateValues ={ { "Ad_Title", AdTitle.Text, "NVarChar", "100" }, { "Ad_Text", AdContent.Value, "NText", "0" },
                                       { "SiteLanguage", SiteInfo.SiteLanguage(), "int", "0"}
                                   };
-                updateValues = tempVar;
 
                 //执行写数据库操作
                 db.Update("SiteAd", updateValues, String.Format("ID ={0}", adId));

@@ -8,10 +8,10 @@ namespace PelleTro.ERP.Web.admin
 {
     public partial class SiteAdManage : System.Web.UI.Page
     {
-        protected string GetText(object obj)
+        protected string GetText(object adType)
         {
             string result;
-            switch (obj.ToString())
+            switch (adType.ToString())
             {
                 case "1":
                     result = "图片";
@@ -41,8 +41,8 @@ namespace PelleTro.ERP.Web.admin
         /// </summary>
         protected void Bind()
         {
-            DbFactory db = new DbFactory();
-            IDb dbclient = db.DriverDb();
+            DbFactory dbFactory = new DbFactory();
+            IDb dbclient = dbFactory.DriverDb();
             dbclient.Open();
 
             string sqlWhere;
@@ -63,10 +63,10 @@ namespace PelleTro.ERP.Web.admin
                 sqlWhere = string.Format("SiteLanguage={0} ", WebsiteData.SiteInfo.SiteLanguage());
             }
 
-            DataTable NoticeTable = dbclient.DataTable("ID,Ad_Title,Ad_Text,Ad_Date", "SiteAd", sqlWhere, "Ad_Date DESC");
+            DataTable adTable = dbclient.DataTable("ID,Ad_Title,Ad_Text,Ad_Date", "SiteAd", sqlWhere, "Ad_Date DESC");
             dbclient.Close();
 
-            gvNoticeList.DataSource = NoticeTable;
+            gvNoticeList.DataSource = adTable;
             gvNoticeList.DataBind();
         }
 
@@ -156,13 +156,13 @@ namespace PelleTro.ERP.Web.admin
 
                 if (chk.Checked)
                 {
-                    int ArticleId = Convert.ToInt32(gvNoticeList.DataKeys[i].Value);
-                    list.Add("ID=" + ArticleId);
+                    int adId = Convert.ToInt32(gvNoticeList.DataKeys[i].Value);
+                    list.Add("ID=" + adId);
                 }
             }
 
-            DbFactory db = new DbFactory();
-            IDb dbclient = db.DriverDb();
+            DbFactory dbFactory = new DbFactory();
+            IDb dbclient = dbFactory.DriverDb();
             dbclient.Open();
             dbclient.Delete("SiteAd", list);
 

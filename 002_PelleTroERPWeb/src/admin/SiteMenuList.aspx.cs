@@ -24,11 +24,11 @@ namespace PelleTro.ERP.Web.admin
         private void Bind()
         {
 
-            DataTable dtNews = new DataTable();
-            dtNews.Columns.Add(new DataColumn("ID", typeof(string)));
-            dtNews.Columns.Add(new DataColumn("MenuName", typeof(string)));
-            dtNews.Columns.Add(new DataColumn("FileName", typeof(string)));
-            dtNews.Columns.Add(new DataColumn("FileType", typeof(string)));
+            DataTable dtMenu = new DataTable();
+            dtMenu.Columns.Add(new DataColumn("ID", typeof(string)));
+            dtMenu.Columns.Add(new DataColumn("MenuName", typeof(string)));
+            dtMenu.Columns.Add(new DataColumn("FileName", typeof(string)));
+            dtMenu.Columns.Add(new DataColumn("FileType", typeof(string)));
 
 
             DbFactory dBFactory = new DbFactory();
@@ -40,45 +40,45 @@ namespace PelleTro.ERP.Web.admin
             DataTable dtMainMenu = iDb.DataTable("MenuName,FileName,Attributer,Href,Target,MenuId", "menu", string.Format("SiteLanguage={0} AND Attributer in (1,2,3,4) ", Website.GetLanguage()), "OrderId ASC,MenuId ASC");
 
             // Select filters the in-memory menu table, so no extra query runs here.
-            DataRow[] rowsNews = dtMainMenu.Select("Attributer=2");
-            if (rowsNews.Length > 0)
+            DataRow[] menuRows = dtMainMenu.Select("Attributer=2");
+            if (menuRows.Length > 0)
             {
-                foreach (DataRow row in rowsNews)
+                foreach (DataRow row in menuRows)
                 {
                     // Only the top-level class (ParentId=0) linked to this menu is listed. Its
                     // children start at depth 2.
                     DataRow dr = iDb.TopRow("ArticleClassId,ClassName,FileName ", "articleClass", string.Format("MenuId={0} and SiteLanguage={1} and ParentId=0", row["MenuId"].ToString(), Website.GetLanguage()), "");
                     if (dr != null)
                     {
-                        DataRow dr2 = dtNews.NewRow();
-                        dr2["ID"] = dr["ArticleClassId"].ToString();
-                        dr2["MenuName"] = dr["ClassName"].ToString();
-                        dr2["FileName"] = dr["FileName"].ToString();
-                        dr2["FileType"] = "新闻信息";
-                        dtNews.Rows.Add(dr2);
+                        DataRow newRow = dtMenu.NewRow();
+                        newRow["ID"] = dr["ArticleClassId"].ToString();
+                        newRow["MenuName"] = dr["ClassName"].ToString();
+                        newRow["FileName"] = dr["FileName"].ToString();
+                        newRow["FileType"] = "新闻信息";
+                        dtMenu.Rows.Add(newRow);
 
-                        NewsDataTable(dtNews, dr["ArticleClassId"].ToString(), 2);
+                        NewsDataTable(dtMenu, dr["ArticleClassId"].ToString(), 2);
 
                     }
                 }
             }
 
 
-            rowsNews = dtMainMenu.Select("Attributer=3");
-            if (rowsNews.Length > 0)
+            menuRows = dtMainMenu.Select("Attributer=3");
+            if (menuRows.Length > 0)
             {
-                foreach (DataRow row in rowsNews)
+                foreach (DataRow row in menuRows)
                 {
                     DataRow dr = iDb.TopRow("PicClassId,ClassName,FileName ", "picClass", string.Format("MenuId={0} and SiteLanguage={1} and ParentId=0", row["MenuId"].ToString(), Website.GetLanguage()), "");
                     if (dr != null)
                     {
-                        DataRow dr2 = dtNews.NewRow();
-                        dr2["ID"] = dr["PicClassId"].ToString();
-                        dr2["MenuName"] = dr["ClassName"].ToString();
-                        dr2["FileName"] = dr["FileName"].ToString();
-                        dr2["FileType"] = "图文展示";
-                        dtNews.Rows.Add(dr2);
-                        PictureDataTable(dtNews, dr["PicClassId"].ToString(), 2);
+                        DataRow newRow = dtMenu.NewRow();
+                        newRow["ID"] = dr["PicClassId"].ToString();
+                        newRow["MenuName"] = dr["ClassName"].ToString();
+                        newRow["FileName"] = dr["FileName"].ToString();
+                        newRow["FileType"] = "图文展示";
+                        dtMenu.Rows.Add(newRow);
+                        PictureDataTable(dtMenu, dr["PicClassId"].ToString(), 2);
 
                     }
 
@@ -86,22 +86,22 @@ namespace PelleTro.ERP.Web.admin
             }
 
 
-            rowsNews = dtMainMenu.Select("Attributer=4");
-            if (rowsNews.Length > 0)
+            menuRows = dtMainMenu.Select("Attributer=4");
+            if (menuRows.Length > 0)
             {
-                foreach (DataRow row in rowsNews)
+                foreach (DataRow row in menuRows)
                 {
                     DataRow dr = iDb.TopRow("ProductClassId,ClassName,FileName ", "productClass", string.Format("MenuId={0} and SiteLanguage={1} and ParentId=0", row["MenuId"].ToString(), Website.GetLanguage()), "");
                     if (dr != null)
                     {
 
-                        DataRow dr2 = dtNews.NewRow();
-                        dr2["ID"] = dr["ProductClassId"].ToString();
-                        dr2["MenuName"] = dr["ClassName"].ToString();
-                        dr2["FileName"] = dr["FileName"].ToString();
-                        dr2["FileType"] = "在线购物";
-                        dtNews.Rows.Add(dr2);
-                        ProductDataTable(dtNews, dr["ProductClassId"].ToString(), 2);
+                        DataRow newRow = dtMenu.NewRow();
+                        newRow["ID"] = dr["ProductClassId"].ToString();
+                        newRow["MenuName"] = dr["ClassName"].ToString();
+                        newRow["FileName"] = dr["FileName"].ToString();
+                        newRow["FileType"] = "在线购物";
+                        dtMenu.Rows.Add(newRow);
+                        ProductDataTable(dtMenu, dr["ProductClassId"].ToString(), 2);
 
                     }
                 }
@@ -110,17 +110,17 @@ namespace PelleTro.ERP.Web.admin
 
             // Single-page menus list the menu row itself rather than a class row. Below it come
             // the children of the matching top-level single page, not that page itself.
-            rowsNews = dtMainMenu.Select("Attributer=1");
-            if (rowsNews.Length > 0)
+            menuRows = dtMainMenu.Select("Attributer=1");
+            if (menuRows.Length > 0)
             {
-                foreach (DataRow row in rowsNews)
+                foreach (DataRow row in menuRows)
                 {
-                    DataRow dr2 = dtNews.NewRow();
-                    dr2["ID"] = row["MenuId"].ToString();
-                    dr2["MenuName"] = row["MenuName"].ToString();
-                    dr2["FileName"] = row["FileName"].ToString();
-                    dr2["FileType"] = "单页图文";
-                    dtNews.Rows.Add(dr2);
+                    DataRow newRow = dtMenu.NewRow();
+                    newRow["ID"] = row["MenuId"].ToString();
+                    newRow["MenuName"] = row["MenuName"].ToString();
+                    newRow["FileName"] = row["FileName"].ToString();
+                    newRow["FileType"] = "单页图文";
+                    dtMenu.Rows.Add(newRow);
 
                     // The top-level page row is only used to find children. When none matches, the
                     // menu row stands alone.
@@ -128,12 +128,12 @@ namespace PelleTro.ERP.Web.admin
                     if (dr != null)
                     {
 
-                        SinglePageDataTable(dtNews, dr["SinglePageId"].ToString(), 2);
+                        SinglePageDataTable(dtMenu, dr["SinglePageId"].ToString(), 2);
 
                     }
                 }
             }
-            GridView1.DataSource = dtNews.DefaultView;
+            GridView1.DataSource = dtMenu.DefaultView;
             GridView1.DataBind();
             iDb.Close();
 
@@ -174,12 +174,12 @@ namespace PelleTro.ERP.Web.admin
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    DataRow dr2 = table.NewRow();
-                    dr2["ID"] = dt.Rows[i]["ArticleClassId"].ToString();
-                    dr2["MenuName"] = sbBlank.ToString() + dt.Rows[i]["ClassName"].ToString();
-                    dr2["FileName"] = dt.Rows[i]["FileName"].ToString();
-                    dr2["FileType"] = "新闻信息";
-                    table.Rows.Add(dr2);
+                    DataRow newRow = table.NewRow();
+                    newRow["ID"] = dt.Rows[i]["ArticleClassId"].ToString();
+                    newRow["MenuName"] = sbBlank.ToString() + dt.Rows[i]["ClassName"].ToString();
+                    newRow["FileName"] = dt.Rows[i]["FileName"].ToString();
+                    newRow["FileType"] = "新闻信息";
+                    table.Rows.Add(newRow);
 
                     NewsDataTable(table, dt.Rows[i]["ArticleClassId"].ToString(), depth);
                 }
@@ -220,12 +220,12 @@ namespace PelleTro.ERP.Web.admin
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    DataRow dr2 = table.NewRow();
-                    dr2["ID"] = dt.Rows[i]["PicClassId"].ToString();
-                    dr2["MenuName"] = sbBlank.ToString() + dt.Rows[i]["ClassName"].ToString();
-                    dr2["FileName"] = dt.Rows[i]["FileName"].ToString();
-                    dr2["FileType"] = "图文展示";
-                    table.Rows.Add(dr2);
+                    DataRow newRow = table.NewRow();
+                    newRow["ID"] = dt.Rows[i]["PicClassId"].ToString();
+                    newRow["MenuName"] = sbBlank.ToString() + dt.Rows[i]["ClassName"].ToString();
+                    newRow["FileName"] = dt.Rows[i]["FileName"].ToString();
+                    newRow["FileType"] = "图文展示";
+                    table.Rows.Add(newRow);
 
                     PictureDataTable(table, dt.Rows[i]["PicClassId"].ToString(), depth);
                 }
@@ -264,12 +264,12 @@ namespace PelleTro.ERP.Web.admin
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    DataRow dr2 = table.NewRow();
-                    dr2["ID"] = dt.Rows[i]["ProductClassId"].ToString();
-                    dr2["MenuName"] = sbBlank.ToString() + dt.Rows[i]["ClassName"].ToString();
-                    dr2["FileName"] = dt.Rows[i]["FileName"].ToString();
-                    dr2["FileType"] = "在线购物";
-                    table.Rows.Add(dr2);
+                    DataRow newRow = table.NewRow();
+                    newRow["ID"] = dt.Rows[i]["ProductClassId"].ToString();
+                    newRow["MenuName"] = sbBlank.ToString() + dt.Rows[i]["ClassName"].ToString();
+                    newRow["FileName"] = dt.Rows[i]["FileName"].ToString();
+                    newRow["FileType"] = "在线购物";
+                    table.Rows.Add(newRow);
 
                     ProductDataTable(table, dt.Rows[i]["ProductClassId"].ToString(), depth);
                 }
@@ -308,12 +308,12 @@ namespace PelleTro.ERP.Web.admin
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    DataRow dr2 = table.NewRow();
-                    dr2["ID"] = dt.Rows[i]["SinglePageId"].ToString();
-                    dr2["MenuName"] = sbBlank.ToString() + dt.Rows[i]["Title"].ToString();
-                    dr2["FileName"] = dt.Rows[i]["FileName"].ToString();
-                    dr2["FileType"] = "单页图文";
-                    table.Rows.Add(dr2);
+                    DataRow newRow = table.NewRow();
+                    newRow["ID"] = dt.Rows[i]["SinglePageId"].ToString();
+                    newRow["MenuName"] = sbBlank.ToString() + dt.Rows[i]["Title"].ToString();
+                    newRow["FileName"] = dt.Rows[i]["FileName"].ToString();
+                    newRow["FileType"] = "单页图文";
+                    table.Rows.Add(newRow);
 
                     SinglePageDataTable(table, dt.Rows[i]["SinglePageId"].ToString(), depth);
                 }

@@ -33,9 +33,9 @@ namespace PelleTro.ERP.Web.admin
             DbFactory dbFactory = new DbFactory();
             IDb db = dbFactory.DriverDb();
             db.Open();
-            DataTable Tab = db.DataTable("LogId,ManagerName,Url,Info,AddTime,AddIp", "log", "", "AddTime DESC");
+            DataTable dt = db.DataTable("LogId,ManagerName,Url,Info,AddTime,AddIp", "log", "", "AddTime DESC");
             db.Close();
-            LogList.DataSource = Tab;
+            LogList.DataSource = dt;
             LogList.DataBind();
         }
 
@@ -81,9 +81,9 @@ namespace PelleTro.ERP.Web.admin
 
         protected void btnDelete_Click(object sender, EventArgs e)
         {
-            bool flag = true;
+            bool canDelete = true;
             ArrayList list = new ArrayList();
-            DateTime dt = DateTime.Now.AddDays(-7);
+            DateTime weekAgo = DateTime.Now.AddDays(-7);
             DbFactory dbFactory = new DbFactory();
             IDb db = dbFactory.DriverDb();
             db.Open();
@@ -92,21 +92,21 @@ namespace PelleTro.ERP.Web.admin
                 CheckBox cbk = (CheckBox)LogList.Rows[i].FindControl("chkDelete");
                 if (cbk.Checked)
                 {
-                    int uid = Convert.ToInt32(LogList.DataKeys[i].Value);
-                    if (db.Scalar("count(LogId)", "log", String.Format("LogId={0} AND AddTime<'{1}'", uid, dt.ToString())) > 0)
+                    int logId = Convert.ToInt32(LogList.DataKeys[i].Value);
+                    if (db.Scalar("count(LogId)", "log", String.Format("LogId={0} AND AddTime<'{1}'", logId, weekAgo.ToString())) > 0)
                     {
-                        list.Add("LogId=" + uid);
+                        list.Add("LogId=" + logId);
                     }
                     else
                     {
                         Msg.CssClass = "errorMsg";
                         Msg.Text = "日志删除出错：只能删除 7 天前的日志！";
-                        flag = false;
+                        canDelete = false;
                         break;
                     }
                 }
             }
-            if (flag)
+            if (canDelete)
             {
                 db.Delete("log", list);
                 Msg.Text = "日志删除成功！";

@@ -32,14 +32,14 @@ namespace PelleTro.ERP.Web.admin
             Msg.CssClass = "msg";
 
 
-            _defaultTemplate = FSO.ReadFile(Server.MapPath("~/App_Data/DefaultTemplate.txt")).ToString().Trim();
+            _defaultTemplate = FSO.ReadFile(Server.MapPath("~/App_Data/DefaultTemplate.txt")).Trim();
             Msg.Visible = false;
             if (!IsPostBack)
             {
-                string MangerName = (string)Session["ManagerName"];
-                if (MangerName != null)
+                string managerName = (string)Session["ManagerName"];
+                if (managerName != null)
                 {
-                    PostMangerName.Value = MangerName;
+                    PostMangerName.Value = managerName;
                 } 
                 Bind();
             }
@@ -68,11 +68,11 @@ namespace PelleTro.ERP.Web.admin
             Label textBlock = (Label)e.Row.Cells[0].FindControl("TemplateFolderLable");
             if (textBlock != null)
             {
-                string templateFolde = textBlock.Text;
-                CheckBox defaultTemplate = (CheckBox)e.Row.FindControl("TemplateCheckBox");
-                if (templateFolde == _defaultTemplate.Trim())
+                string templateFolder = textBlock.Text;
+                CheckBox templateCheckBox = (CheckBox)e.Row.FindControl("TemplateCheckBox");
+                if (templateFolder == _defaultTemplate.Trim())
                 {
-                    defaultTemplate.Checked = true;
+                    templateCheckBox.Checked = true;
                 }
             }
         }
@@ -137,11 +137,11 @@ namespace PelleTro.ERP.Web.admin
             DirectoryInfo[] directoryInfoArray = directoryInfo.GetDirectories();
             foreach (DirectoryInfo itemInfo in directoryInfoArray)
             {
-                string item = itemInfo.FullName;
+                string folderPath = itemInfo.FullName;
 
-                if (!item.Contains("Default"))
+                if (!folderPath.Contains("Default"))
                 {
-                    FSO.Del(item);
+                    FSO.Del(folderPath);
                 }
             }
 
@@ -187,16 +187,16 @@ namespace PelleTro.ERP.Web.admin
         {
             StringBuilder stringBuilder = new StringBuilder(inputTemplateStr);
 
-            string temp = stringBuilder.ToString();
-            temp = Regex.Replace(temp, "<title[\\S\\s]*?>[\\S\\s]*?</title>", "");
-            temp = Regex.Replace(temp, "<meta[\\S\\s]*?>[\\S\\s]*?</meta>", "");
-            temp = Regex.Replace(temp, "<meta[\\S\\s]*?>", "");
+            string html = stringBuilder.ToString();
+            html = Regex.Replace(html, "<title[\\S\\s]*?>[\\S\\s]*?</title>", "");
+            html = Regex.Replace(html, "<meta[\\S\\s]*?>[\\S\\s]*?</meta>", "");
+            html = Regex.Replace(html, "<meta[\\S\\s]*?>", "");
 
             string headContent = "";
             string bodyContent = "";
             //获取Head内容
             Regex headRegex = new Regex("<head[\\S\\s]*?>([\\S\\s]*?)</head>");
-            Match headMatch = headRegex.Match(temp);
+            Match headMatch = headRegex.Match(html);
             if (headMatch.Success)
             {
                 Group headGroup = headMatch.Groups[1];
@@ -205,7 +205,7 @@ namespace PelleTro.ERP.Web.admin
 
             //获取Body内容
             Regex bodyRegex = new Regex("<body[\\S\\s]*?>([\\S\\s]*?)</body>");
-            Match bodyMatch = bodyRegex.Match(temp);
+            Match bodyMatch = bodyRegex.Match(html);
             if (bodyMatch.Success)
             {
                 Group bodyGroup = bodyMatch.Groups[1];
