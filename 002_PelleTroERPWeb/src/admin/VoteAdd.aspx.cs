@@ -41,23 +41,23 @@ namespace PelleTro.ERP.Web.admin
             {
                 return;
             }
-            int Num=0;
-            string LableValueStr="";
+            int VoteNum=0;
+            string LabelValueStr="";
             string VoteValueStr="";
 
-            string sTrim = LabelStr.Text;
-            sTrim = sTrim.Trim(new char[2] { Convert.ToChar(10), Convert.ToChar(13) });
-            sTrim = sTrim.Replace("\r\n", "|");
-            string[] str = sTrim.Split('|');
-            Num = str.Length;
-            LableValueStr = String.Join("|", str);
+            string text = LabelStr.Text;
+            text = text.Trim(new char[2] { Convert.ToChar(10), Convert.ToChar(13) });
+            text = text.Replace("\r\n", "|");
+            string[] items = text.Split('|');
+            VoteNum = items.Length;
+            LabelValueStr = String.Join("|", items);
 
-            sTrim = ValueStr.Text;
-            sTrim = sTrim.Trim(new char[2] { Convert.ToChar(10), Convert.ToChar(13) });
-            sTrim = sTrim.Replace("\r\n", "|");
-            str = sTrim.Split('|');
-            VoteValueStr = String.Join("|", str, 0, Math.Min(Num, str.Length));
-            for (int i = str.Length; i < Num; i++)
+            text = ValueStr.Text;
+            text = text.Trim(new char[2] { Convert.ToChar(10), Convert.ToChar(13) });
+            text = text.Replace("\r\n", "|");
+            items = text.Split('|');
+            VoteValueStr = String.Join("|", items, 0, Math.Min(VoteNum, items.Length));
+            for (int i = items.Length; i < VoteNum; i++)
             {
                 VoteValueStr += "|0";
             }
@@ -65,16 +65,16 @@ namespace PelleTro.ERP.Web.admin
             DbFactory Fact = new DbFactory();
             IDb Db = Fact.DriverDb();
             Db.Open();
-            string[,] EditParameter ={
+            string[,] InsertParameter ={
                                 {"Title",VoteTitle.Text,"NVarChar","32"},
-                                {"VoteNum",Num.ToString(),"int","0"},
+                                {"VoteNum",VoteNum.ToString(),"int","0"},
                                 {"Type",TypeList.SelectedValue,"bit","0"},
                                 {"Locked",LockedList.SelectedValue,"bit","0"},
-                                {"LabelStr",LableValueStr,"NText","0"},
+                                {"LabelStr",LabelValueStr,"NText","0"},
                                 {"ValueStr",VoteValueStr,"NText","0"},
                                 {"SiteLanguage",SiteInfo.SiteLanguage(),"int","0"}
                             };
-            Db.Insert("Vote", EditParameter);
+            Db.Insert("Vote", InsertParameter);
             Db.Close();
             Msg.Text = "投票添加成功！";
             Msg.Visible = true;

@@ -80,16 +80,16 @@ namespace PelleTro.ERP.Web.admin
 
                 string labelText=LabelStr.Text;
                 labelstr = labelText.Trim(new char[] { '\n', '\r' }).Replace("\r\n","|");
-                string[] label= labelstr.Split('|');
-                voteCount = label.Length;
-                labelstr= string.Join("|",label);
+                string[] labels= labelstr.Split('|');
+                voteCount = labels.Length;
+                labelstr= string.Join("|",labels);
                  
                 
                 string valueText=ValueStr.Text;
                 valuestr = valueText.Trim(new char[] { '\n', '\r' }).Replace("\r\n", "|");
-                string[] value=valuestr.Split('|');
-                valuestr = string.Join("|", value, 0, Math.Min(voteCount, value.Length));
-                for (int i = value.Length; i < voteCount; i++)
+                string[] values=valuestr.Split('|');
+                valuestr = string.Join("|", values, 0, Math.Min(voteCount, values.Length));
+                for (int i = values.Length; i < voteCount; i++)
                 {
                     valuestr += "|0";
                 }
@@ -98,14 +98,14 @@ namespace PelleTro.ERP.Web.admin
                 IDb myIDb = myFactory.DriverDb();
                 myIDb.Open();
 
-                string[,] voteString ={{ "Title", VoteTitle.Text, "NVarChar","32" },
+                string[,] voteFields ={{ "Title", VoteTitle.Text, "NVarChar","32" },
                                                { "VoteNum", voteCount.ToString(), "int","0" }, 
                                                { "Type", TypeList.SelectedValue, "bit","0" },
                                                { "Locked", LockedList.SelectedValue, "bit","0" }, 
                                                { "LabelStr",labelstr, "NText","0" }, 
                                                { "ValueStr",valuestr, "NText","0" } };
 
-                myIDb.Update("Vote",voteString, string.Format("VoteId ={0}",ShowVoteId.Text));
+                myIDb.Update("Vote",voteFields, string.Format("VoteId ={0}",ShowVoteId.Text));
                 myIDb.Close();
                 Msg.Text = "投票更新成功！";
                 Msg.Visible=true;

@@ -33,9 +33,9 @@ namespace PelleTro.ERP.Web.admin
             IDb db = dbFactory.DriverDb();
             db.Open();
             string condition= String.Format("SiteLanguage={0} ", SiteInfo.SiteLanguage());
-            DataTable Tab = db.DataTable("VoteId,Title,Type,Locked", "Vote", condition, "VoteId DESC");
+            DataTable dt = db.DataTable("VoteId,Title,Type,Locked", "Vote", condition, "VoteId DESC");
             db.Close();
-            gvVoteList.DataSource = Tab;
+            gvVoteList.DataSource = dt;
             gvVoteList.DataBind();
         }
 
@@ -100,8 +100,8 @@ namespace PelleTro.ERP.Web.admin
                 CheckBox cbk = (CheckBox)gvVoteList.Rows[i].FindControl("chkDelete");
                 if (cbk.Checked)
                 {
-                    int uid = Convert.ToInt32(gvVoteList.DataKeys[i].Value);
-                    list.Add("VoteId=" + uid);
+                    int voteId = Convert.ToInt32(gvVoteList.DataKeys[i].Value);
+                    list.Add("VoteId=" + voteId);
                 }
             }
             DbFactory dbFactory = new DbFactory();

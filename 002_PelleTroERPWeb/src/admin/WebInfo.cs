@@ -53,21 +53,21 @@ namespace PelleTro.ERP.Web.admin
             string language = WebsiteData.SiteInfo.SiteLanguage();
             string path = Server.MapPath("~/App_Data/WebsiteInfo.xml");
             XmlProvider xmlProvider = new XmlProvider(path);
-            string[,] value = new string[,] { { "Language", language}
+            string[,] values = new string[,] { { "Language", language}
                  ,{ "WebsiteName", WebsiteName.Text},
                  { "WebsiteTitle", WebsiteTitle.Text},
                  {"WebsiteBottm",WebsiteBottm.Value},
                  {"KeyWords",KeyWords.Text},
                  {"Description",Description.Text},
                  {"WebsiteLogo",WebsiteLogo.Value}};
-            bool validate = xmlProvider.ValidateNode(String.Format("descendant::Info[Language={0}]",language));
-            if (!validate)
+            bool nodeExists = xmlProvider.ValidateNode(String.Format("descendant::Info[Language={0}]",language));
+            if (!nodeExists)
             {
-                xmlProvider.CreateNode("Doc", "Info", value);
+                xmlProvider.CreateNode("Doc", "Info", values);
             }
             else
             {
-                xmlProvider.ChangeNode(String.Format("descendant::Info[Language={0}]", language), value);
+                xmlProvider.ChangeNode(String.Format("descendant::Info[Language={0}]", language), values);
             }
 
             Msg.Text = "站点信息配置更新成功！";

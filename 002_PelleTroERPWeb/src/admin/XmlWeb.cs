@@ -30,13 +30,13 @@ namespace PelleTro.ERP.Web.admin
             xmlDoc.Load(Server.MapPath("WebPic/xml/bcastr.xml"));
             XmlNode node = xmlDoc.SelectSingleNode("bcaster");
             XmlNode last = node.SelectSingleNode("*[last()]");
-            int count = last == null ? 1 : Convert.ToInt32(last.Attributes["id"].Value) + 1;
-            XmlElement xl = xmlDoc.CreateElement("item");
-            xl.SetAttribute("id", count.ToString());
-            xl.SetAttribute("item_url", imageFile);
-            xl.SetAttribute("link", url);
-            xl.SetAttribute("title", title);
-            node.AppendChild(xl);
+            int newId = last == null ? 1 : Convert.ToInt32(last.Attributes["id"].Value) + 1;
+            XmlElement item = xmlDoc.CreateElement("item");
+            item.SetAttribute("id", newId.ToString());
+            item.SetAttribute("item_url", imageFile);
+            item.SetAttribute("link", url);
+            item.SetAttribute("title", title);
+            node.AppendChild(item);
             xmlDoc.Save(Server.MapPath("WebPic/xml/bcastr.xml"));
             tb_title.Text = "";
             tb_url.Text = "";
@@ -47,15 +47,15 @@ namespace PelleTro.ERP.Web.admin
         {
             string fileName = FilePic.FileName;
             string fileExtension = fileName.Substring(fileName.LastIndexOf(".") + 1);
-            System.Random ro = new System.Random();
-            int inu = (10 + ro.Next(99));
-            string newFileName = System.DateTime.Now.ToString("yyyyMMddHHmmss").ToString() + inu.ToString()
+            System.Random random = new System.Random();
+            int randomNumber = (10 + random.Next(99));
+            string newFileName = System.DateTime.Now.ToString("yyyyMMddHHmmss") + randomNumber.ToString()
                                  + "." + fileExtension;
-            string returnStr = "images/pic/" + newFileName;
+            string picUrl = "images/pic/" + newFileName;
             if (fileExtension.ToLower() == "jpg" || fileExtension.ToLower() == "gif")
             {
                 FilePic.SaveAs(Server.MapPath("../images/pic/" + newFileName));
-                return returnStr;
+                return picUrl;
             }
             return "";
         }

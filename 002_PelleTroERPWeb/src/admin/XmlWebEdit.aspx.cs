@@ -36,7 +36,7 @@ namespace PelleTro.ERP.Web.admin
             string id = "";
             if (Request.Params["ID"] != null)
             {
-                id = Request.Params["ID"].ToString();
+                id = Request.Params["ID"];
             }
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.XmlResolver = null;
@@ -46,11 +46,11 @@ namespace PelleTro.ERP.Web.admin
             foreach (XmlNode objNode in objNodeList)
             {
                 XmlElement xe = objNode as XmlElement;
-                if (xe != null && xe.Attributes["id"].Value.ToString() == id)
+                if (xe != null && xe.Attributes["id"].Value == id)
                 {
-                    HiddenField1.Value = xe.Attributes["item_url"].Value.ToString();
-                    tb_url.Text = xe.Attributes["link"].Value.ToString();
-                    tb_title.Text = xe.Attributes["title"].Value.ToString();
+                    HiddenField1.Value = xe.Attributes["item_url"].Value;
+                    tb_url.Text = xe.Attributes["link"].Value;
+                    tb_title.Text = xe.Attributes["title"].Value;
                 }
             }
         }
@@ -59,14 +59,14 @@ namespace PelleTro.ERP.Web.admin
             string id = "";
             if (Request.Params["ID"] != null)
             {
-                id = Request.Params["ID"].ToString();
+                id = Request.Params["ID"];
             }
             String title = tb_title.Text.Replace("'", "").Trim();
             String picUrl = "";
             if (FilePic.HasFile)
             {
                 picUrl = Upload();
-                String oldFile = "../images/pic/" + Path.GetFileName(HiddenField1.Value.ToString());
+                String oldFile = "../images/pic/" + Path.GetFileName(HiddenField1.Value);
                 if (picUrl != "" && File.Exists(Server.MapPath(oldFile)))
                 {
                     File.Delete(Server.MapPath(oldFile));
@@ -85,7 +85,7 @@ namespace PelleTro.ERP.Web.admin
             foreach (XmlNode objNode in objNodeList)
             {
                 XmlElement xe = objNode as XmlElement;
-                if (xe != null && xe.Attributes["id"].Value.ToString() == id)
+                if (xe != null && xe.Attributes["id"].Value == id)
                 {
                     xe.SetAttribute("item_url", picUrl);
                     xe.SetAttribute("link", url);
@@ -102,7 +102,7 @@ namespace PelleTro.ERP.Web.admin
             string fileExtension = filename.Substring(filename.LastIndexOf(".") + 1);
             Random rand = new Random();
             int Number = 10 + rand.Next(99);
-            string NewFilename = DateTime.Now.ToString("yyyyMMddHHmmss").ToString() + Number.ToString() + "." + fileExtension;
+            string NewFilename = DateTime.Now.ToString("yyyyMMddHHmmss") + Number.ToString() + "." + fileExtension;
             string picUrl = "images/pic/" + NewFilename;
 
             if (fileExtension.ToLower() == "jpg" || fileExtension.ToLower() == "gif")

@@ -63,12 +63,12 @@ namespace PelleTro.ERP.Web.admin
                 }
 
                 DataRow dr = dt.NewRow();
-                dr["id"] = ele.Attributes["id"].Value.ToString();
-                dr["item_url"] = ele.Attributes["item_url"].Value.ToString();
-                dr["link"] = ele.Attributes["link"].Value.ToString();
+                dr["id"] = ele.Attributes["id"].Value;
+                dr["item_url"] = ele.Attributes["item_url"].Value;
+                dr["link"] = ele.Attributes["link"].Value;
                 // The XML attribute is "title", but the grid column is named "titles", so bindings
                 // in the markup must use "titles".
-                dr["titles"] = ele.Attributes["title"].Value.ToString();
+                dr["titles"] = ele.Attributes["title"].Value;
 
                 dt.Rows.Add(dr);
             }
@@ -106,7 +106,7 @@ namespace PelleTro.ERP.Web.admin
             {
                 
                 XmlElement ele = n as XmlElement;
-                if (ele != null && ele.Attributes["id"].Value.ToString()==id)
+                if (ele != null && ele.Attributes["id"].Value==id)
                 {
                     //del file
                     if (System.IO.File.Exists(Server.MapPath(item_url)) == true)
