@@ -52,7 +52,7 @@ namespace PelleTro.ERP.Web
                 DbFactory dbFactory = new DbFactory();
                 IDb db = dbFactory.DriverDb();
                 db.Open();
-                DataRow drmenu = db.TopRow("LimitGruop", "menu", String.Format("FileName='{0}'", Request.QueryString["FileName"].ToString().Replace("'", "''")), "");
+                DataRow drmenu = db.TopRow("LimitGruop", "menu", String.Format("FileName='{0}'", Request.QueryString["FileName"].Replace("'", "''")), "");
                 db.Close();
                 if (drmenu != null)
                 {
@@ -127,8 +127,8 @@ namespace PelleTro.ERP.Web
                     string IndexPagelink;
                     if (Website.IsURLRewriter())
                     {
-                        string url2 = System.Web.VirtualPathUtility.ToAbsolute("~/");
-                        IndexPagelink = string.Format(url2+"index{0}" + Function.GetPostfixName(), Website.GetLanguage());
+                        string appRoot = System.Web.VirtualPathUtility.ToAbsolute("~/");
+                        IndexPagelink = string.Format(appRoot+"index{0}" + Function.GetPostfixName(), Website.GetLanguage());
                     }
                     else
                     {
@@ -177,14 +177,14 @@ namespace PelleTro.ERP.Web
                             }
                             if ((gruopinfo + "_").IndexOf(check + "_") < 0)
                             {
-                                string url2 = System.Web.VirtualPathUtility.ToAbsolute("~/");
+                                string appRoot = System.Web.VirtualPathUtility.ToAbsolute("~/");
                                 string file = string.Format("Limit" + Function.GetPostfixName());
                                 if (!Website.IsURLRewriter())
                                 {
                                     file = "Limit.aspx";
                                 }
                                 db.Close();
-                                Response.Redirect(url2+file);
+                                Response.Redirect(appRoot+file);
                             }
                         }
                         #endregion
@@ -207,10 +207,10 @@ namespace PelleTro.ERP.Web
         {
             ArticleListPager.CurrentPageIndex = e.NewPageIndex;
         }
-        protected string CutTitle(object obj)
+        protected string CutTitle(object title)
         {
             int titleLength = Convert.ToInt32(Website.GetMenuConfigHtmlValue("ArticleTitleLenth"));
-            return obj.ToString().Length > titleLength ? obj.ToString().Substring(0, titleLength)+"......" : obj.ToString();
+            return title.ToString().Length > titleLength ? title.ToString().Substring(0, titleLength)+"......" : title.ToString();
         }
 }
 }

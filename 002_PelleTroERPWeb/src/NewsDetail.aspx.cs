@@ -77,12 +77,12 @@ namespace PelleTro.ERP.Web
 				dB.Open();
 
 				//限制权限用到的变量
-				DataRow artlename=dB.TopRow("LimitGruop","articleClass",string.Format("FileName='{0}'",filename),"");
-				if(artlename!=null)
+				DataRow articleClassRow=dB.TopRow("LimitGruop","articleClass",string.Format("FileName='{0}'",filename),"");
+				if(articleClassRow!=null)
 				{
 					// The category's group restriction is kept in session. An empty value means
 					// every visitor may read the article.
-					HttpContext.Current.Session["LimitGroup"]=(string)artlename["LimitGruop"].ToString();
+					HttpContext.Current.Session["LimitGroup"]=articleClassRow["LimitGruop"].ToString();
 				}
 				else
 				{
@@ -90,19 +90,19 @@ namespace PelleTro.ERP.Web
 				}
 
 				//根据文件名和Id标识取出该条记录并显示该条记录
-				DataRow articleList=dB.TopRow("MenuId,ClassName,ArticleClassId,Title,ArticleContent,Author,AddTime","articleList",string.Format("FileName='{0}' AND ArticleId={1}  AND SiteLanguage={2}",filename,id,Website.GetLanguage()),"");
+				DataRow articleRow=dB.TopRow("MenuId,ClassName,ArticleClassId,Title,ArticleContent,Author,AddTime","articleList",string.Format("FileName='{0}' AND ArticleId={1}  AND SiteLanguage={2}",filename,id,Website.GetLanguage()),"");
 
-				if(articleList!=null)
+				if(articleRow!=null)
 				{
 					string ArticleDateTimeFormat=Website.GetMenuConfigHtmlValue("ArticleDateTimeFormat");
-                    this.Page.Title = string.Format("{2} - {0} - {1}", (string)articleList["ClassName"], Website.GetHtmlValue("WebsiteTitle"), (string)articleList["Title"]);
-                    this.ArticleTitle.Text = "<h1>" + (string)articleList["Title"] + "</h1>";
-                    this.Author.Text = GetGlobalResourceObject("WebResourcesGlobal", "ArticleAuthorText").ToString() + (string)articleList["Author"];
-					this.AddTime.Text = GetGlobalResourceObject("WebResourcesGlobal", "ArticleAddTimeText").ToString() + Convert.ToDateTime((string)articleList["AddTime"]).ToString(ArticleDateTimeFormat);
-					this.ArticleContent.Text=(string)articleList["ArticleContent"];
+                    this.Page.Title = string.Format("{2} - {0} - {1}", (string)articleRow["ClassName"], Website.GetHtmlValue("WebsiteTitle"), (string)articleRow["Title"]);
+                    this.ArticleTitle.Text = "<h1>" + (string)articleRow["Title"] + "</h1>";
+                    this.Author.Text = GetGlobalResourceObject("WebResourcesGlobal", "ArticleAuthorText").ToString() + (string)articleRow["Author"];
+					this.AddTime.Text = GetGlobalResourceObject("WebResourcesGlobal", "ArticleAddTimeText").ToString() + Convert.ToDateTime((string)articleRow["AddTime"]).ToString(ArticleDateTimeFormat);
+					this.ArticleContent.Text=(string)articleRow["ArticleContent"];
 
-					DataTable menuDataTable=dB.DataTable("ClassName,FileName,ParentId,ArticleClassId","articleClass",string.Format("MenuId={0}",(string)articleList["MenuId"]),"OrderId ASC");
-					DataTable menuDataTable1=dB.DataTable("ClassName,FileName,ParentId,ArticleClassId","articleClass"				   ,string.Format("MenuId={0}",(string) articleList["MenuId"]),"OrderId ASC");
+					DataTable menuDataTable=dB.DataTable("ClassName,FileName,ParentId,ArticleClassId","articleClass",string.Format("MenuId={0}",(string)articleRow["MenuId"]),"OrderId ASC");
+					DataTable menuDataTable1=dB.DataTable("ClassName,FileName,ParentId,ArticleClassId","articleClass"				   ,string.Format("MenuId={0}",(string) articleRow["MenuId"]),"OrderId ASC");
 
 
 					#region 填充二级分类菜单
@@ -112,12 +112,12 @@ namespace PelleTro.ERP.Web
 					// Assumes the tree built above has at least one top-level node.
 					SideMenuTitle.Text=startingNode.ChildNodes[0].Text;
 
-					int i=startingNode.ChildNodes[0].ChildNodes.Count;
-					if(i<1) //文章后台有可能把文章栏目设置成一级栏目，即文章栏目数为0时,栏目导航菜单不用显示
+					int childCount=startingNode.ChildNodes[0].ChildNodes.Count;
+					if(childCount<1) //文章后台有可能把文章栏目设置成一级栏目，即文章栏目数为0时,栏目导航菜单不用显示
 					{
 						ClassList.Visible = false;
 					}
-					for(int j=0;j<i;j++)
+					for(int j=0;j<childCount;j++)
 					{
 						TreeView2.Nodes.Add(startingNode.ChildNodes[0].ChildNodes[j]);
 					}
@@ -135,7 +135,7 @@ namespace PelleTro.ERP.Web
 					}
 					// Breadcrumb: the home link, then the category path built from articleClass,
 					// then the content label.
-					SiteMapPath.Text=string.Format("<a href=\"{0}\" >{1}</a>{2}&gt;{3}",url,GetGlobalResourceObject("WebResourcesGlobal","TopPageName"),Function.PopulateSiteMapPath(menuDataTable,"ClassName","ArticleClassId","ParentId",(string)articleList["ArticleClassId"],"FileName","2")," " + GetGlobalResourceObject("WebResourcesGlobal","SiteMapPathContentText").ToString() + " ");
+					SiteMapPath.Text=string.Format("<a href=\"{0}\" >{1}</a>{2}&gt;{3}",url,GetGlobalResourceObject("WebResourcesGlobal","TopPageName"),Function.PopulateSiteMapPath(menuDataTable,"ClassName","ArticleClassId","ParentId",(string)articleRow["ArticleClassId"],"FileName","2")," " + GetGlobalResourceObject("WebResourcesGlobal","SiteMapPathContentText").ToString() + " ");
 					#endregion
 
 					//设置限制权限所要用到的文本信息
@@ -163,15 +163,15 @@ namespace PelleTro.ERP.Web
 							if((limitUserGroup+"_").IndexOf(userGroup+"_")<0)
 							{
 								string applicationPath = System.Web.VirtualPathUtility.ToAbsolute("~/");
-								string url1=string.Format("Limit" + Function.GetPostfixName());
+								string limitPage=string.Format("Limit" + Function.GetPostfixName());
 								if(!Website.IsURLRewriter())
 								{
-									url1="Limit.aspx";
+									limitPage="Limit.aspx";
 								}
 								dB.Close();
 								// Members outside the allowed groups go to the Limit page, using
 								// the rewritten or the .aspx form of its address.
-								Response.Redirect(applicationPath+url1);
+								Response.Redirect(applicationPath+limitPage);
 							}
 						}
 					}
@@ -197,21 +197,21 @@ namespace PelleTro.ERP.Web
 		{
 			int NowId=Convert.ToInt32(Request.QueryString["Id"]);
 			int PreviousId=GetPreviousId(NowId);
-			string FileName=Request.QueryString["FileName"].ToString().Trim();
+			string FileName=Request.QueryString["FileName"].Trim();
 			if(PreviousId!=0 && Strings.RegexValid(FileName,"^[a-z0-9_]{0,30}$"))
 			{
 				#region Previous
-				string par = string.Empty;
+				string redirectUrl = string.Empty;
 				if(Website.IsURLRewriter())
 				{
 					// Rewritten form: ~/FileName-D1-Id-Language followed by the postfix.
-					par=string.Format("~/{1}-D1-{0}-{2}"+Function.GetPostfixName(),PreviousId,FileName,Website.GetLanguage());
+					redirectUrl=string.Format("~/{1}-D1-{0}-{2}"+Function.GetPostfixName(),PreviousId,FileName,Website.GetLanguage());
 				}
 				else
 				{
-					par=string.Format("NewsDetail.aspx?Id={0}&FileName={1}&Language={2}",PreviousId,FileName,Website.GetLanguage());
+					redirectUrl=string.Format("NewsDetail.aspx?Id={0}&FileName={1}&Language={2}",PreviousId,FileName,Website.GetLanguage());
 				}
-				Response.Redirect(par);
+				Response.Redirect(redirectUrl);
 				#endregion
 			}
 		}
@@ -220,20 +220,20 @@ namespace PelleTro.ERP.Web
 		{
 			int NowId=Convert.ToInt32(Request.QueryString["Id"]);
 			int NextId=GetNextId(NowId);
-			string FileName=Request.QueryString["FileName"].ToString().Trim();
+			string FileName=Request.QueryString["FileName"].Trim();
 			if(NextId!=0 && Strings.RegexValid(FileName,"^[a-z0-9_]{0,30}$"))
 			{
 				#region Next
-				string par = string.Empty ;
+				string redirectUrl = string.Empty ;
 				if(Website.IsURLRewriter())
 				{
-					par=string.Format("~/{1}-D1-{0}-{2}"+Function.GetPostfixName(),NextId,FileName	   ,Website.GetLanguage());
+					redirectUrl=string.Format("~/{1}-D1-{0}-{2}"+Function.GetPostfixName(),NextId,FileName	   ,Website.GetLanguage());
 				}
 				else
 				{
-					par=string.Format("NewsDetail.aspx?Id={0}&FileName={1}&Language={2}",NextId,FileName ,Website.GetLanguage());
+					redirectUrl=string.Format("NewsDetail.aspx?Id={0}&FileName={1}&Language={2}",NextId,FileName ,Website.GetLanguage());
 				}
-				Response.Redirect(par);
+				Response.Redirect(redirectUrl);
 				#endregion
 			}
 		}
@@ -250,8 +250,7 @@ namespace PelleTro.ERP.Web
 			dB.Close();
 			if(preRow==null)
 			{return 0;}
-			int PreviousId=Convert.ToInt32(preRow["PreviousPage"]);
-			return PreviousId;
+			return Convert.ToInt32(preRow["PreviousPage"]);
 		}
 
 		//得到下一篇文章的ArticleId
@@ -268,8 +267,7 @@ namespace PelleTro.ERP.Web
 			{return 0;}
 			else
 			{
-				int NextId=Convert.ToInt32(nextRow["ArticleId"]);
-				return NextId;
+				return Convert.ToInt32(nextRow["ArticleId"]);
 			}
 		}
 	}

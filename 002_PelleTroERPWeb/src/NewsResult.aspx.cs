@@ -62,7 +62,7 @@ namespace PelleTro.ERP.Web
                 DbFactory myDbFactory = new DbFactory();
                 IDb myDb = myDbFactory.DriverDb();
                 myDb.Open();
-                DataRow LimitGruopRow = myDb.TopRow("LimitGruop", "menu", string.Format("FileName='{0}'", Request.QueryString["FileName"].ToString().Replace("'", "''")),"");
+                DataRow LimitGruopRow = myDb.TopRow("LimitGruop", "menu", string.Format("FileName='{0}'", Request.QueryString["FileName"].Replace("'", "''")),"");
                 myDb.Close();
                 if (LimitGruopRow != null)
                 {
@@ -113,8 +113,8 @@ namespace PelleTro.ERP.Web
             DbFactory myDbFactory = new DbFactory();
             IDb myDb = myDbFactory.DriverDb();
             myDb.Open();
-            bool m = Strings.RegexValid(FileName, "^[a-z0-9_]{0,30}$");
-            if (m)
+            bool fileNameIsValid = Strings.RegexValid(FileName, "^[a-z0-9_]{0,30}$");
+            if (fileNameIsValid)
             {
                 DataRow ArticleClassRow = myDb.TopRow("MenuId,ClassName,ArticleClassId", "articleClass", "FileName='" + FileName + "' AND SiteLanguage=" + Website.GetLanguage() + " ", "");
 
@@ -126,11 +126,11 @@ namespace PelleTro.ERP.Web
                     articleListTitle = (string)ArticleClassRow["ClassName"];
 
                     DataTable myDataTable = myDb.DataTable("ClassName,FileName,ParentId,ArticleClassId", "articleClass", "MenuId=" + (string)ArticleClassRow["MenuId"], "OrderId ASC");
-                    string ChildId = Function.ChildIdList(myDataTable, "ArticleClassId", "ParentId", (string)ArticleClassRow["ArticleClassId"], true);
+                    string childIds = Function.ChildIdList(myDataTable, "ArticleClassId", "ParentId", (string)ArticleClassRow["ArticleClassId"], true);
 
                     string strsql = "MenuId={0} AND ArticleClassId IN({1}) AND PreviousPage={2} AND (Title LIKE '%{3}%' OR ArticleContent LIKE '%{3}%')";
 
-                    strsql = string.Format(strsql, (string)ArticleClassRow["MenuId"], ChildId, 0, Server.HtmlDecode(Request.QueryString["Content"].ToString()).Replace("'", "''"));
+                    strsql = string.Format(strsql, (string)ArticleClassRow["MenuId"], childIds, 0, Server.HtmlDecode(Request.QueryString["Content"].ToString()).Replace("'", "''"));
 
                     //读取文章列表
 
@@ -156,7 +156,7 @@ namespace PelleTro.ERP.Web
             myDb.Close();
         }
         /// <summary>
-        /// AspNetPager1_PageChanged
+        /// ArticleListPager_PageChanged
         /// </summary>
         protected void ArticleListPager_PageChanged(Object src, EventArgs e)
         {

@@ -75,8 +75,8 @@ namespace PelleTro.ERP.Web
         protected void Bind()
         {
             string noticeid = Request.QueryString["Id"].Trim();
-            bool re = Strings.RegexValid(noticeid, "^[0-9]{0,10}$");
-            if (re)
+            bool idIsValid = Strings.RegexValid(noticeid, "^[0-9]{0,10}$");
+            if (idIsValid)
             {
                 DbFactory factory = new DbFactory();
                 IDb dbo = factory.DriverDb();
@@ -88,17 +88,17 @@ namespace PelleTro.ERP.Web
                     SideMenuTitle.Text = this.GetGlobalResourceObject("WebResourcesGlobal", "NoticeText").ToString();
                     NoticeTitle.Text = (string)dr["Title"];
                     NoticeContent.Text = (string)dr["NoticeContent"];
-                    string mypage;
+                    string indexUrl;
                     if (Website.IsURLRewriter())
                     {
-                        string str = System.Web.VirtualPathUtility.ToAbsolute("~/");
-                        mypage = string.Format(str + "index{0}" + Function.GetPostfixName(), Website.GetLanguage());
+                        string appRoot = System.Web.VirtualPathUtility.ToAbsolute("~/");
+                        indexUrl = string.Format(appRoot + "index{0}" + Function.GetPostfixName(), Website.GetLanguage());
                     }
                     else
                     {
-                        mypage = string.Format("Index.aspx?Language={0}", Website.GetLanguage());
+                        indexUrl = string.Format("Index.aspx?Language={0}", Website.GetLanguage());
                     }
-                    SiteMapPath.Text = string.Format("<a href=\"{0}\" >{1}</a>&gt;{2}", mypage, GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), " " + GetGlobalResourceObject("WebResourcesGlobal", "NoticeText").ToString() + " ");
+                    SiteMapPath.Text = string.Format("<a href=\"{0}\" >{1}</a>&gt;{2}", indexUrl, GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), " " + GetGlobalResourceObject("WebResourcesGlobal", "NoticeText").ToString() + " ");
                 }
                 dbo.Close();              
             }

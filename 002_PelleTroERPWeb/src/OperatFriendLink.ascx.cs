@@ -20,22 +20,22 @@ namespace PelleTro.ERP.Web
 
             if (!IsPostBack)
             {
-                string url1, url2;
+                string applyUrl, allLinksUrl;
                 string language = Website.GetLanguage();
                 if (Website.IsURLRewriter())
                 {
-                    url1 = String.Format("~/ApplatFriendLink{0}", language) + Function.GetPostfixName();
-                    url2 = String.Format("~/ALLFriendLink{0}", language) + Function.GetPostfixName();
+                    applyUrl = String.Format("~/ApplatFriendLink{0}", language) + Function.GetPostfixName();
+                    allLinksUrl = String.Format("~/ALLFriendLink{0}", language) + Function.GetPostfixName();
                 }
                 else
                 {
-                    url1 = "~/ApplatFriendLink.aspx?Language=" + language;
-                    url2 = "~/ALLFriendLink.aspx?Language=" + language;
+                    applyUrl = "~/ApplatFriendLink.aspx?Language=" + language;
+                    allLinksUrl = "~/ALLFriendLink.aspx?Language=" + language;
                 }
 
-                hlApplate.NavigateUrl = url1;
+                hlApplate.NavigateUrl = applyUrl;
 
-                htMore.NavigateUrl = url2;
+                htMore.NavigateUrl = allLinksUrl;
             }
         }
     }

@@ -69,7 +69,7 @@ namespace PelleTro.ERP.Web
             db.Open();//   打开数据库连接
 
             //  数据库取得快递快递方式数据
-            DataTable dt = db.DataTable
+            DataTable dtDelivery = db.DataTable
             (
                  "DeliveryId,DeliveryName,DeliveryMoney,DeliveryContent",
                  "Delivery",
@@ -78,11 +78,11 @@ namespace PelleTro.ERP.Web
             );
 
             // 绑定
-            DeliveryRepeater.DataSource = dt;
+            DeliveryRepeater.DataSource = dtDelivery;
             DeliveryRepeater.DataBind();
 
             //  数据库取得支付方式数据
-            DataTable dt2 = db.DataTable
+            DataTable dtPayment = db.DataTable
             (
                  "PaymentId,PaymentName,PaymentContent",
                  "Payment",
@@ -91,13 +91,13 @@ namespace PelleTro.ERP.Web
             );
 
             // 绑定
-            PaymentRepeater.DataSource = dt2;
+            PaymentRepeater.DataSource = dtPayment;
             PaymentRepeater.DataBind();
 
             String idList = CartObj.IdList();//    得到订购商品ID的列表
 
             // 绑定订购商品
-            DataTable dt3 = db.DataTable
+            DataTable dtGoods = db.DataTable
             (
                  "ProductId,ProductName,ProductNumber,Price,FileName",
                  "ProductList",
@@ -105,7 +105,7 @@ namespace PelleTro.ERP.Web
                  "AddTime DESC"
             );
 
-            GoodsList.DataSource = dt3;
+            GoodsList.DataSource = dtGoods;
             GoodsList.DataBind();
 
 
@@ -197,8 +197,8 @@ namespace PelleTro.ERP.Web
         /// <param name="args"></param>
         protected void DeliveryRepeaterCustom_ServerValidate(object source, ServerValidateEventArgs args)
         {
-            string strCustom = Request.Form["Delivery"];
-            if (strCustom == null || strCustom.Trim() == "")
+            string deliveryChoice = Request.Form["Delivery"];
+            if (deliveryChoice == null || deliveryChoice.Trim() == "")
             {
                 args.IsValid = false;
             }
@@ -215,8 +215,8 @@ namespace PelleTro.ERP.Web
         /// <param name="args"></param>
         protected void PaymentRepeaterCustom_ServerValidate(object source, ServerValidateEventArgs args)
         {
-            string strCustom = Request.Form["Payment"];
-            if (strCustom == null || strCustom.Trim() == "")
+            string paymentChoice = Request.Form["Payment"];
+            if (paymentChoice == null || paymentChoice.Trim() == "")
             {
                 args.IsValid = false;
             }
@@ -243,15 +243,15 @@ namespace PelleTro.ERP.Web
                 String memberId = (String)Session["MemberId"];
 
                 // 快递方式
-                string[] delvieryArr = Request.Form["Delivery"].Trim().Split('|');
-                String delivery = delvieryArr[0];
+                string[] deliveryArr = Request.Form["Delivery"].Trim().Split('|');
+                String delivery = deliveryArr[0];
                 String payment = Request.Form["Payment"].Trim();
 
                 DbFactory dbFac = new DbFactory();
                 IDb db = dbFac.DriverDb();//   实例化
                 db.Open();//   打开数据库连接
 
-                String[,] insertitems = new String[,]    
+                String[,] orderItems = new String[,]    
                 {
                     {"OrderNum",orderNum,"NVarChar","50"},
                     {"MemberId",memberId,"int","0"},
@@ -273,23 +273,23 @@ namespace PelleTro.ERP.Web
                 Application.Lock();
 
                 // 插入
-                db.Insert("orderTable", insertitems);
+                db.Insert("orderTable", orderItems);
 
                 // 取得产品Id和购买量的关系
                 Hashtable idNum = (Hashtable)Session["GoodsList" + Website.GetLanguage()];
 
-                foreach (DictionaryEntry o in idNum)
+                foreach (DictionaryEntry entry in idNum)
                 {
                     //  取得商品数量
-                    String[,] insertItems = new String[,]    
+                    String[,] goodsItems = new String[,]    
                     {
                         {"OrderNum",orderNum,"NVarChar","50"},
-                        {"ProductId",o.Key.ToString(),"int","0"},
-                        {"Num",o.Value.ToString(),"int","0"}
+                        {"ProductId",entry.Key.ToString(),"int","0"},
+                        {"Num",entry.Value.ToString(),"int","0"}
                     };
 
                     //  插入订单
-                    db.Insert("goods", insertItems);
+                    db.Insert("goods", goodsItems);
                 }
 
                 Application.UnLock();
@@ -306,8 +306,8 @@ namespace PelleTro.ERP.Web
                 LoginPanel.Visible = false;
 
                 //   转向成功界面   
-                string jsValue = string.Format(Website.IsURLRewriter() ? "{0}/LinkInterface" + Function.GetPostfixName() : "PayOnline/LinkInterface.aspx?Id={0}", dr["OrderId"]);
-                Response.Write("<script>window.open('" + jsValue + "')</script>");
+                string payPageUrl = string.Format(Website.IsURLRewriter() ? "{0}/LinkInterface" + Function.GetPostfixName() : "PayOnline/LinkInterface.aspx?Id={0}", dr["OrderId"]);
+                Response.Write("<script>window.open('" + payPageUrl + "')</script>");
                 Response.Write("<script>window.close()</script>");
             }
         }
