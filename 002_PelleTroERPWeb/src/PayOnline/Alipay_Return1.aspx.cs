@@ -27,11 +27,11 @@ namespace PelleTro.ERP.Web.PayOnline
         public static string GetMD5(string s, string _input_charset)
         {
             MD5 md5 = new MD5CryptoServiceProvider();
-            byte[] t = md5.ComputeHash(System.Text.Encoding.GetEncoding(_input_charset).GetBytes(s));
+            byte[] hash = md5.ComputeHash(System.Text.Encoding.GetEncoding(_input_charset).GetBytes(s));
             StringBuilder sb = new StringBuilder(32);
-            for (int i = 0; i < t.Length; i++)
+            for (int i = 0; i < hash.Length; i++)
             {
-                sb.Append(t[i].ToString("x").PadLeft(2, '0'));
+                sb.Append(hash[i].ToString("x").PadLeft(2, '0'));
             }
             return sb.ToString();
         }
@@ -41,7 +41,7 @@ namespace PelleTro.ERP.Web.PayOnline
         {
             for (int i = 0; i < r.Length; i++)//从数组中第一个记录开始到结束
             {
-                bool Sorted = false;   //设定标记为未交换
+                bool swapped = false;   //设定标记为未交换
                 for (int j = r.Length - 2; j >= i; j--) //如果r[j+1]<r[j],置交换标记为true并交换r[j+1]和r[j]的值 
                 {
                     if (string.CompareOrdinal(r[j + 1], r[j]) < 0)
@@ -49,10 +49,10 @@ namespace PelleTro.ERP.Web.PayOnline
                         string temp = r[j + 1];
                         r[j + 1] = r[j];
                         r[j] = temp;
-                        Sorted = true;
+                        swapped = true;
                     }
                 }
-                if (!Sorted)//本轮未发生交换则跳出循环
+                if (!swapped)//本轮未发生交换则跳出循环
                 {
                     break;
                 }
@@ -139,7 +139,7 @@ namespace PelleTro.ERP.Web.PayOnline
             sbOld.Append(key);
 
             //获取加密后的参数
-            string prestr = GetMD5(sbOld.ToString(), _input_charset);
+            string computedSign = GetMD5(sbOld.ToString(), _input_charset);
             
             //取得订单编号
             string out_trade_no = Request.Form["out_trade_no"];
@@ -153,14 +153,14 @@ namespace PelleTro.ERP.Web.PayOnline
                         
             #endregion
 
-            if (prestr == alipaysign && responseTxt == "true" && Regex.IsMatch(out_trade_no ?? "", "^[0-9]+$") && Regex.IsMatch(Request.Form["trade_status"] ?? "", "^(WAIT_SELLER_SEND_GOODS|WAIT_BUYER_CONFIRM_GOODS|TRADE_FINISHED)$"))
+            if (computedSign == alipaysign && responseTxt == "true" && Regex.IsMatch(out_trade_no ?? "", "^[0-9]+$") && Regex.IsMatch(Request.Form["trade_status"] ?? "", "^(WAIT_SELLER_SEND_GOODS|WAIT_BUYER_CONFIRM_GOODS|TRADE_FINISHED)$"))
             {
 
                 DbFactory Fact = new DbFactory();
                 IDb Db = Fact.DriverDb();
                 Db.Open();
                 string[,] EditParameter ={  
-                                {"PurchaserState",1.ToString(),"int","0"}
+                                {"PurchaserState","1","int","0"}
                             };
                 Db.Update("orderTable", EditParameter, "OrderNum =" + out_trade_no);
                 Db.Close();
@@ -176,10 +176,10 @@ namespace PelleTro.ERP.Web.PayOnline
             IDb Db = Fact.DriverDb();
             Db.Open();
             DataRow dr;
-            SqlParameter[] parameterstr = {
+            SqlParameter[] parameters = {
                 new SqlParameter("@OrderNum",OrderNum)
             };
-            dr = Db.TopRow("*", "orderList", "OrderNum =@OrderNum",parameterstr, "");
+            dr = Db.TopRow("*", "orderList", "OrderNum =@OrderNum",parameters, "");
             Db.Close();
             return dr;
         }

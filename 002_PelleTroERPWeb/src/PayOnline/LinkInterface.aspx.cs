@@ -78,18 +78,18 @@ namespace PelleTro.ERP.Web.PayOnline
             string partner = orderrow["PartnerId"].ToString();
             string email = orderrow["Email"].ToString();
             string amount = orderrow["TotalPrices"].ToString();    
-            DataTable dt=GetGoodTable(orderrow["OrderNum"].ToString());
+            DataTable goods=GetGoodTable(orderrow["OrderNum"].ToString());
             string subject=string.Empty;
-            for(int i=0;i<dt.Rows.Count;i++)
+            for(int i=0;i<goods.Rows.Count;i++)
             {
-                subject +=dt.Rows[i]["ProductName"]+" ";
+                subject +=goods.Rows[i]["ProductName"]+" ";
             }
-            string logisticsFee =orderrow["DeliveryName"].ToString();
-            string logisticsType=orderrow["DeliveryMoney"].ToString()+".00";
+            string deliveryName =orderrow["DeliveryName"].ToString();
+            string logisticsFee=orderrow["DeliveryMoney"].ToString()+".00";
             string transportType=orderrow["DInterface"].ToString();
             string paymentType=orderrow["Manner"].ToString();
             string payOrderNum = orderrow["OrderNum"].ToString();
-            StandardGoods sg = new StandardGoods("trade_create_by_buyer",partner,key, "MD5",subject, payOrderNum, Convert.ToDecimal(amount) - Convert.ToDecimal(logisticsType), 1, email, email, transportType,Convert.ToDecimal(logisticsType),paymentType,"1");
+            StandardGoods sg = new StandardGoods("trade_create_by_buyer",partner,key, "MD5",subject, payOrderNum, Convert.ToDecimal(amount) - Convert.ToDecimal(logisticsFee), 1, email, email, transportType,Convert.ToDecimal(logisticsFee),paymentType,"1");
             string domain = WebConfigurationManager.AppSettings["domain"].Trim();
             sg.Notify_Url = domain+"PayOnline/Alipay_Return.aspx";
             sg.Body = "实际购买情况以提交的订单为准";
@@ -115,23 +115,23 @@ namespace PelleTro.ERP.Web.PayOnline
         protected void CaiFuTong(DataRow orderrow)
         {
             int orderId = Convert.ToInt32(Request.QueryString["Id"]);
-            Md5tenPay md = new Md5tenPay();
-            DataTable good=GetGoodTable(orderrow["OrderNum"].ToString());
+            Md5tenPay tenpay = new Md5tenPay();
+            DataTable goods=GetGoodTable(orderrow["OrderNum"].ToString());
             string desc=string.Empty;
-            for(int i=0;i<good.Rows.Count;i++)
+            for(int i=0;i<goods.Rows.Count;i++)
             {
-                desc +=good.Rows[i]["ProductName"]+" ";
+                desc +=goods.Rows[i]["ProductName"]+" ";
             }
-            md.Desc = desc;
-            md.Date = orderrow["AddTime"].ToString();
-            md.Bargainor_Id = orderrow["UserName"].ToString();   //商户号
-            md.Sp_billno = long.Parse(GetRewriteOrderNum(orderrow["OrderNum"].ToString()));   //订单号
+            tenpay.Desc = desc;
+            tenpay.Date = orderrow["AddTime"].ToString();
+            tenpay.Bargainor_Id = orderrow["UserName"].ToString();   //商户号
+            tenpay.Sp_billno = long.Parse(GetRewriteOrderNum(orderrow["OrderNum"].ToString()));   //订单号
             string amount = orderrow["TotalPrices"].ToString();
-            md.Total_fee =(long)(Convert.ToDecimal(amount) * 100);   //Total_fee需要相应的币种来传送
-            md.Key = orderrow["IKey"].ToString();  //商家密钥
+            tenpay.Total_fee =(long)(Convert.ToDecimal(amount) * 100);   //Total_fee需要相应的币种来传送
+            tenpay.Key = orderrow["IKey"].ToString();  //商家密钥
             string domain = WebConfigurationManager.AppSettings["domain"].Trim();
             string url="";
-            if (!md.GetPayUrl(out url))
+            if (!tenpay.GetPayUrl(out url))
             {
                 Response.Write("<script>alert('" + Server.HtmlEncode(url) + "')</script>");
             }
@@ -163,12 +163,12 @@ namespace PelleTro.ERP.Web.PayOnline
             +"&quantity="+quantity+"&amount="+amount+"&return="+return_url+"&cancel_return="+cancel_return+"&first_name="+name+"&address1="+address);
         }
 
-        protected DataRow GetOrderList(int orederid)
+        protected DataRow GetOrderList(int orderId)
         {
             DbFactory df = new DbFactory();
             IDb myDb = df.DriverDb();
             myDb.Open();
-            DataRow orderrow=myDb.TopRow("*","orderList","OrderId="+orederid,"");
+            DataRow orderrow=myDb.TopRow("*","orderList","OrderId="+orderId,"");
             myDb.Close();
             return orderrow;
         }
@@ -177,9 +177,9 @@ namespace PelleTro.ERP.Web.PayOnline
             DbFactory df = new DbFactory();
             IDb myDb = df.DriverDb();
             myDb.Open();
-            DataTable goodRow=myDb.DataTable("*","goodsList","OrderNum='"+ordernum.Replace("'", "''")+"'","");
+            DataTable goods=myDb.DataTable("*","goodsList","OrderNum='"+ordernum.Replace("'", "''")+"'","");
             myDb.Close();
-            return goodRow;
+            return goods;
         }
         protected string GetRewriteOrderNum(string realnum)
         {
@@ -192,7 +192,7 @@ namespace PelleTro.ERP.Web.PayOnline
             string second = DateTime.Now.Second.ToString("00");
             if (day.Length < 2)
             {
-                day = "0".ToString() + day;
+                day = "0" + day;
             }
             string tenordernum = year + month + day + hour + minute + second;
             DbFactory df = new DbFactory();

@@ -21,10 +21,10 @@ namespace PelleTro.ERP.Web.PayOnline
             PelleTro.ERP.Data.DbFactory dbFactory = new PelleTro.ERP.Data.DbFactory();
             PelleTro.ERP.Data.IDb db = dbFactory.DriverDb();
             db.Open();
-            string[,] cell = {
-									{"PurchaserState",1.ToString(),"int","0"},
+            string[,] stateFields = {
+									{"PurchaserState","1","int","0"},
 							};
-            db.Update("orderTable", cell, "OrderNum =" + long.Parse(OrderNum));
+            db.Update("orderTable", stateFields, "OrderNum =" + long.Parse(OrderNum));
             db.Close();
 
 		}

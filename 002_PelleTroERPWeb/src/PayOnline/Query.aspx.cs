@@ -49,8 +49,7 @@ namespace PelleTro.ERP.Web.PayOnline
             // long.Parse throws on an empty or non-numeric bill number.
             tenpay.InitQueryParam(tbDate.Text.Trim(), tbTranID.Text.Trim(), long.Parse(tbBillNo.Text.Trim()), tbMemo.Text.Trim()); 
 
-            string key=GetKey(tbBillNo.Text);
-            tenpay.Key = key;
+            tenpay.Key = GetKey(tbBillNo.Text);
 
             string queryUrl="";
             // When GetQueryUrl fails, its out value is the message to show, so it is HTML-encoded
@@ -75,9 +74,9 @@ namespace PelleTro.ERP.Web.PayOnline
             IDb iDb = dBFactory.DriverDb();
             iDb.Open();
 
-            DataRow dr1=iDb.TopRow("*","RewirteOrederNum",string.Format("TenOrderNum='{0}'",(billno ?? "").Replace("'", "''")),"");
+            DataRow rewriteRow=iDb.TopRow("*","RewirteOrederNum",string.Format("TenOrderNum='{0}'",(billno ?? "").Replace("'", "''")),"");
 
-            string trueOrderNum= dr1["RealOredrNum"].ToString();
+            string trueOrderNum= rewriteRow["RealOredrNum"].ToString();
 
             DataRow dr= iDb.TopRow("*","orderList",string.Format("OrderNum='{0}'",trueOrderNum.Replace("'", "''")),"");
            

@@ -11,11 +11,11 @@ using PelleTro.ERP.WebsiteData;  //调用程序集类
 namespace PelleTro.ERP.Web.PayOnline
 {
     //交易信息查询返回页面类
+    /// <summary>
+    /// Shows the payment query result passed back in the URL by Tenpay.
+    /// </summary>
     public class QueryReturn : System.Web.UI.Page
     {
-        /// <summary>
-        /// Shows the payment query result passed back in the URL by Tenpay.
-        /// </summary>
         protected HtmlForm Form1;
         protected Label Label1;
         protected Label Label2;

@@ -44,19 +44,19 @@ namespace PelleTro.ERP.Web.PayOnline
 
                 //判断
                 // 此处将查询条件具体化，可以只用TopRow对数据库进行查询，
-                DataRow DataRow = driverdb.TopRow("*", "RewirteOrederNum", String.Format("TenOrderNum='{0}'", md5Tenpay.Sp_billno.ToString().Replace("'", "''")), "");
+                DataRow rewriteRow = driverdb.TopRow("*", "RewirteOrederNum", String.Format("TenOrderNum='{0}'", md5Tenpay.Sp_billno.ToString().Replace("'", "''")), "");
 
-                string vOrderNum = DataRow["RealOredrNum"].ToString();
+                string realOrderNum = rewriteRow["RealOredrNum"].ToString();
 
 
                 String[,] aUpdateString =
                 {
-                        {"PurchaserState", 1.ToString() ,"int","0"}
+                        {"PurchaserState", "1" ,"int","0"}
 
                 };
                
               
-                driverdb.Update("orderTable", aUpdateString, String.Format("OrderNum ={0}", vOrderNum));
+                driverdb.Update("orderTable", aUpdateString, String.Format("OrderNum ={0}", realOrderNum));
 
                 driverdb.Close();
             }

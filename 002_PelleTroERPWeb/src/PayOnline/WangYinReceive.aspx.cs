@@ -51,7 +51,7 @@ namespace PelleTro.ERP.Web.PayOnline
                     DbFactory df = new DbFactory();
                     IDb myDb = df.DriverDb();
                     myDb.Open();
-                    string[,] valueArr = new string[1,4] { { "PurchaserState", 1.ToString(), "int", "0" } };
+                    string[,] valueArr = new string[1,4] { { "PurchaserState", "1", "int", "0" } };
                     myDb.Update("orderTable", valueArr,string.Format("OrderNum ={0}", v_oid));
                     myDb.Close();
                 }
