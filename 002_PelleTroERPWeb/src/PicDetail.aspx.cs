@@ -75,8 +75,8 @@ namespace PelleTro.ERP.Web
             
             string fileName = Request.QueryString["FileName"].Trim();
             string Id=Request.QueryString["Id"].Trim(); 
-            bool getRight = Strings.RegexValid(fileName, "^[a-z0-9_]{0,30}$") && Strings.RegexValid(Id, "^[0-9]{0,10}$");
-            if (getRight)
+            bool isValid = Strings.RegexValid(fileName, "^[a-z0-9_]{0,30}$") && Strings.RegexValid(Id, "^[0-9]{0,10}$");
+            if (isValid)
             {
                 DbFactory df = new DbFactory();
                 IDb myDb = df.DriverDb();
@@ -121,26 +121,26 @@ namespace PelleTro.ERP.Web
                     TreeNode tnode = new TreeNode();
                     Function.PopulateTreeNode(PicClassTable, tnode, "ClassName", "PicClassId", "ParentId", 0, "FileName", "3");
                     SideMenuTitle.Text = tnode.ChildNodes[0].Text;
-                    int j = tnode.ChildNodes[0].ChildNodes.Count;
-                    if (j < 1) { this.ClassList.Visible = false; }
-                    for (int i = 0; i < j; i++)//一级栏目
+                    int childCount = tnode.ChildNodes[0].ChildNodes.Count;
+                    if (childCount < 1) { this.ClassList.Visible = false; }
+                    for (int i = 0; i < childCount; i++)//一级栏目
                     {
                         TreeView2.Nodes.Add(tnode.ChildNodes[0].ChildNodes[i]);
                     }
        
                     //注入当前位置导航
-                    string rawUrl, url;
+                    string indexUrl, root;
                     if (Website.IsURLRewriter())
                     {
-                        url = VirtualPathUtility.ToAbsolute("~/");
-                        rawUrl = String.Format(url+ "index{0}" + Function.GetPostfixName(), Website.GetLanguage());
+                        root = VirtualPathUtility.ToAbsolute("~/");
+                        indexUrl = String.Format(root+ "index{0}" + Function.GetPostfixName(), Website.GetLanguage());
                     }
                     else
                     {
-                        rawUrl = String.Format("Index.aspx?Language={0}", Website.GetLanguage());
+                        indexUrl = String.Format("Index.aspx?Language={0}", Website.GetLanguage());
                     }
                     SiteMapPath.Text = String.Format("<a href=\"{0}\" >{1}</a>{2}&gt;{3}",
-                        rawUrl, this.GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"),
+                        indexUrl, this.GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"),
                         Function.PopulateSiteMapPath(PicClassTable, "ClassName", "PicClassId", "ParentId", (string)dr["PicClassId"], "FileName", "3"), 
                         " " + this.GetGlobalResourceObject("WebResourcesGlobal", "SiteMapPathContentText").ToString() + " ");
                     PlealseLogin.Text = this.GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();
@@ -162,11 +162,11 @@ namespace PelleTro.ERP.Web
                            else { limitGroup = Session["LimitGroup"].ToString(); }
                            if ((limitGroup + "_").IndexOf(gid + "_") < 0)//没有权限访问
                            { 
-                               url = VirtualPathUtility.ToAbsolute("~/");
+                               root = VirtualPathUtility.ToAbsolute("~/");
                                string limiturl =string.Format("Limit"+Function.GetPostfixName());
                                if (!Website.IsURLRewriter()) {limiturl = "Limit.aspx"; }
                                myDb.Close();
-                               Response.Redirect(url + limiturl);
+                               Response.Redirect(root + limiturl);
                            }
                        }
                     }

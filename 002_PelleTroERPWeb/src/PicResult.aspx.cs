@@ -27,7 +27,7 @@ namespace PelleTro.ERP.Web
         }
         private void Page_PreInit(object sender, EventArgs e)
         {
-            string menuId = Request.QueryString["FileName"].Trim();
+            string fileName = Request.QueryString["FileName"].Trim();
             string language = Website.GetLanguage();
             string masterPath = string.Format("~/Master/{0}", Website.GetUICulture());
 
@@ -59,7 +59,7 @@ namespace PelleTro.ERP.Web
                 DbFactory dbFactory = new DbFactory();
                 IDb db =dbFactory.DriverDb();
                 db.Open();
-               DataRow drmenu= db.TopRow("LimitGruop", "menu", String.Format("FileName='{0}'",Request.QueryString["FileName"].ToString().Replace("'", "''")), "");
+               DataRow drmenu= db.TopRow("LimitGruop", "menu", String.Format("FileName='{0}'",Request.QueryString["FileName"].Replace("'", "''")), "");
                 db.Close();
                 if (drmenu!=null)
                 {
@@ -124,10 +124,10 @@ namespace PelleTro.ERP.Web
 
                     string parentIdStr = (string)drPicClass["PicClassId"];
                     string idString = Function.ChildIdList(dtPicClass, "PicClassId", "ParentId", parentIdStr, true);
-                    string MemberResultCondition = string.Format("MenuId={0} AND PicClassId IN({1}) AND (Title LIKE '%{2}%' OR PicContent LIKE '%{2}%')", (string)drPicClass["MenuId"],idString,Server.HtmlDecode(Request.QueryString["Content"].ToString()).Replace("'", "''") );
-                    PicListPager.RecordCount = db.Scalar("count(PicId)", "PicList", MemberResultCondition);
+                    string picListCondition = string.Format("MenuId={0} AND PicClassId IN({1}) AND (Title LIKE '%{2}%' OR PicContent LIKE '%{2}%')", (string)drPicClass["MenuId"],idString,Server.HtmlDecode(Request.QueryString["Content"].ToString()).Replace("'", "''") );
+                    PicListPager.RecordCount = db.Scalar("count(PicId)", "PicList", picListCondition);
 
-                    DataTable dtPicList = db.DataTablePageSplit("ClassName,PicId,Title,PicPathSmall,PicShortContent,FileName", "PicList", MemberResultCondition, "PicClassId ASC,OrderId ASC,AddTime DESC", PicListPager.CurrentPageIndex.ToString(), PicListPager.PageSize.ToString(), "PicId");
+                    DataTable dtPicList = db.DataTablePageSplit("ClassName,PicId,Title,PicPathSmall,PicShortContent,FileName", "PicList", picListCondition, "PicClassId ASC,OrderId ASC,AddTime DESC", PicListPager.CurrentPageIndex.ToString(), PicListPager.PageSize.ToString(), "PicId");
                     if (dtPicList.Rows.Count == 0)
                     {
                         PicListPager.Visible = false;

@@ -68,7 +68,7 @@ namespace PelleTro.ERP.Web
                 DbFactory dbF = new DbFactory();
                 IDb db = dbF.DriverDb();
                 db.Open();
-                DataRow dr = db.TopRow("LimitGruop", "menu", string.Format("FileName='{0}'", Request.QueryString["FileName"].ToString().Replace("'", "''")), "");
+                DataRow dr = db.TopRow("LimitGruop", "menu", string.Format("FileName='{0}'", Request.QueryString["FileName"].Replace("'", "''")), "");
                 db.Close();
                 if (dr != null)
                 {
@@ -97,7 +97,7 @@ namespace PelleTro.ERP.Web
                     _height = Convert.ToInt32(Website.GetMenuConfigHtmlValue("PicListHeight"));
                     _titleLength = Convert.ToInt32(Website.GetMenuConfigHtmlValue("PicListTitleLength"));
                     _shortContentLength = Convert.ToInt32(Website.GetMenuConfigHtmlValue("PicListShortContentLength"));
-                    ColSpanCount = Convert.ToString(100 / Convert.ToInt32(_columnsNum));
+                    ColSpanCount = Convert.ToString(100 / _columnsNum);
                 }
                 catch
                 {
@@ -130,14 +130,14 @@ namespace PelleTro.ERP.Web
         /// </summary>
         protected void Bind()
         {
-            string className = Request.QueryString["FileName"].Trim();
-            bool isValid = Strings.RegexValid(className, @"^[a-z0-9_]{0,30}$");
+            string fileName = Request.QueryString["FileName"].Trim();
+            bool isValid = Strings.RegexValid(fileName, @"^[a-z0-9_]{0,30}$");
             DbFactory dbF = new DbFactory();
             IDb db = dbF.DriverDb();
             db.Open();
             if (isValid)
             {
-                DataRow dr = db.TopRow("MenuId,ClassName,PicClassId", "picClass", string.Format("FileName='{0}' AND SiteLanguage={1} ", className, Website.GetLanguage()), "");
+                DataRow dr = db.TopRow("MenuId,ClassName,PicClassId", "picClass", string.Format("FileName='{0}' AND SiteLanguage={1} ", fileName, Website.GetLanguage()), "");
                 if (dr != null)
                 {
                     this.Page.Title = string.Format("{0} - {1}", (string)dr["ClassName"], Website.GetHtmlValue("WebsiteTitle"));
@@ -146,10 +146,10 @@ namespace PelleTro.ERP.Web
 
                     PageMainContentTitle.Text = picListTitle;
 
-                    DataTable oldP = db.DataTable("ClassName,FileName,ParentId,PicClassId", "picClass", string.Format("MenuId={0}", (string)dr["MenuId"]), "OrderId ASC");
+                    DataTable dtPicClass = db.DataTable("ClassName,FileName,ParentId,PicClassId", "picClass", string.Format("MenuId={0}", (string)dr["MenuId"]), "OrderId ASC");
                     DataTable dt = db.DataTable("ClassName,FileName,ParentId,PicClassId", "picClass", string.Format("MenuId={0}", (string)dr["MenuId"]), "OrderId ASC");
                     TreeNode tn = new TreeNode();
-                    Function.PopulateTreeNode(oldP, tn, "ClassName", "PicClassId", "ParentId", 0, "FileName", "3");
+                    Function.PopulateTreeNode(dtPicClass, tn, "ClassName", "PicClassId", "ParentId", 0, "FileName", "3");
                     SideMenuTitle.Text = tn.ChildNodes[0].Text;
                     int child_Cnt = tn.ChildNodes[0].ChildNodes.Count;
                     if (child_Cnt < 1)
@@ -171,11 +171,11 @@ namespace PelleTro.ERP.Web
                     {
                         indexUrl = string.Format("Index.aspx?Language={0}", Website.GetLanguage());
                     }
-                    SiteMapPath.Text = string.Format("<a href=\"{0}\" >{1}</a>{2}", indexUrl, GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), Function.PopulateSiteMapPath(oldP, "ClassName", "PicClassId", "ParentId", (string)dr["PicClassId"], "FileName", "3"));
+                    SiteMapPath.Text = string.Format("<a href=\"{0}\" >{1}</a>{2}", indexUrl, GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), Function.PopulateSiteMapPath(dtPicClass, "ClassName", "PicClassId", "ParentId", (string)dr["PicClassId"], "FileName", "3"));
 
                     string classID = (string)dr["PicClassId"];
 
-                    string childIdList = Function.ChildIdList(oldP, "PicClassId", "ParentId", classID, true);
+                    string childIdList = Function.ChildIdList(dtPicClass, "PicClassId", "ParentId", classID, true);
                     string _strWhere = string.Format("MenuId={0} AND PicClassId IN({1})", (string)dr["MenuId"], childIdList);
 
                     PicListPager.RecordCount = db.Scalar("count(PicId)", "PicList", _strWhere);
@@ -197,26 +197,26 @@ namespace PelleTro.ERP.Web
                         }
                         else
                         {
-                            string str = "_" + Session["GroupId"].ToString();
-                            string str2 = string.Empty;
+                            string userGroup = "_" + Session["GroupId"].ToString();
+                            string limitGroup = string.Empty;
                             if (Session["LimitGroup"].ToString() == "")
                             {
-                                str2 = "";
+                                limitGroup = "";
                             }
                             else
                             {
-                                str2 = Session["LimitGroup"].ToString();
+                                limitGroup = Session["LimitGroup"].ToString();
                             }
-                            if ((str2 + "_").IndexOf(str + "_") < 0)
+                            if ((limitGroup + "_").IndexOf(userGroup + "_") < 0)
                             {
                                 string root = VirtualPathUtility.ToAbsolute("~/");
-                                string temp = string.Format("Limit" + Function.GetPostfixName(), "");
+                                string limitPage = string.Format("Limit" + Function.GetPostfixName(), "");
                                 if (!Website.IsURLRewriter())
                                 {
-                                    temp = "Limit.aspx";
+                                    limitPage = "Limit.aspx";
                                 }
                                 db.Close();
-                                Response.Redirect(root + temp);
+                                Response.Redirect(root + limitPage);
                             }
                         }
                     }

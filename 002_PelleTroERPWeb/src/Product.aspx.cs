@@ -91,7 +91,7 @@ namespace PelleTro.ERP.Web
                 DbFactory dbFactory = new DbFactory();
                 IDb mydb = dbFactory.DriverDb();
                 mydb.Open();
-                DataRow myrow = mydb.TopRow("LimitGruop", "menu", string.Format("FileName='{0}'", Request.QueryString["FileName"].ToString().Replace("'", "''")), "");
+                DataRow myrow = mydb.TopRow("LimitGruop", "menu", string.Format("FileName='{0}'", Request.QueryString["FileName"].Replace("'", "''")), "");
                 mydb.Close();
                 if (myrow != null)
                 {
@@ -121,7 +121,7 @@ namespace PelleTro.ERP.Web
                     _moneyUnit = Website.GetMenuConfigHtmlValue("MoneyUnit");
                     _isshowbuybutton = Convert.ToBoolean(Website.GetMenuConfigHtmlValue("IsShowBuyButton"));
                     _isshowprice = Convert.ToBoolean(Website.GetMenuConfigHtmlValue("IsShowPrice"));
-                    ColSpanCount = Convert.ToString(100 / Convert.ToInt32(_columnsNum));
+                    ColSpanCount = Convert.ToString(100 / _columnsNum);
                 }
                 catch
                 {
@@ -149,35 +149,35 @@ namespace PelleTro.ERP.Web
             string fileName = Request.QueryString["FileName"].Trim();//当前栏目文件名
 
             //验证$fileName是否由a-z0-9_组成并且长度小于等于30
-            bool test = Strings.RegexValid(fileName, "^[a-z0-9_]{0,30}$");
-            if (test)
+            bool fileNameIsValid = Strings.RegexValid(fileName, "^[a-z0-9_]{0,30}$");
+            if (fileNameIsValid)
             {
                 DbFactory dbFactory = new DbFactory();
                 IDb mydb = dbFactory.DriverDb();
                 mydb.Open();
-                DataRow thisMenuRow;
-                thisMenuRow = mydb.TopRow("MenuId,ClassName,ProductClassId", "productClass", string.Format("FileName='{0}' AND SiteLanguage={1} AND DeleteClass={2}", fileName, Website.GetLanguage(), 0), "");
-                if (thisMenuRow != null)
+                DataRow productClassRow;
+                productClassRow = mydb.TopRow("MenuId,ClassName,ProductClassId", "productClass", string.Format("FileName='{0}' AND SiteLanguage={1} AND DeleteClass={2}", fileName, Website.GetLanguage(), 0), "");
+                if (productClassRow != null)
                 {
-                    this.Page.Title = string.Format("{0} - {1}", (string)thisMenuRow["ClassName"], Website.GetHtmlValue("WebsiteTitle"));
-                    productListTitle = (string)thisMenuRow["ClassName"];
-                    Session["ProductID"] = thisMenuRow["ProductClassId"];
+                    this.Page.Title = string.Format("{0} - {1}", (string)productClassRow["ClassName"], Website.GetHtmlValue("WebsiteTitle"));
+                    productListTitle = (string)productClassRow["ClassName"];
+                    Session["ProductID"] = productClassRow["ProductClassId"];
                     this.PageMainContentTitle.Text = productListTitle;
 
-                    DataTable productClassDataTabel = mydb.DataTable("ClassName,FileName,ParentId,ProductClassId,DeleteClass", "productClass", string.Format("MenuId={0} AND DeleteClass={1} ", (string)thisMenuRow["MenuId"], 0), "OrderId ASC");
+                    DataTable productClassDataTabel = mydb.DataTable("ClassName,FileName,ParentId,ProductClassId,DeleteClass", "productClass", string.Format("MenuId={0} AND DeleteClass={1} ", (string)productClassRow["MenuId"], 0), "OrderId ASC");
 
                     //绑定产品分类侧面菜单
                     TreeNode SideMenuTreeNode = new TreeNode();
                     Function.PopulateTreeNode(productClassDataTabel, SideMenuTreeNode, "ClassName", "ProductClassId", "ParentId", 0, "FileName", "4");
 
                     SideMenuTitle.Text = SideMenuTreeNode.ChildNodes[0].Text;
-                    int prarentNodeCount = SideMenuTreeNode.ChildNodes[0].ChildNodes.Count;
+                    int childNodeCount = SideMenuTreeNode.ChildNodes[0].ChildNodes.Count;
 
-                    if (prarentNodeCount < 1)
+                    if (childNodeCount < 1)
                     {
                         this.ClassList.Visible = false;
                     }
-                    for (int i = 0; i < prarentNodeCount; i++)
+                    for (int i = 0; i < childNodeCount; i++)
                     {
                         this.TreeView2.Nodes.Add(SideMenuTreeNode.ChildNodes[0].ChildNodes[i]);
                     }
@@ -194,12 +194,12 @@ namespace PelleTro.ERP.Web
                         indexPageFileUrl = string.Format("Index.aspx?Language={0}", Website.GetLanguage());
                     }
 
-                    this.SiteMapPath.Text = string.Format("<a href=\"{0}\" >{1}</a>{2}", indexPageFileUrl, (string)this.GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), Function.PopulateSiteMapPath(productClassDataTabel, "ClassName", "ProductClassId", "ParentId", (string)thisMenuRow["ProductClassId"], "FileName", "4"));
+                    this.SiteMapPath.Text = string.Format("<a href=\"{0}\" >{1}</a>{2}", indexPageFileUrl, (string)this.GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), Function.PopulateSiteMapPath(productClassDataTabel, "ClassName", "ProductClassId", "ParentId", (string)productClassRow["ProductClassId"], "FileName", "4"));
 
                     //绑定商品列表
-                    string IdStr = (string)thisMenuRow["ProductClassId"];
-                    string IdSql = Function.ChildIdList(productClassDataTabel, "ProductClassId", "ParentId", IdStr, true);
-                    string sqlwhere = string.Format("MenuId={0} AND ProductClassId IN({1}) AND Delete={2}", (string)thisMenuRow["MenuId"], IdSql, 0);
+                    string classId = (string)productClassRow["ProductClassId"];
+                    string childIdList = Function.ChildIdList(productClassDataTabel, "ProductClassId", "ParentId", classId, true);
+                    string sqlwhere = string.Format("MenuId={0} AND ProductClassId IN({1}) AND Delete={2}", (string)productClassRow["MenuId"], childIdList, 0);
                     ProductListPager.RecordCount = mydb.Scalar("count(ProductId)", "ProductList", sqlwhere);
                     productListDataTable = mydb.DataTablePageSplit("ClassName,ProductId,ProductName,ProductNumber,Price,PicPathSmall,ProductShortContent,FileName,Delete", "ProductList", sqlwhere, "AddTime DESC,ProductClassId ASC,OrderId ASC", ProductListPager.CurrentPageIndex.ToString(), ProductListPager.PageSize.ToString(), "ProductId");
                     if (productListDataTable.Rows.Count == 0)
@@ -217,26 +217,26 @@ namespace PelleTro.ERP.Web
                         }
                         else
                         {
-                            string grp_Session = "_" + Session["GroupId"].ToString();
-                            string temp = string.Empty;
+                            string userGroup = "_" + Session["GroupId"].ToString();
+                            string limitGroup = string.Empty;
                             if (Session["LimitGroup"].ToString() == "")
                             {
-                                temp = "";
+                                limitGroup = "";
                             }
                             else
                             {
-                                temp = Session["LimitGroup"].ToString();
+                                limitGroup = Session["LimitGroup"].ToString();
                             }
-                            if ((temp + "_").IndexOf(grp_Session + "_") < 0)
+                            if ((limitGroup + "_").IndexOf(userGroup + "_") < 0)
                             {
                                 string virtualbasepath = VirtualPathUtility.ToAbsolute("~/");
-                                string filename = string.Format("Limit" + PelleTro.ERP.WebsiteData.Function.GetPostfixName() + "");
+                                string limitPage = string.Format("Limit" + PelleTro.ERP.WebsiteData.Function.GetPostfixName() + "");
                                 if (!Website.IsURLRewriter())
                                 {
-                                    filename = "Limit.aspx";
+                                    limitPage = "Limit.aspx";
                                 }
                                 mydb.Close();
-                                Response.Redirect(virtualbasepath + filename);
+                                Response.Redirect(virtualbasepath + limitPage);
                             }
                         }
                     }

@@ -112,13 +112,13 @@ namespace PelleTro.ERP.Web
             string _productId = Request.QueryString["Id"].Trim();
 
             //过滤Id,FileName信息
-            bool _b1 = Strings.RegexValid(_fileName, "^[a-z0-9_]{0,30}$");
-            bool _b2 = Strings.RegexValid(_productId, "^[0-9]{0,10}$");
+            bool _fileNameValid = Strings.RegexValid(_fileName, "^[a-z0-9_]{0,30}$");
+            bool _idValid = Strings.RegexValid(_productId, "^[0-9]{0,10}$");
             //合格后进入。
-            if (_b1 && _b2)
+            if (_fileNameValid && _idValid)
             {
-                DbFactory db = new DbFactory();
-                IDb driverdb = db.DriverDb();
+                DbFactory dbFactory = new DbFactory();
+                IDb driverdb = dbFactory.DriverDb();
                 driverdb.Open();
                 //权限
                 DataRow aLimitRow = driverdb.TopRow("LimitGruop", "productClass", "FileName='" + _fileName + "'", "");
@@ -128,7 +128,7 @@ namespace PelleTro.ERP.Web
                 }
                 else
                 {
-                    HttpContext.Current.Session["LimitGroup"]=(string)"";
+                    HttpContext.Current.Session["LimitGroup"]="";
                 }
                 //基本Row
                 DataRow basicRow = driverdb.TopRow("ClassName,MenuId,ProductName,Price,ProductNumber,ProductClassId,ProductId,ProductContent,ProductShortContent,PicPathSmall,PicPathBig,AddTime,Attribute0,Attribute1,Attribute2,Attribute3,Attribute4,Attribute5,Attribute6,Attribute7,Attribute8,Attribute9,Attribute10,Attribute11,Attribute12,Attribute13,Attribute14",
@@ -228,26 +228,26 @@ namespace PelleTro.ERP.Web
                         }
                         else
                         {
-                            string _level = "_" + HttpContext.Current.Session["GroupId"].ToString();
-                            string _limit = String.Empty;
+                            string _userGroup = "_" + HttpContext.Current.Session["GroupId"].ToString();
+                            string _limitGroup = String.Empty;
                             if (HttpContext.Current.Session["LimitGroup"].ToString() == "")
                             {
-                                _limit = "";
+                                _limitGroup = "";
                             }
                             else
                             {
-                                _limit = HttpContext.Current.Session["LimitGroup"].ToString();
+                                _limitGroup = HttpContext.Current.Session["LimitGroup"].ToString();
                             }
-                            if ((_limit + "_").IndexOf(_level + "_") < 0)
+                            if ((_limitGroup + "_").IndexOf(_userGroup + "_") < 0)
                             {
                                 _sitePath = VirtualPathUtility.ToAbsolute("~/");
-                                string _suffix = String.Format("Limit{0}", Function.GetPostfixName());
+                                string _limitPage = String.Format("Limit{0}", Function.GetPostfixName());
                                 if (!Website.IsURLRewriter())
                                 {
-                                    _suffix = "Limit.aspx";
+                                    _limitPage = "Limit.aspx";
                                 }
                                 driverdb.Close();
-                                Response.Redirect(_sitePath + _suffix);
+                                Response.Redirect(_sitePath + _limitPage);
                             }
                         }
                     }

@@ -83,11 +83,11 @@ namespace PelleTro.ERP.Web
                 DbFactory _dbFactory = new DbFactory();
                 IDb _db = _dbFactory.DriverDb();
                 _db.Open();
-                DataRow r = _db.TopRow("LimitGruop", "menu", "FileName='" + Request.QueryString["FileName"].ToString().Replace("'", "''") + "'", "");
+                DataRow menuRow = _db.TopRow("LimitGruop", "menu", "FileName='" + Request.QueryString["FileName"].Replace("'", "''") + "'", "");
                 _db.Close();
-                if (r != null)
+                if (menuRow != null)
                 {
-                    System.Web.HttpContext.Current.Session["LimitGroup"] = r["LimitGruop"].ToString();
+                    System.Web.HttpContext.Current.Session["LimitGroup"] = menuRow["LimitGruop"].ToString();
                 }
                 else
                 {
@@ -132,8 +132,8 @@ namespace PelleTro.ERP.Web
             string _FileName = Server.HtmlDecode(Request.QueryString["FileName"].Trim());
 
             //主要是对从地址栏中传进来的菜单文件名做验证，必须为英文或数字
-            bool _IsValidate = Strings.RegexValid(_FileName, @"^[a-z0-9_]{0,30}$");
-            if (_IsValidate)
+            bool _isValid = Strings.RegexValid(_FileName, @"^[a-z0-9_]{0,30}$");
+            if (_isValid)
             {
                 DbFactory _dbFactory = new DbFactory();
                 IDb _db = _dbFactory.DriverDb();
@@ -151,11 +151,11 @@ namespace PelleTro.ERP.Web
                     PageMainContentTitle.Text = productListTitle;
 
                     //获得商品菜单总表
-                    DataTable _productMenuSum = _db.DataTable("ClassName,FileName,ParentId,ProductClassId,DeleteClass", "productClass", "MenuId=" + (string)_productClass["MenuId"] +
+                    DataTable _productClassTable = _db.DataTable("ClassName,FileName,ParentId,ProductClassId,DeleteClass", "productClass", "MenuId=" + (string)_productClass["MenuId"] +
                                                        " AND DeleteClass=" + 0 + " ", "OrderId ASC");
                     //根据菜单父ID获得商品菜单总表中的所有子记录的ID列表
 
-                    string _childIdList = Function.ChildIdList(_productMenuSum, "ProductClassId", "ParentId", (string)_productClass["ProductClassId"], true);
+                    string _childIdList = Function.ChildIdList(_productClassTable, "ProductClassId", "ParentId", (string)_productClass["ProductClassId"], true);
 
                     //获取商品详细信息表中符合条件的商品记录总数
 

@@ -63,8 +63,8 @@ namespace PelleTro.ERP.Web
         protected void Bind()
         {
             string fileName = Request.QueryString["FileName"].Trim();  
-            bool getRight = Strings.RegexValid(fileName, "^[a-z0-9_]{0,30}$");
-            if (getRight)
+            bool isValid = Strings.RegexValid(fileName, "^[a-z0-9_]{0,30}$");
+            if (isValid)
             {
                 DbFactory df = new DbFactory();
                 IDb myDb = df.DriverDb();
@@ -81,40 +81,40 @@ namespace PelleTro.ERP.Web
                }
                
                 string condition = String.Format("FileName='{0}' AND SiteLanguage={1}", fileName, Website.GetLanguage());
-                DataRow SinglePageRows = myDb.TopRow("MenuId,Title,PageContent,SinglePageId", "singlePage",condition, "");
+                DataRow singlePageRow = myDb.TopRow("MenuId,Title,PageContent,SinglePageId", "singlePage",condition, "");
                
-                if (SinglePageRows != null)
+                if (singlePageRow != null)
                 {
-                    PageMainContent.Text = (string)SinglePageRows["PageContent"];
-                    PageMainContentTitle.Text = (string)SinglePageRows["Title"];
-                    this.Page.Title =String.Format("{0} - {1}", SinglePageRows["Title"], Website.GetHtmlValue("WebsiteTitle"));                       
+                    PageMainContent.Text = (string)singlePageRow["PageContent"];
+                    PageMainContentTitle.Text = (string)singlePageRow["Title"];
+                    this.Page.Title =String.Format("{0} - {1}", singlePageRow["Title"], Website.GetHtmlValue("WebsiteTitle"));                       
                     //注入导航菜单的树形数据结构
-                    DataTable SinglePageTable = myDb.DataTable("Title,FileName,ParentId,SinglePageId", "SinglePage", String.Format("MenuId={0}", SinglePageRows["MenuId"]), "OrderId ASC");
+                    DataTable SinglePageTable = myDb.DataTable("Title,FileName,ParentId,SinglePageId", "SinglePage", String.Format("MenuId={0}", singlePageRow["MenuId"]), "OrderId ASC");
 
-                    DataTable SinglePageTable1 = myDb.DataTable("Title,FileName,ParentId,SinglePageId", "SinglePage", String.Format("MenuId={0}", SinglePageRows["MenuId"]), "OrderId ASC");      
+                    DataTable SinglePageTable1 = myDb.DataTable("Title,FileName,ParentId,SinglePageId", "SinglePage", String.Format("MenuId={0}", singlePageRow["MenuId"]), "OrderId ASC");      
                     TreeNode tnode = new TreeNode();
                     Function.PopulateTreeNode(SinglePageTable, tnode, "Title", "SinglePageId", "ParentId", 0, "FileName", "1");
                     SideMenuTitle.Text = tnode.ChildNodes[0].Text;
-                    int j = tnode.ChildNodes[0].ChildNodes.Count;
-                    if (j < 1) { this.ClassList.Visible = false; }
-                    for (int i = 0; i < j; i++)//一级栏目
+                    int childCount = tnode.ChildNodes[0].ChildNodes.Count;
+                    if (childCount < 1) { this.ClassList.Visible = false; }
+                    for (int i = 0; i < childCount; i++)//一级栏目
                     {
                         TreeView2.Nodes.Add(tnode.ChildNodes[0].ChildNodes[i]);
                     }
                     //注入当前位置导航
-                    string rawUrl, url;
+                    string indexUrl, root;
                     if (Website.IsURLRewriter())
                     {
-                        url = VirtualPathUtility.ToAbsolute("~/");
-                        rawUrl = String.Format(url+"index{0}" + Function.GetPostfixName(), Website.GetLanguage());
+                        root = VirtualPathUtility.ToAbsolute("~/");
+                        indexUrl = String.Format(root+"index{0}" + Function.GetPostfixName(), Website.GetLanguage());
                     }
                     else
                     {
-                        rawUrl = String.Format("Index.aspx?Language={0}", Website.GetLanguage());
+                        indexUrl = String.Format("Index.aspx?Language={0}", Website.GetLanguage());
                     }
                     SiteMapPath.Text = String.Format("<a href=\"{0}\" >{1}</a>{2}",
-                       rawUrl, this.GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"),
-                       Function.PopulateSiteMapPath(SinglePageTable, "Title", "SinglePageId", "ParentId", (string)SinglePageRows["SinglePageId"], "FileName", "1"));
+                       indexUrl, this.GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"),
+                       Function.PopulateSiteMapPath(SinglePageTable, "Title", "SinglePageId", "ParentId", (string)singlePageRow["SinglePageId"], "FileName", "1"));
                     PlealseLogin.Text =this.GetGlobalResourceObject("WebResourcesGlobal","PlealseLoginText").ToString();
                     
                     if (Session["LimitGroup"].ToString() != "")//需要登陆权限
@@ -133,11 +133,11 @@ namespace PelleTro.ERP.Web
                            else { limitGroup = Session["LimitGroup"].ToString(); }
                            if ((limitGroup + "_").IndexOf(gid + "_") < 0)//没有权限访问
                            { 
-                               url = VirtualPathUtility.ToAbsolute("~/");
+                               root = VirtualPathUtility.ToAbsolute("~/");
                                string limiturl = string.Format("Limit" + Function.GetPostfixName());
                                if (!Website.IsURLRewriter()) { limiturl = "Limit.aspx"; }
                                myDb.Close();
-                               Response.Redirect(url + limiturl);
+                               Response.Redirect(root + limiturl);
                            }
                        }
                     }
