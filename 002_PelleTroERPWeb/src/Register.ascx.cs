@@ -23,18 +23,18 @@ namespace PelleTro.ERP.Web
 
         private void Page_PreInit(object sender, EventArgs e)
         {
-            string mc1 = string.Format("~/Master/{0}", Website.GetUICulture());
-            string mp1 = string.Format("{0}/Register.master", mc1);
-            if (FSO.FileValid(Server.MapPath(mp1)))
+            string masterFolder = string.Format("~/Master/{0}", Website.GetUICulture());
+            string masterFile = string.Format("{0}/Register.master", masterFolder);
+            if (FSO.FileValid(Server.MapPath(masterFile)))
             {
-                this.MasterPageFile = mp1;
+                this.MasterPageFile = masterFile;
             }
             else
             {
-                mp1 = string.Format("{0}/Page.master", mc1);
-                if (FSO.FileValid(Server.MapPath(mp1)))
+                masterFile = string.Format("{0}/Page.master", masterFolder);
+                if (FSO.FileValid(Server.MapPath(masterFile)))
                 {
-                    this.MasterPageFile = mp1;
+                    this.MasterPageFile = masterFile;
                 }
                 else
                 {
@@ -67,18 +67,18 @@ namespace PelleTro.ERP.Web
         protected void Bind()
         {
             Agreement.Text = Website.GetMemberAgreementHtmlValue("AgreementContent");
-            ListItem l1 = new ListItem(this.GetLocalResourceObject("SexList.Man").ToString(), "true");
-            ListItem l2 = new ListItem(this.GetLocalResourceObject("SexList.Woman").ToString(), "false");
-            SexList.Items.Add(l1);
-            SexList.Items.Add(l2);
+            ListItem manItem = new ListItem(this.GetLocalResourceObject("SexList.Man").ToString(), "true");
+            ListItem womanItem = new ListItem(this.GetLocalResourceObject("SexList.Woman").ToString(), "false");
+            SexList.Items.Add(manItem);
+            SexList.Items.Add(womanItem);
             SexList.SelectedIndex = 0;
 
             //导航
             string url;
             if (Website.IsURLRewriter())
             {
-                string p = VirtualPathUtility.ToAbsolute("~/");
-                url = string.Format(p + "index{0}" + Function.GetPostfixName(), Website.GetLanguage());
+                string root = VirtualPathUtility.ToAbsolute("~/");
+                url = string.Format(root + "index{0}" + Function.GetPostfixName(), Website.GetLanguage());
             }
             else
             {
@@ -105,10 +105,10 @@ namespace PelleTro.ERP.Web
                 string MemberGroup = "-1";
                 if (ddlGroup.Visible)
                 {
-                    MemberGroup = ddlGroup.Items[ddlGroup.SelectedIndex].Value.ToString();
+                    MemberGroup = ddlGroup.Items[ddlGroup.SelectedIndex].Value;
                 }
 
-                string[,] array = new string[16, 4] { 
+                string[,] memberFields = new string[16, 4] { 
                     {"MemberName",MemberName.Text,"NVarChar","32"},//会员名称
                     {"Password",Function.MD5(Password.Text),"NVarChar","32"},//会员密码
                     {"FullName",FullName.Text,"NVarChar","32"},//真实姓名
@@ -126,7 +126,7 @@ namespace PelleTro.ERP.Web
                     {"Question",tbQuestion.Text,"NVarChar","100"},//密码提示问题
                     {"Answer",tbAnswer.Text,"NVarChar","100"}//密码提示答案
                 };
-                db.Insert("member", array);
+                db.Insert("member", memberFields);
 
                 db.Close();
 
@@ -145,13 +145,13 @@ namespace PelleTro.ERP.Web
 
         protected void MemberNameCustom_ServerValidate(object source, ServerValidateEventArgs args)
         {
-            string MemberName = args.Value.ToString().Trim();
+            string memberName = args.Value.Trim();
             DbFactory d = new DbFactory();
             IDb db = d.DriverDb();
             db.Open();
 
             //操作
-            int sumRecord = db.Scalar("count('MemberName')", "Member", string.Format("MemberName='{0}'", MemberName.Replace("'", "''")));
+            int sumRecord = db.Scalar("count('MemberName')", "Member", string.Format("MemberName='{0}'", memberName.Replace("'", "''")));
 
             db.Close();
 

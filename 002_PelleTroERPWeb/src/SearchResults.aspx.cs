@@ -31,7 +31,7 @@ namespace PelleTro.ERP.Web
             {
                 //判断关健字是否为空
                 if (Request["KeyWord"] != null)
-                    return Request["KeyWord"].ToString().Trim().Replace("'", "");
+                    return Request["KeyWord"].Trim().Replace("'", "");
                 else
                     return "";
 
@@ -178,17 +178,17 @@ namespace PelleTro.ERP.Web
         protected string GetHref(int id, string category, string fileName)
         {
             string href = "";
-            string p = VirtualPathUtility.ToAbsolute("~/");
+            string root = VirtualPathUtility.ToAbsolute("~/");
             switch (category)
             {
                 case "articl":
                     if (Website.IsURLRewriter())
                     {
-                        href = string.Format(p + "D1-{0}-{1}/{2}" + Function.GetPostfixName(), id, Website.GetLanguage(), fileName);
+                        href = string.Format(root + "D1-{0}-{1}/{2}" + Function.GetPostfixName(), id, Website.GetLanguage(), fileName);
                     }
                     else
                     {
-                        href = string.Format(p + "NewsDetail.aspx?Id={0}&FileName={2}&Language={1}", id, Website.GetLanguage(), fileName);
+                        href = string.Format(root + "NewsDetail.aspx?Id={0}&FileName={2}&Language={1}", id, Website.GetLanguage(), fileName);
                     }
                     break;
                 case "pic":
@@ -242,41 +242,41 @@ namespace PelleTro.ERP.Web
             ClassNameTable.Columns.Add("ClassNameText");
             ClassNameTable.Columns.Add("FileName");
             //产品
-            string sql = string.Format("DeleteClass=0");
-            DataTable dt1 = db.DataTable("OrderId,ClassName,FileName,ParentId,ProductClassId", "ProductClass", sql, "OrderId ASC");
-            dt1.Columns.Add("ClassNameText");
-            DataTable dtPopulate1 = dt1.Clone();
-            Function.PopulateTable(dt1, dtPopulate1, "ClassName", "ProductClassId", "ParentId", 0, 0);
-            for (int i = 0; i < dtPopulate1.Rows.Count; i++)
+            string sql = "DeleteClass=0";
+            DataTable dtProductClass = db.DataTable("OrderId,ClassName,FileName,ParentId,ProductClassId", "ProductClass", sql, "OrderId ASC");
+            dtProductClass.Columns.Add("ClassNameText");
+            DataTable dtProductClassList = dtProductClass.Clone();
+            Function.PopulateTable(dtProductClass, dtProductClassList, "ClassName", "ProductClassId", "ParentId", 0, 0);
+            for (int i = 0; i < dtProductClassList.Rows.Count; i++)
             {
                 DataRow dr = ClassNameTable.NewRow();
-                dr["ClassNameText"] = dtPopulate1.Rows[i]["ClassNameText"].ToString();
-                dr["FileName"] = dtPopulate1.Rows[i]["FileName"].ToString();
+                dr["ClassNameText"] = dtProductClassList.Rows[i]["ClassNameText"].ToString();
+                dr["FileName"] = dtProductClassList.Rows[i]["FileName"].ToString();
                 ClassNameTable.Rows.Add(dr);
             }
             //文章
-            DataTable dt2 = db.DataTable("OrderId,ClassName,FileName,ParentId,ArticleClassId", "ArticleClass", "", "OrderId ASC");
-            dt2.Columns.Add("ClassNameText");
-            DataTable dtPopulate2 = dt2.Clone();
-            Function.PopulateTable(dt2, dtPopulate2, "ClassName", "ArticleClassId", "ParentId", 0, 0);
-            for (int i = 0; i < dtPopulate2.Rows.Count; i++)
+            DataTable dtArticleClass = db.DataTable("OrderId,ClassName,FileName,ParentId,ArticleClassId", "ArticleClass", "", "OrderId ASC");
+            dtArticleClass.Columns.Add("ClassNameText");
+            DataTable dtArticleClassList = dtArticleClass.Clone();
+            Function.PopulateTable(dtArticleClass, dtArticleClassList, "ClassName", "ArticleClassId", "ParentId", 0, 0);
+            for (int i = 0; i < dtArticleClassList.Rows.Count; i++)
             {
                 DataRow dr = ClassNameTable.NewRow();
-                dr["ClassNameText"] = dtPopulate2.Rows[i]["ClassNameText"].ToString();
-                dr["FileName"] = dtPopulate2.Rows[i]["FileName"].ToString();
+                dr["ClassNameText"] = dtArticleClassList.Rows[i]["ClassNameText"].ToString();
+                dr["FileName"] = dtArticleClassList.Rows[i]["FileName"].ToString();
                 ClassNameTable.Rows.Add(dr);
             }
             //图片
-            DataTable dt3 = db.DataTable("OrderId,ClassName,FileName,ParentId,PicClassId", "PicClass", "", "OrderId ASC");
+            DataTable dtPicClass = db.DataTable("OrderId,ClassName,FileName,ParentId,PicClassId", "PicClass", "", "OrderId ASC");
             db.Close();
-            dt3.Columns.Add("ClassNameText");
-            DataTable dtPopulate3 = dt3.Clone();
-            Function.PopulateTable(dt3, dtPopulate3, "ClassName", "PicClassId", "ParentId", 0, 0);
-            for (int i = 0; i < dtPopulate3.Rows.Count; i++)
+            dtPicClass.Columns.Add("ClassNameText");
+            DataTable dtPicClassList = dtPicClass.Clone();
+            Function.PopulateTable(dtPicClass, dtPicClassList, "ClassName", "PicClassId", "ParentId", 0, 0);
+            for (int i = 0; i < dtPicClassList.Rows.Count; i++)
             {
                 DataRow dr = ClassNameTable.NewRow();
-                dr["ClassNameText"] = dtPopulate3.Rows[i]["ClassNameText"].ToString();
-                dr["FileName"] = dtPopulate3.Rows[i]["FileName"].ToString();
+                dr["ClassNameText"] = dtPicClassList.Rows[i]["ClassNameText"].ToString();
+                dr["FileName"] = dtPicClassList.Rows[i]["FileName"].ToString();
                 ClassNameTable.Rows.Add(dr);
             }
 
@@ -285,20 +285,20 @@ namespace PelleTro.ERP.Web
             ddlCategory.DataTextField = "ClassNameText";
             ddlCategory.DataValueField = "FileName";
             ddlCategory.DataBind();
-            ListItem list = new ListItem();
-            list.Value = "";
-            list.Text = "";
-            ddlCategory.Items.Add(list);
+            ListItem emptyItem = new ListItem();
+            emptyItem.Value = "";
+            emptyItem.Text = "";
+            ddlCategory.Items.Add(emptyItem);
         }
         #endregion 分类绑定
 
         #region 搜索
         protected void Button1_Click(object sender, EventArgs e)
         {
-            string searchType = rbtnSearchType.SelectedValue.ToString();
+            string searchType = rbtnSearchType.SelectedValue;
 
-            string searchKey = txtKeyWord.Text.ToString().Trim().Replace("'", "");
-            string category = ddlCategory.SelectedValue.ToString();
+            string searchKey = txtKeyWord.Text.Trim().Replace("'", "");
+            string category = ddlCategory.SelectedValue;
             string dates = dateFrom.Value.Trim().Replace("'", "");
             string datet = dateTo.Value.Trim().Replace("'", "");
 

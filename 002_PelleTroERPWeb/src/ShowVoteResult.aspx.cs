@@ -40,25 +40,25 @@ namespace PelleTro.ERP.Web
 
             // LabelStr and ValueStr are parallel pipe-separated lists. LabelStr needs at least as
             // many entries as ValueStr.
-            string[] labeStr = ((string)drVote["LabelStr"]).Split('|');    //标签选项
+            string[] labels = ((string)drVote["LabelStr"]).Split('|');    //标签选项
             string[] valStr = ((string)drVote["ValueStr"]).Split('|');      //值选项
             int[] valueList = new int[valStr.Length];
-            int countVal = 0;
+            int totalVotes = 0;
             StringBuilder VoteListBuilder = new StringBuilder();
             
             //计算总点击数计算公式
             for (int i = 0; i < valStr.Length; i++)
             {
                 valueList[i] = Convert.ToInt32(valStr[i]);
-                countVal += valueList[i];
+                totalVotes += valueList[i];
             }
 
             for (int i = 0; i < valStr.Length; i++)
             {
                 // With votes 3 and 1 the total is 4, giving 75.0 and 25.0. A zero total shows 0
                 // for every option.
-                float persent = countVal == 0 ? 0f : (float)valueList[i] * 100 / countVal;
-                VoteListBuilder.AppendFormat("<li>{0}<span>[{1}{3};{2}%]</span></li>\n", labeStr[i], valueList[i].ToString() , persent.ToString("0.0"),"票");
+                float percent = totalVotes == 0 ? 0f : (float)valueList[i] * 100 / totalVotes;
+                VoteListBuilder.AppendFormat("<li>{0}<span>[{1}{3};{2}%]</span></li>\n", labels[i], valueList[i].ToString() , percent.ToString("0.0"),"票");
             }
 
             ShowVoteList.Text = string.Format("<ul>\n{0}</ul>\n", VoteListBuilder.ToString());

@@ -25,7 +25,7 @@ namespace PelleTro.ERP.Web
             get
             {
                 if (Request["KeyWord"] != null)
-                    return Request["KeyWord"].ToString().Trim().Replace("'", "");
+                    return Request["KeyWord"].Trim().Replace("'", "");
                 else return "";
             }
         }
@@ -37,7 +37,7 @@ namespace PelleTro.ERP.Web
             get
             {
                 if (Request["searchType"] != null)
-                    return Request["searchType"].ToString().Trim().Replace("'", "");
+                    return Request["searchType"].Trim().Replace("'", "");
                 else return "";
             }
         }
@@ -50,7 +50,7 @@ namespace PelleTro.ERP.Web
             {
                 if (Request["category"] == null)
                     return "";
-                else return Request["category"].ToString().Trim().Replace("'", "");
+                else return Request["category"].Trim().Replace("'", "");
             }
         }
         /// <summary>
@@ -62,7 +62,7 @@ namespace PelleTro.ERP.Web
             {
                 if (Request["dates"] == null)
                     return "";
-                else return Request["dates"].ToString().Trim().Replace("'", "");
+                else return Request["dates"].Trim().Replace("'", "");
             }
         }
         /// <summary>
@@ -74,7 +74,7 @@ namespace PelleTro.ERP.Web
             {
                 if (Request["datet"] == null)
                     return "";
-                else return Request["datet"].ToString().Trim().Replace("'", "");
+                else return Request["datet"].Trim().Replace("'", "");
             }
         }
         #region using master page
@@ -264,46 +264,46 @@ namespace PelleTro.ERP.Web
         protected string GetHref(int id, string category, string fileName)
         {
             string root = VirtualPathUtility.ToAbsolute("~/");
-            string temp = "";
+            string href = "";
             switch (category)
             {
                 case "articl"://新闻
                     //文章详细
                     if (Website.IsURLRewriter())
                     {
-                        temp = string.Format(root + "{2}-D1-{0}-{1}" + Function.GetPostfixName(), id, Website.GetLanguage(), fileName);
+                        href = string.Format(root + "{2}-D1-{0}-{1}" + Function.GetPostfixName(), id, Website.GetLanguage(), fileName);
                     }
                     else
                     {
-                        temp = string.Format(root + "NewsDetail.aspx?Id={0}&FileName={2}&Language={1}", id, Website.GetLanguage(), fileName);
+                        href = string.Format(root + "NewsDetail.aspx?Id={0}&FileName={2}&Language={1}", id, Website.GetLanguage(), fileName);
                     }
                     break;
                 case "pic":
                     //图片详细
                     if (Website.IsURLRewriter())
                     {
-                        temp = string.Format("{2}-D2-{0}-{1}" + Function.GetPostfixName(), id, Website.GetLanguage(), fileName);
+                        href = string.Format("{2}-D2-{0}-{1}" + Function.GetPostfixName(), id, Website.GetLanguage(), fileName);
                     }
                     else
                     {
-                        temp = string.Format("PicDetail.aspx?id={0}&fileName={1}&Language={2}", id, fileName, Website.GetLanguage());
+                        href = string.Format("PicDetail.aspx?id={0}&fileName={1}&Language={2}", id, fileName, Website.GetLanguage());
                     }
                     break;
                 case "product":
                     //产品详细
                     if (Website.IsURLRewriter())
                     {
-                        temp = string.Format("{1}-D3-{0}-{2}" + Function.GetPostfixName(), id, fileName, Website.GetLanguage());
+                        href = string.Format("{1}-D3-{0}-{2}" + Function.GetPostfixName(), id, fileName, Website.GetLanguage());
                     }
                     else
                     {
-                        temp = string.Format("/ProductDetail.aspx?id={0}&fileName={1}&Language={2}", id, fileName, Website.GetLanguage());
+                        href = string.Format("/ProductDetail.aspx?id={0}&fileName={1}&Language={2}", id, fileName, Website.GetLanguage());
                     }
                     break;
                 default:
                     break;
             }
-            return temp;
+            return href;
         }
 
         protected void SearchListPager_PageChanging(object src, Wuqi.Webdiyer.PageChangingEventArgs e)

@@ -78,52 +78,53 @@ namespace PelleTro.ERP.Web
             dtMainTable.Columns.Add("FileName");
 
             //所有产品类别
-            string str = string.Format("DeleteClass=0");
+            string condition = "DeleteClass=0";
             // Product classes are filtered on DeleteClass=0, but news and picture classes take
             // every row.
-            DataTable dt = iDb.DataTable("OrderId,ClassName,FileName,ParentId,ProductClassId", "ProductClass", str, "OrderId ASC");
-            // This column is added before Clone, so dt1 gets the ClassNameText column too. Clone
-            // copies the schema only, not the rows, and PopulateTable fills dt1 from dt.
-            dt.Columns.Add("ClassNameText");
-            DataTable dt1 = dt.Clone();
+            DataTable dtProductClass = iDb.DataTable("OrderId,ClassName,FileName,ParentId,ProductClassId", "ProductClass", condition, "OrderId ASC");
+            // This column is added before Clone, so dtProductClassList gets the ClassNameText
+            // column too. Clone copies the schema only, not the rows, and PopulateTable fills
+            // dtProductClassList from dtProductClass.
+            dtProductClass.Columns.Add("ClassNameText");
+            DataTable dtProductClassList = dtProductClass.Clone();
 
-            PelleTro.ERP.WebsiteData.Function.PopulateTable(dt, dt1, "ClassName", "ProductClassId", "ParentId", 0, 0);
+            PelleTro.ERP.WebsiteData.Function.PopulateTable(dtProductClass, dtProductClassList, "ClassName", "ProductClassId", "ParentId", 0, 0);
 
             DataRow dr;
 
-            for (int i = 0; i < dt1.Rows.Count; i++)
+            for (int i = 0; i < dtProductClassList.Rows.Count; i++)
             {
                 dr = dtMainTable.NewRow();
-                dr["ClassNameText"] = dt1.Rows[i]["ClassNameText"].ToString();
-                dr["FileName"] = dt1.Rows[i]["FileName"].ToString();
+                dr["ClassNameText"] = dtProductClassList.Rows[i]["ClassNameText"].ToString();
+                dr["FileName"] = dtProductClassList.Rows[i]["FileName"].ToString();
                 dtMainTable.Rows.Add(dr);
             }
 
             //所有新闻类别
-            DataTable dt2 = iDb.DataTable("OrderId,ClassName,FileName,ParentId,ArticleClassId", "ArticleClass", "", "OrderId ASC");
-            dt2.Columns.Add("ClassNameText");
-            DataTable dt3 = dt2.Clone();
-            PelleTro.ERP.WebsiteData.Function.PopulateTable(dt2, dt3, "ClassName", "ArticleClassId", "ParentId", 0, 0);
+            DataTable dtArticleClass = iDb.DataTable("OrderId,ClassName,FileName,ParentId,ArticleClassId", "ArticleClass", "", "OrderId ASC");
+            dtArticleClass.Columns.Add("ClassNameText");
+            DataTable dtArticleClassList = dtArticleClass.Clone();
+            PelleTro.ERP.WebsiteData.Function.PopulateTable(dtArticleClass, dtArticleClassList, "ClassName", "ArticleClassId", "ParentId", 0, 0);
 
-            for (int i = 0; i < dt3.Rows.Count; i++)
+            for (int i = 0; i < dtArticleClassList.Rows.Count; i++)
             {
                 dr = dtMainTable.NewRow();
-                dr["ClassNameText"] = dt3.Rows[i]["ClassNameText"].ToString();
-                dr["FileName"] = dt3.Rows[i]["FileName"].ToString();
+                dr["ClassNameText"] = dtArticleClassList.Rows[i]["ClassNameText"].ToString();
+                dr["FileName"] = dtArticleClassList.Rows[i]["FileName"].ToString();
                 dtMainTable.Rows.Add(dr);
             }
 
             //所有图片类别
-            DataTable dt4 = iDb.DataTable("OrderId,ClassName,FileName,ParentId,PicClassId", "PicClass", "", "OrderId ASC");
-            dt4.Columns.Add("ClassNameText");
-            DataTable dt5 = dt4.Clone();
-            PelleTro.ERP.WebsiteData.Function.PopulateTable(dt4, dt5, "ClassName", "PicClassId", "ParentId", 0, 0);
+            DataTable dtPicClass = iDb.DataTable("OrderId,ClassName,FileName,ParentId,PicClassId", "PicClass", "", "OrderId ASC");
+            dtPicClass.Columns.Add("ClassNameText");
+            DataTable dtPicClassList = dtPicClass.Clone();
+            PelleTro.ERP.WebsiteData.Function.PopulateTable(dtPicClass, dtPicClassList, "ClassName", "PicClassId", "ParentId", 0, 0);
 
-            for (int i = 0; i < dt5.Rows.Count; i++)
+            for (int i = 0; i < dtPicClassList.Rows.Count; i++)
             {
                 dr = dtMainTable.NewRow();
-                dr["ClassNameText"] = dt5.Rows[i]["ClassNameText"].ToString();
-                dr["FileName"] = dt5.Rows[i]["FileName"].ToString();
+                dr["ClassNameText"] = dtPicClassList.Rows[i]["ClassNameText"].ToString();
+                dr["FileName"] = dtPicClassList.Rows[i]["FileName"].ToString();
                 dtMainTable.Rows.Add(dr);
             }
 
@@ -145,14 +146,14 @@ namespace PelleTro.ERP.Web
         protected void Button1_Click(object sender, EventArgs e)
         {
             //搜索
-            string searchType = rbtnSearchType.SelectedValue.ToString();
+            string searchType = rbtnSearchType.SelectedValue;
             // Single quotes are stripped from the keyword, so "O'Neil" is searched as "ONeil".
-            string keyWord = txtKeyWord.Text.ToString().Trim().Replace("'", "");
-            string category = ddlCategory.SelectedValue.ToString();
+            string keyWord = txtKeyWord.Text.Trim().Replace("'", "");
+            string category = ddlCategory.SelectedValue;
             // The dates are read from raw request fields, not server controls, so the form must
             // post fields named dateFrom and dateTo.
-            string dateFrom = Request.Params["dateFrom"].ToString().Replace("'", "");
-            string dateTo = Request.Params["dateTo"].ToString().Replace("'", "");
+            string dateFrom = Request.Params["dateFrom"].Replace("'", "");
+            string dateTo = Request.Params["dateTo"].Replace("'", "");
 
             // With URL rewriting on, the root-relative path keeps the redirect working whatever
             // the rewritten URL is. Otherwise the path is relative to the current folder.
