@@ -86,13 +86,13 @@ namespace PelleTro.ERP.Web
                                 , "SinglePageId=" + ToSafeId(ClassID) + " and SiteLanguage=" + PelleTro.ERP.WebsiteData.Website.GetLanguage(), "");
                     if (drDefaultSmall != null)
                     {
-                        DataRow drDefaultSmalle = db.TopRow("Attributer", "menu"
+                        DataRow drMenu = db.TopRow("Attributer", "menu"
                                     , "MenuId=" + drDefaultSmall["MenuId"].ToString() + " and SiteLanguage=" + PelleTro.ERP.WebsiteData.Website.GetLanguage(), "");
 
                         fileName = drDefaultSmall["FileName"].ToString();
-                        if (drDefaultSmalle != null)
+                        if (drMenu != null)
                         {
-                            attributer = drDefaultSmalle["Attributer"].ToString();
+                            attributer = drMenu["Attributer"].ToString();
                         }
                     }
                     break;
@@ -266,12 +266,8 @@ namespace PelleTro.ERP.Web
         public static string GetWebSiteLogo()
         {
 
-            string WebLogo = PelleTro.ERP.WebsiteData.Website.GetHtmlValue("WebsiteLogo").ToString().Replace("<p>", "")
+            return PelleTro.ERP.WebsiteData.Website.GetHtmlValue("WebsiteLogo").Replace("<p>", "")
                 .Replace("</p>", "").Trim();
-
-
-
-            return WebLogo;
         }
 
         /// <summary>
@@ -286,7 +282,7 @@ namespace PelleTro.ERP.Web
             PelleTro.ERP.Data.DbFactory factory = new PelleTro.ERP.Data.DbFactory();
             PelleTro.ERP.Data.IDb db = factory.DriverDb();
             db.Open();
-            string strMenuLsit = "";
+            string strMenuName = "";
 
             switch (MenuType)
             {
@@ -296,7 +292,7 @@ namespace PelleTro.ERP.Web
                             , "");
                     if (Product != null)
                     {
-                        strMenuLsit = Product["ClassName"].ToString();
+                        strMenuName = Product["ClassName"].ToString();
                     }
                     break;
                 case "News":
@@ -304,7 +300,7 @@ namespace PelleTro.ERP.Web
                             , "");
                     if (News != null)
                     {
-                        strMenuLsit = News["ClassName"].ToString();
+                        strMenuName = News["ClassName"].ToString();
                     }
                     break;
                 case "Picture":
@@ -312,7 +308,7 @@ namespace PelleTro.ERP.Web
                             , "");
                     if (Picture != null)
                     {
-                        strMenuLsit = Picture["ClassName"].ToString();
+                        strMenuName = Picture["ClassName"].ToString();
                     }
                     break;
                 case "Default":
@@ -320,7 +316,7 @@ namespace PelleTro.ERP.Web
                             , "");
                     if (Defaultt != null)
                     {
-                        strMenuLsit = Defaultt["MenuName"].ToString();
+                        strMenuName = Defaultt["MenuName"].ToString();
                     }
                     break;
                 case "DefaultSmall":
@@ -329,7 +325,7 @@ namespace PelleTro.ERP.Web
 
                     if (DefaultSmall != null)
                     {
-                        strMenuLsit = DefaultSmall["Title"].ToString();
+                        strMenuName = DefaultSmall["Title"].ToString();
                     }
                     break;
 
@@ -339,7 +335,7 @@ namespace PelleTro.ERP.Web
 
 
 
-            return strMenuLsit;
+            return strMenuName;
         }
 
         /// <summary>
@@ -943,8 +939,8 @@ namespace PelleTro.ERP.Web
             for (int i = 0; i < dtMenu.Rows.Count; i++)
             {
                 DataRow dr = dtMenu.Rows[i];
-                string strParentId = ((int)dr["Attributer"]).ToString();
-                if (strParentId == "901")
+                string strAttributer = ((int)dr["Attributer"]).ToString();
+                if (strAttributer == "901")
                 {
                     string strHref = (string)dr["Href"];
                     sb.AppendFormat("<li><a href=\"{0}\" Target=\"{1}\">{2}</a></li>\n",
@@ -952,7 +948,7 @@ namespace PelleTro.ERP.Web
                 }
                 else
                 {
-                    string pageName = PelleTro.ERP.WebsiteData.MenuProvider.FormatMenuUrl(strParentId);
+                    string pageName = PelleTro.ERP.WebsiteData.MenuProvider.FormatMenuUrl(strAttributer);
                     string strHref = VirtualPathUtility.ToAbsolute("~/");
 
                     string strLink = HttpContext.Current.Request.Url.ToString();
@@ -966,7 +962,7 @@ namespace PelleTro.ERP.Web
                     {
                         sb.AppendFormat("<li><a href=\"{0}{1}{5}-{4}" + PelleTro.ERP.WebsiteData.Function.GetPostfixName() + "\" Target=\"{2}\"{6}>{3}</a></li>\n",
                             strHref, (string)dr["FileName"], (string)dr["Target"], (string)dr["MenuName"], PelleTro.ERP.WebsiteData.Website.GetLanguage()
-                            , strParentId, strClass);
+                            , strAttributer, strClass);
                     }
                     else
                     {
@@ -1275,15 +1271,15 @@ namespace PelleTro.ERP.Web
 
                 db.Open();
                 DataRow dr = db.TopRow("*", "visitquantity", "", "");
-                int i = 0;
+                int count = 0;
                 if (dr != null)
                 {
-                    i = Convert.ToInt32(dr["Count"]);
+                    count = Convert.ToInt32(dr["Count"]);
                 }
                 db.Close();
                 HttpContext.Current.Application.UnLock();
 
-                return (i + 1).ToString();
+                return (count + 1).ToString();
             }
             else
             {
@@ -1297,22 +1293,22 @@ namespace PelleTro.ERP.Web
         /// <returns></returns>
         public static string GetOperatFriendLink()
         {
-            string strUrl;
-            string strUrl2;
+            string strApplyUrl;
+            string strAllLinksUrl;
             string strLanguage = PelleTro.ERP.WebsiteData.Website.GetLanguage();
             if (PelleTro.ERP.WebsiteData.Website.IsURLRewriter())
             {
-                strUrl = string.Format("~/ApplatFriendLink{0}", strLanguage) + PelleTro.ERP.WebsiteData.Function.GetPostfixName();
-                strUrl2 = string.Format("~/ALLFriendLink{0}", strLanguage) + PelleTro.ERP.WebsiteData.Function.GetPostfixName();
+                strApplyUrl = string.Format("~/ApplatFriendLink{0}", strLanguage) + PelleTro.ERP.WebsiteData.Function.GetPostfixName();
+                strAllLinksUrl = string.Format("~/ALLFriendLink{0}", strLanguage) + PelleTro.ERP.WebsiteData.Function.GetPostfixName();
             }
             else 
             {
-                strUrl = "~/ApplatFriendLink.aspx?Language=" + strLanguage;
-                strUrl2 = "~/ALLFriendLink.aspx?Language=" + strLanguage;
+                strApplyUrl = "~/ApplatFriendLink.aspx?Language=" + strLanguage;
+                strAllLinksUrl = "~/ALLFriendLink.aspx?Language=" + strLanguage;
             }
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            sb.Append("<a href='" + VirtualPathUtility.ToAbsolute(strUrl) + "'>" + System.Web.HttpContext.GetLocalResourceObject("OperatFriendLink.ascx", "hlApplate.Text").ToString() + "</a>");
-            sb.Append("<a href='" + VirtualPathUtility.ToAbsolute(strUrl2) + "'>" + System.Web.HttpContext.GetLocalResourceObject("OperatFriendLink.ascx", "htMore.Text").ToString() + "</a>");
+            sb.Append("<a href='" + VirtualPathUtility.ToAbsolute(strApplyUrl) + "'>" + System.Web.HttpContext.GetLocalResourceObject("OperatFriendLink.ascx", "hlApplate.Text").ToString() + "</a>");
+            sb.Append("<a href='" + VirtualPathUtility.ToAbsolute(strAllLinksUrl) + "'>" + System.Web.HttpContext.GetLocalResourceObject("OperatFriendLink.ascx", "htMore.Text").ToString() + "</a>");
             return sb.ToString();
         }
 
