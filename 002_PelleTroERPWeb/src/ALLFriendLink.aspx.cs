@@ -40,17 +40,17 @@ namespace PelleTro.ERP.Web
         private void Page_PreInit(object sender, EventArgs e)
         {
             string language = Website.GetLanguage();
-            string masterFile = string.Format("~/Master/{0}", Website.GetUICulture());
+            string masterFolder = string.Format("~/Master/{0}", Website.GetUICulture());
             // The template name includes the language code, so each language can have its own
             // friend-link template before falling back to Page.master.
-            string MasterPageFilePath = string.Format("{0}/ApplatFriendLink_{1}.master", masterFile, language);
+            string MasterPageFilePath = string.Format("{0}/ApplatFriendLink_{1}.master", masterFolder, language);
             if (FSO.FileValid(Server.MapPath(MasterPageFilePath)))
             {
                 MasterPageFile = MasterPageFilePath;
             }
             else
             {
-                MasterPageFilePath = string.Format("{0}/Page.master", masterFile);
+                MasterPageFilePath = string.Format("{0}/Page.master", masterFolder);
                 if (FSO.FileValid(Server.MapPath(MasterPageFilePath)))
                 {
                     MasterPageFile = MasterPageFilePath;
@@ -98,13 +98,13 @@ namespace PelleTro.ERP.Web
             }
             this.SiteMapPath.Text = string.Format("<a href=\"{0}\" >{1}</a>{2}", url, GetGlobalResourceObject("WebResourcesGlobal", "TopPageName"), " > " + GetGlobalResourceObject("WebResourcesGlobal", "AllFriendLinkName"));
             this.PageMainContentTitle.Text = GetGlobalResourceObject("WebResourcesGlobal", "AllFriendLinkName").ToString();
-			DataTable hotDataTable;
-			string lang=Website.GetLanguage().ToString();
+			DataTable friendLinkTable;
+			string lang=Website.GetLanguage();
 			// Only links for the current language with a nonzero Auditing value are shown.
-			hotDataTable =dB.DataTable("*","friendLink",string.Format(" SiteLanguage={0} AND Auditing<>0",Website.GetLanguage()),"");
+			friendLinkTable =dB.DataTable("*","friendLink",string.Format(" SiteLanguage={0} AND Auditing<>0",Website.GetLanguage()),"");
 
 			dB.Close();
-			gvfriendlink.DataSource=hotDataTable;
+			gvfriendlink.DataSource=friendLinkTable;
 			gvfriendlink.DataBind();
 		}
 

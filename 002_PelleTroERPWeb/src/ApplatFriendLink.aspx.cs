@@ -87,7 +87,7 @@ namespace PelleTro.ERP.Web
                                  { "friendLinkDescribe",this.friendLinkDescribe.Text,"NVarChar","100"},
 				                 { "LogoPath",FriendLinkLogo,"NVarChar","100"},
 				                 { "SiteLanguage",lang,"int","0"},
-                                 { "Auditing",0.ToString(),"int","0"}
+                                 { "Auditing","0","int","0"}
 			};
                 db.Insert("friendLink", para);
                 db.Close();
