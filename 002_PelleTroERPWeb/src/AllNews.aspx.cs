@@ -61,8 +61,8 @@ namespace PelleTro.ERP.Web
                 DbFactory df = new DbFactory();
                 IDb db = df.DriverDb();
                 db.Open();
-                int articleId = Convert.ToInt32(Session["NewsID"]);
-                DataRow dr = db.TopRow("MenuId,FileName", "articleClass", string.Format("ArticleClassId={0}", articleId), "");
+                int articleClassId = Convert.ToInt32(Session["NewsID"]);
+                DataRow dr = db.TopRow("MenuId,FileName", "articleClass", string.Format("ArticleClassId={0}", articleClassId), "");
                 if (dr != null)
                 {
                     //当前文章的文件名
@@ -116,10 +116,10 @@ namespace PelleTro.ERP.Web
             DbFactory df = new DbFactory();
             IDb db = df.DriverDb();
             db.Open();
-            bool b = Strings.RegexValid(classCommand, "^[a-z0-9_]{0,30}$");
+            bool isValidFileName = Strings.RegexValid(classCommand, "^[a-z0-9_]{0,30}$");
             
             //获取当前栏目的MenuId、栏目名称
-            if (b)
+            if (isValidFileName)
             {
                 DataRow dr = db.TopRow("MenuId,ClassName,ArticleClassId", "articleClass",
                                          string.Format("FileName='{0}' AND SiteLanguage={1} ",
@@ -181,18 +181,18 @@ namespace PelleTro.ERP.Web
                     ArticleListPager.RecordCount = db.Scalar("count(ArticleId)", "ArticleList", liStringWhere);
                     
                     //列表绑定
-                    DataTable llt = db.DataTablePageSplit("[ClassName],[FileName],[ArticleId],[Title],[Author],[AddTime]",
+                    DataTable articleTable = db.DataTablePageSplit("[ClassName],[FileName],[ArticleId],[Title],[Author],[AddTime]",
                                                     "ArticleList", liStringWhere,
                                                     "ArticleClassId ASC,OrderId ASC,AddTime DESC",
                                                     ArticleListPager.CurrentPageIndex.ToString(),
                                                     ArticleListPager.PageSize.ToString(),
                                                     "ArticleId");
                     //没有记录了，分页隐藏
-                    if (llt.Rows.Count == 0)
+                    if (articleTable.Rows.Count == 0)
                     {
                         ArticleListPager.Visible = false;
                     }
-                    ArticleList.DataSource = llt;
+                    ArticleList.DataSource = articleTable;
                     ArticleList.DataBind();
 
                     PlealseLogin.Text = GetGlobalResourceObject("WebResourcesGlobal", "PlealseLoginText").ToString();

@@ -54,17 +54,17 @@ namespace PelleTro.ERP.Web
         private void Page_PreInit(object sender, EventArgs e)
         {
             string language = Website.GetLanguage();
-            string templateFoldeerPrefixName = String.Format("~/Master/{0}", Website.GetUICulture());
+            string templateFolder = String.Format("~/Master/{0}", Website.GetUICulture());
             string tempTemplateFile;
 
-            tempTemplateFile = String.Format("{0}/AllProduct.master", templateFoldeerPrefixName);
+            tempTemplateFile = String.Format("{0}/AllProduct.master", templateFolder);
             if (FSO.FileValid(Server.MapPath(tempTemplateFile)))
             {
                 MasterPageFile = tempTemplateFile;
                 return;
             }
 
-            tempTemplateFile = String.Format("{0}/Page.master", templateFoldeerPrefixName);
+            tempTemplateFile = String.Format("{0}/Page.master", templateFolder);
             if (FSO.FileValid(Server.MapPath(tempTemplateFile)))
             {
                 MasterPageFile = tempTemplateFile;
@@ -91,7 +91,7 @@ namespace PelleTro.ERP.Web
                 DataRow DrProductClass = db.TopRow("FileName", "productClass", string.Format("ProductClassId={0}", pClassId), "");
                 FileName = DrProductClass == null ? "" : DrProductClass["FileName"].ToString();
 
-                DataRow DrLimitGroup = db.TopRow("LimitGruop", "menu", string.Format("FileName='{0}'", FileName.ToString()), "");
+                DataRow DrLimitGroup = db.TopRow("LimitGruop", "menu", string.Format("FileName='{0}'", FileName), "");
                 db.Close();
                 if (DrLimitGroup != null)
                 {
@@ -129,7 +129,7 @@ namespace PelleTro.ERP.Web
                 ProductListPager.PageSize = _rowNum * _columnsNum;
                 ProductList.RepeatColumns = _columnsNum;
 
-                if (IsPostBack != false)
+                if (IsPostBack)
                 {
                     Bind();
                 }
@@ -235,7 +235,7 @@ namespace PelleTro.ERP.Web
                         else
                         {
                             //*********************做权限判断********************//
-                            string SGrooupId = "_" + HttpContext.Current.Session["GroupId"].ToString(); //用户分组
+                            string memberGroupId = "_" + HttpContext.Current.Session["GroupId"].ToString(); //用户分组
                             string LimitGroup = String.Empty;
 
 
@@ -252,7 +252,7 @@ namespace PelleTro.ERP.Web
                             }
 
 
-                            if ((LimitGroup + "_").IndexOf(SGrooupId + "_") < 0)
+                            if ((LimitGroup + "_").IndexOf(memberGroupId + "_") < 0)
                             {
                                 //权限判断到对应模块跳转
                                 string rootPath = VirtualPathUtility.ToAbsolute("~/");
