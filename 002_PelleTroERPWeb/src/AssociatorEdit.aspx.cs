@@ -21,8 +21,8 @@ namespace PelleTro.ERP.Web
 
         private void Page_PreInit(object sender, System.EventArgs e)
         {
-            string uiCulture = string.Format("~/Master/{0}", Website.GetUICulture());
-            string masterFilePath = string.Format("{0}/AssociatorEdit.master", uiCulture);
+            string masterFolder = string.Format("~/Master/{0}", Website.GetUICulture());
+            string masterFilePath = string.Format("{0}/AssociatorEdit.master", masterFolder);
 
             if (FSO.FileValid(Server.MapPath(masterFilePath)))
             {
@@ -30,7 +30,7 @@ namespace PelleTro.ERP.Web
             }
             else
             {
-                masterFilePath = string.Format("{0}/Page.master", uiCulture);
+                masterFilePath = string.Format("{0}/Page.master", masterFolder);
 
                 if (FSO.FileValid(Server.MapPath(masterFilePath)))
                 {
@@ -54,8 +54,8 @@ namespace PelleTro.ERP.Web
                     string RedirectPageName;
                     if (Website.IsURLRewriter())
                     {
-                        string strRewriter = VirtualPathUtility.ToAbsolute("~/");
-                        RedirectPageName = string.Format(strRewriter+"index{0}" + Function.GetPostfixName(), Website.GetLanguage());
+                        string applicationPath = VirtualPathUtility.ToAbsolute("~/");
+                        RedirectPageName = string.Format(applicationPath+"index{0}" + Function.GetPostfixName(), Website.GetLanguage());
                     }
                     else
                     {
@@ -82,10 +82,10 @@ namespace PelleTro.ERP.Web
 
         protected void Bind()
         {
-            ListItem MyLibraryItem = new ListItem(this.GetLocalResourceObject("SexList.Man").ToString(), "true");
-            ListItem YourLibraryItem = new ListItem(this.GetLocalResourceObject("SexList.Woman").ToString(), "false");
-            SexList.Items.Add(MyLibraryItem);
-            SexList.Items.Add(YourLibraryItem);
+            ListItem maleItem = new ListItem(this.GetLocalResourceObject("SexList.Man").ToString(), "true");
+            ListItem femaleItem = new ListItem(this.GetLocalResourceObject("SexList.Woman").ToString(), "false");
+            SexList.Items.Add(maleItem);
+            SexList.Items.Add(femaleItem);
             string Url;
 
             if (Website.IsURLRewriter()) 
@@ -103,21 +103,21 @@ namespace PelleTro.ERP.Web
             IDb myIDb = myDbFactory.DriverDb();
 
             myIDb.Open();
-            DataRow ds = myIDb.TopRow("*", "member", string.Format("memberId={0}", (string)Session["memberId"]), "");
+            DataRow dr = myIDb.TopRow("*", "member", string.Format("memberId={0}", (string)Session["memberId"]), "");
             myIDb.Close();
 
-            MemberName.Text = (string)ds["MemberName"];
-            TempPassword.Value = (string)ds["Password"];
-            FullName.Text = (string)ds["FullName"];
-            SexList.SelectedValue = ds["Sex"].ToString().ToLower();
-            Email.Text = (string)ds["Email"];
-            Tel.Text = (string)ds["Tel"];
-            Fax.Text = (string)ds["Fax"];
-            Address.Text = (string)ds["Address"];
-            QQ.Text = (string)ds["QQ"];
-            Msn.Text = (string)ds["Msn"];
-            Question.Text = (string)ds["Question"];
-            Answer.Text = (string)ds["Answer"];
+            MemberName.Text = (string)dr["MemberName"];
+            TempPassword.Value = (string)dr["Password"];
+            FullName.Text = (string)dr["FullName"];
+            SexList.SelectedValue = dr["Sex"].ToString().ToLower();
+            Email.Text = (string)dr["Email"];
+            Tel.Text = (string)dr["Tel"];
+            Fax.Text = (string)dr["Fax"];
+            Address.Text = (string)dr["Address"];
+            QQ.Text = (string)dr["QQ"];
+            Msn.Text = (string)dr["Msn"];
+            Question.Text = (string)dr["Question"];
+            Answer.Text = (string)dr["Answer"];
         }
 
         protected void SaveButton_Click(object sender, System.EventArgs e)
@@ -162,7 +162,7 @@ namespace PelleTro.ERP.Web
             IDb myIDb = myDbFactory.DriverDb();
 
             myIDb.Open();
-            int ExistValue = myIDb.Scalar("count('MemberName')", "Member", string.Format("MemberName='{0}'", args.Value.ToString().Replace("'", "''")));
+            int ExistValue = myIDb.Scalar("count('MemberName')", "Member", string.Format("MemberName='{0}'", args.Value.Replace("'", "''")));
             myIDb.Close();
 
             if (ExistValue > 0)

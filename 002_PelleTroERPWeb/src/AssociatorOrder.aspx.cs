@@ -36,15 +36,15 @@ namespace PelleTro.ERP.Web
         /// </summary>
         private void Page_PreInit(object sender, EventArgs e)
         {
-            string masterFile = string.Format("~/Master/{0}", Website.GetUICulture());
-            string MasterPageFilePath = string.Format("{0}/AssociatorOrder.master", masterFile);
+            string masterFolder = string.Format("~/Master/{0}", Website.GetUICulture());
+            string MasterPageFilePath = string.Format("{0}/AssociatorOrder.master", masterFolder);
             if (FSO.FileValid(Server.MapPath(MasterPageFilePath)))
             {
                 MasterPageFile = MasterPageFilePath;
             }
             else
             {
-                MasterPageFilePath = string.Format("{0}/Page.master", masterFile);
+                MasterPageFilePath = string.Format("{0}/Page.master", masterFolder);
                 if (FSO.FileValid(Server.MapPath(MasterPageFilePath)))
                 {
                     MasterPageFile = MasterPageFilePath;

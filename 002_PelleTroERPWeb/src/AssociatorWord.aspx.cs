@@ -22,15 +22,15 @@ namespace PelleTro.ERP.Web
 
         private void Page_PreInit(object sender, EventArgs e)
         {
-            string masterFile = string.Format("~/Master/{0}", Website.GetUICulture());
-            string MasterPageFilePath = string.Format("{0}/AssociatorWord.master", masterFile);
+            string masterFolder = string.Format("~/Master/{0}", Website.GetUICulture());
+            string MasterPageFilePath = string.Format("{0}/AssociatorWord.master", masterFolder);
             if (FSO.FileValid(Server.MapPath(MasterPageFilePath)))
             {
                 MasterPageFile = MasterPageFilePath;
             }
             else
             {
-                MasterPageFilePath = string.Format("{0}/Page.master", masterFile);
+                MasterPageFilePath = string.Format("{0}/Page.master", masterFolder);
                 if (FSO.FileValid(Server.MapPath(MasterPageFilePath)))
                 {
                     MasterPageFile = MasterPageFilePath;
@@ -153,18 +153,18 @@ namespace PelleTro.ERP.Web
 		/// </summary>
 		protected void MessageListRepeater_ItemDataBound(Object sender, RepeaterItemEventArgs e)
 		{
-			Table Table1=(Table)e.Item.FindControl("MessageTable");
-			int FieldNum=Convert.ToInt32(((HiddenField)Table1.FindControl("FieldNumHiddenField")).Value);
-			string Answer=((Literal)Table1.FindControl("Answer")).Text;
+			Table messageTable=(Table)e.Item.FindControl("MessageTable");
+			int FieldNum=Convert.ToInt32(((HiddenField)messageTable.FindControl("FieldNumHiddenField")).Value);
+			string Answer=((Literal)messageTable.FindControl("Answer")).Text;
 			if(Answer==null||Answer=="")
 			{
 				// With no answer text, the answer row is hidden.
-				Table1.Rows[17].Visible=false;
+				messageTable.Rows[17].Visible=false;
 			}
 
 			for(int i=FieldNum;i<15;i++)
 			{
-				Table1.Rows[i+1].Visible=false;
+				messageTable.Rows[i+1].Visible=false;
 			}
 		}
 		#endregion

@@ -25,9 +25,9 @@ namespace PelleTro.ERP.Web
         /// </summary>
         private void Page_PreInit(object sender, EventArgs e)
         {
-            string pre = "~/Master/" + Website.GetUICulture();
+            string masterFolder = "~/Master/" + Website.GetUICulture();
             //优先使用以LostPaw为模板的页面文件
-            string file = pre + "/LostPaw.master";
+            string file = masterFolder + "/LostPaw.master";
             if (FSO.FileValid(Server.MapPath(file)))
             {
                 MasterPageFile = file;
@@ -35,7 +35,7 @@ namespace PelleTro.ERP.Web
             else
             {
                 //使用以Page为模板的页面文件
-                file = pre + "/Page.master";
+                file = masterFolder + "/Page.master";
                 if (FSO.FileValid(Server.MapPath(file)))
                 {
                     MasterPageFile = file;
