@@ -67,26 +67,26 @@ namespace PelleTro.ERP.Web
                 DbFactory dbfactory = new DbFactory();
                 IDb db = dbfactory.DriverDb();
                 db.Open();
-                DataRow onemenu = (DataRow)db.TopRow("LimitGruop", "menu", String.Format("FileName='{0}'", filename), "");
-                if (onemenu != null)
+                DataRow menuRow = db.TopRow("LimitGruop", "menu", String.Format("FileName='{0}'", filename), "");
+                if (menuRow != null)
                 {
-                    Session["LimitGroup"] = onemenu["LimitGruop"].ToString();
+                    Session["LimitGroup"] = menuRow["LimitGruop"].ToString();
                 }
                 else
                 {
                     Session["LimitGroup"] = "";
                 }
-                DataRow onerow = (DataRow)db.TopRow("*", "messageConfig", string.Format("FileName='{0}' AND SiteLanguage={1} ", filename, Website.GetLanguage()), "");
-                if (onerow != null)
+                DataRow configRow = db.TopRow("*", "messageConfig", string.Format("FileName='{0}' AND SiteLanguage={1} ", filename, Website.GetLanguage()), "");
+                if (configRow != null)
                 {
-                    string menuname = (string)onerow["MenuName"];
+                    string menuname = (string)configRow["MenuName"];
                     this.Page.Title = String.Format("{0} - {1}", menuname, Website.GetHtmlValue("WebsiteTitle"));
                     this.SideMenuTitle.Text = menuname;
                     PageMainContentTitle.Text = menuname;
-                    int fieldnum = Convert.ToInt32((string)onerow["FieldNum"]);
+                    int fieldnum = Convert.ToInt32((string)configRow["FieldNum"]);
                     this.FieldNum.Value = fieldnum.ToString();
-                    this.MenuId.Value = (string)onerow["MenuId"];
-                    if ((string)onerow["Secrecy"] == "2")
+                    this.MenuId.Value = (string)configRow["MenuId"];
+                    if ((string)configRow["Secrecy"] == "2")
                     {
                         MessageListLi.Visible = false;
                     }
@@ -97,32 +97,32 @@ namespace PelleTro.ERP.Web
                         TableCell lb_cell = new TableCell();
                         TableCell tb_cell = new TableCell();
                         string tbid = "Field" + i.ToString();
-                        string valid = "Required" + i.ToString();
+                        string requiredId = "Required" + i.ToString();
                         string regexid = "RegularExpression" + i.ToString();
                         string regexmsgid = "RegularExpressionMsg" + i.ToString();
                         TextBox mytb = new TextBox();
                         mytb.MaxLength = 30;
                         mytb.ID = tbid;
                         tb_cell.Controls.Add(mytb);
-                        string label = (string)onerow[tbid] + this.GetLocalResourceObject("Colon.Text");
-                        if (Convert.ToBoolean((string)onerow[valid]))
+                        string label = (string)configRow[tbid] + this.GetLocalResourceObject("Colon.Text");
+                        if (Convert.ToBoolean((string)configRow[requiredId]))
                         {
                             RequiredFieldValidator required = new RequiredFieldValidator();
-                            required.ID = valid;
+                            required.ID = requiredId;
                             required.Display = ValidatorDisplay.Dynamic;
                             required.ControlToValidate = tbid;
                             required.ErrorMessage = this.GetLocalResourceObject("RequiredFieldValidator.ErrorMessage").ToString();
                             tb_cell.Controls.Add(required);
                             label = String.Format("<span class=\"requiredLabel\">{0}</span>{1}", this.GetLocalResourceObject("RequiredLabel.Text"), label);
                         }
-                        string regex = (string)onerow[regexid];
+                        string regex = (string)configRow[regexid];
                         if (regex != null && regex != "")
                         {
                             RegularExpressionValidator regexValidator = new
                             RegularExpressionValidator();
                             regexValidator.ID = regexid;
                             regexValidator.ControlToValidate = tbid;
-                            regexValidator.ErrorMessage = (string)onerow[regexmsgid];
+                            regexValidator.ErrorMessage = (string)configRow[regexmsgid];
                             regexValidator.Display = ValidatorDisplay.Dynamic;
                             regexValidator.ValidationExpression = regex;
                             tb_cell.Controls.Add(regexValidator);

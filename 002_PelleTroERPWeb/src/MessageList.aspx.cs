@@ -66,7 +66,7 @@ namespace PelleTro.ERP.Web
                 DbFactory myDbFactory = new DbFactory();
                 IDb myDb = myDbFactory.DriverDb();
                 myDb.Open();
-                DataRow LimitGruopRow = myDb.TopRow("LimitGruop", "menu", string.Format("FileName='{0}'", Request.QueryString["FileName"].ToString().Replace("'", "''")), "");
+                DataRow LimitGruopRow = myDb.TopRow("LimitGruop", "menu", string.Format("FileName='{0}'", Request.QueryString["FileName"].Replace("'", "''")), "");
                 myDb.Close();
                 if (LimitGruopRow != null)
                 {
@@ -110,8 +110,8 @@ namespace PelleTro.ERP.Web
         {
 
             string fileName = Request.QueryString["FileName"].Trim();
-            bool m = Strings.RegexValid(fileName, "^[a-z0-9_]{0,30}$");
-            if (m)
+            bool isValidFileName = Strings.RegexValid(fileName, "^[a-z0-9_]{0,30}$");
+            if (isValidFileName)
             {
                 //设置链接
                 if (Website.IsURLRewriter())
@@ -254,11 +254,11 @@ namespace PelleTro.ERP.Web
         protected void MessageListRepeater_ItemCreated(object sender, RepeaterItemEventArgs e)
         {
             //Repeater Item 默认15行，根据FieldNum超出15行，在这里隐藏动态生成的表格
-            int dynaminCreatTableRowsCount = System.Convert.ToInt32((string)myConfigDataRow["FieldNum"]);
-            Table myTable2 = (Table)e.Item.FindControl("MessageTable");
-            for (int i = dynaminCreatTableRowsCount; i < 15; i++)
+            int fieldNum = System.Convert.ToInt32((string)myConfigDataRow["FieldNum"]);
+            Table messageTable = (Table)e.Item.FindControl("MessageTable");
+            for (int i = fieldNum; i < 15; i++)
             {
-                myTable2.Rows[i + 1].Visible = false;
+                messageTable.Rows[i + 1].Visible = false;
             }
 
         }
@@ -266,8 +266,8 @@ namespace PelleTro.ERP.Web
         {
             Table myTable = (Table)e.Item.FindControl("MessageTable");
             //自动隐藏回复栏目
-            string answer1 = ((Literal)myTable.FindControl("Answer")).Text;
-            if (answer1 == null | answer1 == "")
+            string answer = ((Literal)myTable.FindControl("Answer")).Text;
+            if (answer == null | answer == "")
             {
                 myTable.Rows[17].Visible = false;
             }

@@ -34,15 +34,15 @@ namespace PelleTro.ERP.Web
             // The master page is chosen from the most specific to the most general: the culture's
             // AllNotice.master, then the culture's Page.master, then the default Page.master.
             string language = Website.GetLanguage();
-            string languageString = string.Format("~/Master/{0}",Website.GetUICulture());
-            string myPage = string.Format("{0}/AllNotice.master", languageString);
+            string masterFolder = string.Format("~/Master/{0}",Website.GetUICulture());
+            string myPage = string.Format("{0}/AllNotice.master", masterFolder);
             if (FSO.FileValid(Server.MapPath(myPage)))
             {
                 this.MasterPageFile = myPage;
             }
             else
             {
-                myPage = string.Format("{0}/Page.master", languageString);
+                myPage = string.Format("{0}/Page.master", masterFolder);
                 if (FSO.FileValid(Server.MapPath(myPage)))
                 {
                     this.MasterPageFile = myPage;
@@ -119,8 +119,8 @@ namespace PelleTro.ERP.Web
             string jumppath;
             if (Website.IsURLRewriter())
             {
-                string filepath = VirtualPathUtility.ToAbsolute("~/");
-                jumppath = string.Format(filepath + "index{0}"+Function.GetPostfixName(), Website.GetLanguage());
+                string applicationPath = VirtualPathUtility.ToAbsolute("~/");
+                jumppath = string.Format(applicationPath + "index{0}"+Function.GetPostfixName(), Website.GetLanguage());
             }
             else
             {
