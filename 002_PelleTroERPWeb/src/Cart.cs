@@ -58,8 +58,8 @@ namespace PelleTro.ERP.Web
             {
                 productId = "0";
             }
-            bool b = Strings.RegexValid(productId, "^[0-9]{0,10}$");
-            if (b)
+            bool isNumericId = Strings.RegexValid(productId, "^[0-9]{0,10}$");
+            if (isNumericId)
             {
                 CartObj.Add(productId);
             }

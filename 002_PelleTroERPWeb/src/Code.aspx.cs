@@ -35,8 +35,8 @@ namespace PelleTro.ERP.Web
             int imgwidth = (int)(VNum.Length * 9.5);
             Bitmap image = new Bitmap(imgwidth, 18);
             Graphics gra = Graphics.FromImage(image);
-            Brush whiteBrush = new System.Drawing.SolidBrush(System.Drawing.Color.Red);
-            gra.DrawString(VNum, new System.Drawing.Font("宋体", 12), whiteBrush, 0, 0);
+            Brush redBrush = new System.Drawing.SolidBrush(System.Drawing.Color.Red);
+            gra.DrawString(VNum, new System.Drawing.Font("宋体", 12), redBrush, 0, 0);
             MemoryStream ms = new MemoryStream();
             image.Save(ms, ImageFormat.Png);
             Response.ClearContent();
@@ -53,19 +53,19 @@ namespace PelleTro.ERP.Web
             string[] strArr = str.Split(',');
             //验证码字符，具体根据业务需要改变
             string VNum = "";
-            int tempNum = -1;
+            int previousIndex = -1;
             using (RandomNumberGenerator rd = RandomNumberGenerator.Create())
             {
                 for (int i = 1; i < VcodeNum + 1; i++)
                 {
                     //返回介于给定范围的随机数位
-                    int AllNum = NextIndex(rd, 9);
-                    if (tempNum != -1 && tempNum == AllNum)
+                    int digitIndex = NextIndex(rd, 9);
+                    if (previousIndex != -1 && previousIndex == digitIndex)
                     {
                         return RndNum(VcodeNum);
                     }
-                    tempNum = AllNum;
-                    VNum += strArr[AllNum];
+                    previousIndex = digitIndex;
+                    VNum += strArr[digitIndex];
                 }
             }
             return VNum;

@@ -37,26 +37,26 @@ namespace PelleTro.ERP.Web
         /// <summary>
         /// Picks the master page before the page is built, so it must run in PreInit. Order of
         /// preference: Limit.master for the current UI culture, then that culture's Page.master,
-        /// then the default culture's Page.master.
+        /// then ~/Master/Default/Page.master.
         /// </summary>
         private void Page_PreInit(object sender, EventArgs e)
         {
             //绑定第三级样板,如果不存在,绑定第二级
             string pagelanguage = Website.GetLanguage();
-            string defaultTemplate = string.Format("~/Master/{0}", Website.GetUICulture());            
-            string templateName1;
+            string templateFolder = string.Format("~/Master/{0}", Website.GetUICulture());            
+            string templatePath;
             // With UI culture "en", this resolves to "~/Master/en/Limit.master".
-            templateName1 = templateName1 = string.Format("{0}/Limit.master", defaultTemplate);
-            if (FSO.FileValid(Server.MapPath(templateName1)))
+            templatePath = string.Format("{0}/Limit.master", templateFolder);
+            if (FSO.FileValid(Server.MapPath(templatePath)))
             {
-                MasterPageFile = templateName1;
+                MasterPageFile = templatePath;
             }
             else
             {
-                templateName1 = string.Format("{0}/Page.master", defaultTemplate);
-                if (FSO.FileValid(Server.MapPath(templateName1)))
+                templatePath = string.Format("{0}/Page.master", templateFolder);
+                if (FSO.FileValid(Server.MapPath(templatePath)))
                 {
-                    MasterPageFile = templateName1;
+                    MasterPageFile = templatePath;
                 }
                 else
                 {
