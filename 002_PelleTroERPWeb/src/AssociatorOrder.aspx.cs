@@ -85,7 +85,8 @@ namespace PelleTro.ERP.Web
                 }
                 if (!IsPostBack)
                 {
-                    // If the setting is missing or fails to read, the default symbol is kept.
+                    // If the settings file cannot be read, the default symbol is kept; a missing setting
+                    // leaves the symbol empty.
                     try
                     {
                         this._moneyUnit = Website.GetMenuConfigHtmlValue("MoneyUnit");
