@@ -5,10 +5,10 @@
 #   bash site.sh stop    stop both
 #   bash site.sh test    build and run all tests
 #   bash site.sh db FILE create a database FILE from App_Data/schema.sql when it is missing
-# SITE_ROOT (default 002_PelleTroERPWeb/src) and SITE_RUN (default .run) let the tests serve a copy.
+# SITE_ROOT (default PelleTro.ERP.Web/src) and SITE_RUN (default .run) let the tests serve a copy.
 set -euo pipefail
 ROOT="$(cd "$(dirname "${BASH_SOURCE[0]}")" && pwd)"
-WEB="$ROOT/002_PelleTroERPWeb/src"
+WEB="$ROOT/PelleTro.ERP.Web/src"
 export MONO_IOMAP=all
 
 # Creates the database FILE from App_Data/schema.sql when it is missing.

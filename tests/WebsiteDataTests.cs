@@ -24,7 +24,7 @@ namespace PelleTro.Tests
             AppDomain domain = AppDomain.CreateDomain("site", null, AppDomain.CurrentDomain.SetupInformation);
             try
             {
-                domain.SetData(".appPath", Path.Combine(Repo.Root, "002_PelleTroERPWeb", "src") + "/");
+                domain.SetData(".appPath", Path.Combine(Repo.Root, "PelleTro.ERP.Web", "src") + "/");
                 domain.SetData(".appVPath", "/");
                 domain.DoCallBack(test);
             }

@@ -33,7 +33,7 @@ namespace PelleTro.Tests.Web
         {
             string dir = Path.Combine(Path.GetTempPath(), "pelletro-site-" + Guid.NewGuid().ToString("N"));
             Root = Path.Combine(dir, "www");
-            Copy(Path.Combine(Repo.Root, "002_PelleTroERPWeb", "src"), Root);
+            Copy(Path.Combine(Repo.Root, "PelleTro.ERP.Web", "src"), Root);
             int port = FreePort();
             Url = "http://127.0.0.1:" + port + "/";
             string config = Path.Combine(Root, "web.config");
