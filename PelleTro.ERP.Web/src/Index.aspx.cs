@@ -11,9 +11,9 @@ namespace PelleTro.ERP.Web
 {
     public class Index : BasePage
     {
-        protected string url1;
-        protected string url2;
-        protected string url3;
+        protected string noticeUrl;
+        protected string newsUrl;
+        protected string productUrl;
 
         protected override void InitializeCulture()
         {
@@ -46,15 +46,15 @@ namespace PelleTro.ERP.Web
                 Page.Title = Website.GetHtmlValue("WebsiteTitle");
                 if (Website.IsURLRewriter())
                 {
-                    url1 = VirtualPathUtility.ToAbsolute("~/AllNotice" + Function.GetPostfixName());
-                    url2 = VirtualPathUtility.ToAbsolute("~/AllNews" + Function.GetPostfixName());
-                    url3 = VirtualPathUtility.ToAbsolute("~/AllProduct" + Function.GetPostfixName());
+                    noticeUrl = VirtualPathUtility.ToAbsolute("~/AllNotice" + Function.GetPostfixName());
+                    newsUrl = VirtualPathUtility.ToAbsolute("~/AllNews" + Function.GetPostfixName());
+                    productUrl = VirtualPathUtility.ToAbsolute("~/AllProduct" + Function.GetPostfixName());
                 }
                 else
                 {
-                    url1 = "allNotice.aspx?Language=" + Website.GetLanguage();
-                    url2 = "AllNews.aspx?Language=" + Website.GetLanguage();
-                    url3 = "AllProduct.aspx?Language=" + Website.GetLanguage();
+                    noticeUrl = "allNotice.aspx?Language=" + Website.GetLanguage();
+                    newsUrl = "AllNews.aspx?Language=" + Website.GetLanguage();
+                    productUrl = "AllProduct.aspx?Language=" + Website.GetLanguage();
                 }
             }
             else

@@ -35,7 +35,7 @@ namespace PelleTro.ERP.Web.PayOnline
         protected void GoToInterface()
         {
             int orderId = Convert.ToInt32(Request.QueryString["Id"]);
-            DataRow orderrow = GetOrderList(orderId);
+            DataRow orderrow = GetOrder(orderId);
             switch (Convert.ToInt32(orderrow["PInterface"]))
             {
                 case 1:
@@ -163,7 +163,7 @@ namespace PelleTro.ERP.Web.PayOnline
             +"&quantity="+quantity+"&amount="+amount+"&return="+return_url+"&cancel_return="+cancel_return+"&first_name="+name+"&address1="+address);
         }
 
-        protected DataRow GetOrderList(int orderId)
+        protected DataRow GetOrder(int orderId)
         {
             DbFactory df = new DbFactory();
             IDb myDb = df.DriverDb();
