@@ -39,11 +39,13 @@ namespace PelleTro.Tests.Web
         }
 
         [Fact]
-        public void TheHomePageShowsALinksTitleAndDescriptionAsText()
+        public void TheHomePageShowsATextLinksTitleAndALogoLinksLogo()
         {
             site.Execute("INSERT INTO friendLink (Title, Type, Url, FriendLinkDescribe, SiteLanguage, Auditing) VALUES ('Tom & Jerry <Ltd>', 0, 'http://tj8.example/?a=1&b=2', 'Say \"hi\"', 1, 1)");
-            Assert.Contains("<a href=\"http://tj8.example/?a=1&amp;b=2\" target=\"_blank\" title=\"Say &quot;hi&quot;\">Tom &amp; Jerry &lt;Ltd&gt;</a>",
-                new Browser(site).Get("Index.aspx?Language=1").Html);
+            site.Execute("INSERT INTO friendLink (Title, Type, Url, LogoPath, FriendLinkDescribe, SiteLanguage, Auditing) VALUES ('合作伙伴乙', 1, 'http://partner-b.example/', '~/upload/FriendLink/partner-b.png', '乙公司', 1, 1)");
+            string home = new Browser(site).Get("Index.aspx?Language=1").Html;
+            Assert.Contains("<a href=\"http://tj8.example/?a=1&amp;b=2\" target=\"_blank\" title=\"Say &quot;hi&quot;\">Tom &amp; Jerry &lt;Ltd&gt;</a>", home);
+            Assert.Contains("<a href=\"http://partner-b.example/\" target=\"_blank\" title=\"乙公司\"><img src=\"/upload/FriendLink/partner-b.png\" width=\"25\" height=\"15\" alt=\"乙公司\"", home);
         }
 
         [Fact]

@@ -105,7 +105,7 @@ namespace PelleTro.ERP.Web.Controls
                 string linkContent;
                 if (_type)
                 {
-                    linkContent = String.Format("<linkContent src=\"{0}\" width=\"{1}\" height=\"{2}\" alt=\"{3}\"  border=\"0\" />", VirtualPathUtility.ToAbsolute((string)row["LogoPath"]), _width, _height, HttpUtility.HtmlEncode((string)row["FriendLinkDescribe"]));
+                    linkContent = String.Format("<img src=\"{0}\" width=\"{1}\" height=\"{2}\" alt=\"{3}\"  border=\"0\" />", VirtualPathUtility.ToAbsolute((string)row["LogoPath"]), _width, _height, HttpUtility.HtmlEncode((string)row["FriendLinkDescribe"]));
                 }
                 else
                 {
